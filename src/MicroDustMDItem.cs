@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class MicroDustMDItem : MonoBehaviour
+{
+	public int code;
+
+	public UILabel _myLocal;
+
+	private void Start()
+	{
+		// code must be a valid index into _dustLocalText.
+		this._myLocal.text = GameData.Instance._dustLocalText[this.code];
+	}
+
+	public void CallMethod()
+	{
+		// The same code selects the region.
+		GameData.Instance._microdustMN.SetDustLocalChoose(this.code);
+		Debug.Log("로컬코드 입력 " + this.code);
+	}
+}
