@@ -306,7 +306,7 @@ public class CollectionMN : MonoBehaviour {
         // been updated before this call.
         _spriteAnim._texture = _recipyTexture[GameData.Instance._emptyOvenMN.currentMecroFishType - 1]; //인덱스 보정
         _spriteAnim.InitTexture();
-        if (GameData.Instance._emptyOvenMN._ovenItem._ovenState != OvenObjMN.ItemState.None)
+        if (GameData.Instance._emptyOvenMN._ovenItem._ovenState != OvenItmeMN.OvenState.normal)
             GameData.Instance._uiMN.ChkNowGrilledState(true);
         else
             GameData.Instance._uiMN.ChkNowGrilledState(false);

@@ -481,7 +481,7 @@ public partial class GM : MonoBehaviour
         GameData.Instance._loadingMN.enabled = true;
         if (GameData.Instance._isChkDataLoad)
         {
-            GameData.Instance._gameLoadingState = GameLoadingState.done;
+            GameData.Instance._gameLoadingState = 4;
         }
     }
 
@@ -735,7 +735,7 @@ public partial class GM : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (GameData.Instance._gameLoadingState == GameLoadingState.done)
+        if (GameData.Instance._gameLoadingState == 4)
         {
             GameData.Instance._famouesMN.CliendComeTimerSet();//클라이언트 수 오름
 

@@ -103,7 +103,7 @@ public class KitchenMN : MonoBehaviour
 			// The count is taken before the reset, because ResetOvenItem changes the state being
 			// checked.
 			if(tempOven._ovenState != OvenItmeMN.OvenState.airClear
-			&& tempOven._ovenState != OvenItmeMN.OvenState.pause) 
+			&& tempOven._ovenState != OvenItmeMN.OvenState.normal) 
 			{
 				outcomeCount+=1;
 			}
@@ -435,24 +435,24 @@ public class KitchenMN : MonoBehaviour
 		int currentOrder=0;
 		switch(i)
 		{
-			case (int)GameData.Fish.FishGrilledState.Rare:
+			case -2: //Rare
 			currentOrder = 1;
 			break;
 
-			case (int)GameData.Fish.FishGrilledState.Rare_:
+			case -3: //Rare_
 				
 			currentOrder = 1;
 			break;
 
-			case (int)GameData.Fish.FishGrilledState.Medium:
+			case 0: //Medium
 			currentOrder = 0;
 			break;
 
-			case (int)GameData.Fish.FishGrilledState.Medium_:
+			case -1: //Medium_
 			currentOrder = 0;
 			break;
 
-			case (int)GameData.Fish.FishGrilledState.Well_Done:
+			case -4: //Well_Done
 			currentOrder = 2;
 			break;
 		}

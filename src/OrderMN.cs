@@ -75,7 +75,7 @@ public class OrderMN : MonoBehaviour
 
     void Update()
     {
-        if (GameData.Instance._gameLoadingState == (int)loadingState.LoadingComplete)
+        if (GameData.Instance._gameLoadingState == 4)
         {
             // No customers arrive during challenge mode or while ten are already waiting.
             if (_currentOrderList.Count < 10 && _nowChallengeMode == false)

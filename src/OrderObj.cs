@@ -734,10 +734,10 @@ public class OrderObj : MonoBehaviour {
                             case 6: //미세먼지
                                 // Bonus slot 0 is charged through the tax manager in GetReward.
                                 // Slot 1 adds to reputation, and slot 2 adds to coins.
-                                _bonusEffect[0] += td.microdustDC * -1 * GameData.Instance._playerData.microDust;
+                                _bonusEffect[0] += (float)(td.microdustDC * -1 * GameData.Instance._playerData.microDust);
                                 break;
                             case 7: //미세먼지
-                                _bonusEffect[0] += td.microdustDC * -1 * GameData.Instance._playerData.microDust;
+                                _bonusEffect[0] += (float)(td.microdustDC * -1 * GameData.Instance._playerData.microDust);
                                 break;
                             case 8: //명성치
                                 _bonusEffect[1] += (int)(td.fameExpUp * GameData.Instance._playerData.totalFameExp);

@@ -36,7 +36,7 @@ public class PurchaseMN : MonoBehaviour
     {
         _spriteAnim._texture = _fishTexture[type];
         _spriteAnim.InitTexture();
-        _spriteAnim.InitAnimation();
+        _spriteAnim.InitAnimation(0);
 
         PurchaseObj p = GameData.Instance._purchaseObj;
         _purchaseTopInfoLabel[0].text = p._cost.ToString();

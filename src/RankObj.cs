@@ -1,5 +1,4 @@
 using UnityEngine;
-using scoutDataFormat;
 using System.Collections.Generic;
 
 /// <summary>

@@ -69,7 +69,7 @@ public class RecepiObj : MonoBehaviour
         // type 1 and type 0 has no texture.
         _fishAnim._texture = GameData.Instance._collectionMN._recipyTexture[_recepiType-1];
         _fishAnim.InitTexture();
-        _fishAnim.InitAnimation();
+        _fishAnim.InitAnimation(0);
 
         // Level 0 means the recipe is not owned yet; the button then offers a purchase instead of
         // showing a level.
@@ -117,11 +117,11 @@ public class RecepiObj : MonoBehaviour
 
         if (fsd.level > 0)
         {
-            if (GameData.Instance._collectionMN._fishStoreMode == CollectionMN.Mode.COOKING)
+            if (GameData.Instance._collectionMN._fishStoreMode == CollectionMN.FishStoreMode.purchase)
             {
                 // Reads GameData's _emptyOvenMN, which AutoFishReady or the caller must set
                 // beforehand, while the fish goes into the oven picked by idx below.
-                if(GameData.Instance._emptyOvenMN._ovenItem._ovenState == OvenItmeMN.OvenState.empty)
+                if(GameData.Instance._emptyOvenMN._ovenItem._ovenState == OvenItmeMN.OvenState.normal)
                 {
 
                     // This only shows a toast; the purchase and grilling below run whether or not
@@ -192,7 +192,7 @@ public class RecepiObj : MonoBehaviour
         if(GameData.Instance._emptyOvenMN != null)
         {
             // Only an empty oven gets a fish; a busy one is ignored without any message.
-            if (GameData.Instance._emptyOvenMN._ovenItem._ovenState == OvenItmeMN.OvenState.empty) //구울 생선이 있을 경우
+            if (GameData.Instance._emptyOvenMN._ovenItem._ovenState == OvenItmeMN.OvenState.normal) //구울 생선이 있을 경우
             {
                 FishReady();
             }

@@ -1249,7 +1249,7 @@ public class ServerMN : MonoBehaviour
     public void CopyCode()
     {
         GameData.Instance._uiMN.CopyText(_rewardCode.text);
-        GameData.Instance._uiMN.PopupToast(Localization.Get("UI_TITLE_206"));
+        GameData.Instance._uiMN.ToastPopup(Localization.Get("UI_TITLE_206"));
     }
 
     public void ChangeRecommandCodeLan()

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DORVORO;
-using RALVAVEL;
 
 /// <summary>
 /// Plays a sprite-sheet animation on a UI2DSprite by stepping through a per-state list of indices

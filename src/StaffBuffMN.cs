@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
-using DORVORO;
-using RALVAVEL;
-using Ext;
 using System;
 
 public class StaffBuffMN : MonoBehaviour

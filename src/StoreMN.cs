@@ -273,7 +273,7 @@ public class StoreMN : MonoBehaviour
         //좌측 스토어 텍스쳐 변경
         _storeAnim._texture = _storeTexture[type];
         _storeAnim.InitTexture();
-        _storeAnim.InitAnimation();
+        _storeAnim.InitAnimation(0);
 
         GameData.Instance._uiMN.ListOrder(_showingStoreList, type, true);
     }

@@ -58,7 +58,7 @@ public class TaxMN : MonoBehaviour {
 
     void Update()
     {
-        if (GameData.Instance._gameLoadingState != GameData.GameLoadingState.COMPLETE)
+        if (GameData.Instance._gameLoadingState != 4)
             return;
 
         if (_isCanCharggedTax)
@@ -368,7 +368,7 @@ public class TaxMN : MonoBehaviour {
         UIMN uimn = GameData.Instance._uiMN;
         GameData.Instance._totalNeedFishCount = 0;
         GameData.Instance._nowGrilledCount = 0;
-        GameData.Instance._famouesMN.CalculatePlayerFameous();
+        GameData.Instance._famouesMN.CalculatePlayerFameous(0);
         GameData.Instance._microdustMN.InitMicrodust();
         uimn._labelList[6].text = GameData.Instance._playerData.microDust.ToString("N1");
         
@@ -509,7 +509,7 @@ public class TaxMN : MonoBehaviour {
         UIMN uimn = GameData.Instance._uiMN;
         GameData.Instance._totalNeedFishCount = 0;
         GameData.Instance._nowGrilledCount = 0;
-        GameData.Instance._famouesMN.CalculatePlayerFameous();
+        GameData.Instance._famouesMN.CalculatePlayerFameous(0);
         GameData.Instance._microdustMN.InitMicrodust();
         uimn._labelList[6].text = GameData.Instance._playerData.microDust.ToString("N1");
         

@@ -1,0 +1,144 @@
+// The player's part of the engine: loads scene 0, runs frames and carries out the commands of
+// DESIGN.md (wait, tap, type, back, show, quit). The tests drive the game through it too.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public class Session
+{
+    public const int FramesPerSecond = 30;
+
+    public Session()
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Engine.FrameStep = 1f / FramesPerSecond;
+        Engine.LoadLevel(0);
+    }
+
+    public bool Quit { get { return Engine.QuitRequested; } }
+
+    /// <summary>Carries out one command line; returns what it shows (empty for most).</summary>
+    public string Run(string line)
+    {
+        string[] parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0 || parts[0].StartsWith("#")) return "";
+        string rest = parts.Length > 1 ? parts[1].Trim() : "";
+        switch (parts[0])
+        {
+            case "wait":
+                Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                return "";
+            case "tap":
+                return Tap(rest);
+            case "type":
+                return Type(rest);
+            case "back":
+                Input.PressBack();
+                Engine.Frame();
+                return "";
+            case "show":
+                return Show(rest);
+            case "quit":
+                Engine.QuitRequested = true;
+                return "";
+            default:
+                return "unknown command: " + parts[0];
+        }
+    }
+
+    public void Wait(float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Round(seconds * FramesPerSecond));
+        for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Frame();
+    }
+
+    /// <summary>The named scene object, or else the object carrying a component of that type.</summary>
+    public static GameObject Find(string name)
+    {
+        GameObject go = Engine.Find(name);
+        if (go != null) return go;
+        foreach (var obj in Engine.Objects)
+            if (obj.GetComponents<Component>().Any(c => c.GetType().Name == name)) return obj;
+        return null;
+    }
+
+    string Tap(string args)
+    {
+        string[] a = args.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0) return "tap what?";
+        GameObject go = Find(a[0]);
+        if (go == null) return "no object " + a[0];
+        if (!go.activeInHierarchy) return a[0] + " is not active";
+        if (a.Length == 1)
+        {
+            var collider = go.GetComponent<BoxCollider>();
+            if (collider != null && !collider.enabled) return a[0] + " does not take taps now";
+            if (go.GetComponent<UIButtonMessage>() == null) return a[0] + " is not a button";
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+        else
+        {
+            string method = a[1];
+            object arg = null;
+            MethodInfo target = null;
+            foreach (var c in go.GetComponents<MonoBehaviour>())
+            {
+                target = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (a.Length > 2 ? 1 : 0))
+                    ?? c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == method && m.GetParameters().All(p => p.IsOptional));
+                if (target != null) break;
+            }
+            if (target == null) return a[0] + " has no method " + method;
+            if (a.Length > 2)
+            {
+                Type t = target.GetParameters()[0].ParameterType;
+                arg = t == typeof(string) ? a[2] : t == typeof(GameObject) ? (object)Find(a[2]) : Convert.ChangeType(a[2], t, CultureInfo.InvariantCulture);
+            }
+            var ps = target.GetParameters();
+            object[] values = ps.Select((p, i) => i == 0 && a.Length > 2 ? arg : p.DefaultValue).ToArray();
+            foreach (var c in go.GetComponents<MonoBehaviour>())
+                if (c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Contains(target))
+                {
+                    object r = Engine.Invoke(c, target, values.Length == 0 ? null : values);
+                    if (r is System.Collections.IEnumerator routine) c.StartCoroutine(routine);
+                    break;
+                }
+        }
+        Engine.Frame();
+        return "";
+    }
+
+    string Type(string args)
+    {
+        string[] a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        GameObject go = a.Length > 0 ? Find(a[0]) : null;
+        UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+        if (input == null) return "no input " + (a.Length > 0 ? a[0] : "");
+        input.value = a.Length > 1 ? a[1] : "";
+        return "";
+    }
+
+    /// <summary>Each active object with a label (name and text), then the open popups.</summary>
+    public static string Show(string prefix)
+    {
+        var sb = new StringBuilder();
+        foreach (var go in Engine.Objects)
+        {
+            if (!go.activeInHierarchy || !go.name.StartsWith(prefix ?? "")) continue;
+            var label = go.GetComponent<UILabel>();
+            if (label != null && label.enabled && label.text.Length > 0) sb.AppendLine(go.name + ": " + label.text.Replace("\n", " / "));
+        }
+        UIMN ui = GameData.Instance._uiMN;
+        if (ui != null)
+        {
+            foreach (var tp in ui._tweenPos)
+                if (tp != null && tp.gameObject.activeInHierarchy) sb.AppendLine("[popup] " + tp.name);
+            if (ui._noticePopupState) sb.AppendLine("[notice] " + ui._noticeText.text);
+        }
+        return sb.ToString().TrimEnd();
+    }
+}

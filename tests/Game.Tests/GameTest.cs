@@ -1,0 +1,81 @@
+// The tests' harness: each test gets a fresh data folder, a fresh GameData and engine, and plays
+// through the player's own Session, with the game server stand-in answering through http_proxy.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public sealed class ServerFixture : IDisposable
+{
+    readonly Process _server;
+
+    public ServerFixture()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        string dll = Path.Combine(Engine.RootDir, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll");
+        var start = new ProcessStartInfo("dotnet", "\"" + dll + "\"") { RedirectStandardOutput = true, UseShellExecute = false };
+        start.Environment["GAME_SERVER_PORT"] = port.ToString();
+        _server = Process.Start(start);
+        string line;
+        while ((line = _server.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+        Environment.SetEnvironmentVariable("no_proxy", "");
+    }
+
+    public void Dispose()
+    {
+        _server.Kill();
+        _server.WaitForExit();
+    }
+}
+
+[CollectionDefinition("game", DisableParallelization = true)]
+public class GameCollection : ICollectionFixture<ServerFixture> { }
+
+[Collection("game")]
+public abstract class GameTest : IDisposable
+{
+    protected Session Game;
+    protected readonly StringBuilder Log = new StringBuilder();
+    protected readonly string DataDir;
+
+    protected GameTest(ServerFixture server)
+    {
+        DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        Engine.Output = s => Log.AppendLine(s);
+        Game = Restart();
+    }
+
+    /// <summary>Starts the game again from its intro, as a new launch, keeping the data folder.</summary>
+    protected Session Restart()
+    {
+        typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Engine.Reset();
+        return new Session();
+    }
+
+    /// <summary>Runs the player's commands; fails on an exception in the game's log.</summary>
+    protected string Run(params string[] commands)
+    {
+        string shown = "";
+        foreach (string c in commands) shown = Game.Run(c);
+        return shown;
+    }
+
+    protected static T Mn<T>() where T : Component { return (T)Engine.FindComponent(typeof(T)); }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        try { Directory.Delete(DataDir, true); } catch (IOException) { }
+    }
+}
