@@ -55,11 +55,18 @@ public class Session
         for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Frame();
     }
 
-    /// <summary>The named scene object, or else the object carrying a component of that type.</summary>
+    /// <summary>
+    /// The named scene object ("Name[k]": the k-th of that name, from 0), or else the object
+    /// carrying a component of that type.
+    /// </summary>
     public static GameObject Find(string name)
     {
         GameObject go = Engine.Find(name);
         if (go != null) return go;
+        int open = name.LastIndexOf('[');
+        int k;
+        if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out k))
+            return Engine.Objects.Where(o => o.name == name.Substring(0, open)).ElementAtOrDefault(k);
         foreach (var obj in Engine.Objects)
             if (obj.GetComponents<Component>().Any(c => c.GetType().Name == name)) return obj;
         return null;

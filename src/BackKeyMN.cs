@@ -55,10 +55,10 @@ public class BackKeyMN : MonoBehaviour
 						if (_uiMN._tweenPos[3].gameObject.transform.localPosition == new Vector3(0f, 0f, 0f))
 						{
 							// The click sound is muted around CloseAllPopup so the move back to
-							// the recipe popup plays no click.
+							// the recipe popup plays no click, then set back as the option has it.
 							GameData.Instance._soundMN._click.enabled = false;
 							_uiMN.CloseAllPopup();
-							GameData.Instance._soundMN._click.enabled = true;
+							GameData.Instance._soundMN._click.enabled = GameData.Instance._playerData._soundOnOff;
 							_uiMN.OpenRecipePopup();
 						}
 						if (_uiMN._tweenPos[10].gameObject.transform.localPosition == new Vector3(0f, 0f, 0f))

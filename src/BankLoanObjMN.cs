@@ -30,7 +30,7 @@ public class BankLoanObjMN : MonoBehaviour
 		// The unit text splits on the same type <= 2 boundary that BankMN uses to choose simple or
 		// compound interest.
 		string strUnit = (type <= 2) ? Localization.Get("UI_TITLE_98") : Localization.Get("UI_TITLE_99");
-		_interestExplainLabel.text = Localization.Get("UI_TITLE_100") + strUnit + _bankMN._interest[type] + "%";
+		_interestExplainLabel.text = Localization.Get("UI_TITLE_100") + strUnit + _bankMN._interest[type] * 100 + "%";
 
 		_needCreaditPointLabel.text = _bankMN._needCreaditPoint[type].ToString();
 		_loanGoldLabel.text = _bankMN._loanGold[type].ToString();

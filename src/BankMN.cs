@@ -481,7 +481,7 @@ public class BankMN : MonoBehaviour
 
 				GameData.Instance._gm.GoldGet((int)_loanGold[type]);
 
-				string msg = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("LOAN_CHK"), Localization.Get (_loanTitle[type]));
+				string msg = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("LOAN_CONFIRM"), Localization.Get (_loanTitle[type]));
 				_uiMN.NoticePopupOpen (0, msg, null, "CloseAllNoticePopup", 0);
 
 				tempList = IsolationValue(_pd.interestCount);

@@ -13,7 +13,7 @@ public class CollectionMN : MonoBehaviour {
     public string fileName;
     /// <summary>
     /// Sum of every fish's getRate, rounded to two decimals after loading; the draw picks a number
-    /// in [0, totalGetRate). It is only added to, so a second load doubles it.
+    /// in [0, totalGetRate). Each load sums it afresh.
     /// </summary>
     public float totalGetRate;
     private JsonData _jsonList;
@@ -80,6 +80,7 @@ public class CollectionMN : MonoBehaviour {
         _jsonList = JsonMapper.ToObject(jsonString);
         // JsonData를 이용하여 Json 파싱
         _fishIndexList.Clear();
+        totalGetRate = 0;
         for (int i = 0; i < _jsonList.Count; i++) {
             GameData.Instance._fishLoadhData.index = System.Convert.ToInt32(_jsonList[i]["index"].ToString());
             GameData.Instance._fishLoadhData.name = (string)_jsonList[i]["name"];

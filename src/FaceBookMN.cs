@@ -148,9 +148,6 @@ public class FaceBookMN : MonoBehaviour
 		}
 		else
 		{
-			// Clears the pending action before a manual login. Callers that queue an action set
-			// loginNextEvent after this runs, never before.
-			loginNextEvent = 0;
 			List<string> _list = new List<string>();
 			_list.Add("publish_actions");
 
@@ -218,6 +215,9 @@ public class FaceBookMN : MonoBehaviour
 
 	public void FaceBookLogin()
 	{
+		// A manual login clears the pending action; callers that queue one set loginNextEvent
+		// before they call LoginWithPublishPermission.
+		loginNextEvent = 0;
 		LoginWithPublishPermission();
 		// The share mode is set after the login request is sent. It still applies before any
 		// dialog opens, because the login is asynchronous.

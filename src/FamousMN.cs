@@ -249,6 +249,7 @@ public class FamousMN : MonoBehaviour {
                 if (taste != 0 && GameData.Instance._playerData.playerFameLevel != i)
                 {
                     GameData.Instance._famouesMN.facebookUpload = false;
+                    famousLevelTempLast = GameData.Instance._playerData.playerFameLevel;
                     famousLevelTemp = i;
                     ChangeFamousLevel(GameData.Instance._playerData.playerFameLevel, famousLevelTemp);
                 }

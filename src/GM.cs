@@ -398,6 +398,9 @@ public partial class GM : MonoBehaviour
                     }
 
                     _uiMN._labelList[60].text = Localization.Get("LOADING_PROGRESS_4");
+                    // 최초 로딩이 끝나면 로딩 화면을 시작 버튼 대기 상태로 넘김
+                    if (GameData.Instance._isChkDataLoad == false)
+                        GameData.Instance._gameLoadingState = 1;
 
 
                 }

@@ -797,7 +797,7 @@ public class GameData
     public void LoadProcess()
     {
         Debug.Log("일반 게임 데이터 로드..");
-        double _lastTime = 0;
+        long _lastTime = 0;
         int _latestData = 0;
         BinaryFormatter bf = new BinaryFormatter();
         FileStream f1 = null;
@@ -822,9 +822,11 @@ public class GameData
                     if (data != null)
                     {
                         _fileDataExist = true;
-                        if (data._totalPlayTime >= _lastTime)
+                        // 저장 시각이 가장 늦은 슬롯: the total play time only grows on GM's save timer,
+                        // so saves between two ticks tie on it.
+                        if (data._lastPlayTime >= _lastTime)
                         {
-                            _lastTime = data._totalPlayTime;
+                            _lastTime = data._lastPlayTime;
                             _latestData = dataNum;
                         }
                     }

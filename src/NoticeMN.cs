@@ -46,7 +46,7 @@ public class NoticeMN : MonoBehaviour
             // run the same steps.
             if (GameData.Instance._inappPurchaseMN._day7Chk == false)
             {
-                if (GameData.Instance._playerData._seasonItemE_Popup == true || GameData.Instance._playerData._seasonItemA_White == true)
+                if (GameData.Instance._playerData._seasonItemE_Popup == true || GameData.Instance._playerData._seasonItemA_White == true || GameData.Instance._bankMN._seasonItemEnable == false)
                 {
                     // The salary hint is shown once only, to players below fame level 5, and the
                     // flag is saved straight away so it does not appear again.
@@ -84,7 +84,7 @@ public class NoticeMN : MonoBehaviour
             }
             else
             {
-                if (GameData.Instance._playerData._seasonItemB_Popup == true || GameData.Instance._playerData._seasonItemB_Taiwan == true)
+                if (GameData.Instance._playerData._seasonItemB_Popup == true || GameData.Instance._playerData._seasonItemB_Taiwan == true || GameData.Instance._bankMN._seasonItemEnable == false)
                 {
                     if (GameData.Instance._playerData.staffSalaryFirstInfo == false)
                     {

@@ -84,8 +84,8 @@ public class PurchaseObj : MonoBehaviour
         if (GameData.Instance._playerData.gold >= _cost)
         {
             // The collection entries are copied out, changed and written back, so the list slot
-            // must be reassigned for the change to stick.
-            GameData.Instance._collectionData = GameData.Instance._playerData._collectionDataList[_type];
+            // must be reassigned for the change to stick; a type never bought starts empty.
+            GameData.Instance._playerData._collectionDataList.TryGetValue(_type, out GameData.Instance._collectionData);
             GameData.Instance._collectionData.type = _type;
             GameData.Instance._collectionData.count += _addCount;
             GameData.Instance._playerData._collectionDataList[_type] = GameData.Instance._collectionData;

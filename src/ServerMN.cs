@@ -1344,6 +1344,9 @@ public class ServerMN : MonoBehaviour
                     }
                 }
 
+                if (loading) GameData.Instance._playerData.firstEnterSocialBtn = true;
+                FirstReward();
+
                 if (_rewardObjList.Count > 0)
                 {
                     _rewardCountLabel.text = _rewardObjList.Count.ToString();
@@ -1483,8 +1486,6 @@ public class ServerMN : MonoBehaviour
     public void GetRewardLocalDone()
     {
         GameData.Instance._playerData.firstMessageReward = 2;
-
-        GameData.Instance._gm.DiaGet(10);
 
         _rewardObjList.Remove(GameData.Instance._rewardObj.gameObject);
         Destroy(GameData.Instance._rewardObj.gameObject);

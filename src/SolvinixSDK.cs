@@ -131,8 +131,10 @@ public class SolvinixSDK : MonoBehaviour {
     }
 
     // Use this for initialization
-    void Start () {
+    IEnumerator Start () {
         UTCTimer();
+        yield return StartCoroutine(LoadIndex());
+        FirstAdsPopup();
     }
 
     public void UTCTimer()

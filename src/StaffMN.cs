@@ -581,8 +581,7 @@ public class StaffMN : MonoBehaviour
         managerObj.crush = _staffSaveData.crush;
         managerObj.sense = _staffSaveData.sense;
         managerObj.fatigue = _staffSaveData.fatigue;
-        // The saved currentOrder field is reused to seed the manager's crush timer.
-        managerObj.crushIncreaseTimer = _staffSaveData.currentOrder;
+        managerObj.crushIncreaseTimer = _staffSaveData.currentCrushChkTimer;
         managerObj.workingType = 2;
         managerObj.autoGrilledChk = GameData.Instance._playerData._nowAutoGrilled;
         //해당부분에서 매니저에 대한 버프 value값을 계산해준다.

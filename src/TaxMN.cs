@@ -61,6 +61,8 @@ public class TaxMN : MonoBehaviour {
         if (GameData.Instance._gameLoadingState != 4)
             return;
 
+        _currentSpendTime += Time.deltaTime;
+
         if (_isCanCharggedTax)
         {
             // The week closes only once the elapsed time passes _monthToMinute (180 after
@@ -546,6 +548,12 @@ public class TaxMN : MonoBehaviour {
             case 2:
                 GameData.Instance._playerData.microDust += floatValue;
 
+                // Clamp microDust so that negative decreases never show below 0.
+                if (GameData.Instance._playerData.microDust < 0)
+                {
+                    GameData.Instance._playerData.microDust = 0;
+                }
+
                 GameData.Instance._uiMN._labelList[25].text = string.Format("{0:n0}", _microDustDecreaseValue);
                 GameData.Instance._microdustMN.ApplyMicrodustState();
                 break;
@@ -593,12 +601,6 @@ public class TaxMN : MonoBehaviour {
                 GameData.Instance._taxData.humanSalary = intValue;
                 _humanSalaryCost = intValue;
                 break;
-        }
-
-        // Clamp microDust so that negative decreases from case 2 never show below 0.
-        if (GameData.Instance._playerData.microDust < 0)
-        {
-            GameData.Instance._playerData.microDust = 0;
         }
 
         GameData.Instance._uiMN._labelList[6].text = GameData.Instance._playerData.microDust.ToString("N1");

@@ -11,6 +11,7 @@ public class UIMN : MonoBehaviour
     public List<TweenAlpha> _uiTweenAlpha = new List<TweenAlpha>();
     public List<TweenAlpha> _bgTweenAlpha = new List<TweenAlpha>();
     public List<TweenPosition> _tweenPos = new List<TweenPosition>();
+    public List<GameObject> _popupBtn = new List<GameObject>();     // 메뉴 버튼, _tweenPos 순서
     public BoxCollider _entireCollider;
 
     //공지 팝업
@@ -42,6 +43,10 @@ public class UIMN : MonoBehaviour
     public Transform _bannerSpace;
     public List<GameObject> _socialShareTab = new List<GameObject>();
     public UILabel _ovenParameterLabel;
+
+    //직원 대화
+    public GameObject _mentAnswerGroup;
+    public UIButtonMessage _mentEventBtn;
 
     //결과 팝업
     public UILabel _resultTitle;
@@ -120,10 +125,13 @@ public class UIMN : MonoBehaviour
         Debug.Log("Notice: " + text);
     }
 
+    /// <summary>Closes the notice; a notice that paused the game (time scale 0) lets it run on, but in the tutorial.</summary>
     public void CloseAllNoticePopup()
     {
         _noticePopupGroup.SetActive(false);
         _noticePopupState = false;
+        if (!GameData.Instance._isNowTutorial)
+            Time.timeScale = 1f;
     }
 
     public void ToastPopup(string text)
@@ -153,6 +161,14 @@ public class UIMN : MonoBehaviour
         tp.enabled = false;
         tp.transform.localPosition = tp.from;
         tp.gameObject.SetActive(false);
+    }
+
+    /// <summary>메뉴 버튼: opens the panel that the pressed button stands for in _popupBtn.</summary>
+    public void OpenPopupBtn(GameObject btn)
+    {
+        int order = _popupBtn.IndexOf(btn);
+        if (order >= 0)
+            OpenPopup(order);
     }
 
     public void CloseAllPopup()
@@ -241,7 +257,7 @@ public class UIMN : MonoBehaviour
 
     public void OpenEmptySpacePopup()
     {
-        OpenPopup(7);
+        OpenPopup(0);
         GameData.Instance._backKeyMN.Normal();
     }
 
@@ -260,6 +276,8 @@ public class UIMN : MonoBehaviour
     public void OpenBankurupcyInfoPopup()
     {
         CloseAllPopup();
+        GameData.Instance._staffMN.InitReopenStaffSlotInfo();
+        GameData.Instance._staffMN.InitReOpenStaffSlot();
         OpenPopup(14);
         GameData.Instance._backKeyMN.Bankurupcy();
     }
@@ -298,12 +316,13 @@ public class UIMN : MonoBehaviour
         _labelList[29].text = t._totalIncome + "";
         _labelList[30].text = (t._purchaseFishCount + t._purchaseOven) + "";
         _labelList[31].text = (t._totalIncome - (t._purchaseFishCount + t._purchaseOven)) + "";
-        OpenPopup(21);
+        OpenPopup(13);
     }
 
     public void OpenReopenStaffList()
     {
         OpenPopup(22);
+        GameData.Instance._staffMN.ShowReopenStaffGetList(true);
         GameData.Instance._backKeyMN.Bankurupcy_Staff();
     }
 
@@ -395,6 +414,12 @@ public class UIMN : MonoBehaviour
     {
         GameData.StaffMentData m = GameData.Instance._staffMentDataDic[index];
         _resultContents.text = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get(m.mentCode), m.num1.ToString(), m.num2.ToString());
+        // 질문은 예/아니오, 이벤트는 확인 버튼이 GM의 이벤트를 부름 (1 미세먼지, 2 골드)
+        bool question = m.type == 0;
+        _mentAnswerGroup.SetActive(question);
+        _mentEventBtn.gameObject.SetActive(!question);
+        _mentEventBtn.functionName = m.eventType == 1 ? "MicrodustDecreaseMentEvent" : m.eventType == 2 ? "GetGoldMentEvent" : "CloseAllPopup";
+        _mentEventBtn.target = m.eventType == 0 ? gameObject : GameData.Instance._gm.gameObject;
         OpenPopup(27);
     }
 

@@ -71,6 +71,22 @@ public abstract class GameTest : IDisposable
         return shown;
     }
 
+    /// <summary>
+    /// From a first launch to a normal running shop, as a new player does it: skip the intro, start,
+    /// name the shop, page through the short tutorial, end it (the shop reloads), close the notices.
+    /// </summary>
+    protected void StartShop(string shopName = null)
+    {
+        Run("wait 2.5", "tap IntroAllSkipBtn", "wait 6", "tap StartBtn", "wait 3",
+            "type NameInput " + (shopName ?? ("S" + Guid.NewGuid().ToString("N").Substring(0, 6))), "tap NameOkBtn", "wait 2");
+        for (int i = 0; i < 21; i++) Run("tap TutorialSimpleNextBtn", "wait 0.4");
+        Run("tap TutorialEndBtn", "tap NoticeYes", "wait 5");
+        while (GameData.Instance._noticeIndex.Count > 0) Run("tap NoticeMN ReadChk");
+        Run("tap NoticeOk", "wait 1");
+        Assert.Equal(4, GameData.Instance._gameLoadingState);
+        Assert.False(GameData.Instance._isNowTutorial);
+    }
+
     protected static T Mn<T>() where T : Component { return (T)Engine.FindComponent(typeof(T)); }
 
     public void Dispose()
