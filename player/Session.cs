@@ -93,10 +93,10 @@ public class Session
             MethodInfo target = null;
             foreach (var c in go.GetComponents<MonoBehaviour>())
             {
+                int given = a.Length > 2 ? 1 : 0;
                 target = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (a.Length > 2 ? 1 : 0))
-                    ?? c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(m => m.Name == method && m.GetParameters().All(p => p.IsOptional));
+                    .Where(m => m.Name == method && m.GetParameters().Length >= given && m.GetParameters().Count(p => !p.IsOptional) <= given)
+                    .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
                 if (target != null) break;
             }
             if (target == null) return a[0] + " has no method " + method;

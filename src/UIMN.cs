@@ -125,7 +125,7 @@ public class UIMN : MonoBehaviour
         Debug.Log("Notice: " + text);
     }
 
-    /// <summary>Closes the notice; a notice that paused the game (time scale 0) lets it run on, but in the tutorial.</summary>
+    /// <summary>Closes the notice; a game paused for it (time scale 0) runs on, but in the tutorial.</summary>
     public void CloseAllNoticePopup()
     {
         _noticePopupGroup.SetActive(false);
@@ -171,6 +171,7 @@ public class UIMN : MonoBehaviour
             OpenPopup(order);
     }
 
+    /// <summary>Closes every panel; as with the notice, a paused game runs on, but in the tutorial.</summary>
     public void CloseAllPopup()
     {
         for (int i = 0; i < _tweenPos.Count; i++)
@@ -178,6 +179,8 @@ public class UIMN : MonoBehaviour
             ClosePopup(i);
         }
         _popupState = false;
+        if (!GameData.Instance._isNowTutorial)
+            Time.timeScale = 1f;
         Debug.Log("Popups closed");
     }
 

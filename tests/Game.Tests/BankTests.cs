@@ -6,7 +6,7 @@ using Xunit;
 
 public class BankTests : GameTest
 {
-    public BankTests(ServerFixture server) : base(server) { RewardBasedVideoAd.Reset(); }
+    public BankTests(ServerFixture server) : base(server) { }
 
     static GameData.PlayerData Pd { get { return GameData.Instance._playerData; } }
 
@@ -87,7 +87,6 @@ public class BankTests : GameTest
         Pd._dailyChkTime = DateTime.UtcNow.AddDays(-1).Ticks;
         GameData.Instance.SaveData();
         Game = Restart();
-        RewardBasedVideoAd.Reset();
         Run("wait 6", "tap StartBtn", "wait 3");
         Assert.Equal(10, Pd.dailyFreeAdsCount);
     }

@@ -28,6 +28,7 @@ public sealed class ServerFixture : IDisposable
         while ((line = _server.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
         Environment.SetEnvironmentVariable("no_proxy", "");
+        Environment.SetEnvironmentVariable("GAME_SEED", "7");
     }
 
     public void Dispose()
@@ -60,6 +61,10 @@ public abstract class GameTest : IDisposable
     {
         typeof(GameData).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Engine.Reset();
+        GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
+        GooglePlayGames.PlayGamesPlatform.Reset();
+        Facebook.Unity.FB.Reset();
+        UnityEngine.Purchasing.StandInBilling.PayForTests = false;
         return new Session();
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -105,6 +106,7 @@ public class StaffTests : GameTest
 
         for (int i = 0; i < 130 && worker._mentState != StaffObjMN.MentState.showingHideDely; i++) Game.Wait(1);
         float crush = worker.crush;
+        worker._mentIndex = GameData.Instance._staffMentDataDic.Values.First(m => m.type == 0).index;
         Run("tap Oven0.StaffMent");
         bool yes = GameData.Instance._staffMentDataDic[worker._mentIndex].answer == 1;
         Run(yes ? "tap StaffMentYesBtn" : "tap StaffMentNoBtn", "tap StaffMentCloseBtn");

@@ -1,0 +1,36 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests : GameTest
+{
+    public SaveTests(ServerFixture server) : base(server) { }
+
+    void Relaunch()
+    {
+        Game = Restart();
+        Run("wait 8", "tap StartBtn", "wait 3");
+        Assert.False(GameData.Instance._isNowTutorial);
+    }
+
+    [Fact]
+    public void TheNewestSaveWinsAfterTheSlotsWrapAround()
+    {
+        StartShop();
+        for (int i = 0; i < 13; i++) GameData.Instance._gm.GoldGet(1);
+        long gold = GameData.Instance._playerData.gold;
+        Relaunch();
+        Assert.Equal(gold, GameData.Instance._playerData.gold);
+    }
+
+    [Fact]
+    public void ThePlayerPrefsCopyIsUsedWhenTheSaveFilesAreGone()
+    {
+        StartShop();
+        long gold = GameData.Instance._playerData.gold;
+        for (int i = 0; i < 25; i++) GameData.Instance._gm.GoldGet(1);
+        foreach (string f in Directory.GetFiles(DataDir, "SaveFile?*.dat")) File.Delete(f);
+        Relaunch();
+        Assert.InRange(GameData.Instance._playerData.gold, gold + 1, gold + 25);
+    }
+}

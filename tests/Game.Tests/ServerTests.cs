@@ -1,0 +1,129 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Text.Json;
+using UnityEngine;
+using Xunit;
+
+public class ServerTests : GameTest
+{
+    public ServerTests(ServerFixture server) : base(server) { }
+
+    static GameData.PlayerData Pd { get { return GameData.Instance._playerData; } }
+
+    static string Text(string name) { return Engine.Find(name).GetComponent<UILabel>().text; }
+
+    static string Notice { get { return GameData.Instance._uiMN._noticeText.text; } }
+
+    /// <summary>A request to the game server as another device makes it (a form POST when fields are given).</summary>
+    static JsonElement Server(string path, string fields = null)
+    {
+        string url = GameData.Instance._serverMN._url + "/" + path;
+        var w = fields == null ? new WWW(url) : new WWW(url, Encoding.UTF8.GetBytes(fields));
+        return JsonDocument.Parse(w.text).RootElement;
+    }
+
+    [Fact]
+    public void NoticesShowOnceThenTheGameRunsOn()
+    {
+        StartShop();
+        Assert.Contains(1, Pd._noticeSaveDataList);
+        Assert.False(Engine.Find("ServerNotice").activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(BackKeyMN.BackKeyState.normal, Mn<BackKeyMN>()._backKeyState);
+
+        Game = Restart();
+        Run("wait 6", "tap StartBtn", "wait 3");
+        Assert.Empty(GameData.Instance._noticeIndex);
+        Assert.False(Engine.Find("ServerNotice").activeSelf);
+    }
+
+    [Fact]
+    public void CouponsAreRefusedOrConfirmedAndPaidOnce()
+    {
+        StartShop();
+        Run("tap OptionBtn", "type CouponInput abc", "tap OptionCouponBtn");
+        Assert.Equal("This coupon code is not valid.", Notice);
+        long gold = Pd.gold;
+        Run("tap NoticeOk", "type CouponInput WELCOMEGOLD", "tap OptionCouponBtn", "wait 0.2");
+        Assert.Equal("Coupon: 10000 Gold. Receive it now?", Notice);
+        Run("tap NoticeYes", "tap NoticeOk");
+        Assert.Equal(gold + 10000, Pd.gold);
+        Run("type CouponInput WELCOMEGOLD", "tap OptionCouponBtn", "wait 0.2");
+        Assert.Equal("This coupon was already used.", Notice);
+        Assert.Equal(gold + 10000, Pd.gold);
+    }
+
+    [Fact]
+    public void TheRankingShowsTheTopWithMyRankAndKeepsItUntilItsRefresh()
+    {
+        StartShop("Ranked");
+        Run("tap OptionBtn", "tap OptionRankBtn", "wait 2");
+        var server = Mn<ServerMN>();
+        Assert.True(Engine.Find("RankPopup").activeSelf);
+        RankObj mine = server._rankList.Select(r => r.GetComponent<RankObj>()).Single(r => r.nickname == "Ranked");
+        Assert.Equal("My rank: " + mine.Rank, Text("RankMine"));
+        GameObject first = server._rankList[0];
+
+        Run("tap PopupCloseBtn", "tap OptionBtn", "tap OptionRankBtn", "wait 2");
+        Assert.True(Engine.Find("RankPopup").activeSelf);
+        Assert.Same(first, server._rankList[0]);
+    }
+
+    [Fact]
+    public void MailboxRewardsArePaidOnceAndReferralCodesWork()
+    {
+        StartShop();
+        string uuid = Guid.NewGuid().ToString("N");
+        Server("users/add/" + uuid, "nickname=F" + uuid.Substring(0, 6));
+        JsonElement friend = Server("device/check/" + uuid);
+        string friendNo = friend.GetProperty("userNo").GetString();
+
+        Run("tap MailboxBtn", "wait 1", "tap MailRow(Clone)", "tap NoticeYes", "tap NoticeOk", "wait 0.5");
+        Assert.Equal(10, Pd.diamond);
+        Assert.Empty(Mn<ServerMN>()._rewardObjList);
+
+        Run("type MailFriendCode " + GameData.Instance._userNum, "tap MailFriendCodeBtn", "wait 0.5");
+        Assert.Equal("Enter another player's referral code.", Notice);
+        Run("tap NoticeOk", "type MailFriendCode " + friendNo, "tap MailFriendCodeBtn", "wait 0.5");
+        Assert.Equal(20, Pd.diamond);
+
+        Server("users/presenter/" + friend.GetProperty("index").GetInt32() + "/" + friendNo, "presenter=" + GameData.Instance._userNum);
+        Run("tap NoticeOk", "wait 61", "tap MailRow(Clone)", "tap NoticeYes", "tap NoticeOk", "wait 0.5");
+        Assert.Equal(30, Pd.diamond);
+        JsonElement list = Server("reward/list/" + GameData.Instance._index + "/" + GameData.Instance._userNum);
+        Assert.True(list[0].GetProperty("getFlag").GetBoolean());
+    }
+
+    [Fact]
+    public void AnOldVersionIsSentToTheStoreAndABlacklistedDeviceIsStopped()
+    {
+        Run("wait 2.5", "tap IntroAllSkipBtn");
+        while (Mn<ServerMN>() == null) Run("wait 0.1");
+        Mn<ServerMN>()._gameVersion_And = "1.0.0";   // an older build than the server's 1.0.1
+        Run("wait 6");
+        Assert.Equal(990, GameData.Instance._serverLoadState);
+        Run("tap NoticeOk");
+        Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details", Log.ToString());
+
+        Server("gm/blacklist/add", "inlineRadioOptions=uuid&inputWord=" + Mn<ServerMN>()._uuid);
+        Game = Restart();
+        Run("wait 2.5", "tap IntroAllSkipBtn", "wait 6", "tap StartBtn", "wait 3");
+        Assert.Equal(999, GameData.Instance._serverLoadState);
+        Assert.Equal("This account cannot play.", Notice);
+        Assert.False(Engine.Find("StartBtn").activeSelf);
+        Assert.True(Mn<LoadingMN>().enabled);   // StartGame never ran
+    }
+
+    [Fact]
+    public void ThePromotionServerLoadsButNoPromotionNamesAnotherGame()
+    {
+        Run("wait 2.5", "tap IntroAllSkipBtn", "wait 3");
+        var sdk = Mn<SolvinixSDK>();
+        Assert.True(sdk.serverLoadTimer > 0);
+        Assert.Equal(2, sdk._ssSdkIndex.Count);
+        Assert.Equal(0, PlayerPrefs.GetInt("TutoChk"));
+        Assert.Empty(sdk.existPackageName);
+        Assert.False(sdk._adsObj.activeSelf);
+    }
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+using Xunit;
+
+public class SettingsTests : GameTest
+{
+    public SettingsTests(ServerFixture server) : base(server) { }
+
+    [Fact]
+    public void TheChosenLanguageChangesTheLabelsAndIsKept()
+    {
+        System.Environment.SetEnvironmentVariable("GAME_LANGUAGE", "Japanese");
+        Game = Restart();
+        Run("wait 1");
+        System.Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+        StartShop();
+        Assert.Equal("Japanese", Localization.language);
+        string english = Mn<UIMN>()._labelList[22].text;
+        Run("tap OptionBtn", "tap LanguageBtn", "tap KoreanBtn");
+        Assert.Equal("Korean", Localization.language);
+        Assert.NotEqual(english, Mn<UIMN>()._labelList[22].text);
+        Assert.Equal(Localization.Get(GameData.Instance._fameDataDic[0].fameTitleCode), Mn<UIMN>()._labelList[22].text);
+
+        Game = Restart();
+        Run("wait 2.5");
+        Assert.Equal("Korean", Localization.language);
+    }
+
+    [Fact]
+    public void SoundOffIsKeptAndTheBackKeyLeavesClicksOff()
+    {
+        StartShop();
+        Run("tap OptionBtn", "tap SoundBtn", "tap BgmBtn");
+        var sound = Mn<SoundMN>();
+        Assert.False(sound._click.enabled);
+        Assert.False(sound._bgm.enabled);
+        Assert.True(Engine.Find("SoundOff").activeSelf);
+
+        Game = Restart();
+        Run("wait 8", "tap StartBtn", "wait 3");
+        sound = Mn<SoundMN>();
+        Assert.False(sound._click.enabled);
+        Assert.False(sound._bgm.enabled);
+
+        Run("tap Oven0.Info", "tap StaffBtn", "wait 1", "back");
+        Assert.True(Engine.Find("RecipePopup").activeSelf);
+        Assert.False(sound._click.enabled);
+    }
+
+    [Fact]
+    public void TheBackKeyClosesThenAsksAndQuitsAfterTheEndAd()
+    {
+        StartShop();
+        Run("tap StoreBtn", "back");
+        Assert.False(Mn<UIMN>()._popupState);
+        Run("back");
+        Assert.True(Mn<UIMN>()._noticePopupState);
+        Run("tap NoticeNo");
+        Assert.False(Engine.QuitRequested);
+        Run("back", "tap NoticeYes", "wait 1");
+        Assert.True(Engine.QuitRequested);
+        Assert.Contains("Game FIn", Log.ToString());
+    }
+}

@@ -1,0 +1,103 @@
+using System.IO;
+using Facebook.Unity;
+using Facebook.Unity.Example;
+using GoogleMobileAds.Api;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+public class SocialTests : GameTest
+{
+    public SocialTests(ServerFixture server) : base(server) { }
+
+    static GameData.PlayerData Pd { get { return GameData.Instance._playerData; } }
+
+    static string Text(string name) { return Engine.Find(name).GetComponent<UILabel>().text; }
+
+    /// <summary>Signs in to Google Play Games from the leaderboard button, as a player does.</summary>
+    void SignIn()
+    {
+        Run("tap OptionBtn", "tap OptionLeaderboardBtn", "tap NoticeYes", "tap NoticeOk", "tap PopupCloseBtn");
+        Assert.True(Social.localUser.authenticated);
+    }
+
+    [Fact]
+    public void AReachedAchievementIsToastedPaidOnceAndReported()
+    {
+        StartShop();
+        SignIn();
+        Assert.Contains("PlayGamesPlatform: leaderboard screen shown", Log.ToString());
+        Run("tap GM CheatGold", "tap GM CheatGold", "tap GM CheatGold");
+        Assert.Equal(Pd.maxGold, PlayGamesPlatform.ReportedScores[PlayGamesPlatform.ReportedScores.Count - 1].Value);
+        for (int i = 0; i < 22; i++) { Run("wait 0.5"); Log.AppendLine("STATE " + i + " " + Pd._cloudSaveUse + " " + Time.timeScale); }
+        Assert.Contains("Toast: Rich Owner 1 achieved!", Log.ToString());
+        Assert.True(Engine.Find("AchievementNew").activeSelf);
+
+        Run("tap AchievementBtn", "tap Achieve4.Claim", "tap NoticeOk");
+        Assert.Equal(1, Pd.diamond);
+        Assert.Equal(100.0, PlayGamesPlatform.Achievements["YOUR_ACHIEVEMENT_ID__5"]);
+        Assert.Equal("Rich Owner 2", Text("Achieve4.Title"));
+        Run("tap Achieve4 GetReward", "tap NoticeOk");
+        Assert.Equal(1, Pd.diamond);
+    }
+
+    [Fact]
+    public void ACloudSaveIsWrittenAndLoadedOnAnotherDevice()
+    {
+        StartShop();
+        Run("tap OptionBtn", "tap OptionCloudSaveBtn", "tap NoticeYes", "tap NoticeOk", "tap NoticeYes");
+        Assert.True(Pd._cloudSaveUse);
+        long gold = Pd.gold + 777;
+        Pd.gold = gold;
+        Pd._totalPlayTime = 99;
+        GameData.Instance.SaveData();
+        Run("wait 0.2");
+        string cloud = Path.Combine(DataDir, "SavedGames");
+        Assert.Contains("PlayGamesPlatform: saved game", Log.ToString());
+
+        string other = DataDir + "-other";
+        Directory.Move(cloud, other);
+        Directory.Delete(DataDir, true);
+        Directory.CreateDirectory(DataDir);
+        Directory.Move(other, cloud);
+        Game = Restart();
+        StartShop();
+        Run("tap OptionBtn", "tap OptionCloudLoadBtn", "tap NoticeYes", "tap NoticeYes", "tap NoticeOk", "wait 0.2");
+        Assert.Contains("Gold: " + gold, Mn<UIMN>()._noticeText.text);
+        Run("tap NoticeYes", "wait 1.5", "tap NoticeOk");
+        Assert.True(Engine.QuitRequested);
+
+        Game = Restart();
+        Run("wait 6", "tap StartBtn", "wait 3");
+        Assert.Equal(gold, Pd.gold);
+    }
+
+    [Fact]
+    public void FacebookActionsAskedBeforeLoginRunAfterItAndALikePaysOnce()
+    {
+        StartShop();
+        Assert.NotEmpty(Mn<FaceBookMN>()._byteTemp);
+        Run("tap MailboxBtn", "tap FacebookShotBtn", "wait 1.5");
+        Assert.True(FB.IsLoggedIn);
+        Assert.Equal("Logged in", Text("FacebookState"));
+        Assert.True(Engine.Find("FacebookShotResult").activeSelf);
+        Assert.True(File.Exists(Path.Combine(DataDir, "ScreenShot.png")));
+        Run("type FacebookInput My shop", "tap FacebookUploadBtn", "wait 0.2");
+        Assert.Contains("FB.API POST me/photos", Log.ToString());
+        Assert.False(Engine.Find("FacebookShotResult").activeSelf);
+
+        Run("tap FacebookShareBtn", "tap FacebookInviteBtn", "tap NoticeOk");
+        Assert.True(Pd.shareFacebookLink);
+        Assert.Equal("Invited friends: 2", Text("FacebookFriends"));
+        Run("tap FacebookLikeBtn", "tap NoticeOk", "tap NoticeOk", "tap FacebookLikeBtn");
+        Assert.Equal(10, Pd.diamond);
+
+        string token = AccessToken.CurrentAccessToken.TokenString;
+        Run("tap FacebookTokenMenu Click Refresh Access Token");
+        Assert.NotEqual(token, AccessToken.CurrentAccessToken.TokenString);
+        Assert.StartsWith("Success Response", Engine.Find("FacebookTokenMenu").GetComponent<MenuBase>().LastResponse);
+        Run("tap FacebookLoginBtn");
+        Assert.False(FB.IsLoggedIn);
+        Assert.Equal("Log in", Text("FacebookLoginState"));
+    }
+}
