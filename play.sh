@@ -1,11 +1,14 @@
 #!/usr/bin/env bash
 # The start: builds the game, starts the game server stand-in, runs the player on standard input.
 # Settings: GAME_DATA_DIR (saves, default ./.gamedata), GAME_SERVER_PORT (default 8088),
+# GAME_SERVER_STATE (the server's players, default beside the data folder),
 # GAME_LANGUAGE (the device language, default English), GAME_SEED (fixes the random draws).
 set -e
 cd "$(dirname "$0")"
 export GAME_SERVER_PORT="${GAME_SERVER_PORT:-8088}"
 export GAME_DATA_DIR="${GAME_DATA_DIR:-$PWD/.gamedata}"
+# The server stand-in keeps its players beside the data folder, so a later start finds them.
+export GAME_SERVER_STATE="${GAME_SERVER_STATE:-$GAME_DATA_DIR.server.json}"
 dotnet build player/Player.csproj -v q -nologo >/dev/null
 dotnet build stubs/GameServer/GameServer.csproj -v q -nologo >/dev/null
 log="$(mktemp)"

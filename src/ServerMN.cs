@@ -1344,7 +1344,10 @@ public class ServerMN : MonoBehaviour
                     }
                 }
 
-                if (loading) GameData.Instance._playerData.firstEnterSocialBtn = true;
+                if (loading)
+                {
+                    GameData.Instance._playerData.firstEnterSocialBtn = true;
+                }
                 FirstReward();
 
                 if (_rewardObjList.Count > 0)

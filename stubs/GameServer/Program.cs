@@ -1,6 +1,7 @@
 // Stands in for the game's server (ServerMN._url, _globalServerUrl), the promotion server
 // (SolvinixSDK), the dust monitor (ServerMN.GetMicroDust) and image hosts: a console web server
 // on 127.0.0.1 that keeps its state in memory and reads its few fixed values from data.json.
+// With GAME_SERVER_STATE set, the state is also kept in that file, so a later start finds it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +46,36 @@ public static class Program
     static readonly Dictionary<string, int> couponUses = new Dictionary<string, int>();
     static readonly Dictionary<string, string> receipts = new Dictionary<string, string>();   // TransactionID -> pid
     static readonly List<string> logs = new List<string>();
+    static readonly string stateFile = Environment.GetEnvironmentVariable("GAME_SERVER_STATE");
+    static readonly JsonSerializerOptions stateOptions = new JsonSerializerOptions { IncludeFields = true };
+
+    class State
+    {
+        public List<User> Users;
+        public Dictionary<string, int> Devices, CouponUses;
+        public HashSet<string> BlackUuids, BlackIndexes, CouponsUsed;
+        public Dictionary<string, string> Receipts;
+    }
+
+    static void LoadState()
+    {
+        if (string.IsNullOrEmpty(stateFile) || !File.Exists(stateFile)) return;
+        State st = JsonSerializer.Deserialize<State>(File.ReadAllText(stateFile), stateOptions);
+        users.AddRange(st.Users);
+        foreach (var d in st.Devices) devices[d.Key] = d.Value;
+        foreach (var c in st.CouponUses) couponUses[c.Key] = c.Value;
+        foreach (var r in st.Receipts) receipts[r.Key] = r.Value;
+        blackUuids.UnionWith(st.BlackUuids);
+        blackIndexes.UnionWith(st.BlackIndexes);
+        couponsUsed.UnionWith(st.CouponsUsed);
+    }
+
+    static void SaveState()
+    {
+        if (string.IsNullOrEmpty(stateFile)) return;
+        var st = new State { Users = users, Devices = devices, CouponUses = couponUses, Receipts = receipts, BlackUuids = blackUuids, BlackIndexes = blackIndexes, CouponsUsed = couponsUsed };
+        File.WriteAllText(stateFile, JsonSerializer.Serialize(st, stateOptions));
+    }
 
     public static void Main()
     {
@@ -52,6 +83,7 @@ public static class Program
         data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options);
         foreach (JsonNode uuid in data["blacklist"].AsArray())
             blackUuids.Add((string)uuid);
+        LoadState();
 
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
         if (string.IsNullOrEmpty(port)) port = "8088";
@@ -96,6 +128,7 @@ public static class Program
                 answer = Result(404);
             }
             json = JsonSerializer.Serialize(answer);
+            SaveState();
         }
         ctx.Response.ContentType = "application/json; charset=utf-8";
         await ctx.Response.WriteAsync(json);
@@ -215,6 +248,8 @@ public static class Program
             case "monitor/return.php":
                 return data["dust"].AsArray().Select(v => new { value = v });
         }
+        if (p.Length == 2 && p[0] == "v2.7")   // the photo service: v2.7/{photo id}?fields=images
+            return new { id = p[1], images = new[] { new { source = "http://photos.example/" + p[1] + ".png", width = 1, height = 1 } } };
         if (p.Length == 2 && p[0] == "rank")   // rank/{index}
         {
             int rank = Ranked().FindIndex(u => u.Index.ToString() == p[1]) + 1;

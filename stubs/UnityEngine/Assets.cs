@@ -92,11 +92,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute;
-        public float volume = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        /// <summary>There is no sound device here: playing is silent.</summary>
+        public void Play() { }
     }
 
     public class Collider : Component

@@ -80,7 +80,7 @@ namespace UnityEngine
         public Transform GetChild(int index) { return m_Children[index]; }
         public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
         }
@@ -97,13 +97,13 @@ namespace UnityEngine
             set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
         }
 
-        public Vector3 TransformPoint(Vector3 local)
+        internal Vector3 TransformPoint(Vector3 local)
         {
             Vector3 p = rotation * Vector3.Scale(lossyScale, local);
             return position + p;
         }
 
-        public Vector3 InverseTransformPoint(Vector3 world)
+        internal Vector3 InverseTransformPoint(Vector3 world)
         {
             Vector3 p = Quaternion.Inverse(rotation) * (world - position);
             Vector3 s = lossyScale;

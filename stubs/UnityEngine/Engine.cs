@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float FrameStep = 1f / 30f;
         public static Action<string> Output = Console.WriteLine;
         public static bool QuitRequested;
-        public static int LoadedLevel = -1;
 
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -60,7 +59,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static string PathOf(GameObject go)
+        internal static string PathOf(GameObject go)
         {
             string p = go.name;
             for (Transform t = go.transform.m_Parent; t != null; t = t.m_Parent) p = t.gameObject.name + "/" + p;
@@ -75,7 +74,6 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Destroy.Clear();
             s_PendingLevel = -1;
-            LoadedLevel = -1;
             QuitRequested = false;
             Time.Reset();
             Input.Reset();
@@ -91,7 +89,6 @@ namespace UnityEngine
             s_Objects.Clear();
             s_Coroutines.Clear();
             s_Destroy.Clear();
-            LoadedLevel = level;
             var roots = SceneLoader.Load(Path.Combine(RootDir, "Scenes", level + ".json"));
             foreach (var go in roots) Register(go);
             foreach (var go in roots) Activate(go);

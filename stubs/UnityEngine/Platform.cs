@@ -57,18 +57,11 @@ namespace UnityEngine
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
 
         public static int GetInt(string key, int defaultValue = 0)
         {
             JsonElement v;
             return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            JsonElement v;
-            return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -77,8 +70,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         }
 
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Set(key, null); }
-        public static void Save() { }
     }
 
     public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
@@ -150,7 +141,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen

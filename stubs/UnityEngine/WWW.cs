@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient (the proxy from
-// http_proxy). The request completes before the constructor returns, so a coroutine that yields
-// it resumes on the next frame with the answer in hand.
+// http_proxy, which takes the https addresses too). The request completes before the constructor
+// returns, so a coroutine that yields it resumes on the next frame with the answer in hand.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -68,6 +68,9 @@ namespace UnityEngine
         WWW(string url, HttpContent content)
         {
             this.url = url;
+            // With a proxy set, https addresses go to it as plain http too: nothing leaves the machine.
+            if (url.StartsWith("https://") && !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy")))
+                url = "http://" + url.Substring(8);
             try
             {
                 var request = new HttpRequestMessage(content == null ? HttpMethod.Get : HttpMethod.Post, url) { Content = content };

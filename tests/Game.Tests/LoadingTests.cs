@@ -53,4 +53,40 @@ public class LoadingTests : GameTest
         Assert.InRange(GameData.Instance._playerData.gold, gold + 4 * drain, gold + 2 * drain);
         Assert.Contains(drain.ToString("N1"), Mn<UIMN>()._labelList[36].text);
     }
+
+    [Fact]
+    public void AGoldFishFallingOnTheLoadingScreenPaysTenGold()
+    {
+        Run("wait 2.5", "tap IntroAllSkipBtn", "wait 6");
+        var loading = Mn<LoadingMN>();
+        GameObject gold = null;
+        for (int i = 0; i < 200 && gold == null; i++)
+        {
+            Game.Wait(0.5f);
+            gold = loading._fallingFishList.Find(f => f.GetComponent<FallingFish>().type == 1);
+        }
+        long before = GameData.Instance._playerData.gold;
+        int k = System.Linq.Enumerable.ToList(Engine.Objects).FindAll(o => o.name == gold.name).IndexOf(gold);
+        Run("tap " + gold.name + "[" + k + "]");
+        Assert.Equal(before + 10, GameData.Instance._playerData.gold);
+        Assert.DoesNotContain(gold, loading._fallingFishList);
+    }
+
+    [Fact]
+    public void TheKoreanPromotionAtStartPaysOneDiamondOnce()
+    {
+        StartShop();
+        Run("tap OptionBtn", "tap LanguageBtn", "tap KoreanBtn");
+        Game = Restart();
+        Run("wait 8", "tap StartBtn", "wait 3");
+        Assert.True(Engine.Find("BazukaPromo").activeSelf);
+        long dia = GameData.Instance._playerData.diamond;
+        Run("tap BazukaGoBtn");
+        Assert.Equal(dia + 1, GameData.Instance._playerData.diamond);
+        Assert.Contains("Application.OpenURL: " + Mn<GM>()._bazukaURL, Log.ToString());
+
+        Game = Restart();
+        Run("wait 8", "tap StartBtn", "wait 3");
+        Assert.False(Engine.Find("BazukaPromo").activeSelf);
+    }
 }

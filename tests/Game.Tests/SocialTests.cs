@@ -84,6 +84,7 @@ public class SocialTests : GameTest
         Assert.True(File.Exists(Path.Combine(DataDir, "ScreenShot.png")));
         Run("type FacebookInput My shop", "tap FacebookUploadBtn", "wait 0.2");
         Assert.Contains("FB.API POST me/photos", Log.ToString());
+        Assert.Contains("Toast: " + Localization.Get("FACEBOOK_PIC_SHARE_END"), Log.ToString());
         Assert.False(Engine.Find("FacebookShotResult").activeSelf);
 
         Run("tap FacebookShareBtn", "tap FacebookInviteBtn", "tap NoticeOk");
