@@ -83,23 +83,6 @@ namespace Facebook.Unity
         public DateTime ExpirationTime { get; private set; }
     }
 
-    /// <summary>Runs an action in the next frame's Update.</summary>
-    class NextFrame : MonoBehaviour
-    {
-        Action m_Action;
-
-        internal static void Run(Action action)
-        {
-            new GameObject("Facebook callback").AddComponent<NextFrame>().m_Action = action;
-        }
-
-        void Update()
-        {
-            Destroy(gameObject);
-            m_Action();
-        }
-    }
-
     public static class FB
     {
         /// <summary>The one local user's id.</summary>
@@ -169,7 +152,7 @@ namespace Facebook.Unity
         {
             CheckInit();
             List<string> asked = permissions == null ? new List<string>() : permissions.ToList();
-            NextFrame.Run(() =>
+            Engine.NextFrame(() =>
             {
                 AccessToken.CurrentAccessToken = new AccessToken(LocalUserId, asked);
                 Debug.Log("FB: logged in as " + LocalUserId);

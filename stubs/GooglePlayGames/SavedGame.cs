@@ -100,7 +100,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
         /// <summary>A game never written opens as valid metadata with no data.</summary>
         void Open(string filename, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            NextFrame.Run(() => OpenNow(filename, callback));
+            Engine.NextFrame(() => OpenNow(filename, callback));
         }
 
         void OpenNow(string filename, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
@@ -144,23 +144,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
             File.WriteAllText(Path.Combine(folder, "metadata.json"), JsonSerializer.Serialize(saved));
             Debug.Log("PlayGamesPlatform: saved game " + game.Filename + " written (" + updatedBinaryData.Length + " bytes)");
             callback(SavedGameRequestStatus.Success, saved);
-        }
-    }
-
-    /// <summary>Runs an action in the next frame's Update.</summary>
-    class NextFrame : MonoBehaviour
-    {
-        Action m_Action;
-
-        internal static void Run(Action action)
-        {
-            new GameObject("GooglePlayGames callback").AddComponent<NextFrame>().m_Action = action;
-        }
-
-        void Update()
-        {
-            Destroy(gameObject);
-            m_Action();
         }
     }
 }

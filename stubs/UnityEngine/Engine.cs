@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> s_Destroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<Action> s_NextFrame = new List<Action>();
         static readonly Dictionary<string, MethodInfo> s_Messages = new Dictionary<string, MethodInfo>();
         static int s_PendingLevel = -1;
         static string s_Root;
@@ -73,6 +74,7 @@ namespace UnityEngine
             s_Objects.Clear();
             s_Coroutines.Clear();
             s_Destroy.Clear();
+            s_NextFrame.Clear();
             s_PendingLevel = -1;
             QuitRequested = false;
             Time.Reset();
@@ -89,6 +91,7 @@ namespace UnityEngine
             s_Objects.Clear();
             s_Coroutines.Clear();
             s_Destroy.Clear();
+            s_NextFrame.Clear();
             var roots = SceneLoader.Load(Path.Combine(RootDir, "Scenes", level + ".json"));
             foreach (var go in roots) Register(go);
             foreach (var go in roots) Activate(go);
@@ -96,11 +99,21 @@ namespace UnityEngine
 
         internal static void RequestLevel(int level) { s_PendingLevel = level; }
 
+        /// <summary>Runs an action at the start of the next frame, as an SDK's answer that arrives later.</summary>
+        internal static void NextFrame(Action action) { s_NextFrame.Add(action); }
+
         /// <summary>Runs one frame: Start, Update, coroutines, then the end of frame (destroys, level load).</summary>
         public static void Frame()
         {
             Time.Advance(FrameStep);
             Input.BeginFrame();
+            var later = s_NextFrame.ToArray();
+            s_NextFrame.Clear();
+            foreach (var action in later)
+            {
+                try { action(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             var objects = s_Objects.ToArray();
             foreach (var go in objects)
             {

@@ -8,18 +8,17 @@ public class UITests : GameTest
     [Fact]
     public void ConfirmCallsTheTargetAndCancelDoesNot()
     {
-        Engine.LoadLevel(1);
-        Game.Wait(1);
-        var ui = Mn<UIMN>();
-        long dia = GameData.Instance._playerData.diamond;
+        StartShop();
+        var slot = Engine.Find("Oven2").GetComponent<EmptyOvenMN>();
+        long gold = GameData.Instance._playerData.gold;
 
-        ui.NoticePopupOpen(1, "?", Mn<GM>().gameObject, "CheatDia");
-        Run("tap NoticeNo");
-        Assert.False(ui._noticePopupState);
-        Assert.Equal(dia, GameData.Instance._playerData.diamond);
+        Run("tap Oven2", "tap NoticeNo");
+        Assert.False(Mn<UIMN>()._noticePopupState);
+        Assert.False(slot._purchased);
+        Assert.Equal(gold, GameData.Instance._playerData.gold);
 
-        ui.NoticePopupOpen(1, "?", Mn<GM>().gameObject, "CheatDia");
-        Run("tap NoticeYes");
-        Assert.Equal(dia + 10, GameData.Instance._playerData.diamond);
+        Run("tap Oven2", "tap NoticeYes");
+        Assert.True(slot._purchased);
+        Assert.True(GameData.Instance._playerData.gold < gold);
     }
 }
