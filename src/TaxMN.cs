@@ -527,8 +527,9 @@ public class TaxMN : MonoBehaviour {
     }
 
     /// <summary>
-    /// 장부 저장: writes this week's books into the save data under the week's number. A week whose
-    /// time has run out (Update cleared _isCanCharggedTax) is then closed by NextTaxData.
+    /// 장부 저장: writes this week's books into the save data under the week's number and saves the
+    /// game (GM's save timer comes here). A week whose time has run out (Update cleared
+    /// _isCanCharggedTax) is then closed by NextTaxData.
     /// </summary>
     public void SaveTaxData(bool addORApply = true)
     {
@@ -546,6 +547,7 @@ public class TaxMN : MonoBehaviour {
         t.sellLevel = _sellLevel;
         GameData.Instance._taxData = t;
         GameData.Instance._playerData._taxDataList[t.countMonth * 4 + _countWeek] = t;
+        GameData.Instance.SaveData();
 
         if (!addORApply && !_isCanCharggedTax)
         {

@@ -33,4 +33,16 @@ public class SaveTests : GameTest
         Relaunch();
         Assert.InRange(GameData.Instance._playerData.gold, gold + 1, gold + 25);
     }
+
+    [Fact]
+    public void TheGameSavesOnItsTimer()
+    {
+        StartShop();
+        GameData.Instance._playerData.playerFameLevel = 5;
+        GameData.Instance._taxMN.ApplyTaxData(2, 0, 4500);
+        long gold = GameData.Instance._playerData.gold;
+        Run("wait 12");
+        Relaunch();
+        Assert.InRange(GameData.Instance._playerData.gold, gold - 130, gold - 50);
+    }
 }
