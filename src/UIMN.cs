@@ -56,7 +56,6 @@ public class UIMN : MonoBehaviour
     //단골 손님
     public int specialGuestExplainCount;
     public List<GameObject> _specialGuestExplainPage = new List<GameObject>();
-    public OrderObj _specialGuestTarget;
 
     //미세먼지 측정소
     public UILabel _mdGradeText;
@@ -346,7 +345,6 @@ public class UIMN : MonoBehaviour
     #region 단골 손님
     public void OpenSpecialGuestPopup(OrderObj target, int index, int type)
     {
-        _specialGuestTarget = target;
         _resultTitle.text = Localization.Get("SPECIAL_GUEST_" + index);
         _resultAnim._texture = GameData.Instance._staffMN._characterTexture[type];
         _resultAnim.InitTexture();
