@@ -96,7 +96,7 @@ public class StaffMN : MonoBehaviour
         {
             GameData.Instance._soundMN._click.enabled = false;
             GameData.Instance._uiMN.OpenStaffInfoPopup();
-            GameData.Instance._soundMN._click.enabled = true;
+            GameData.Instance._soundMN._click.enabled = GameData.Instance._playerData._soundOnOff;
             InitStaffInteview();
             string sentenceContents = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_HIRE_NONE"));
             GameData.Instance._uiMN.NoticePopupOpen(1, sentenceContents, gameObject, "ClearInterViewListDone", 0);

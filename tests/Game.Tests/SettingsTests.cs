@@ -60,4 +60,28 @@ public class SettingsTests : GameTest
         Assert.True(Engine.QuitRequested);
         Assert.Contains("Game FIn", Log.ToString());
     }
+
+    [Fact]
+    public void TheBackKeyFollowsTheScreenItIsOn()
+    {
+        StartShop();
+        var back = Mn<BackKeyMN>();
+        Run("tap Oven0.Info", "wait 0.5");
+        Assert.Equal(BackKeyMN.BackKeyState.oven_Staff_Manager, back._backKeyState);
+        Run("back");
+        Assert.False(Engine.Find("RecipePopup").activeSelf);
+        Assert.Equal(BackKeyMN.BackKeyState.normal, back._backKeyState);
+
+        Run("tap MicrodustBtn", "tap DustMonitorBtn");
+        Assert.Equal(BackKeyMN.BackKeyState.microdustRegion, back._backKeyState);
+        Run("back");
+        Assert.False(Engine.Find("MDLocalPopup").activeSelf);
+
+        Run("tap OptionBtn", "tap TutorialStartBtn", "tap NoticeYes", "wait 3", "back");
+        Assert.Equal(BackKeyMN.BackKeyState.tutorial, back._backKeyState);
+        Assert.Equal(Localization.Get("TUTO_END_CHK"), Mn<UIMN>()._noticeText.text);
+        Run("back");
+        Assert.False(Mn<UIMN>()._noticePopupState);
+        Assert.True(GameData.Instance._isNowTutorial);
+    }
 }
