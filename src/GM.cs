@@ -398,9 +398,12 @@ public partial class GM : MonoBehaviour
                     }
 
                     _uiMN._labelList[60].text = Localization.Get("LOADING_PROGRESS_4");
-                    // 최초 로딩이 끝나면 로딩 화면을 시작 버튼 대기 상태로 넘김
+                    // 최초 로딩이 끝나면 굽는 생선 대신 시작 버튼을 보이고 로딩 화면을 넘김
                     if (GameData.Instance._isChkDataLoad == false)
+                    {
+                        GameData.Instance._loadingMN.HideGrilledFish();
                         GameData.Instance._gameLoadingState = 1;
+                    }
 
 
                 }

@@ -822,8 +822,8 @@ public class GameData
                     if (data != null)
                     {
                         _fileDataExist = true;
-                        // 저장 시각이 가장 늦은 슬롯: the total play time only grows on GM's save timer,
-                        // so saves between two ticks tie on it.
+                        // The slot saved last wins. The total play time only grows on GM's save timer,
+                        // so saves between two of its ticks would tie on it.
                         if (data._lastPlayTime >= _lastTime)
                         {
                             _lastTime = data._lastPlayTime;

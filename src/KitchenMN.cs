@@ -89,7 +89,7 @@ public class KitchenMN : MonoBehaviour
 
 	/// <summary>
 	/// Clears every oven and the grilled-fish stack. With direction false, each oven that is not an
-	/// air cleaner and not paused pays the fame-level sell price. For example, 3 such ovens at 50
+	/// air cleaner and not idle pays the fame-level sell price. For example, 3 such ovens at 50
 	/// give 150 gold.
 	/// </summary>
 	public void AllOvenEmpty(bool direction = true)

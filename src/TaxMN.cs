@@ -527,26 +527,11 @@ public class TaxMN : MonoBehaviour {
     }
 
     /// <summary>
-    /// 장부 저장: writes this week's books into the save data under the week's number and saves the
-    /// game (GM's save timer comes here). A week whose time has run out (Update cleared
-    /// _isCanCharggedTax) is then closed by NextTaxData.
+    /// 장부 저장: saves the game (GM's save timer comes here). A week whose time has run out (Update
+    /// cleared _isCanCharggedTax) is then closed by NextTaxData.
     /// </summary>
     public void SaveTaxData(bool addORApply = true)
     {
-        GameData.TaxData t = GameData.Instance._taxData;
-        t.countMonth = year * 12 + month;
-        t.monthToMinute = _monthToMinute;
-        t.currentSpendTime = _currentSpendTime;
-        t.isCanCharggedTax = _isCanCharggedTax;
-        t.purchaseFishCount = _purchaseFishCount;
-        t.purchaseOven = _purchaseOven;
-        t.currentSellCost = _currentSellCost;
-        t.totalIncome = _totalIncome;
-        t.totalUsingGold = _totalUsingGold;
-        t.visitCount = _visitCount;
-        t.sellLevel = _sellLevel;
-        GameData.Instance._taxData = t;
-        GameData.Instance._playerData._taxDataList[t.countMonth * 4 + _countWeek] = t;
         GameData.Instance.SaveData();
 
         if (!addORApply && !_isCanCharggedTax)

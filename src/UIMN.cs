@@ -202,10 +202,11 @@ public class UIMN : MonoBehaviour
         OpenPopup(3);
     }
 
-    /// <summary>오븐에서 직원 선택으로 갈때</summary>
+    /// <summary>오븐에서 직원 선택으로 갈때: the recipe popup gives way (the back key brings it back)</summary>
     public void OpenStaffPopup_Route0()
     {
         GameData.Instance._staffMN._canPositionStaff = true;
+        CloseAllPopup();
         OpenPopup(3);
         GameData.Instance._staffMN.InitManagerInfo();
     }

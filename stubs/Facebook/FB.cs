@@ -88,11 +88,8 @@ namespace Facebook.Unity
         /// <summary>The one local user's id.</summary>
         public const string LocalUserId = "100000000000001";
 
+        /// <summary>The user's two local friends: an app request with no `to` list goes to them.</summary>
         static readonly string[] s_LocalFriends = { "100000000000002", "100000000000003" };
-
-        /// <summary>The user's friends, two local ones to start with: an app request with no `to` list
-        /// goes to all of them (none: the dialog is closed, cancelled).</summary>
-        public static readonly List<string> Friends = new List<string>(s_LocalFriends);
 
         static bool s_Initialized;
         static long s_LastId = 200000000000000;
@@ -104,13 +101,11 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null && AccessToken.CurrentAccessToken.ExpirationTime > DateTime.UtcNow; }
         }
 
-        /// <summary>Forgets the init and the token, and gives back the starting friends. For tests.</summary>
+        /// <summary>Forgets the init and the token. For tests.</summary>
         public static void Reset()
         {
             s_Initialized = false;
             AccessToken.CurrentAccessToken = null;
-            Friends.Clear();
-            Friends.AddRange(s_LocalFriends);
             Mobile.ShareDialogMode = ShareDialogMode.AUTOMATIC;
         }
 
@@ -201,11 +196,9 @@ namespace Facebook.Unity
             FacebookDelegate<IAppRequestResult> callback = null)
         {
             CheckInit();
-            List<string> recipients = (to ?? Friends).ToList();
+            List<string> recipients = (to ?? s_LocalFriends).ToList();
             Debug.Log("FB.AppRequest \"" + message + "\" to " + recipients.Count + " friend(s)");
-            var values = recipients.Count == 0
-                ? new Dictionary<string, object> { { "cancelled", true } }
-                : new Dictionary<string, object> { { "request", NewId() }, { "to", string.Join(",", recipients) } };
+            var values = new Dictionary<string, object> { { "request", NewId() }, { "to", string.Join(",", recipients) } };
             if (callback != null) callback(new Result(values));
         }
 

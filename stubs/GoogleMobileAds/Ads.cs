@@ -32,7 +32,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
         public double Amount { get; set; }
     }
 
@@ -143,7 +142,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("Ads: rewarded video " + m_AdUnitId + " shown" + (rewarded ? "" : ", closed before its reward"));
             if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
             if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
-            if (rewarded && OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+            if (rewarded && OnAdRewarded != null) OnAdRewarded(this, new Reward { Amount = 1 });
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
     }

@@ -21,10 +21,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public interface ISavedGameMetadata
     {
-        bool IsOpen { get; }
-        string Filename { get; }
-        string Description { get; }
-        TimeSpan TotalTimePlayed { get; }
         DateTime LastModifiedTimestamp { get; }
     }
 
@@ -118,8 +114,9 @@ namespace GooglePlayGames.BasicApi.SavedGame
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
         {
             if (!m_User.authenticated) { completedCallback(SavedGameRequestStatus.AuthenticationError, null); return; }
-            if (!(metadata is SavedGameMetadata) || !metadata.IsOpen) { completedCallback(SavedGameRequestStatus.BadInputError, null); return; }
-            string file = Path.Combine(Folder(metadata.Filename), "data");
+            var game = metadata as SavedGameMetadata;
+            if (game == null || !game.IsOpen) { completedCallback(SavedGameRequestStatus.BadInputError, null); return; }
+            string file = Path.Combine(Folder(game.Filename), "data");
             completedCallback(SavedGameRequestStatus.Success, File.Exists(file) ? File.ReadAllBytes(file) : new byte[0]);
         }
 

@@ -22,7 +22,6 @@ public abstract class UITweener : MonoBehaviour
     float mAmountPerDelta = 1000f;
     float mFactor;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
     /// <summary>Factor change per second, its sign the direction of play.</summary>
     float amountPerDelta

@@ -309,11 +309,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (var co in s_Coroutines) if (co.m_Owner == owner) co.m_Done = true;
-        }
-
         static bool Ready(Coroutine co)
         {
             object w = co.m_Wait;

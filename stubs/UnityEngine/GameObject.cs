@@ -60,15 +60,6 @@ namespace UnityEngine
             }
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-        public Component AddComponent(Type type)
-        {
-            var c = AddComponentInternal(type);
-            if (activeInHierarchy) Engine.Activate(this);
-            return c;
-        }
-
         internal Component AddComponentInternal(Type type)
         {
             var c = (Component)Activator.CreateInstance(type);

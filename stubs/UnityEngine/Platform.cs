@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Output(Text(message)); }
-        public static void LogWarning(object message) { Engine.Output("Warning: " + Text(message)); }
         public static void LogError(object message) { Engine.Output("Error: " + Text(message)); }
         static string s_LastException;
 
@@ -171,14 +170,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The clipboard, kept in memory.</summary>
+    /// <summary>The clipboard: what is copied goes to the log.</summary>
     public static class GUIUtility
     {
-        static string s_CopyBuffer = "";
         public static string systemCopyBuffer
         {
-            get { return s_CopyBuffer; }
-            set { s_CopyBuffer = value ?? ""; Debug.Log("Clipboard: " + s_CopyBuffer); }
+            set { Debug.Log("Clipboard: " + value); }
         }
     }
 

@@ -87,16 +87,8 @@ public class BankTests : GameTest
         Pd._dailyChkTime = DateTime.UtcNow.AddDays(-1).Ticks;
         GameData.Instance.SaveData();
         Game = Restart();
-        Run("wait 6", "tap StartBtn", "wait 3");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3");
         Assert.Equal(10, Pd.dailyFreeAdsCount);
-    }
-
-    [Fact]
-    public void LeavingShowsTheExitInterstitialThenQuits()
-    {
-        StartShop();
-        Run("back", "tap NoticeYes");
-        Assert.Contains("Ads: interstitial ad-interstitial shown", Log.ToString());
-        Assert.True(Engine.QuitRequested);
     }
 }

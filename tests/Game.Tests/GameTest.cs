@@ -82,14 +82,21 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected void StartShop(string shopName = null)
     {
-        Run("wait 2.5", "tap IntroAllSkipBtn", "wait 6", "tap StartBtn", "wait 3",
-            "type NameInput " + (shopName ?? ("S" + Guid.NewGuid().ToString("N").Substring(0, 6))), "tap NameOkBtn", "wait 2");
+        Run("wait 2.5", "tap IntroAllSkipBtn");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3", "type NameInput " + (shopName ?? ("S" + Guid.NewGuid().ToString("N").Substring(0, 6))), "tap NameOkBtn", "wait 2");
         for (int i = 0; i < 21; i++) Run("tap TutorialSimpleNextBtn", "wait 0.4");
         Run("tap TutorialEndBtn", "tap NoticeYes", "wait 5");
         while (GameData.Instance._noticeIndex.Count > 0) Run("tap NoticeMN ReadChk");
         Run("tap NoticeOk", "wait 1");
         Assert.Equal(4, GameData.Instance._gameLoadingState);
         Assert.False(GameData.Instance._isNowTutorial);
+    }
+
+    /// <summary>Runs frames until the named object shows (20 s at most), as a player waits for it.</summary>
+    protected void WaitFor(string name)
+    {
+        for (int i = 0; i < 200 && !(Session.Find(name) != null && Session.Find(name).activeInHierarchy); i++) Game.Wait(0.1f);
     }
 
     protected static T Mn<T>() where T : Component { return (T)Engine.FindComponent(typeof(T)); }

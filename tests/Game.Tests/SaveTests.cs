@@ -9,7 +9,8 @@ public class SaveTests : GameTest
     void Relaunch()
     {
         Game = Restart();
-        Run("wait 8", "tap StartBtn", "wait 3");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3");
         Assert.False(GameData.Instance._isNowTutorial);
     }
 

@@ -33,7 +33,8 @@ public class ServerTests : GameTest
         Assert.Equal(BackKeyMN.BackKeyState.normal, Mn<BackKeyMN>()._backKeyState);
 
         Game = Restart();
-        Run("wait 6", "tap StartBtn", "wait 3");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3");
         Assert.Empty(GameData.Instance._noticeIndex);
         Assert.False(Engine.Find("ServerNotice").activeSelf);
     }
@@ -108,7 +109,9 @@ public class ServerTests : GameTest
 
         Server("gm/blacklist/add", "inlineRadioOptions=uuid&inputWord=" + Mn<ServerMN>()._uuid);
         Game = Restart();
-        Run("wait 2.5", "tap IntroAllSkipBtn", "wait 6", "tap StartBtn", "wait 3");
+        Run("wait 2.5", "tap IntroAllSkipBtn");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3");
         Assert.Equal(999, GameData.Instance._serverLoadState);
         Assert.Equal("This account cannot play.", Notice);
         Assert.False(Engine.Find("StartBtn").activeSelf);

@@ -14,10 +14,10 @@ public class SettingsTests : GameTest
         System.Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
         StartShop();
         Assert.Equal("Japanese", Localization.language);
-        string english = Mn<UIMN>()._labelList[22].text;
+        string before = Mn<UIMN>()._labelList[22].text;
         Run("tap OptionBtn", "tap LanguageBtn", "tap KoreanBtn");
         Assert.Equal("Korean", Localization.language);
-        Assert.NotEqual(english, Mn<UIMN>()._labelList[22].text);
+        Assert.NotEqual(before, Mn<UIMN>()._labelList[22].text);
         Assert.Equal(Localization.Get(GameData.Instance._fameDataDic[0].fameTitleCode), Mn<UIMN>()._labelList[22].text);
 
         Game = Restart();
@@ -36,12 +36,14 @@ public class SettingsTests : GameTest
         Assert.True(Engine.Find("SoundOff").activeSelf);
 
         Game = Restart();
-        Run("wait 8", "tap StartBtn", "wait 3");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3");
         sound = Mn<SoundMN>();
         Assert.False(sound._click.enabled);
         Assert.False(sound._bgm.enabled);
 
-        Run("tap Oven0.Info", "tap StaffBtn", "wait 1", "back");
+        while (GameData.Instance._noticeIndex.Count > 0) Run("tap NoticeMN ReadChk");
+        Run("tap Oven0.Info", "wait 0.5", "tap RecipeStaffBtn", "wait 1", "back", "wait 0.5");
         Assert.True(Engine.Find("RecipePopup").activeSelf);
         Assert.False(sound._click.enabled);
     }
@@ -57,8 +59,8 @@ public class SettingsTests : GameTest
         Run("tap NoticeNo");
         Assert.False(Engine.QuitRequested);
         Run("back", "tap NoticeYes", "wait 1");
+        Assert.Contains("Ads: interstitial ad-interstitial shown", Log.ToString());
         Assert.True(Engine.QuitRequested);
-        Assert.Contains("Game FIn", Log.ToString());
     }
 
     [Fact]

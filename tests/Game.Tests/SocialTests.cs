@@ -29,7 +29,7 @@ public class SocialTests : GameTest
         Assert.Contains("PlayGamesPlatform: leaderboard screen shown", Log.ToString());
         Run("tap GM CheatGold", "tap GM CheatGold", "tap GM CheatGold");
         Assert.Equal(Pd.maxGold, PlayGamesPlatform.ReportedScores[PlayGamesPlatform.ReportedScores.Count - 1].Value);
-        for (int i = 0; i < 22; i++) { Run("wait 0.5"); Log.AppendLine("STATE " + i + " " + Pd._cloudSaveUse + " " + Time.timeScale); }
+        Run("wait 11");
         Assert.Contains("Toast: Rich Owner 1 achieved!", Log.ToString());
         Assert.True(Engine.Find("AchievementNew").activeSelf);
 
@@ -68,7 +68,8 @@ public class SocialTests : GameTest
         Assert.True(Engine.QuitRequested);
 
         Game = Restart();
-        Run("wait 6", "tap StartBtn", "wait 3");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3");
         Assert.Equal(gold, Pd.gold);
     }
 

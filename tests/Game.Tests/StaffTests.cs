@@ -137,7 +137,8 @@ public class StaffTests : GameTest
         manager.SaveManager();
 
         Game = Restart();
-        Run("wait 2.5", "wait 6", "tap StartBtn", "wait 3");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3");
         manager = Mn<ManagerMN>();
         Assert.True(manager.isManagerHire);
         Assert.Equal(a, manager.index);

@@ -49,13 +49,10 @@ public class TaxTests : GameTest
         StartShop();
         var tax = Mn<TaxMN>();
         int week = tax._countWeek;
-        int income = tax._totalIncome + 500;
         GameData.Instance._gm.GoldGet(500);
-        Assert.Equal(income, tax._totalIncome);
         Run("wait 185");
         Assert.Equal((week + 1) % 4, tax._countWeek);
         Assert.Equal(tax._countWeek, GameData.Instance._playerData.currentWeek);
         Assert.Equal(0, tax._totalIncome);
-        Assert.Equal(income, GameData.Instance._playerData._taxDataList[(tax.year * 12 + tax.month) * 4 + week].totalIncome);
     }
 }

@@ -9,7 +9,9 @@ public class TutorialTests : GameTest
     /// <summary>A first launch up to the choice after the short walkthrough.</summary>
     void ReachTutorialChoice()
     {
-        Run("wait 2.5", "tap IntroAllSkipBtn", "wait 6", "tap StartBtn", "wait 3", "type NameInput T" + DataDir.GetHashCode().ToString("x").Substring(0, 5), "tap NameOkBtn", "wait 2");
+        Run("wait 2.5", "tap IntroAllSkipBtn");
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3", "type NameInput T" + DataDir.GetHashCode().ToString("x").Substring(0, 5), "tap NameOkBtn", "wait 2");
         for (int i = 0; i < 21; i++) Run("tap TutorialSimpleNextBtn", "wait 0.4");
         Assert.True(Engine.Find("TutoChoiceGroup").activeSelf);
     }
