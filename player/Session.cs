@@ -89,31 +89,27 @@ public class Session
         else
         {
             string method = a[1];
-            object arg = null;
+            int given = a.Length > 2 ? 1 : 0;
+            MonoBehaviour owner = null;
             MethodInfo target = null;
             foreach (var c in go.GetComponents<MonoBehaviour>())
             {
-                int given = a.Length > 2 ? 1 : 0;
                 target = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                     .Where(m => m.Name == method && m.GetParameters().Length >= given && m.GetParameters().Count(p => !p.IsOptional) <= given)
                     .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
+                owner = c;
                 if (target != null) break;
             }
             if (target == null) return a[0] + " has no method " + method;
-            if (a.Length > 2)
-            {
-                Type t = target.GetParameters()[0].ParameterType;
-                arg = t == typeof(string) ? a[2] : t == typeof(GameObject) ? (object)Find(a[2]) : Convert.ChangeType(a[2], t, CultureInfo.InvariantCulture);
-            }
             var ps = target.GetParameters();
-            object[] values = ps.Select((p, i) => i == 0 && a.Length > 2 ? arg : p.DefaultValue).ToArray();
-            foreach (var c in go.GetComponents<MonoBehaviour>())
-                if (c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Contains(target))
-                {
-                    object r = Engine.Invoke(c, target, values.Length == 0 ? null : values);
-                    if (r is System.Collections.IEnumerator routine) c.StartCoroutine(routine);
-                    break;
-                }
+            object[] values = ps.Select(p => p.DefaultValue).ToArray();
+            if (given > 0)
+            {
+                Type t = ps[0].ParameterType;
+                values[0] = t == typeof(string) ? a[2] : t == typeof(GameObject) ? (object)Find(a[2]) : Convert.ChangeType(a[2], t, CultureInfo.InvariantCulture);
+            }
+            object r = Engine.Invoke(owner, target, values.Length == 0 ? null : values);
+            if (r is System.Collections.IEnumerator routine) owner.StartCoroutine(routine);
         }
         Engine.Frame();
         return "";

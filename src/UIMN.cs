@@ -129,16 +129,27 @@ public class UIMN : MonoBehaviour
     {
         _noticePopupGroup.SetActive(false);
         _noticePopupState = false;
+        RunOn();
+    }
+
+    /// <summary>A game paused for a notice or panel runs on once it closes, but in the tutorial.</summary>
+    void RunOn()
+    {
         if (!GameData.Instance._isNowTutorial)
             Time.timeScale = 1f;
+    }
+
+    /// <summary>Plays a tween again from its start.</summary>
+    static void Replay(UITweener tween)
+    {
+        tween.ResetToBeginning();
+        tween.PlayForward();
     }
 
     public void ToastPopup(string text)
     {
         _toastLabel.text = text;
-        _toastTween.ResetToBeginning();
-        _toastTween.PlayForward();
-        _toastTween.enabled = true;
+        Replay(_toastTween);
         Debug.Log("Toast: " + text);
     }
     #endregion
@@ -148,9 +159,7 @@ public class UIMN : MonoBehaviour
     {
         TweenPosition tp = _tweenPos[order];
         tp.gameObject.SetActive(true);
-        tp.ResetToBeginning();
-        tp.PlayForward();
-        tp.enabled = true;
+        Replay(tp);
         _popupState = true;
     }
 
@@ -178,8 +187,7 @@ public class UIMN : MonoBehaviour
             ClosePopup(i);
         }
         _popupState = false;
-        if (!GameData.Instance._isNowTutorial)
-            Time.timeScale = 1f;
+        RunOn();
         Debug.Log("Popups closed");
     }
 
@@ -483,9 +491,7 @@ public class UIMN : MonoBehaviour
 
     public void ValueChangeTween(int order)
     {
-        _valueChangeTween[order].ResetToBeginning();
-        _valueChangeTween[order].PlayForward();
-        _valueChangeTween[order].enabled = true;
+        Replay(_valueChangeTween[order]);
     }
 
     /// <summary>
@@ -507,10 +513,8 @@ public class UIMN : MonoBehaviour
         show.SetActive(true);
         TweenPosition tp = show.GetComponent<TweenPosition>();
         TweenAlpha ta = show.GetComponent<TweenAlpha>();
-        tp.ResetToBeginning();
-        tp.PlayForward();
-        ta.ResetToBeginning();
-        ta.PlayForward();
+        Replay(tp);
+        Replay(ta);
         if (copy)
         {
             Destroy(show, Mathf.Max(tp.delay + tp.duration, ta.delay + ta.duration));
