@@ -2288,11 +2288,11 @@ public class TutorialMN : MonoBehaviour
 	{
 		GameData.Instance._godBlessMN._godBlessTween[1].gameObject.SetActive(false);
 		GameData.Instance._tutorialDia = 0;
+		GameData.Instance.SaveData();
 		GameData.Instance._isNowTutorial = true;
 		GameData.Instance._uiMN.CloseAllPopup();
 		GameData.Instance._uiMN.CloseAllNoticePopup();
 		GameData.Instance._gm.ResetAllEvent();
-		GameData.Instance.SaveData();
 		StartCoroutine( LoadOtherData() );
 	}
 	
@@ -2322,6 +2322,9 @@ public class TutorialMN : MonoBehaviour
 	public void EndTutorialDone()
 	{
 		_tutorialBoxEntire.enabled = false;
+		for( int i=0; i<_tutorialBtn.Count; i++ ){
+			_tutorialBtn[i].enabled = true;
+		}
 		Time.timeScale = 0.0f;
 		GameData.Instance._gameLoadingState = 0;
 		if( GameData.Instance._orderMN._currentOrderList.Count > 0 ){

@@ -77,16 +77,15 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// From a first launch to a normal running shop, as a new player does it: skip the intro, start,
-    /// name the shop, page through the short tutorial, end it (the shop reloads), close the notices.
+    /// From a first launch to a normal running shop, as README's opening does it: skip the intro,
+    /// start, name the shop, skip the tutorial, end it (the shop reloads), close the notices.
     /// </summary>
     protected void StartShop(string shopName = null)
     {
         Run("wait 2.5", "tap IntroAllSkipBtn");
         WaitFor("StartBtn");
         Run("tap StartBtn", "wait 3", "type NameInput " + (shopName ?? ("S" + Guid.NewGuid().ToString("N").Substring(0, 6))), "tap NameOkBtn", "wait 2");
-        for (int i = 0; i < 21; i++) Run("tap TutorialSimpleNextBtn", "wait 0.4");
-        Run("tap TutorialEndBtn", "tap NoticeYes", "wait 5");
+        Run("tap TutorialSkipBtn", "tap TutorialEndBtn", "tap NoticeYes", "wait 5");
         while (GameData.Instance._noticeIndex.Count > 0) Run("tap NoticeMN ReadChk");
         Run("tap NoticeOk", "wait 1");
         Assert.Equal(4, GameData.Instance._gameLoadingState);

@@ -58,13 +58,26 @@ public class TutorialTests : GameTest
         WalkLessonZero();
         Assert.Equal(1, GameData.Instance._playerData._tutorialChk[0]);
         Assert.Equal(1, GameData.Instance._playerData.diamond);
+        Run("tap TutorialExitBtn", "tap NoticeYes", "wait 5");
+        AssertShopButtonsTakeTaps();
+    }
+
+    void AssertShopButtonsTakeTaps()
+    {
+        foreach (string button in new[] { "StaffBtn", "CollectionBtn", "FameBtn", "TaxBtn", "MicrodustBtn" })
+        {
+            Assert.Equal("", Run("tap " + button));
+            Assert.Contains("[popup]", Session.Show(""));
+            Run("tap UIMN CloseAllPopup");
+        }
+        Assert.All(Mn<TutorialMN>()._tutorialBtn, c => Assert.True(c.enabled, c.name));
     }
 
     [Fact]
     public void SkippingALessonLeavesItUnpaidAndEndingBringsTheShopBack()
     {
         StartShop();
-        GameData.Instance._gm.GoldGet(1234);
+        GameData.Instance._gm.GoldGet(1234, false);
         long gold = GameData.Instance._playerData.gold;
         Run("tap OptionBtn", "tap TutorialStartBtn", "tap NoticeYes", "wait 3");
         Assert.True(GameData.Instance._isNowTutorial);
@@ -75,5 +88,6 @@ public class TutorialTests : GameTest
         Run("tap TutorialExitBtn", "tap NoticeYes", "wait 3");
         Assert.False(GameData.Instance._isNowTutorial);
         Assert.Equal(gold, GameData.Instance._playerData.gold);
+        AssertShopButtonsTakeTaps();
     }
 }
