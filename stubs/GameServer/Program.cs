@@ -83,6 +83,17 @@ public static class Program
         data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options);
         foreach (JsonNode uuid in data["blacklist"].AsArray())
             blackUuids.Add((string)uuid);
+        string promo = Environment.GetEnvironmentVariable("GAME_PROMO_PROJECTS");
+        if (!string.IsNullOrEmpty(promo))   // the promoted projects' names, in place of the placeholders in order
+        {
+            List<string> placeholders = data["promoIndex"].AsArray().Select(x => (string)x["ProjectName"]).ToList();
+            string[] names = promo.Split(',');
+            foreach (JsonNode x in data["promoIndex"].AsArray().Concat(data["promoCampaigns"].AsArray()))
+            {
+                int i = placeholders.IndexOf((string)x["ProjectName"]);
+                if (i >= 0 && i < names.Length) x["ProjectName"] = names[i];
+            }
+        }
         LoadState();
 
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");

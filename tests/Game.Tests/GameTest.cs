@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -23,6 +24,8 @@ public sealed class ServerFixture : IDisposable
         string dll = Path.Combine(Engine.RootDir, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll");
         var start = new ProcessStartInfo("dotnet", "\"" + dll + "\"") { RedirectStandardOutput = true, UseShellExecute = false };
         start.Environment["GAME_SERVER_PORT"] = port.ToString();
+        // The promoted projects: the game's enum members after its own (the first), as play.sh reads them.
+        start.Environment["GAME_PROMO_PROJECTS"] = string.Join(",", Enum.GetNames(typeof(SolvinixSDK.CurrentProjectName)).Skip(1));
         _server = Process.Start(start);
         string line;
         while ((line = _server.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }

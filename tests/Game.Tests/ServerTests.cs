@@ -119,14 +119,21 @@ public class ServerTests : GameTest
     }
 
     [Fact]
-    public void ThePromotionServerLoadsButNoPromotionNamesAnotherGame()
+    public void AnotherGamesPromotionShowsOnceAtTheThirdLaunch()
     {
-        Run("wait 2.5", "tap IntroAllSkipBtn", "wait 3");
-        var sdk = Mn<SolvinixSDK>();
-        Assert.True(sdk.serverLoadTimer > 0);
-        Assert.Equal(2, sdk._ssSdkIndex.Count);
-        Assert.Equal(0, PlayerPrefs.GetInt("TutoChk"));
-        Assert.Empty(sdk.existPackageName);
-        Assert.False(sdk._adsObj.activeSelf);
+        for (int i = 0; i < 4; i++)
+        {
+            if (i > 0) Game = Restart();
+            Run("wait 2.5", "tap IntroAllSkipBtn", "wait 3");
+            var sdk = Mn<SolvinixSDK>();
+            Assert.Equal(i == 2, sdk._adsObj.activeSelf);
+            if (i != 2) continue;
+            string shown = Assert.Single(sdk.existPackageName);
+            Assert.NotEqual(sdk._currentProjectName.ToString(), shown);
+            Run("tap PromoOpenBtn");
+            Assert.Contains("Application.OpenURL: http://promo-server.example/promo/a", Log.ToString());
+            Assert.False(sdk._adsObj.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt(shown));
+        }
     }
 }
