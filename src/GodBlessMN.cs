@@ -232,6 +232,7 @@ public class GodBlessMN : MonoBehaviour {
 
         buffApply = false;
         _godBlessState = GodBlessState.waiting;
+        GameData.Instance._backKeyMN.Normal();
         // The limit is not re-rolled here, so the next blessing reuses the previous delay limit.
         GameData.Instance._playerData.godBlessDelayTimer = 0;
     }    

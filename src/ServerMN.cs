@@ -1489,6 +1489,7 @@ public class ServerMN : MonoBehaviour
     public void GetRewardLocalDone()
     {
         GameData.Instance._playerData.firstMessageReward = 2;
+        GameData.Instance.SaveData();
 
         _rewardObjList.Remove(GameData.Instance._rewardObj.gameObject);
         Destroy(GameData.Instance._rewardObj.gameObject);

@@ -527,14 +527,14 @@ public class TaxMN : MonoBehaviour {
     }
 
     /// <summary>
-    /// 장부 저장: saves the game (GM's save timer comes here). A week whose time has run out (Update
-    /// cleared _isCanCharggedTax) is then closed by NextTaxData.
+    /// 장부 저장: saves the game (GM's save timer comes here). A week whose time has run out is then
+    /// closed by NextTaxData.
     /// </summary>
     public void SaveTaxData(bool addORApply = true)
     {
         GameData.Instance.SaveData();
 
-        if (!addORApply && !_isCanCharggedTax)
+        if (!addORApply && _monthToMinute < _currentSpendTime)
         {
             NextTaxData();
         }
@@ -593,13 +593,11 @@ public class TaxMN : MonoBehaviour {
                 GameData.Instance._taxData.sellFish += intValue;
                 _fishSellCount += intValue;
                 GameData.Instance._taxData.totalIncome += intValue;
-                _totalIncome += intValue;
                 break;
             case 9:
                 GameData.Instance._taxData.sellOven += intValue;
                 _ovenResellCost += intValue;
                 GameData.Instance._taxData.totalIncome += intValue;
-                _totalIncome += intValue;
                 break;
             case 10:
                 GameData.Instance._taxData.companyHelp += intValue;

@@ -72,5 +72,7 @@ public class FameTests : GameTest
         Run("tap GodBlessMN UpTimer", "tap GodBlessMN UpTimer", "wait 0.2", "tap GodBlessEffect", "tap GodBlessChoice1", "tap GodBlessAdsBtn", "wait 2");
         Assert.Equal(gold + 5000, P.gold);
         Assert.Equal(GodBlessMN.GodBlessState.waiting, Mn<GodBlessMN>()._godBlessState);
+        Run("back");
+        Assert.True(Mn<UIMN>()._noticePopupState);   // the back key is normal again: it asks to quit
     }
 }

@@ -97,6 +97,17 @@ public class ServerTests : GameTest
     }
 
     [Fact]
+    public void TheWelcomeMailStaysClaimedAfterARestart()
+    {
+        StartShop();
+        Run("tap MailboxBtn", "wait 1", "tap MailRow(Clone)", "tap NoticeYes", "tap NoticeOk");
+        Game = Restart();
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3", "tap MailboxBtn", "wait 1");
+        Assert.Empty(Mn<ServerMN>()._rewardObjList);
+    }
+
+    [Fact]
     public void AnOldVersionIsSentToTheStoreAndABlacklistedDeviceIsStopped()
     {
         Run("wait 2.5", "tap IntroAllSkipBtn");

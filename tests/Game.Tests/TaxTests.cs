@@ -50,9 +50,21 @@ public class TaxTests : GameTest
         var tax = Mn<TaxMN>();
         int week = tax._countWeek;
         GameData.Instance._gm.GoldGet(500);
-        Run("wait 185");
+        Run("wait 15");
+        Assert.Equal(week, tax._countWeek);
+        Run("wait 180");
         Assert.Equal((week + 1) % 4, tax._countWeek);
         Assert.Equal(tax._countWeek, GameData.Instance._playerData.currentWeek);
         Assert.Equal(0, tax._totalIncome);
+    }
+
+    [Fact]
+    public void ASaleIsCountedOnceInTheBooks()
+    {
+        StartShop();
+        int income = Mn<TaxMN>()._totalIncome;
+        Run("tap OrderMN TimerReset", "tap OrderMN AddOrderObj", "wait 4.5", "tap Oven0.Item", "tap Recipe1", "wait 2",
+            "tap Oven0.Item", "wait 5", "tap Oven0.Item", "wait 3", "tap TaxBtn");
+        Assert.Equal((income + 75).ToString(), Mn<UIMN>()._labelList[29].text);
     }
 }
