@@ -1683,6 +1683,7 @@ public class StaffMN : MonoBehaviour
             GameData.Instance._managerMN.CrushChange(1, false);
             GameData.Instance._managerMN._mentState = ManagerMN.MentState.showingWait;
         }
+        GameData.Instance._uiMN.CloseAllPopup();
     }
     public void MentAnswerYes()
     {
@@ -1694,6 +1695,7 @@ public class StaffMN : MonoBehaviour
         {
             GameData.Instance._managerMN.ChkAnswer(1);
         }
+        ResetStaffObjMNMentTimer();
     }
 
     public void MentAnswerNo()
@@ -1706,6 +1708,7 @@ public class StaffMN : MonoBehaviour
         {
             GameData.Instance._managerMN.ChkAnswer(2);
         }
+        ResetStaffObjMNMentTimer();
     }
 
     public void SelectStaffListObjFromIndex(int index)

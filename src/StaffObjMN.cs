@@ -224,8 +224,8 @@ public class StaffObjMN : MonoBehaviour
     }
 
     /// <summary>
-    /// A correct answer gives +5 crush. A wrong answer changes nothing here, but the bubble still
-    /// times out and takes -1.
+    /// A correct answer gives +5 crush. A wrong answer changes nothing here; either way the answer
+    /// then hides the bubble and gives +1 (StaffMN.ResetStaffObjMNMentTimer).
     /// </summary>
     public void ChkAnswer(int answer)
     {

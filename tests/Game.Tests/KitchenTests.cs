@@ -96,7 +96,9 @@ public class KitchenTests : GameTest
         GameData.Instance._fameDataDic[0] = level0;
         Run("tap OrderMN AddOrderObj", "wait 4.5", "tap SpecialGuestExplainNext", "tap SpecialGuestExplainNext", "tap SpecialGuestExplainNext");
         var guest = Mn<OrderMN>()._currentOrderList[0].GetComponent<OrderObj>();
-        Run("tap " + guest.name, "tap SpecialGuestAcceptBtn");
+        Run("tap " + guest.name);
+        Assert.Equal("Mackerel x1: " + (guest._grilledState_Front[0] == 0 ? "Perfect" : "Rare") + ", " + (guest._grilledState_Back[0] == 0 ? "Perfect" : "Rare"), Mn<UIMN>()._resultContents.text);
+        Run("tap SpecialGuestAcceptBtn");
         Assert.True(Mn<OrderMN>()._nowChallengeMode);
         int trust = P._specialGuestData[0].trustLevel + P._specialGuestData[1].trustLevel + P._specialGuestData[2].trustLevel + P._specialGuestData[3].trustLevel;
         Grill(guest.orderTypeCount[0], guest._grilledState_Front[0] == 0 ? 5 : 2, guest._grilledState_Back[0] == 0 ? 5 : 2);
@@ -117,7 +119,7 @@ public class KitchenTests : GameTest
     public void FeverDoublesThePayAndGrillsCleanly()
     {
         StartShop();
-        Run("tap GM FeverOnOff", "tap GM FeverOnOff", "tap OrderMN AddOrderObj", "wait 4.5");
+        Run("tap GM FeverOnOff", "tap OrderMN AddOrderObj", "wait 4.5");
         long gold = P.gold;
         Run("tap Oven0.Item", "tap Recipe1", "wait 0.2", "tap Oven0.Item", "wait 0.6", "tap Oven0.Item", "wait 3");
         Assert.Equal(gold - 10 + 200, P.gold);

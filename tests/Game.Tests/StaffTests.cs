@@ -108,9 +108,9 @@ public class StaffTests : GameTest
         float crush = worker.crush;
         worker._mentIndex = GameData.Instance._staffMentDataDic.Values.First(m => m.type == 0).index;
         Run("tap Oven0.StaffMent");
-        bool yes = GameData.Instance._staffMentDataDic[worker._mentIndex].answer == 1;
-        Run(yes ? "tap StaffMentYesBtn" : "tap StaffMentNoBtn", "tap StaffMentCloseBtn");
-        Assert.Equal(crush + 5, worker.crush);
+        string answer = GameData.Instance._staffMentDataDic[worker._mentIndex].answer == 1 ? "tap StaffMentYesBtn" : "tap StaffMentNoBtn";
+        Run(answer, answer);
+        Assert.Equal(crush + 6, worker.crush);
 
         int b = Hire();
         Run("tap StaffMN SelectStaffListObjFromIndex " + b, "tap OvenSelectPos0", "tap NoticeYes", "wait 1");
@@ -144,6 +144,33 @@ public class StaffTests : GameTest
         Assert.Equal(a, manager.index);
         Assert.Equal(!auto, manager.autoGrilledChk);
         Assert.True(manager.crushIncreaseTimer >= 40);
+    }
+
+    [Fact]
+    public void ManagerAnswerClosesTheSpeechAndResetsTheBubble()
+    {
+        StartShop();
+        Run("tap StaffMN SelectStaffListObjFromIndex " + Hire(), "tap StaffManagerHireBtn");
+        var manager = Mn<ManagerMN>();
+        manager.dialogShowTimer = 100;
+        Run("wait 3");
+        manager._mentIndex = GameData.Instance._staffMentDataDic.Values.First(m => m.type == 0 && m.answer == 1).index;
+        float crush = manager.crush;
+        Run("tap ManagerMent", "tap StaffMentYesBtn", "tap StaffMentYesBtn");
+        Assert.Equal(crush + 6, manager.crush);
+        Assert.Equal(ManagerMN.MentState.showingWait, manager._mentState);
+    }
+
+    [Fact]
+    public void WorkerAtAnOvenGrillsAfterRestart()
+    {
+        StartShop();
+        int a = Hire();
+        Run("tap StaffMN SelectStaffListObjFromIndex " + a, "tap OvenSelectPos0");
+        Game = Restart();
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3", "tap Oven0.Item", "wait 1", "tap Recipe1", "wait 16");
+        Assert.Equal(1, Saved[a].grilledFishCount);
     }
 
     [Fact]
