@@ -357,7 +357,11 @@ public class UIMN : MonoBehaviour
         _resultTitle.text = Localization.Get("SPECIAL_GUEST_" + index);
         _resultContents.text = string.Empty;
         for (int i = 0; i < target.orderTypeCount.Count; i++)
-            _resultContents.text += (i > 0 ? "\n" : "") + Localization.Get(GameData.Instance._fishLoadDataList[target.orderTypeCount[i]].nameCode) + " x" + target.orderCount[i] + ": " + target.GrilledStateToLabel(target._grilledState_Front[i]) + ", " + target.GrilledStateToLabel(target._grilledState_Back[i]);
+        {
+            string fish = Localization.Get(GameData.Instance._fishLoadDataList[target.orderTypeCount[i]].nameCode);
+            _resultContents.text += (i > 0 ? "\n" : "") + fish + " x" + target.orderCount[i] + ": "
+                + target.GrilledStateToLabel(target._grilledState_Front[i]) + ", " + target.GrilledStateToLabel(target._grilledState_Back[i]);
+        }
         _resultAnim._texture = GameData.Instance._staffMN._characterTexture[type];
         _resultAnim.InitTexture();
         GameData.Instance._gm._specialGuestPopupTimer = 0f;
