@@ -442,7 +442,7 @@ public class OrderMN : MonoBehaviour
                                 GameData.Instance._playerData._clientDataList[i].taste, GameData.Instance._playerData._clientDataList[i].gold, tempType, tempCount,
                                 GameData.Instance._playerData._clientDataList[i].remainWatingTime, _clientTitle[0]);
 
-                            if (i == 0)
+                            if (tempNumber == 0)
                             {
                                 _currentOrderObj = onlyOrder;
                             }
@@ -453,6 +453,7 @@ public class OrderMN : MonoBehaviour
                         }
                         else
                         {
+                            temporder.GetComponent<OrderObj>().ResetClient();
                             GameData.Instance._playerData._clientDataList.Remove(i);
                         }
                     }

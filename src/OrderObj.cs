@@ -325,10 +325,11 @@ public class OrderObj : MonoBehaviour {
                     break;
             }
 
-            // During fever, special guests leave at once without the reputation penalty.
+            // During fever, special guests leave at once without the reputation penalty, once:
+            // WaitEnd marks them as leaving.
             if (GameData.Instance._gm._feverStartChk)
             {
-                if (_specicalGuest)
+                if (_specicalGuest && _leaveClient == false)
                 {
                     ExitClientNotPenelty();
                 }
@@ -857,9 +858,7 @@ public class OrderObj : MonoBehaviour {
 
         }
 
-        // The whole grilled stack is emptied here, even fish beyond this order. The save loop
-        // below therefore always writes an empty set.
-        GameData.Instance._kitchenMN._grilledFishStack.Clear();
+        // Fish beyond this order stay in the grilled stack; the save loop below writes them.
 
         if(orderTypeCount.Count > 0)
         {

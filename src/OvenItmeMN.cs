@@ -681,8 +681,9 @@ public class OvenItmeMN : MonoBehaviour
 
     public void ResetOvenItem(bool staffFire = true)
     {
-        // Only an oven holding a fish gives back a grilling slot.
-        if (_nowGrilledFish != null)
+        // Only an oven holding a fish gives back a grilling slot; after GrilledFin the reference
+        // stays on a fish that was already counted off and may be with a customer.
+        if (_nowGrilledFish != null && _ovenState != OvenState.normal && _ovenState != OvenState.airClear)
         {
             GameData.Instance._nowGrilledCount--;
             if (GameData.Instance._nowGrilledCount < 0)

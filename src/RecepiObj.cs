@@ -39,9 +39,6 @@ public class RecepiObj : MonoBehaviour
 
     public void SettingRecipe()
     {
-        // BtnInit reads _cost before it is reloaded from the table below, so the button reflects
-        // the previous cost until the next call.
-        BtnInit();
         GameData.FishLoadData fld = GameData.Instance._fishLoadDataList[_recepiType];
         GameData.FishSaveData fsd = GameData.Instance._playerData._fishDataList[_recepiType];
 
@@ -49,6 +46,7 @@ public class RecepiObj : MonoBehaviour
 
         _cost = fld.goldCost;
         _costValueLabel.text = _cost.ToString();
+        BtnInit();
 
         // Only the first matching effect is described, in the order micro dust, gold, fame; a
         // recipe with none keeps its old text. Values are fractions shown as percent, e.g. 0.1
@@ -124,12 +122,12 @@ public class RecepiObj : MonoBehaviour
                 if(GameData.Instance._emptyOvenMN._ovenItem._ovenState == OvenItmeMN.OvenState.normal)
                 {
 
-                    // This only shows a toast; the purchase and grilling below run whether or not
-                    // gold is short.
+                    // Short of gold, only a toast shows; nothing is bought or grilled.
                     if(GameData.Instance._playerData.gold < fld.goldCost)
                     {
                         string txt = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("UI_TITLE_141"));
                         GameData.Instance._uiMN.ToastPopup(txt);
+                        return;
                     }
                     PurhcaseFish();
 
@@ -191,16 +189,16 @@ public class RecepiObj : MonoBehaviour
 
         if(GameData.Instance._emptyOvenMN != null)
         {
-            // Only an empty oven gets a fish; a busy one is ignored without any message.
+            // Only an empty oven gets a fish; a busy one gets the 'already grilled' notice.
             if (GameData.Instance._emptyOvenMN._ovenItem._ovenState == OvenItmeMN.OvenState.normal) //구울 생선이 있을 경우
             {
                 FishReady();
             }
-        }
-        else
-        {
-            string txt = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_ALEADY_GRILLED"));
-            GameData.Instance._uiMN.NoticePopupOpen(0, txt, null, string.Empty, 1);
+            else
+            {
+                string txt = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_ALEADY_GRILLED"));
+                GameData.Instance._uiMN.NoticePopupOpen(0, txt, null, string.Empty, 1);
+            }
         }
     }
     public void ShowFishInfo()

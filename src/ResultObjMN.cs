@@ -68,8 +68,8 @@ public class ResultObjMN : MonoBehaviour
                 _tp_X.to = new Vector3(setPointX_gold, 0, 0);
                 _tp_X.ResetToBeginning();
                 _tp_X.PlayForward();
-                // AddOnFinished adds to the tween's callbacks rather than replacing them, so each
-                // call on the same tween leaves one more handler.
+                // AddOnFinished adds to the tween's callbacks rather than replacing them; a callback
+                // already there is not added again.
                 _tp_X.AddOnFinished(ArriveStorePoint);
                 _tp_X.enabled = true;
                 _tp_Y.enabled = true;
@@ -125,6 +125,8 @@ public class ResultObjMN : MonoBehaviour
                 // tween moves the coin to the wallet.
                 _tp_Y.transform.localPosition = new Vector3(0, 0, 0);
                 _tp_Y.enabled = false;
+                // The coin is on its way, so the timeout in Update stops.
+                enabled = false;
                 break;    
         }
     }

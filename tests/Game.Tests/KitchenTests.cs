@@ -54,13 +54,23 @@ public class KitchenTests : GameTest
         Grill(1, 2, 5);
         Assert.Equal("Best", At<UILabel>("Oven0.Result").text);
         Assert.Equal(dust + 15, P.microDust, 3);     // rare and medium: 15 dust for a mackerel
-        Run("wait 3");
+        Run("wait 1.7", "tap ResultCoin(Clone)", "wait 0.6");   // the coin, tapped before its timeout, flies once
         Assert.Equal(gold - 10 + 75, P.gold);         // three quarters of the sell price of 100
         Assert.Equal(16f, P.totalFameExp);            // taste 15 x 1.05, plus the oven's bonus 1
         Assert.Empty(Mn<OrderMN>()._currentOrderList);
 
         Grill(1, 1, 1);                               // nobody is waiting for this one
         Assert.Equal(Localization.Get("GRILLED_FAIL_2"), Mn<UIMN>()._toastLabel.text);
+
+        gold = P.gold;
+        P.gold = 5;                                   // short of the mackerel's 10
+        Run("tap Oven0.Item", "tap Recipe1");
+        Assert.Equal(5, P.gold);
+        Assert.Equal(OvenItmeMN.OvenState.normal, At<OvenItmeMN>("Oven0.Item")._ovenState);
+        P.gold = gold;
+        Run("tap Oven1", "tap OvenSelectBtn0", "tap OvenBuyBtn", "tap NoticeYes", "tap Oven1.Item", "tap Recipe1");
+        Run("tap Oven0.Info", "tap OvenSellBtn", "tap NoticeYes");   // selling the idle oven leaves Oven1's fish counted
+        Assert.Equal(1, GameData.Instance._nowGrilledCount);
     }
 
     [Fact]
@@ -113,6 +123,9 @@ public class KitchenTests : GameTest
         Run("tap " + guest.name, "tap SpecialGuestGiveUpBtn", "wait 4");
         Assert.DoesNotContain(guest.gameObject, Mn<OrderMN>()._currentOrderList);
         Assert.Equal(fame, P.totalFameExp);
+
+        Run("tap OrderMN AddOrderObj", "wait 4.5", "tap GM FeverOnOff", "wait 2", "tap Oven0.Item");
+        Assert.True(Mn<UIMN>()._popupState);           // the guest left once at the fever; the oven's popup stays open
     }
 
     [Fact]
