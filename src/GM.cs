@@ -870,8 +870,8 @@ public partial class GM : MonoBehaviour
                     }
                     else
                     {
-                        // This show timer is never reset here; once it passes its limit, the
-                        // present object turns off again on every frame it becomes active.
+                        // SpecialPresentObjOnOff(false) resets this show timer, so each showing
+                        // gets its full time.
                         _specialPopupPresentShowTimer += Time.deltaTime;
                         if (_specialPopupPresentShowTimer > _specialPopupPresentShowTimerLimit)
                         {

@@ -638,7 +638,7 @@ public class GameData
                     file.Dispose();
                 }
                 _saveChk = false;
-                dataFileSaveDone = true;
+                dataFileSaveDone = !dataSaveErr;
             }
         
         if(dataSaveErr)
@@ -818,7 +818,17 @@ public class GameData
                 f1 = File.Open(gameDataFilePath, FileMode.Open);
                 if (f1.Length > 0 && f1 != null)
                 {
-                    data = (PlayerData)bf.Deserialize(f1);
+                    // A broken slot is passed over, so the other slots and the PlayerPrefs copy are
+                    // still tried.
+                    try
+                    {
+                        data = (PlayerData)bf.Deserialize(f1);
+                    }
+                    catch (Exception ex)
+                    {
+                        Debug.Log(ex.ToString());
+                        data = null;
+                    }
                     if (data != null)
                     {
                         _fileDataExist = true;
@@ -966,7 +976,7 @@ public class GameData
     {
         String path = Application.persistentDataPath;
         string gameDataFilePath = string.Empty;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 20; i += 2)
         {
             gameDataFilePath = string.Format("{0}{1}{2}{3}", path, "/SaveFile", i, ".dat");
 

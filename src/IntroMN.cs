@@ -139,8 +139,9 @@ public class IntroMN : MonoBehaviour
 			case IntroState.waitChange:
 				_introChnageTimer+=Time.deltaTime;
 				// Slides swap between 40% and 50% of the transition, while the fade covers the
-				// screen. This can run on several frames, so each case must be safe to repeat.
-				if(_introChnageTimer > _introChnage.duration*0.4f && _introChnageTimer < _introChnage.duration*0.5f)
+				// screen, or on the one long frame that steps over that window. This can run on
+				// several frames, so each case must be safe to repeat.
+				if(_introChnageTimer > _introChnage.duration*0.4f && _introChnageTimer - Time.deltaTime < _introChnage.duration*0.5f)
 				{
 					switch(currentIntro)
 					{

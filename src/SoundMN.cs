@@ -71,7 +71,7 @@ public class SoundMN : MonoBehaviour {
 	}
 
 	public void TimerSound (bool direction) {
-		if(GameData.Instance._playerData._soundOnOff){
+		if(GameData.Instance._playerData._soundOnOff || !direction){
 			_soundParent[6].enabled = direction;
 		}	
 	}

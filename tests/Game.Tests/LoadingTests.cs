@@ -79,4 +79,14 @@ public class LoadingTests : GameTest
         Run("tap StartBtn", "wait 3");
         Assert.False(Engine.Find("BazukaPromo").activeSelf);
     }
+
+    [Fact]
+    public void TheStorySlidesChangeOnLongFramesToo()
+    {
+        Engine.FrameStep = 0.3f;   // a slow device: each frame steps over the slide swap's window
+        for (int i = 0; i < 25; i++) Engine.Frame();
+        Assert.Equal(IntroMN.IntroState.s2, Mn<IntroMN>()._introState);
+        Assert.False(Engine.Find("IntroSlide0").activeSelf);
+        Assert.True(Engine.Find("IntroSlide1").activeSelf);
+    }
 }

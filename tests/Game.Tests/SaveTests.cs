@@ -25,6 +25,21 @@ public class SaveTests : GameTest
     }
 
     [Fact]
+    public void ABrokenSlotIsPassedOverAndDeletionRemovesEverySlot()
+    {
+        StartShop();
+        for (int i = 0; i < 13; i++) GameData.Instance._gm.GoldGet(1);
+        long gold = GameData.Instance._playerData.gold;
+        string older = Path.Combine(DataDir, "SaveFile" + (GameData.Instance._playerData._nowSaveNumber + 16) % 20 + ".dat");
+        using (var f = new FileStream(older, FileMode.Open)) f.SetLength(f.Length / 2);
+        Relaunch();
+        Assert.Equal(gold, GameData.Instance._playerData.gold);
+
+        GameData.Instance.DeleteData();
+        for (int n = 0; n < 20; n += 2) Assert.False(File.Exists(Path.Combine(DataDir, "SaveFile" + n + ".dat")));
+    }
+
+    [Fact]
     public void ThePlayerPrefsCopyIsUsedWhenTheSaveFilesAreGone()
     {
         StartShop();
