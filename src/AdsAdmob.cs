@@ -36,15 +36,20 @@ public class AdsAdmob : MonoBehaviour
 		RequestInterstitial();
 	}
 	/// <summary>
-	/// Builds a new InterstitialAd on every request, but handlers are attached only to the first
-	/// one, so later instances raise no closed, failed or loaded events here.
+	/// Builds a new InterstitialAd on every request, destroying the previous one, and attaches the
+	/// handlers to each new instance.
 	/// </summary>
 	private void RequestInterstitial()
 	{
 		Debug.Log("전면배너 광고 호출 시작..");
 		// Only the first id in the list is ever used; an empty list throws here.
 		string adId = _adInterstitialId[0];
+		if (interstitial != null)
+		{
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd(adId);
+		InterBasedEventHandlersSet = false;
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);
 		if (!InterBasedEventHandlersSet)

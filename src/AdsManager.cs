@@ -61,7 +61,7 @@ public class AdsManager : MonoBehaviour
 	public void GetRate()
 	{
 		float temp = 0f;
-		_admobRate = float.Parse(GameData.Instance._serverDataDic["val15"].ToString());
+		_admobRate = float.Parse(GameData.Instance._serverDataDic["val15"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
 	}
 	/// <summary>
 	/// The first call during a session only arms _showInterAds, so no interstitial appears on the
@@ -152,8 +152,8 @@ public class AdsManager : MonoBehaviour
 		{
 			if (ChkRewardAds())
 			{
-				// The message promises adsDailyGold plus the research bonus, but reward case 2 in
-				// Callback grants a flat 5000.
+				// The message promises adsDailyGold plus the research bonus, which reward case 2 in
+				// Callback grants.
 				string _adsMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_SPONCER_GOLD"), (adsDailyGold + GameData.Instance._researchCenterMN.AdsGodBlessUp()).ToString());
 				GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, base.gameObject, "ProcessRewardAds", 0);
 				rewardType = 2;
@@ -252,7 +252,7 @@ public class AdsManager : MonoBehaviour
 	}
 	/// <summary>
 	/// Pauses the game (timeScale 0, music off) and blocks special packs until Callback restores
-	/// them.
+	/// them; with no video loaded they are restored at once, and the notice's close resumes time.
 	/// </summary>
 	public void ProcessRewardAds()
 	{
@@ -268,6 +268,9 @@ public class AdsManager : MonoBehaviour
 		{
 			string _textTemp = Localization.Get("ADS_END");
 			GameData.Instance._uiMN.NoticePopupOpen(1, _textTemp, null, string.Empty, 1);
+			GameData.Instance._gm._canSpecialPack = true;
+			GameData.Instance._loadingDelay.LoadingOnOff(false);
+			GameData.Instance._soundMN.InitOption();
 		}
 	}
 	/// <summary>
@@ -299,7 +302,7 @@ public class AdsManager : MonoBehaviour
 			case 2:
 				GameData.Instance._playerData.dailyFreeAdsCount--;
 				GameData.Instance._bankMN.InitSponcerTap();
-				GameData.Instance._gm.GoldGet(5000, true);
+				GameData.Instance._gm.GoldGet(adsDailyGold + GameData.Instance._researchCenterMN.AdsGodBlessUp(), true);
 				GameData.Instance._uiMN.CloseAllNoticePopup();
 				break;
 			case 3:

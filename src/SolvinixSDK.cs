@@ -342,10 +342,11 @@ public class SolvinixSDK : MonoBehaviour {
     private bool CountryChk(string projectName)
     {
         bool existAble = false;
+        adsState = 0;
 
         if (_ssSdkIndex.Count > 0)
         {
-            for (int i = 1; i < _ssSdkIndex.Count + 1; i++)
+            foreach (int i in _ssSdkIndex.Keys)
             {
                 if (_ssSdkIndex[i].projectName == projectName)
                 {
@@ -394,7 +395,7 @@ public class SolvinixSDK : MonoBehaviour {
         packageName = existPackageName[ran];
         PlayerPrefs.SetInt(packageName, 1);
         
-        for (int i = 1; i < _ssSdkInfo.Count + 1; i++)
+        foreach (int i in _ssSdkInfo.Keys)
         {
             if (_ssSdkInfo[i].projectName == packageName)
             {

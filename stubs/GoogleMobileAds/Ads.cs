@@ -85,6 +85,9 @@ namespace GoogleMobileAds.Api
             if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
+
+        /// <summary>Releases the ad: it shows no more.</summary>
+        public void Destroy() { m_Loaded = false; }
     }
 
     public class RewardBasedVideoAd

@@ -74,14 +74,15 @@ public class BankTests : GameTest
     {
         StartShop();
         long gold = Pd.gold;
+        Pd._reserachLevel[4] = 3;   // the sponsor research: 2 gold more a level
         Run("tap BankBtn", "tap BankSponsorTab", "tap BankSponsorGoldBtn", "tap NoticeYes", "wait 0.5");
-        Assert.Equal(gold + 5000, Pd.gold);
+        Assert.Equal(gold + 5006, Pd.gold);
         Assert.Equal(9, Pd.dailyFreeAdsCount);
         Assert.Equal("Free ads left today: 9", Text("BankFreeGoldAds"));
 
         RewardBasedVideoAd.CloseBeforeReward = true;
         Run("tap BankSponsorGoldBtn", "tap NoticeYes", "wait 1");
-        Assert.Equal(gold + 5000, Pd.gold);
+        Assert.Equal(gold + 5006, Pd.gold);
         Assert.Equal(9, Pd.dailyFreeAdsCount);
 
         Pd._dailyChkTime = DateTime.UtcNow.AddDays(-1).Ticks;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.Json;
@@ -145,6 +146,27 @@ public class ServerTests : GameTest
             Assert.Contains("Application.OpenURL: http://promo-server.example/promo/a", Log.ToString());
             Assert.False(sdk._adsObj.activeSelf);
             Assert.Equal(1, PlayerPrefs.GetInt(shown));
+
+            var campaigns = sdk._ssSdkInfo.ToList();   // numbered by the server from 10, in tens
+            sdk._ssSdkInfo.Clear();
+            foreach (var c in campaigns) sdk._ssSdkInfo.Add(c.Key * 10, c.Value);
+            sdk.imageClickLink = null;
+            sdk.FirstAdsPopup();
+            Assert.Equal("http://promo-server.example/promo/a", sdk.imageClickLink);
         }
+    }
+
+    [Fact]
+    public void TheAdRateFromTheServerReadsAlikeInACommaDecimalLocale()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Run("wait 2.5", "tap IntroAllSkipBtn");
+            WaitFor("StartBtn");
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(0.3f, Mn<AdsManager>()._admobRate);
     }
 }

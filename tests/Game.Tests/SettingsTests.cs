@@ -58,7 +58,7 @@ public class SettingsTests : GameTest
         Assert.True(Mn<UIMN>()._noticePopupState);
         Run("tap NoticeNo");
         Assert.False(Engine.QuitRequested);
-        Run("back", "tap NoticeYes", "wait 1");
+        Run("tap AdsAdmob CallAds", "back", "tap NoticeYes", "wait 1");   // an interstitial seen before the end ad
         Assert.Contains("Ads: interstitial ad-interstitial shown", Log.ToString());
         Assert.True(Engine.QuitRequested);
     }
