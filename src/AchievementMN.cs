@@ -174,9 +174,8 @@ public class AchievementMN : MonoBehaviour {
                     _recommandRewardLabel[achieveData.order].text = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("MICRODUST_DC_EX2"), achieveData.reward.ToString());
                 }
 
-                // achievementSaveData is always a new object here, so this reads its default value
-                // and never the stored one; it takes effect only if the default getReward is true.
-                if (achievementSaveData.getReward == true)
+                // Reads the stored entry, so rewards already claimed are recorded on the platform.
+                if (GameData.Instance._playerData._achievementSaveData[achieveData.index].getReward == true)
                 {
                     string andCode = string.Empty;
                     andCode = achieveData.andCode;
@@ -255,9 +254,9 @@ public class AchievementMN : MonoBehaviour {
             
 
             GameData.AchievementSaveData saveData = GameData.Instance._playerData._achievementSaveData[achieveData.index];
-            // Bounded by the save count but indexes the definition dictionary, so a save holding
-            // entries no longer in the file would run past the definitions and throw.
-            for (int i = 0; i < GameData.Instance._playerData._achievementSaveData.Count; i++)
+            // Walks the definitions, each of which has a save entry; save entries no longer in the
+            // file are left alone.
+            for (int i = 0; i < GameData.Instance._achieveDataDic.Count; i++)
             {
                 achieveData = GameData.Instance._achieveDataDic[i];
                 saveData = GameData.Instance._playerData._achievementSaveData[achieveData.index];

@@ -270,8 +270,10 @@ public class CollectionMN : MonoBehaviour {
         GameData.FishLoadData fishLoadData = GameData.Instance._fishLoadDataList[selectFish];
         if (GameData.Instance._playerData.diamond >= fishLoadData.diaCost) {
             GameData.FishSaveData fishSaveData = GameData.Instance._playerData._fishDataList[selectFish];
-            // Direct purchase sets level to 1; it does not add a level.
+            // Direct purchase sets level to 1; it does not add a level. tasteExp rises by expRate
+            // as on a draw.
             fishSaveData.level = 1;
+            fishSaveData.tasteExp += fishLoadData.expRate;
             GameData.Instance._gm.DiaGet(fishLoadData.diaCost * -1);
             GameData.Instance._playerData._fishDataList[selectFish] = fishSaveData;
             GameData.Instance.SaveData();

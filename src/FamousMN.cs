@@ -188,7 +188,7 @@ public class FamousMN : MonoBehaviour {
             for(int i = 0; i < _reputationRewardChk.Count; i++)
             {
                 FamousObjMN objData = _famousObjList[i].GetComponent<FamousObjMN>();
-                objData.InitFamouseObj(_reputationRewardChk[i], false);
+                objData.InitFamouseObj(_reputationRewardChk[i], _reputationRewardChk[i]);
                 GameData.Instance._famousData.type = i;
                 GameData.Instance._famousData.achieve = _reputationRewardChk[i];
                 GameData.Instance._famousData.getReward = _reputationRewardChk[i];

@@ -142,8 +142,8 @@ public class GodBlessMN : MonoBehaviour {
     {
         // float.Parse throws if either key is missing or not a number, and the caller must ensure
         // min is not above max before Random.Range uses them.
-        _godBlessTimerMin = float.Parse(GameData.Instance._serverDataDic["val10"]);
-        _godBlessTimerMax = float.Parse(GameData.Instance._serverDataDic["val11"]);
+        _godBlessTimerMin = float.Parse(GameData.Instance._serverDataDic["val10"], System.Globalization.CultureInfo.InvariantCulture);
+        _godBlessTimerMax = float.Parse(GameData.Instance._serverDataDic["val11"], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public void Up()

@@ -422,10 +422,10 @@ public class GotChaMN : MonoBehaviour {
     {
         float totalValue = 0;
 
-        _cServerRate = float.Parse(GameData.Instance._serverDataDic["val3"]);
-        _bServerRate = float.Parse(GameData.Instance._serverDataDic["val4"]);
-        _aServerRate = float.Parse(GameData.Instance._serverDataDic["val5"]);
-        _sServerRate = float.Parse(GameData.Instance._serverDataDic["val6"]);
+        _cServerRate = float.Parse(GameData.Instance._serverDataDic["val3"], System.Globalization.CultureInfo.InvariantCulture);
+        _bServerRate = float.Parse(GameData.Instance._serverDataDic["val4"], System.Globalization.CultureInfo.InvariantCulture);
+        _aServerRate = float.Parse(GameData.Instance._serverDataDic["val5"], System.Globalization.CultureInfo.InvariantCulture);
+        _sServerRate = float.Parse(GameData.Instance._serverDataDic["val6"], System.Globalization.CultureInfo.InvariantCulture);
 
         totalValue = _cServerRate + _bServerRate + _aServerRate + _sServerRate;
 
@@ -509,9 +509,8 @@ public class GotChaMN : MonoBehaviour {
     public int GotchaResultIndex(int grade)
     {
         int totalValue = _eachGradeGotchaRateValue[grade - 1];
-        // The upper bound is inclusive. If the roll equals the total, no bucket matches and 0 is
-        // returned.
-        int probabilityValue = Random.Range(0, totalValue + 1);
+        // The upper bound is exclusive, so the roll stays below the grade's total weight.
+        int probabilityValue = Random.Range(0, totalValue);
 
 
         //이전 확률값

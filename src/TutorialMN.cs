@@ -59,6 +59,7 @@ public class TutorialMN : MonoBehaviour
 	
 	private bool banckurupcyChk;
 	private int progress;
+	private int staffCountBeforeHire;
 	
 	void Awake()
 	{
@@ -319,6 +320,7 @@ public class TutorialMN : MonoBehaviour
 									// Waits for the first oven's rare timer plus one second of
 									// scaled time, so the fish has passed the rare stage when the
 									// tutorial pauses again.
+									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[0] + 1.0f;
 								}else if( tutorialInit == ok ){
 									_tutorialTimer += Time.deltaTime;
@@ -333,9 +335,9 @@ public class TutorialMN : MonoBehaviour
 								break;
 							case 15:
 								if( !tutorialInit ){
-									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE4_MENT0");
 									_pointObj.transform.localPosition = _tutorialBtn[2].transform.localPosition;
 									ObjShowManage( false, true ,true );
+									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE4_MENT0");
 									ColliderOnOff( 1, 2 );
 									Time.timeScale = 0.0f;
 									o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
@@ -1018,11 +1020,12 @@ public class TutorialMN : MonoBehaviour
 										_topBlockCollider.enabled = true;
 										_entireCollider.enabled = false;
 										tutorialInit = true;                        
+										staffCountBeforeHire = GameData.Instance._staffMN._getStaffList.Count;
 									}
 								}else if( tutorialInit == ok ){
-									// Waits for a total of exactly two hires; one from the earlier
-									// step plus one here. A count above two would not advance.
-									if( GameData.Instance._staffMN._getStaffList.Count == 2 ){
+									// Waits for one more hire here, however many the earlier free
+									// step made.
+									if( GameData.Instance._staffMN._getStaffList.Count > staffCountBeforeHire ){
 										_pointObj.SetActive(false);
 										if( !_uiMN._tweenPos[4].gameObject.activeInHierarchy ){
 											_entireCollider.enabled = true;
@@ -1462,6 +1465,7 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage(false , true, false);
 									tutorialInit = true;
 									Time.timeScale = 1.0f;
+									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[1] + 1.0f;
 								}else if( tutorialInit == ok ){
 									_tutorialTimer += Time.deltaTime;
@@ -1476,9 +1480,9 @@ public class TutorialMN : MonoBehaviour
 								break;
 							case 16:
 								if( !tutorialInit ){
-									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE4_MENT0");
 									_pointObj.transform.localPosition = _tutorialBtn[36].transform.localPosition;
 									ObjShowManage( false, true ,true );
+									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE4_MENT0");
 									ColliderOnOff( 1, 36 );
 									Time.timeScale = 0.0f;
 									o = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
@@ -2335,10 +2339,9 @@ public class TutorialMN : MonoBehaviour
 		}
 
 		GameData.Instance._tutorialDia = (int)GameData.Instance._playerData.diamond;
-		// Earnings above 7 are lowered to 6, while exactly 7 is kept. For example, 9 diamonds
-		// become 6 and 7 stays 7.
+		// Earnings above 7 are lowered to 7. For example, 9 diamonds become 7.
 		if( GameData.Instance._tutorialDia > 7 ){
-			GameData.Instance._tutorialDia = 6;
+			GameData.Instance._tutorialDia = 7;
 		}
 		GameData.Instance._playerData.diamond = 0;
 

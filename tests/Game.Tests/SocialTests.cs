@@ -29,6 +29,8 @@ public class SocialTests : GameTest
         Assert.Contains("PlayGamesPlatform: leaderboard screen shown", Log.ToString());
         Run("tap GM CheatGold", "tap GM CheatGold", "tap GM CheatGold");
         Assert.Equal(Pd.maxGold, PlayGamesPlatform.ReportedScores[PlayGamesPlatform.ReportedScores.Count - 1].Value);
+        // a save from a version whose achievement file had one more entry
+        Pd._achievementSaveData.Add("retired", new GameData.AchievementSaveData { index = "retired" });
         Run("wait 11");
         Assert.Contains("Toast: Rich Owner 1 achieved!", Log.ToString());
         Assert.True(Engine.Find("AchievementNew").activeSelf);

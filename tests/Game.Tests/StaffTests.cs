@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,6 +60,18 @@ public class StaffTests : GameTest
             "tap StaffInterviewCancelBtn", "tap NoticeYes");
         Assert.Empty(staff._listInterviewer);
         Assert.Single(staff._getStaffList);
+
+        // the diamond draw on a device that writes decimals with a comma, the server's rates with a point
+        GameData.Instance._serverDataDic["val3"] = "59.5";
+        GameData.Instance._serverDataDic["val4"] = "30.5";
+        GameData.Instance._playerData.diamond = 30;
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Run("tap StaffBtn", "tap StaffTabInterview", "tap GotchaUltraBtn", "tap NoticeYes"); }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(0, GameData.Instance._playerData.diamond);
+        Assert.Equal(59.5f, Mn<GotChaMN>()._cServerRate);
+        Assert.Equal(30.5f, Mn<GotChaMN>()._bServerRate);
     }
 
     [Fact]

@@ -62,6 +62,51 @@ public class TutorialTests : GameTest
         AssertShopButtonsTakeTaps();
     }
 
+    /// <summary>A normal draw from the interview page (its tab takes no taps while a lesson points elsewhere).</summary>
+    void Draw()
+    {
+        Run("tap StaffMN InitStaffInteview", "tap GotchaNormalBtn", "tap NoticeYes", "wait 3");
+    }
+
+    /// <summary>
+    /// Lesson 1: step 24 leaves hiring free and three are hired there; one more hire at step 44
+    /// moves the lesson on. The hire button takes no taps under a lesson, so its method is called.
+    /// </summary>
+    [Fact]
+    public void LessonOneGoesOnWhenTheFreeHireStepHiredSeveral()
+    {
+        ReachTutorialChoice();
+        Run("tap TutorialDeepBtn", "wait 0.5", "tap TutorialLesson1", "wait 1");
+        Next(4);
+        Run("tap StaffBtn", "wait 1");
+        Next(3);
+        Draw();
+        Next(14);
+        var staff = Mn<StaffMN>();
+        var tutorial = Mn<TutorialMN>();
+        Run("tap StaffMN HireStaffBtn");
+        for (int i = 0; i < 2; i++)
+        {
+            Draw();
+            staff._listInterviewer.Select(o => o.GetComponent<StaffGotChaObj>())
+                .First(c => !GameData.Instance._playerData._staffDataList[c.index].purchased).ClickStaffObj();
+            Run("tap StaffMN HireStaffBtn");
+        }
+        Run("tap InterviewResultOk", "wait 1");
+        Assert.Equal(3, staff._getStaffList.Count);
+        Assert.Equal(25, tutorial._currentTutorialProgress);
+
+        tutorial._currentTutorialProgress = 40;     // past the buff, customer and grill steps
+        tutorial.tutorialInit = false;
+        Run("wait 0.5");
+        Next(2);
+        Run("tap StaffBtn", "wait 1");
+        Draw();
+        Run("wait 2", "tap StaffMN HireStaffBtn", "tap InterviewResultOk", "wait 1");
+        Assert.Equal(4, staff._getStaffList.Count);
+        Assert.Equal(45, tutorial._currentTutorialProgress);
+    }
+
     void AssertShopButtonsTakeTaps()
     {
         foreach (string button in new[] { "StaffBtn", "CollectionBtn", "FameBtn", "TaxBtn", "MicrodustBtn" })
