@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Net;
 using System.Collections;
 using System.Collections.Generic;
 using Facebook.MiniJSON;
@@ -57,13 +56,16 @@ public class FaceBookMN : MonoBehaviour
 		GameData.Instance._faceBookMN = this;
 	}
 
-	void Start()
+	IEnumerator Start()
 	{
 		loginNextEvent = 0;
-		// Blocking download on the main thread; Start does not return until the bytes arrive or
-		// the call throws.
-		WebClient WC = new WebClient();
-		_byteTemp = WC.DownloadData ("http://i.imgur.com/WwVQDhe.png");
+		// Downloads without blocking the frame; on a network error _byteTemp stays unset.
+		WWW www = new WWW("http://i.imgur.com/WwVQDhe.png");
+		yield return www;
+		if(string.IsNullOrEmpty(www.error))
+		{
+			_byteTemp = www.bytes;
+		}
 	}
 
 	public void ApplyImage()
@@ -118,8 +120,8 @@ public class FaceBookMN : MonoBehaviour
 
 			if(FB.IsLoggedIn)
 			{
-				_currentLoginState.text = Localization.Get("UI_TITLE_199");
-				_loginState.text = Localization.Get("UI_TITLE_193");
+				_currentLoginState.text = Localization.Get("UI_TITLE_198");
+				_loginState.text = Localization.Get("UI_TITLE_195");
 			}
 			else
 			{
@@ -284,6 +286,7 @@ public class FaceBookMN : MonoBehaviour
 	{
 		_screenShotResultObj.SetActive(false);
 		_facebookMent.value = string.Empty;
+		Destroy(_screenShotTexture.mainTexture);
 		_screenShotTexture.mainTexture = null;
 	}
 
@@ -364,6 +367,8 @@ public class FaceBookMN : MonoBehaviour
 		// disk.
 		System.IO.File.WriteAllBytes(destination, screenshot);
 
+		// The previous capture's texture is freed before the new one replaces it.
+		Destroy(_screenShotTexture.mainTexture);
 		_screenShotTexture.mainTexture = tex;
 		// Fixed 400x711 preview, about 9:16 portrait, whatever the real screen aspect.
 		_screenShotTexture.SetDimensions(400, 711);

@@ -336,6 +336,10 @@ public class ServerMN : MonoBehaviour
                                         GameData.Instance._serverLoadState = 1;
                                     }
                                 }
+                                else
+                                {
+                                    ServerConnectionErr();
+                                }
                             }
                             else if (System.Convert.ToInt32(_jsonList["result"].ToString()) == 993)
                             {
@@ -384,6 +388,10 @@ public class ServerMN : MonoBehaviour
                         // 서버 연결 실패=> 데이터 불능
                         ServerConnectionErr();
                     }
+                }
+                else
+                {
+                    ServerConnectionErr();
                 }
 
                 long tick = System.DateTime.UtcNow.Ticks - GameData.Instance._playerData._lastPlayTime;
@@ -584,7 +592,7 @@ public class ServerMN : MonoBehaviour
         char[] splitChar = { ' ', ',', '.', ':', '\t' };
         string[] curVersion = version.Split(splitChar);
 
-        int cur = System.Convert.ToInt32(curVersion[2]);
+        int cur = System.Convert.ToInt32(curVersion[0]) * 1000000 + System.Convert.ToInt32(curVersion[1]) * 1000 + System.Convert.ToInt32(curVersion[2]);
 
         int value = 0;
 
@@ -593,7 +601,7 @@ public class ServerMN : MonoBehaviour
         if (GameData.Instance._inappPurchaseMN._oneStore)
         {
             string[] version_one = this._gameVersion_One.Split(splitChar);
-            value = System.Convert.ToInt32(version_one[2]);
+            value = System.Convert.ToInt32(version_one[0]) * 1000000 + System.Convert.ToInt32(version_one[1]) * 1000 + System.Convert.ToInt32(version_one[2]);
 
             if (value >= cur)
             {
@@ -607,7 +615,7 @@ public class ServerMN : MonoBehaviour
         else
         {
             string[] version_and = this._gameVersion_And.Split(splitChar);
-            value = System.Convert.ToInt32(version_and[2]);
+            value = System.Convert.ToInt32(version_and[0]) * 1000000 + System.Convert.ToInt32(version_and[1]) * 1000 + System.Convert.ToInt32(version_and[2]);
 
             if (value >= cur)
             {
@@ -1046,7 +1054,7 @@ public class ServerMN : MonoBehaviour
                     #region 데이터 갯수 비교
                     // 현재 갯수가 100개 이하일 때
 
-                    if (_rankList.Count < 100)
+                    if (_rankList.Count < 100 || _lists.Count != _rankList.Count)
                     {
                         for (int i = 0; i < _rankList.Count; i++)
                         {
@@ -1137,12 +1145,23 @@ public class ServerMN : MonoBehaviour
 
                     yield return StartCoroutine(Myrank());
                 }
+                else
+                {
+                    GameData.Instance._loadingDelay.LoadingOnOff(false);
+                    updateChk = true;
+                }
             }
             else
             {
                 Debug.Log(string.Empty);
                 GameData.Instance._loadingDelay.LoadingOnOff(false);
+                updateChk = true;
             }
+        }
+        else
+        {
+            GameData.Instance._loadingDelay.LoadingOnOff(false);
+            updateChk = true;
         }
     }
 
@@ -1172,7 +1191,13 @@ public class ServerMN : MonoBehaviour
             else
             {
                 GameData.Instance._loadingDelay.LoadingOnOff(false);
+                GameData.Instance._uiMN.OpenRankList();
             }
+        }
+        else
+        {
+            GameData.Instance._loadingDelay.LoadingOnOff(false);
+            GameData.Instance._uiMN.OpenRankList();
         }
     }
 
@@ -1585,6 +1610,11 @@ public class ServerMN : MonoBehaviour
                     {
                         ServerConnectionErr();
                     }
+                }
+                else
+                {
+                    string titleText = Localization.Get("LOADING_ERR_0");
+                    GameData.Instance._uiMN.NoticePopupOpen(0, titleText, null, string.Empty, 1);
                 }
             }
         }

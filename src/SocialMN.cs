@@ -435,7 +435,9 @@ public class SocialMN : MonoBehaviour {
 		if(unmergedData2.Length > 0){
      	Debug.Log("클라우드 데이터 로드에 성공했습니다..");
 			Debug.Log("클라우드 데이터를 이용하여 세이브를 시도합니다.");
-      GameData.Instance.ConfirmCloudData(unmergedData2);
+			// Keeps the unmerged version, as saves do (UseUnmerged); the open then completes and
+			// OnSavedGameOpenedToRead reads it and offers it once.
+			resolver.ChooseMetadata(unmerged);
 		}else{
 			Time.timeScale = 1f;
         
@@ -453,6 +455,7 @@ public class SocialMN : MonoBehaviour {
 		if(unmergedData2.Length > 0){
       Debug.Log("클라우드 데이터 로드에 성공했습니다..");
       GameData.Instance._playerData._cloudSaveMsg = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get ("CLOUD_DATA_EXIST"), GameData.Instance._saveFileDataLog);
+			resolver.ChooseMetadata(unmerged);
 		}else{
 			GameData.Instance._playerData._cloudSaveMsg = Localization.Get ("CLOUD_SAVEDATA_NOT_EXIST");
 		}

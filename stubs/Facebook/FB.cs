@@ -2,8 +2,10 @@
 // token; the Graph API, share, feed, app request, app invite and token refresh answer at once
 // with a plain successful result built from their input. Login answers on the next frame, as the
 // SDK's dialog does (FaceBookMN sets facebookUpload after calling it); the rest answer at once.
+// As the SDK on a device, the session is kept (in the data folder): a later launch's Init finds it.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Facebook.MiniJSON;
 using UnityEngine;
@@ -77,6 +79,14 @@ namespace Facebook.Unity
             ExpirationTime = DateTime.UtcNow.AddDays(60);
         }
 
+        internal AccessToken(string tokenString, string userId, IEnumerable<string> permissions, DateTime expirationTime)
+        {
+            TokenString = tokenString;
+            UserId = userId;
+            Permissions = permissions.ToList();
+            ExpirationTime = expirationTime;
+        }
+
         public string TokenString { get; private set; }
         public string UserId { get; private set; }
         public IEnumerable<string> Permissions { get; private set; }
@@ -128,11 +138,27 @@ namespace Facebook.Unity
             };
         }
 
+        static string TokenFile { get { return Path.Combine(Application.persistentDataPath, "FacebookSession.json"); } }
+
+        /// <summary>Saves the current token, or forgets it when there is none.</summary>
+        static void KeepSession()
+        {
+            if (AccessToken.CurrentAccessToken == null) File.Delete(TokenFile);
+            else File.WriteAllText(TokenFile, Json.Serialize(TokenValues(AccessToken.CurrentAccessToken)));
+        }
+
         static Dictionary<string, object> Post() { return new Dictionary<string, object> { { "postId", LocalUserId + "_" + NewId() } }; }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
             s_Initialized = true;
+            if (AccessToken.CurrentAccessToken == null && File.Exists(TokenFile))
+            {
+                var kept = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(TokenFile));
+                AccessToken.CurrentAccessToken = new AccessToken((string)kept["access_token"], (string)kept["user_id"],
+                    ((string)kept["permissions"]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries),
+                    DateTimeOffset.FromUnixTimeSeconds((long)kept["expiration_timestamp"]).UtcDateTime);
+            }
             Debug.Log("FB.Init");
             if (onInitComplete != null) onInitComplete();
         }
@@ -150,6 +176,7 @@ namespace Facebook.Unity
             Engine.NextFrame(() =>
             {
                 AccessToken.CurrentAccessToken = new AccessToken(LocalUserId, asked);
+                KeepSession();
                 Debug.Log("FB: logged in as " + LocalUserId);
                 if (callback != null) callback(new Result(TokenValues(AccessToken.CurrentAccessToken)));
             });
@@ -159,6 +186,7 @@ namespace Facebook.Unity
         {
             CheckInit();
             AccessToken.CurrentAccessToken = null;
+            KeepSession();
             Debug.Log("FB: logged out");
         }
 
@@ -228,6 +256,7 @@ namespace Facebook.Unity
                 else
                 {
                     AccessToken.CurrentAccessToken = new AccessToken(old.UserId, old.Permissions);
+                    KeepSession();
                     values = TokenValues(AccessToken.CurrentAccessToken);
                 }
                 if (callback != null) callback(new Result(values));

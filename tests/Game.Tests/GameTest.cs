@@ -13,31 +13,44 @@ using Xunit;
 
 public sealed class ServerFixture : IDisposable
 {
-    readonly Process _server;
+    readonly int _port;
+    Process _server;
 
     public ServerFixture()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        _port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
+        Start();
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + _port);
+        Environment.SetEnvironmentVariable("no_proxy", "");
+        Environment.SetEnvironmentVariable("GAME_SEED", "7");
+    }
+
+    /// <summary>Starts the server stand-in on the fixture's port (again after Stop, with no players).</summary>
+    public void Start()
+    {
         string dll = Path.Combine(Engine.RootDir, "stubs", "GameServer", "bin", "Debug", "net10.0", "GameServer.dll");
         var start = new ProcessStartInfo("dotnet", "\"" + dll + "\"") { RedirectStandardOutput = true, UseShellExecute = false };
-        start.Environment["GAME_SERVER_PORT"] = port.ToString();
+        start.Environment["GAME_SERVER_PORT"] = _port.ToString();
         // The promoted projects: the game's enum members after its own (the first), as play.sh reads them.
         start.Environment["GAME_PROMO_PROJECTS"] = string.Join(",", Enum.GetNames(typeof(SolvinixSDK.CurrentProjectName)).Skip(1));
         _server = Process.Start(start);
         string line;
         while ((line = _server.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-        Environment.SetEnvironmentVariable("no_proxy", "");
-        Environment.SetEnvironmentVariable("GAME_SEED", "7");
+    }
+
+    /// <summary>Stops the server stand-in: every request fails, as on a device offline.</summary>
+    public void Stop()
+    {
+        _server.Kill();
+        _server.WaitForExit();
     }
 
     public void Dispose()
     {
-        _server.Kill();
-        _server.WaitForExit();
+        Stop();
     }
 }
 

@@ -59,8 +59,14 @@ public class ServerTests : GameTest
     public void TheRankingShowsTheTopWithMyRankAndKeepsItUntilItsRefresh()
     {
         StartShop("Ranked");
-        Run("tap OptionBtn", "tap OptionRankBtn", "wait 2");
         var server = Mn<ServerMN>();
+        string url = server._url;
+        Run("tap OptionBtn", "tap OptionRankBtn");     // the stats upload goes out at the tap
+        server._url = url + "/down";                   // then the server refuses the ranking
+        Run("wait 2");
+        Assert.False(GameData.Instance._loadingDelay.loadingState);
+        server._url = url;
+        Run("tap OptionRankBtn", "wait 2");
         Assert.True(Engine.Find("RankPopup").activeSelf);
         RankObj mine = server._rankList.Select(r => r.GetComponent<RankObj>()).Single(r => r.nickname == "Ranked");
         Assert.Equal("My rank: " + mine.Rank, Text("RankMine"));
@@ -69,6 +75,14 @@ public class ServerTests : GameTest
         Run("tap PopupCloseBtn", "tap OptionBtn", "tap OptionRankBtn", "wait 2");
         Assert.True(Engine.Find("RankPopup").activeSelf);
         Assert.Same(first, server._rankList[0]);
+
+        // At its refresh the top comes, then my rank's request fails: the list opens all the same.
+        Run("tap PopupCloseBtn", "wait 61", "tap OptionBtn", "tap OptionRankBtn");
+        for (int i = 0; i < 90 && server._rankList.Count > 0; i++) Run("wait 0.03");
+        server._url = url + "/down";
+        Run("wait 1");
+        Assert.False(GameData.Instance._loadingDelay.loadingState);
+        Assert.True(Engine.Find("RankPopup").activeSelf);
     }
 
     [Fact]
@@ -127,6 +141,15 @@ public class ServerTests : GameTest
         Assert.Equal("This account cannot play.", Notice);
         Assert.False(Engine.Find("StartBtn").activeSelf);
         Assert.True(Mn<LoadingMN>().enabled);   // StartGame never ran
+
+        // The server goes away once the game values have come: the device check fails.
+        Game = Restart();
+        Run("wait 2.5", "tap IntroAllSkipBtn");
+        for (int i = 0; i < 300 && !GameData.Instance._serverDataDic.ContainsKey("andver"); i++) Run("wait 0.03");
+        Mn<ServerMN>()._url += "/down";
+        Run("wait 3");
+        Assert.Equal(99, GameData.Instance._serverLoadState);
+        Assert.Equal("Could not connect to the server.", Notice);
     }
 
     [Fact]

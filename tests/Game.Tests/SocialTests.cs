@@ -3,12 +3,15 @@ using Facebook.Unity;
 using Facebook.Unity.Example;
 using GoogleMobileAds.Api;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 using Xunit;
 
 public class SocialTests : GameTest
 {
-    public SocialTests(ServerFixture server) : base(server) { }
+    readonly ServerFixture _server;
+
+    public SocialTests(ServerFixture server) : base(server) { _server = server; }
 
     static GameData.PlayerData Pd { get { return GameData.Instance._playerData; } }
 
@@ -47,6 +50,11 @@ public class SocialTests : GameTest
         StartShop();
         Run("tap OptionBtn", "tap OptionCloudSaveBtn", "tap NoticeYes", "tap NoticeOk", "tap NoticeYes");
         Assert.True(Pd._cloudSaveUse);
+        // Another device opens the cloud save before this one writes it and commits after: a conflict.
+        ISavedGameClient client = PlayGamesPlatform.Instance.SavedGame;
+        ISavedGameMetadata opened = null;
+        client.OpenWithAutomaticConflictResolution("GoFishSave", DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseUnmerged, (s, m) => opened = m);
+        Run("wait 0.1");
         long gold = Pd.gold + 777;
         Pd.gold = gold;
         Pd._totalPlayTime = 99;
@@ -54,6 +62,7 @@ public class SocialTests : GameTest
         Run("wait 0.2");
         string cloud = Path.Combine(DataDir, "SavedGames");
         Assert.Contains("PlayGamesPlatform: saved game", Log.ToString());
+        client.CommitUpdate(opened, new SavedGameMetadataUpdate.Builder().Build(), File.ReadAllBytes(Path.Combine(cloud, "GoFishSave", "data")), (s, m) => { });
 
         string other = DataDir + "-other";
         Directory.Move(cloud, other);
@@ -64,6 +73,7 @@ public class SocialTests : GameTest
         StartShop();
         Run("tap OptionBtn", "tap OptionCloudLoadBtn", "tap NoticeYes", "tap NoticeYes", "tap NoticeOk", "wait 0.2");
         Assert.Contains("Gold: " + gold, Mn<UIMN>()._noticeText.text);
+        Assert.False(Directory.Exists(Path.Combine(cloud, "GoFishSave", "unmerged")));   // the load settled the conflict
         Run("tap NoticeYes", "wait 1.5", "tap NoticeOk");
         Assert.True(Engine.QuitRequested);
 
@@ -101,5 +111,25 @@ public class SocialTests : GameTest
         Run("tap FacebookLoginBtn");
         Assert.False(FB.IsLoggedIn);
         Assert.Equal("Log in", Text("FacebookLoginState"));
+    }
+
+    [Fact]
+    public void AFacebookSessionOutlastsARelaunchEvenOffline()
+    {
+        StartShop();
+        Run("tap MailboxBtn", "tap FacebookLoginBtn", "wait 0.2");
+        _server.Stop();
+        try
+        {
+            Game = Restart();
+            Run("wait 2.5", "tap IntroAllSkipBtn", "wait 5");
+            Assert.DoesNotContain("FaceBookMN.Start", Log.ToString());
+            Assert.Equal("Logged in", Text("FacebookState"));
+            Assert.Equal("Log out", Text("FacebookLoginState"));
+        }
+        finally
+        {
+            _server.Start();
+        }
     }
 }
