@@ -92,12 +92,12 @@ public class EmptyOvenMN : MonoBehaviour {
                     cleanerTotal = 0;
                     // Purifier types are stored from 100 upward, so subtracting 100 gives the
                     // index into the decrease-rate table. Type 100 reads index 0.
-                    cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100];
+                    cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, (float)(_oevnLevel-1));
 
 
                     // Slot 0 of _ovenItemList holds the purifier and slot 1 holds the oven. When a
-                    // slot is loaded, the purifier starts at the base rate with no level bonus
-                    // applied.
+                    // slot is loaded, the purifier rate compounds by its level, as in
+                    // UpgradeItemDone.
                     _ovenItemList[0].GetComponent<OvenItmeMN>().SettingOven(100, 0, 0, 0, 0, cleanerTotal);
                     _ovenItemList[0].SetActive(true);
                     _collider.enabled = false;
@@ -234,6 +234,8 @@ public class EmptyOvenMN : MonoBehaviour {
         _ovenSpaceData.order = _btnOrder;
         _ovenSpaceData.type = type;
         _ovenSpaceData.purchased = _purchased;
+        _ovenSpaceData.level = _oevnLevel;
+        _ovenSpaceData.currentMecroFishType = currentMecroFishType;
         // Saving also refreshes the purchased and unpurchased visuals, so every path that saves
         // updates the display too.
         _notPurchased.SetActive(!_purchased);
@@ -257,8 +259,7 @@ public class EmptyOvenMN : MonoBehaviour {
     public void OvenSetting(int ovenItemOrder)
     {
         int _fameLv = GameData.Instance._playerData.playerFameLevel;
-        // An oven is affordable when gold equals the price. The purifier check in CleanerSetting
-        // uses a strict greater-than instead.
+        // An oven is affordable when gold equals the price, as is a purifier in CleanerSetting.
         if (GameData.Instance._playerData.gold >= _gold[ovenItemOrder])
         {
             {
@@ -303,9 +304,8 @@ public class EmptyOvenMN : MonoBehaviour {
     {
         // 유저 명성 평판 레벨
         int _fameLv = GameData.Instance._playerData.playerFameLevel;
-        // Gold must be strictly greater than the purifier price, so having exactly the price is
-        // rejected.
-        if (GameData.Instance._playerData.gold > _gold_AirClieaner[airCleanerType])
+        // Gold equal to the purifier price is enough, as for an oven.
+        if (GameData.Instance._playerData.gold >= _gold_AirClieaner[airCleanerType])
         {
             {
                 _ovenItemList[0].SetActive(true);
@@ -318,6 +318,7 @@ public class EmptyOvenMN : MonoBehaviour {
                 GameData.Instance._taxMN.ApplyTaxData(1, _gold_AirClieaner[airCleanerType]);
                 // Purifier types are offset by 100 so they never collide with oven types 1 to 99.
                 _typeOven = 100 + (int)airCleanerType;
+                GameData.Instance._playerData.currentDiscountMicrodust += 0.2f;
 
                 GameData.Instance._uiMN.CloseAllNoticePopup();
                 GameData.Instance._uiMN.CloseAllPopup();
@@ -422,13 +423,14 @@ public class EmptyOvenMN : MonoBehaviour {
     public void ResetOven()
     {
         currentMecroFishType = 1;
-        // _typeOven is set to 0 before the check below, so that check never sees type 1.
+        // A purifier's dust discount, added when it was bought, is taken back before the type is
+        // cleared.
+        if (_typeOven >= 100)
+            GameData.Instance._playerData.currentDiscountMicrodust -= 0.2f;
         _typeOven = 0;
         _oevnLevel = 1;
         tasteTotal = 0;
         cleanerTotal = 0;
-        if (_typeOven == 1)
-            GameData.Instance._playerData.currentDiscountMicrodust -= 0.2f;
 
         _collider.enabled = true;
         SaveOvenSpace(0);
@@ -440,10 +442,9 @@ public class EmptyOvenMN : MonoBehaviour {
         if (_typeOven < 100)
         {
             // The upgrade cost is 1% of the base price multiplied by the next level. For example,
-            // 1000 gold at level 2 costs 1000 * 0.01 * 3 = 30. For ovens this prompt truncates the
-            // cost, while UpgradeItemDone rounds it, so the shown and charged amounts can differ
-            // by 1.
-            _cost = (int)((float)_gold[_typeOven - 1] * 0.01f * (_oevnLevel + 1));
+            // 1000 gold at level 2 costs 1000 * 0.01 * 3 = 30. It is rounded, as UpgradeItemDone
+            // charges it.
+            _cost = Mathf.RoundToInt((float)_gold[_typeOven - 1] * 0.01f * (_oevnLevel + 1));
         }
         else
         {
@@ -466,7 +467,7 @@ public class EmptyOvenMN : MonoBehaviour {
         if (_typeOven < 100)
         {
             // This is the same formula as the prompt, recomputed at confirm time from the current
-            // level, but rounded instead of truncated.
+            // level.
             _cost = Mathf.RoundToInt((float)_gold[_typeOven - 1] * 0.01f * (_oevnLevel + 1));
         }
         else
@@ -479,7 +480,8 @@ public class EmptyOvenMN : MonoBehaviour {
             GameData.Instance._gm.GoldGet(_cost * -1, true); //골드뺏음 TaxList,TaxMenu 횟수 1번만 올림
             // The saved level and the live level are raised together so the stored slot data
             // matches the runtime state.
-            _ovenSpaceData.level += 1;
+            _ovenSpaceData.level = _oevnLevel + 1;
+            _ovenSpaceData.currentMecroFishType = currentMecroFishType;
             _oevnLevel += 1;
 
             if (_typeOven < 100)

@@ -275,10 +275,6 @@ public class KitchenMN : MonoBehaviour
 		int currentOrder = 0;
 		currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
 
-		// The discount is added before the confirmation popup opens, so it applies even if the
-		// purchase is not completed.
-		GameData.Instance._playerData.currentDiscountMicrodust += 0.2f;
-
 		string ment = GameData.Instance._localizationBuilder.SentenceBuild(
 			Localization.Get("OVEN_PURCHASE"), (GameData.Instance._emptyOvenMN._btnOrder+1).ToString(), Localization.Get(_title[3]));
 		
@@ -312,6 +308,9 @@ public class KitchenMN : MonoBehaviour
 				tempEOMN._btnOrder = GameData.Instance._playerData._ovenSpaceDataDic[i].order;
 				tempEOMN._typeOven = GameData.Instance._playerData._ovenSpaceDataDic[i].type;
 				tempEOMN._purchased = GameData.Instance._playerData._ovenSpaceDataDic[i].purchased;
+				tempEOMN._ovenSpaceData = GameData.Instance._playerData._ovenSpaceDataDic[i];
+				// A saved level of 0 means unset, so it becomes 1.
+				tempEOMN._oevnLevel = (GameData.Instance._playerData._ovenSpaceDataDic[i].level == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].level;
 
 				// A saved fish type of 0 means unset, so it becomes 1.
 				tempEOMN.currentMecroFishType = (GameData.Instance._playerData._ovenSpaceDataDic[i].currentMecroFishType == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].currentMecroFishType;

@@ -75,7 +75,7 @@ public class ManagerMN : MonoBehaviour
         {
             if (!isManagerHire)
             {
-                nonManagerTimer += Time.deltaTime;
+                nonManagerTimer += totalManagerTimerLimit;
                 if(nonManagerTimer > nonManagerTimerLimit)
                 {
                     // Without a hired manager the order list is refreshed and the fish need
@@ -145,9 +145,9 @@ public class ManagerMN : MonoBehaviour
                         case MentState.mentSelect:
 
 
-                            // Range with int bounds excludes the max, so the last key by count is
-                            // never chosen; keys are assumed to start at 1.
-                            _mentIndex = UnityEngine.Random.Range(1, GameData.Instance._staffMentDataDic.Count);
+                            // Range with int bounds excludes the max, so the bound is count + 1;
+                            // keys are assumed to start at 1.
+                            _mentIndex = UnityEngine.Random.Range(1, GameData.Instance._staffMentDataDic.Count + 1);
 
                             _mentState = MentState.showingHideDely;
                             break;

@@ -9,7 +9,7 @@ public class PartTimeJobObjMN : MonoBehaviour
 
 	public void SetParTimeJobObj(string title)
 	{
-		_explain.text = title;
+		_title.text = title;
 	}
 
 	public void PartTimeJobChoice()

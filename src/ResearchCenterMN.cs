@@ -97,9 +97,8 @@ public class ResearchCenterMN : MonoBehaviour
         {
             if(order == 0)
             {
-                // At max, line 0 still uses level + 1, so its text keeps showing one step past the
-                // current level.
-                float changeMicrodust = GameData.Instance._kitchenMN._microDustDecreaseRate[order] - ((GameData.Instance._playerData._reserachLevel[order] + 1) * _multipleRate[order]);
+                // At max, line 0 shows the current level's cut.
+                float changeMicrodust = GameData.Instance._kitchenMN._microDustDecreaseRate[order] - (GameData.Instance._playerData._reserachLevel[order] * _multipleRate[order]);
                 _effectExplain[order].text = _lb.SentenceBuild(Localization.Get("RESEARCH_EXP_" + order), (changeMicrodust).ToString("N0"));
             }
             else if (order == 8)
@@ -319,9 +318,8 @@ public class ResearchCenterMN : MonoBehaviour
     }
     public float StaffFatigueDecrease()
     {
-        float effectValue = 0;
-        // Returns 0, not 1, when the save has too few research levels or during the tutorial, so
-        // callers get a zero multiplier then.
+        float effectValue = 1;
+        // Returns the neutral 1 when the save has too few research levels or during the tutorial.
         if (GameData.Instance._playerData._reserachLevel.Count > 7)
         {
             if (!GameData.Instance._isNowTutorial)
@@ -333,7 +331,7 @@ public class ResearchCenterMN : MonoBehaviour
 
     public float StaffFatigueUp()
     {
-        float effectValue = 0;
+        float effectValue = 1;
         if (GameData.Instance._playerData._reserachLevel.Count > 8)
         {
             if (!GameData.Instance._isNowTutorial)

@@ -170,10 +170,10 @@ public class StaffBuffMN : MonoBehaviour
 			if (GameData.Instance._managerMN.isManagerHire && !GameData.Instance._orderMN._nowChallengeMode)
 			{
 				if (GameData.Instance._playerData._nowAutoGrilled)
-					autoChkString = Localization.Get ("UI_TITLE_48");
+					autoChkString = Localization.Get ("UI_TITLE_45");
 				
 				else
-					autoChkString = Localization.Get ("UI_TITLE_45");
+					autoChkString = Localization.Get ("UI_TITLE_48");
 				
 				uiMN.ToastPopup (autoChkString);
 				

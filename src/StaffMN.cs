@@ -264,8 +264,12 @@ public class StaffMN : MonoBehaviour
         string nameCode = GameData.Instance._staffLoadDataDic[index].nameCode;
         string sentenceContents = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_HIRE_COMPLETE"), Localization.Get(nameCode));
         GameData.Instance._uiMN.OpenInterViewResultPopup(index, sentenceContents);
-        // The dictionary slots are indexed by staff index minus 1, so staff indices start at 1.
-        _staffDictonary[index-1].GetComponent<StaffListObj>().InitStaffInfo();
+        // The dictionary is grouped by grade, so the hired staff's row is found by its index.
+        for (int i = 0; i < _staffDictonary.Count; i++)
+        {
+            if (_staffDictonary[i].GetComponent<StaffListObj>().index == index)
+                _staffDictonary[i].GetComponent<StaffListObj>().InitStaffInfo();
+        }
         if (GameData.Instance._staffGotChaObj != null)
         {
             GameData.Instance._staffGotChaObj.purchased = true;
@@ -652,7 +656,7 @@ public class StaffMN : MonoBehaviour
 
         //피로도타이머 초기화
         GameData.Instance._gm._fatigueTimer = GameData.Instance._gm._fatigueTimerLimit;
-        GameData.Instance._gm._fatigueDCTimer = GameData.Instance._gm._fatigueDCTimer;
+        GameData.Instance._gm._fatigueDCTimer = GameData.Instance._gm._fatigueDCTimerLimit;
         managerObj.SaveManager();
     }
     public void FireManager()

@@ -45,6 +45,29 @@ public class KitchenTests : GameTest
     }
 
     [Fact]
+    public void UpgradesAndTheCleanerDiscountAreSavedWithTheSlot()
+    {
+        StartShop();
+        Run("tap Oven0.Info", "tap OvenUpgradeBtn", "tap NoticeYes");
+        Run("tap Oven1", "tap OvenSelectBtn3", "tap OvenBuyBtn", "tap NoticeNo", "tap OvenBuyBtn", "tap NoticeYes");
+        Run("tap Oven1.CleanerUpgrade", "tap NoticeYes");
+        Assert.Equal(0.2f, P.currentDiscountMicrodust, 3);
+        Assert.Equal(2, P._ovenSpaceDataDic[1].level);
+
+        Game = Restart();
+        WaitFor("StartBtn");
+        Run("tap StartBtn", "wait 3");
+        Assert.Equal(1, At<EmptyOvenMN>("Oven0")._typeOven);
+        Assert.Equal(2, At<EmptyOvenMN>("Oven0")._oevnLevel);
+        Assert.Equal(-10 * 1.02f, At<EmptyOvenMN>("Oven1").cleanerTotal, 3);
+        Run("tap Oven1.CleanerSell", "tap NoticeYes", "tap Oven0.Info", "tap OvenUpgradeBtn", "tap NoticeYes");
+        Assert.Equal(0f, P.currentDiscountMicrodust, 3);
+        Assert.Equal(1, P._ovenSpaceDataDic[1].level);
+        Assert.True(P._ovenSpaceDataDic[0].purchased);
+        Assert.Equal(3, P._ovenSpaceDataDic[0].level);
+    }
+
+    [Fact]
     public void FishIsScoredBySideAndGoesToAWaitingCustomer()
     {
         StartShop();

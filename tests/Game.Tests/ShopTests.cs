@@ -40,6 +40,8 @@ public class ShopTests : GameTest
         Assert.Equal(2, Session.Find("Oven0").GetComponent<EmptyOvenMN>().currentMecroFishType);
         Assert.Equal(2, P._ovenSpaceDataDic[0].currentMecroFishType);
         Assert.Equal(CollectionMN.FishStoreMode.purchase, Mn<CollectionMN>()._fishStoreMode);
+        Run("tap Oven0.Info", "tap OvenUpgradeBtn", "tap NoticeYes");
+        Assert.Equal(2, P._ovenSpaceDataDic[0].currentMecroFishType);
     }
 
     [Fact]

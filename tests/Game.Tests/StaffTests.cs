@@ -133,6 +133,8 @@ public class StaffTests : GameTest
         bool auto = GameData.Instance._playerData._nowAutoGrilled;
         Run("tap ManagerAutoBtn");
         Assert.Equal(!auto, manager.autoGrilledChk);
+        Run("tap GM EnglishLan");
+        Assert.Equal(Mn<StaffBuffMN>()._autoChk.text, Mn<UIMN>()._toastLabel.text);
         manager.crushIncreaseTimer = 40;
         manager.SaveManager();
 
