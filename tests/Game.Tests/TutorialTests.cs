@@ -62,15 +62,15 @@ public class TutorialTests : GameTest
         AssertShopButtonsTakeTaps();
     }
 
-    /// <summary>A normal draw from the interview page (its tab takes no taps while a lesson points elsewhere).</summary>
+    /// <summary>A normal draw from the interview tab.</summary>
     void Draw()
     {
-        Run("tap StaffMN InitStaffInteview", "tap GotchaNormalBtn", "tap NoticeYes", "wait 3");
+        Run("tap StaffTabInterview", "tap GotchaNormalBtn", "tap NoticeYes", "wait 3");
     }
 
     /// <summary>
     /// Lesson 1: step 24 leaves hiring free and three are hired there; one more hire at step 44
-    /// moves the lesson on. The hire button takes no taps under a lesson, so its method is called.
+    /// moves the lesson on. Everything is tapped as a player taps it.
     /// </summary>
     [Fact]
     public void LessonOneGoesOnWhenTheFreeHireStepHiredSeveral()
@@ -84,13 +84,13 @@ public class TutorialTests : GameTest
         Next(14);
         var staff = Mn<StaffMN>();
         var tutorial = Mn<TutorialMN>();
-        Run("tap StaffMN HireStaffBtn");
+        Run("tap StaffHireBtn");
         for (int i = 0; i < 2; i++)
         {
             Draw();
             staff._listInterviewer.Select(o => o.GetComponent<StaffGotChaObj>())
                 .First(c => !GameData.Instance._playerData._staffDataList[c.index].purchased).ClickStaffObj();
-            Run("tap StaffMN HireStaffBtn");
+            Run("tap StaffHireBtn");
         }
         Run("tap InterviewResultOk", "wait 1");
         Assert.Equal(3, staff._getStaffList.Count);
@@ -102,7 +102,7 @@ public class TutorialTests : GameTest
         Next(2);
         Run("tap StaffBtn", "wait 1");
         Draw();
-        Run("wait 2", "tap StaffMN HireStaffBtn", "tap InterviewResultOk", "wait 1");
+        Run("wait 2", "tap StaffHireBtn", "tap InterviewResultOk", "wait 1");
         Assert.Equal(4, staff._getStaffList.Count);
         Assert.Equal(45, tutorial._currentTutorialProgress);
     }
