@@ -587,12 +587,19 @@ public class ServerMN : MonoBehaviour
         GameData.Instance._serverLoadState = 999;
     }
 
+    // The first three dot parts in order, e.g. 1.2.3 gives 1002003, so a higher major or minor
+    // part counts before the patch part.
+    static int VersionNumber(string[] parts)
+    {
+        return System.Convert.ToInt32(parts[0]) * 1000000 + System.Convert.ToInt32(parts[1]) * 1000 + System.Convert.ToInt32(parts[2]);
+    }
+
     public bool VersionValueChk(string version)
     {
         char[] splitChar = { ' ', ',', '.', ':', '\t' };
         string[] curVersion = version.Split(splitChar);
 
-        int cur = System.Convert.ToInt32(curVersion[0]) * 1000000 + System.Convert.ToInt32(curVersion[1]) * 1000 + System.Convert.ToInt32(curVersion[2]);
+        int cur = VersionNumber(curVersion);
 
         int value = 0;
 
@@ -601,7 +608,7 @@ public class ServerMN : MonoBehaviour
         if (GameData.Instance._inappPurchaseMN._oneStore)
         {
             string[] version_one = this._gameVersion_One.Split(splitChar);
-            value = System.Convert.ToInt32(version_one[0]) * 1000000 + System.Convert.ToInt32(version_one[1]) * 1000 + System.Convert.ToInt32(version_one[2]);
+            value = VersionNumber(version_one);
 
             if (value >= cur)
             {
@@ -615,7 +622,7 @@ public class ServerMN : MonoBehaviour
         else
         {
             string[] version_and = this._gameVersion_And.Split(splitChar);
-            value = System.Convert.ToInt32(version_and[0]) * 1000000 + System.Convert.ToInt32(version_and[1]) * 1000 + System.Convert.ToInt32(version_and[2]);
+            value = VersionNumber(version_and);
 
             if (value >= cur)
             {
