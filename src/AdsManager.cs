@@ -365,26 +365,26 @@ public class AdsManager : MonoBehaviour
 		Debug.Log("전면 보상");
 	}
 	/// <summary>
-	/// These set _rewardType, which Callback does not read; Callback reads rewardType.
+	/// These set rewardType, which Callback reads.
 	/// </summary>
 	public void RewardCoin()
 	{
-		_rewardType = 0;
+		rewardType = 0;
 		ProcessRewardAds();
 	}
 	public void RewardRebirth()
 	{
-		_rewardType = 1;
+		rewardType = 1;
 		ProcessRewardAds();
 	}
 	public void RewardMegaMon()
 	{
-		_rewardType = 2;
+		rewardType = 2;
 		ProcessRewardAds();
 	}
 	public void RewardSpecailPackage()
 	{
-		_rewardType = 3;
+		rewardType = 3;
 		ProcessRewardAds();
 	}
 }

@@ -243,6 +243,7 @@ public class SolvinixSDK : MonoBehaviour {
                         Byte[] returnByte;
                         var imgPath = jsonList[i]["imgUrl"].ToString();
                         returnByte = webClient.DownloadData(imgPath);
+                        webClient.Dispose();
                         ssSdkInfo.imageUrl = returnByte;
                         ssSdkInfo.language = jsonList[i]["Language"].ToString();
 

@@ -84,6 +84,9 @@ public class BankTests : GameTest
         Run("tap BankSponsorGoldBtn", "tap NoticeYes", "wait 1");
         Assert.Equal(gold + 5006, Pd.gold);
         Assert.Equal(9, Pd.dailyFreeAdsCount);
+        Run("tap AdsManager RewardCoin", "wait 1");     // a reward of its own kind, not the sponsor's gold again
+        Assert.Equal(gold + 5006, Pd.gold);
+        Assert.Equal(4, Mn<StaffMN>()._listInterviewer.Count);
 
         Pd._dailyChkTime = DateTime.UtcNow.AddDays(-1).Ticks;
         GameData.Instance.SaveData();

@@ -176,6 +176,15 @@ public class ServerTests : GameTest
             sdk.imageClickLink = null;
             sdk.FirstAdsPopup();
             Assert.Equal("http://promo-server.example/promo/a", sdk.imageClickLink);
+
+            var projects = sdk._ssSdkIndex.ToList();   // the index numbered from 10 too, then read again
+            sdk._ssSdkIndex.Clear();
+            foreach (var c in projects) sdk._ssSdkIndex.Add(c.Key * 10, c.Value);
+            PlayerPrefs.SetInt(shown, 0);
+            sdk.StartCoroutine(sdk.LoadIndex());
+            Run("wait 1");
+            Assert.Equal(shown, Assert.Single(sdk.existPackageName));
+            PlayerPrefs.SetInt(shown, 1);
         }
     }
 
