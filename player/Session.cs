@@ -74,22 +74,22 @@ public class Session
 
     string Tap(string args)
     {
-        string[] a = args.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length == 0) return "tap what?";
-        GameObject go = Find(a[0]);
-        if (go == null) return "no object " + a[0];
-        if (!go.activeInHierarchy) return a[0] + " is not active";
-        if (a.Length == 1)
+        string[] words = args.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return "tap what?";
+        GameObject go = Find(words[0]);
+        if (go == null) return "no object " + words[0];
+        if (!go.activeInHierarchy) return words[0] + " is not active";
+        if (words.Length == 1)
         {
             var collider = go.GetComponent<BoxCollider>();
-            if (collider != null && !collider.enabled) return a[0] + " does not take taps now";
-            if (go.GetComponent<UIButtonMessage>() == null) return a[0] + " is not a button";
+            if (collider != null && !collider.enabled) return words[0] + " does not take taps now";
+            if (go.GetComponent<UIButtonMessage>() == null) return words[0] + " is not a button";
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         }
         else
         {
-            string method = a[1];
-            int given = a.Length > 2 ? 1 : 0;
+            string method = words[1];
+            int given = words.Length > 2 ? 1 : 0;
             MonoBehaviour owner = null;
             MethodInfo target = null;
             foreach (var c in go.GetComponents<MonoBehaviour>())
@@ -100,13 +100,13 @@ public class Session
                 owner = c;
                 if (target != null) break;
             }
-            if (target == null) return a[0] + " has no method " + method;
+            if (target == null) return words[0] + " has no method " + method;
             var ps = target.GetParameters();
             object[] values = ps.Select(p => p.DefaultValue).ToArray();
             if (given > 0)
             {
                 Type t = ps[0].ParameterType;
-                values[0] = t == typeof(string) ? a[2] : t == typeof(GameObject) ? (object)Find(a[2]) : Convert.ChangeType(a[2], t, CultureInfo.InvariantCulture);
+                values[0] = t == typeof(string) ? words[2] : t == typeof(GameObject) ? (object)Find(words[2]) : Convert.ChangeType(words[2], t, CultureInfo.InvariantCulture);
             }
             object r = Engine.Invoke(owner, target, values.Length == 0 ? null : values);
             if (r is System.Collections.IEnumerator routine) owner.StartCoroutine(routine);
@@ -117,11 +117,11 @@ public class Session
 
     string Type(string args)
     {
-        string[] a = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-        GameObject go = a.Length > 0 ? Find(a[0]) : null;
+        string[] words = args.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        GameObject go = words.Length > 0 ? Find(words[0]) : null;
         UIInput input = go != null ? go.GetComponent<UIInput>() : null;
-        if (input == null) return "no input " + (a.Length > 0 ? a[0] : "");
-        input.value = a.Length > 1 ? a[1] : "";
+        if (input == null) return "no input " + (words.Length > 0 ? words[0] : "");
+        input.value = words.Length > 1 ? words[1] : "";
         return "";
     }
 
