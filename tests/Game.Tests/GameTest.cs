@@ -84,7 +84,7 @@ public abstract class GameTest : IDisposable
         return new Session();
     }
 
-    /// <summary>Runs the player's commands; fails on an exception in the game's log.</summary>
+    /// <summary>Runs the player's commands; returns what the last one showed.</summary>
     protected string Run(params string[] commands)
     {
         string shown = "";
