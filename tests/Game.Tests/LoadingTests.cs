@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,17 +48,17 @@ public class LoadingTests : GameTest
     {
         Run("wait 2.5", "tap IntroAllSkipBtn", "wait 6");
         var loading = Mn<LoadingMN>();
-        GameObject gold = null;
-        for (int i = 0; i < 200 && gold == null; i++)
+        GameObject goldFish = null;
+        for (int i = 0; i < 200 && goldFish == null; i++)
         {
             Game.Wait(0.5f);
-            gold = loading._fallingFishList.Find(f => f.GetComponent<FallingFish>().type == 1);
+            goldFish = loading._fallingFishList.Find(f => f.GetComponent<FallingFish>().type == 1);
         }
         long before = GameData.Instance._playerData.gold;
-        int k = System.Linq.Enumerable.ToList(Engine.Objects).FindAll(o => o.name == gold.name).IndexOf(gold);
-        Run("tap " + gold.name + "[" + k + "]");
+        int k = Engine.Objects.ToList().FindAll(o => o.name == goldFish.name).IndexOf(goldFish);
+        Run("tap " + goldFish.name + "[" + k + "]");
         Assert.Equal(before + 10, GameData.Instance._playerData.gold);
-        Assert.DoesNotContain(gold, loading._fallingFishList);
+        Assert.DoesNotContain(goldFish, loading._fallingFishList);
     }
 
     [Fact]
