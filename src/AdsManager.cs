@@ -14,7 +14,7 @@ public class AdsManager : MonoBehaviour
 	public AdsDaySeven _adsDaySeven;
 	public int rewardCoin;
 	public int rewardType;
-	public List<int> _rewardAvailbleList = new List<int>();
+	public List<int> _rewardAvailableList = new List<int>();
 	public int _adsType;
 	public int _adsMode;
 	public float _vungleRate;
@@ -39,9 +39,8 @@ public class AdsManager : MonoBehaviour
 	}
 	private void Start()
 	{
-		string adId = string.Empty;
 		// Only the first banner id is used; an empty list throws here.
-		adId = _bannerIdList[0];
+		string adId = _bannerIdList[0];
 		bannerView = new BannerView(adId, AdSize.SmartBanner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
@@ -60,7 +59,6 @@ public class AdsManager : MonoBehaviour
 	/// </summary>
 	public void GetRate()
 	{
-		float temp = 0f;
 		_admobRate = float.Parse(GameData.Instance._serverDataDic["val15"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
 	}
 	/// <summary>
@@ -75,8 +73,8 @@ public class AdsManager : MonoBehaviour
 			Debug.Log(_showInterAds + " : " + _admobRate.ToString());
 			if (_showInterAds)
 			{
-				float _yourClickRate = UnityEngine.Random.Range(0f, 1f);
-				if (_yourClickRate < _admobRate)
+				float _roll = UnityEngine.Random.Range(0f, 1f);
+				if (_roll < _admobRate)
 				{
 					_admobMN.CallAds();
 				}
@@ -115,19 +113,19 @@ public class AdsManager : MonoBehaviour
 			if (ChkRewardAds())
 			{
 				string _adsMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_GOTCHA"));
-				GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, base.gameObject, "ProcessRewardAds", 0);
+				GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, gameObject, "ProcessRewardAds", 0);
 				rewardType = 0;
 			}
 			else
 			{
-				string _textTemp = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
-				GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp, null, string.Empty, 1);
+				string _adsEndMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
+				GameData.Instance._uiMN.NoticePopupOpen(0, _adsEndMessage, null, string.Empty, 1);
 			}
 		}
 		else
 		{
-			string _textTemp2 = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_GET_LIMIT"), GameData.Instance._researchCenterMN.StaffLimitCount().ToString());
-			GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp2, null, string.Empty, 1);
+			string _staffLimitMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_GET_LIMIT"), GameData.Instance._researchCenterMN.StaffLimitCount().ToString());
+			GameData.Instance._uiMN.NoticePopupOpen(0, _staffLimitMessage, null, string.Empty, 1);
 		}
 	}
 	public void PopupDecreaseMicrodust()
@@ -137,13 +135,13 @@ public class AdsManager : MonoBehaviour
 			// The shown percent is 20 plus the research bonus times 100; for example a bonus of
 			// 0.05 displays 25.
 			string _adsMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_DC_MICRODUST"), (20f + GameData.Instance._researchCenterMN.AdsMicrodustDecrease() * 100f).ToString());
-			GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, base.gameObject, "ProcessRewardAds", 0);
+			GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, gameObject, "ProcessRewardAds", 0);
 			rewardType = 1;
 		}
 		else
 		{
-			string _textTemp = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
-			GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp, null, string.Empty, 1);
+			string _adsEndMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
+			GameData.Instance._uiMN.NoticePopupOpen(0, _adsEndMessage, null, string.Empty, 1);
 		}
 	}
 	public void PopupSponcerAds()
@@ -155,19 +153,19 @@ public class AdsManager : MonoBehaviour
 				// The message promises adsDailyGold plus the research bonus, which reward case 2 in
 				// Callback grants.
 				string _adsMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_SPONCER_GOLD"), (adsDailyGold + GameData.Instance._researchCenterMN.AdsGodBlessUp()).ToString());
-				GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, base.gameObject, "ProcessRewardAds", 0);
+				GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, gameObject, "ProcessRewardAds", 0);
 				rewardType = 2;
 			}
 			else
 			{
-				string _textTemp = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
-				GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp, null, string.Empty, 1);
+				string _adsEndMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
+				GameData.Instance._uiMN.NoticePopupOpen(0, _adsEndMessage, null, string.Empty, 1);
 			}
 		}
 		else
 		{
-			string _textTemp2 = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_SPONCER_GOLD_END"));
-			GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp2, null, string.Empty, 1);
+			string _dailyLimitMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_SPONCER_GOLD_END"));
+			GameData.Instance._uiMN.NoticePopupOpen(0, _dailyLimitMessage, null, string.Empty, 1);
 		}
 	}
 	public void PopupSponcerAds_Dia()
@@ -177,19 +175,19 @@ public class AdsManager : MonoBehaviour
 			if (ChkRewardAds())
 			{
 				string _adsMessage = Localization.Get("ADS_SPONCER_DIA");
-				GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, base.gameObject, "ProcessRewardAds", 0);
+				GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, gameObject, "ProcessRewardAds", 0);
 				rewardType = 6;
 			}
 			else
 			{
-				string _textTemp = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
-				GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp, null, string.Empty, 1);
+				string _adsEndMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
+				GameData.Instance._uiMN.NoticePopupOpen(0, _adsEndMessage, null, string.Empty, 1);
 			}
 		}
 		else
 		{
-			string _textTemp2 = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_SPONCER_GOLD_END"));
-			GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp2, null, string.Empty, 1);
+			string _dailyLimitMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_SPONCER_GOLD_END"));
+			GameData.Instance._uiMN.NoticePopupOpen(0, _dailyLimitMessage, null, string.Empty, 1);
 		}
 	}
 	/// <summary>
@@ -204,8 +202,8 @@ public class AdsManager : MonoBehaviour
 		}
 		else
 		{
-			string _textTemp = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
-			GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp, null, string.Empty, 1);
+			string _adsEndMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
+			GameData.Instance._uiMN.NoticePopupOpen(0, _adsEndMessage, null, string.Empty, 1);
 		}
 		rewardType = 3;
 	}
@@ -219,8 +217,8 @@ public class AdsManager : MonoBehaviour
 		}
 		else
 		{
-			string _textTemp = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
-			GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp, null, string.Empty, 1);
+			string _adsEndMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
+			GameData.Instance._uiMN.NoticePopupOpen(0, _adsEndMessage, null, string.Empty, 1);
 		}
 		rewardType = 4;
 	}
@@ -229,13 +227,13 @@ public class AdsManager : MonoBehaviour
 		if (ChkRewardAds())
 		{
 			string _adsMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_SPECIALPACK"));
-			GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, base.gameObject, "ProcessRewardAds", 0);
+			GameData.Instance._uiMN.NoticePopupOpen(1, _adsMessage, gameObject, "ProcessRewardAds", 0);
 			GameData.Instance._firebaseMN.LogEvent("special1Click", string.Empty);
 		}
 		else
 		{
-			string _textTemp = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
-			GameData.Instance._uiMN.NoticePopupOpen(0, _textTemp, null, string.Empty, 1);
+			string _adsEndMessage = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("ADS_END"));
+			GameData.Instance._uiMN.NoticePopupOpen(0, _adsEndMessage, null, string.Empty, 1);
 		}
 		rewardType = 5;
 	}
@@ -266,8 +264,8 @@ public class AdsManager : MonoBehaviour
 		}
 		else
 		{
-			string _textTemp = Localization.Get("ADS_END");
-			GameData.Instance._uiMN.NoticePopupOpen(1, _textTemp, null, string.Empty, 1);
+			string _adsEndMessage = Localization.Get("ADS_END");
+			GameData.Instance._uiMN.NoticePopupOpen(1, _adsEndMessage, null, string.Empty, 1);
 			GameData.Instance._gm._canSpecialPack = true;
 			GameData.Instance._loadingDelay.LoadingOnOff(false);
 			GameData.Instance._soundMN.InitOption();
@@ -280,7 +278,6 @@ public class AdsManager : MonoBehaviour
 	public void Callback(int err, string _msg)
 	{
 		GameData.Instance._iponePause = false;
-		string _str = string.Empty;
 		sb = new StringBuilder();
 		GameData.Instance._gm._canSpecialPack = true;
 		switch (err)
@@ -324,13 +321,13 @@ public class AdsManager : MonoBehaviour
 			break;
 		case 1:
 			Debug.Log(_msg);
-			sb.Append(string.Format("Failed to show ads"));
+			sb.Append("Failed to show ads");
 			sb.Append("(Err Msg : ");
 			sb.Append(_msg);
 			sb.Append(" )");
 			GameData.Instance._loadingDelay.LoadingOnOff(true);
-			string _textTemp = Localization.Get("UI_TITLE_356");
-			GameData.Instance._uiMN.NoticePopupOpen(1, _textTemp, null, string.Empty, 1);
+			string _noAdMessage = Localization.Get("UI_TITLE_356");
+			GameData.Instance._uiMN.NoticePopupOpen(1, _noAdMessage, null, string.Empty, 1);
 			break;
 		}
 		GameData.Instance._loadingDelay.LoadingOnOff(false);
