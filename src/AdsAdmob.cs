@@ -85,7 +85,7 @@ public class AdsAdmob : MonoBehaviour
 	public void interstitialOnAdLoadFailed(object sender, AdFailedToLoadEventArgs args)
 	{
 		Debug.Log("전면 팝업 광고 로드 실패함");
-		Debug.Log(args.Message.ToString());
+		Debug.Log(args.Message);
 		RequestInterstitial();
 	}
 	public void interstitialOnAdLoaded(object sender, EventArgs args)
