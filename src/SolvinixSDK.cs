@@ -52,7 +52,7 @@ public class SSSdkIndex
     /// 활성화 : 1
     /// 비활성화 : 0
     /// </summary>
-    public int chinessT { get; set; }
+    public int chineseT { get; set; }
 
     /// <summary>
     /// Others
@@ -80,7 +80,7 @@ public class SSSdkInfo
     /// <summary>
     /// image file to save
     /// </summary>
-    public Byte[] imageUrl { get; set; }
+    public Byte[] imageData { get; set; }
 
     /// <summary>
     /// which language is prefer to show Ads?
@@ -150,7 +150,7 @@ public class SolvinixSDK : MonoBehaviour {
 
         if (www != null)
         {
-            if (www.error == null && www.text.ToString().Length > 0)
+            if (www.error == null && www.text.Length > 0)
             {
                 DateTime dt = Convert.ToDateTime(www.text);
                 utcTimer = dt.Ticks;
@@ -186,8 +186,7 @@ public class SolvinixSDK : MonoBehaviour {
                 JsonData _jsonList = JsonMapper.ToObject(www.text);
                 for (int i = 0; i < _jsonList.Count; i++)
                 {
-                    SSSdkIndex ssSdkIndex;
-                    ssSdkIndex = new SSSdkIndex();
+                    SSSdkIndex ssSdkIndex = new SSSdkIndex();
                     int projectNo = System.Convert.ToInt32(_jsonList[i]["no"].ToString());
                     if (!_ssSdkIndex.ContainsKey(projectNo))
                     {
@@ -196,7 +195,7 @@ public class SolvinixSDK : MonoBehaviour {
                         ssSdkIndex.english = System.Convert.ToInt32(_jsonList[i]["English"].ToString());
                         ssSdkIndex.japanese = System.Convert.ToInt32(_jsonList[i]["Japanese"].ToString());
                         ssSdkIndex.chineseS = System.Convert.ToInt32(_jsonList[i]["ChineseSimplified"].ToString());
-                        ssSdkIndex.chinessT = System.Convert.ToInt32(_jsonList[i]["ChineseTraditional"].ToString());
+                        ssSdkIndex.chineseT = System.Convert.ToInt32(_jsonList[i]["ChineseTraditional"].ToString());
                         ssSdkIndex.etc = System.Convert.ToInt32(_jsonList[i]["Ect"].ToString());
                         _ssSdkIndex.Add(projectNo, ssSdkIndex);
                     }
@@ -230,8 +229,7 @@ public class SolvinixSDK : MonoBehaviour {
                 JsonData jsonList = JsonMapper.ToObject(www.text);
                 for (int i = 0; i < jsonList.Count; i++)
                 {
-                    SSSdkInfo ssSdkInfo;
-                    ssSdkInfo = new SSSdkInfo();
+                    SSSdkInfo ssSdkInfo = new SSSdkInfo();
 
                     int projectNo = System.Convert.ToInt32(jsonList[i]["no"].ToString());
                     if (!_ssSdkInfo.ContainsKey(projectNo))
@@ -240,11 +238,10 @@ public class SolvinixSDK : MonoBehaviour {
                         ssSdkInfo.url = jsonList[i]["Url"].ToString();
 
                         WebClient webClient = new WebClient();
-                        Byte[] returnByte;
                         var imgPath = jsonList[i]["imgUrl"].ToString();
-                        returnByte = webClient.DownloadData(imgPath);
+                        Byte[] imageBytes = webClient.DownloadData(imgPath);
                         webClient.Dispose();
-                        ssSdkInfo.imageUrl = returnByte;
+                        ssSdkInfo.imageData = imageBytes;
                         ssSdkInfo.language = jsonList[i]["Language"].ToString();
 
                         if (jsonList[i]["Ect"] != null)
@@ -363,7 +360,7 @@ public class SolvinixSDK : MonoBehaviour {
                             adsState = _ssSdkIndex[i].japanese;
                             break;
                         case "ChineseTraditional":
-                            adsState = _ssSdkIndex[i].chinessT;
+                            adsState = _ssSdkIndex[i].chineseT;
                             break;
                         case "ChineseSimplified":
                             adsState = _ssSdkIndex[i].chineseS;
@@ -391,9 +388,8 @@ public class SolvinixSDK : MonoBehaviour {
     void AdsShow()
     {
         _adsObj.SetActive(true);
-        string packageName = string.Empty;
-        int ran = UnityEngine.Random.Range(0, existPackageName.Count);
-        packageName = existPackageName[ran];
+        int randomIndex = UnityEngine.Random.Range(0, existPackageName.Count);
+        string packageName = existPackageName[randomIndex];
         PlayerPrefs.SetInt(packageName, 1);
         
         foreach (int i in _ssSdkInfo.Keys)
@@ -402,13 +398,13 @@ public class SolvinixSDK : MonoBehaviour {
             {
                 if (_ssSdkInfo[i].language == Application.systemLanguage.ToString())
                 {
-                    _loadTexture.LoadImage(_ssSdkInfo[i].imageUrl);
+                    _loadTexture.LoadImage(_ssSdkInfo[i].imageData);
                     imageClickLink = _ssSdkInfo[i].url;
                     break;
                 }
                 else if (_ssSdkInfo[i].language == "English")
                 {
-                    _loadTexture.LoadImage(_ssSdkInfo[i].imageUrl);
+                    _loadTexture.LoadImage(_ssSdkInfo[i].imageData);
                     imageClickLink = _ssSdkInfo[i].url;
                     break;
                 }
