@@ -28,7 +28,7 @@ public class SocialMN : MonoBehaviour {
 
 	public string _targetMethod = string.Empty;
 
-	public static bool _cloudSavenNow = false;
+	public static bool _cloudSaveNow = false;
 
 	public static byte[] 					_saveByteData = null;
 	public static bool						_saveUse = false;
@@ -141,8 +141,7 @@ public class SocialMN : MonoBehaviour {
             if (GameData.Instance._inappPurchaseMN._oneStore){
             }
             else{ // 구글
-                string leaderBoardStr = string.Empty;
-                leaderBoardStr = _leaderBoardAndroid[0];
+                string leaderBoardStr = _leaderBoardAndroid[0];
 			    Social.ReportScore(score, leaderBoardStr, (bool success) => {
 					if(success){
 						Debug.Log("Update Score Success");
@@ -196,8 +195,7 @@ public class SocialMN : MonoBehaviour {
 	}
 
 	public void PostEmail() {
-		string versionStr = string.Empty;
-		versionStr = GameData.Instance._serverMN._gameVersion_And;
+		string versionStr = GameData.Instance._serverMN._gameVersion_And;
 		
 		string to = "support@studio.example",
 		subject = EscapeURL (Localization.Get("UI_TITLE_337") + " / " + Localization.Get("UI_TITLE_338")),
@@ -225,7 +223,7 @@ public class SocialMN : MonoBehaviour {
 	}
 
 	public void GoogleCloudSaveProcess() {
-		if(Social.localUser.authenticated  && !GameData.Instance._inappPurchaseMN._oneStore && _cloudSavenNow == false){
+		if(Social.localUser.authenticated  && !GameData.Instance._inappPurchaseMN._oneStore && _cloudSaveNow == false){
 			Debug.Log("구글 클라우드 세이브를 시도합니다..");
 			SaveFile(GameData.Instance._playerData);
 		}
@@ -335,7 +333,7 @@ public class SocialMN : MonoBehaviour {
 
 	static void OnSavedGameWritten(SavedGameRequestStatus status,ISavedGameMetadata game) {
 		_saveUse = false;
-		_cloudSavenNow = false;
+		_cloudSaveNow = false;
 		_cloudSaveChk = true;
 		if (status == SavedGameRequestStatus.Success) {
 			Debug.Log("save file success");
@@ -429,10 +427,9 @@ public class SocialMN : MonoBehaviour {
 	}
 
 	static void CallConflict(IConflictResolver resolver, ISavedGameMetadata original, byte[] originalData, ISavedGameMetadata unmerged, byte[] unmergedData) {
-				byte[] unmergedData2 = unmergedData;
         GameData.Instance._saveFileDataLog = unmerged.LastModifiedTimestamp.ToLocalTime().ToString();
         Debug.Log("데이터 리드 완료, 데이터가 꼬여있음.");
-		if(unmergedData2.Length > 0){
+		if(unmergedData.Length > 0){
      	Debug.Log("클라우드 데이터 로드에 성공했습니다..");
 			Debug.Log("클라우드 데이터를 이용하여 세이브를 시도합니다.");
 			// Keeps the unmerged version, as saves do (UseUnmerged); the open then completes and
@@ -449,10 +446,9 @@ public class SocialMN : MonoBehaviour {
 	}
 
 	static void CallConflictConfirm(IConflictResolver resolver, ISavedGameMetadata original, byte[] originalData, ISavedGameMetadata unmerged, byte[] unmergedData) {
-				byte[] unmergedData2 = unmergedData;
         GameData.Instance._saveFileDataLog = unmerged.LastModifiedTimestamp.ToLocalTime().ToString();
         Debug.Log("데이터 리드 완료, 데이터가 꼬여있음.");
-		if(unmergedData2.Length > 0){
+		if(unmergedData.Length > 0){
       Debug.Log("클라우드 데이터 로드에 성공했습니다..");
       GameData.Instance._playerData._cloudSaveMsg = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get ("CLOUD_DATA_EXIST"), GameData.Instance._saveFileDataLog);
 			resolver.ChooseMetadata(unmerged);
@@ -488,7 +484,6 @@ public class SocialMN : MonoBehaviour {
 	}
 
 	public void CloudSaveUse () {
-		UIMN uiMN = GameData.Instance._uiMN;
 		//사용중 인데 눌렀다면, 사용중지
     
 		if(GameData.Instance._playerData._cloudSaveUse == true){
