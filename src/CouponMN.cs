@@ -24,34 +24,34 @@ public class CouponMN : MonoBehaviour {
     }
 
     //타입에 의해서 전체 보상시스템 구성
-    public void ConfirmCouponUse(int couponType, int couponCount, bool rewardChk = true) {
+    public void ConfirmCouponUse(int couponType, int rewardValue, bool rewardChk = true) {
         string noticeText = string.Empty;
         switch (couponType) {
             case 0:
-                noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_SUCCES_0"), Localization.Get("UI_TITLE_97"), couponCount.ToString()); //골드
+                noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_SUCCES_0"), Localization.Get("UI_TITLE_97"), rewardValue.ToString()); //골드
                 break;
             case 1:
-                noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_SUCCES_0"), Localization.Get("UI_TITLE_96"), couponCount.ToString());
+                noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_SUCCES_0"), Localization.Get("UI_TITLE_96"), rewardValue.ToString());
                  break;
             case 2:
-                // Types 2 and 4 use couponCount as a staff or store key. A missing key throws
+                // Types 2 and 4 use rewardValue as a staff or store key. A missing key throws
                 // before the popup opens.
-                GameData.StaffLoadData staffLoadData = GameData.Instance._staffLoadDataDic[couponCount];
+                GameData.StaffLoadData staffLoadData = GameData.Instance._staffLoadDataDic[rewardValue];
                 noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_SUCCES_1"), Localization.Get(staffLoadData.nameCode));
                 break;
             case 3:
-                staffLoadData = GameData.Instance._staffLoadDataDic[couponCount];
-                // For type 3, couponCount is a staff grade from 1 to 6, shown as a letter by
+                staffLoadData = GameData.Instance._staffLoadDataDic[rewardValue];
+                // For type 3, rewardValue is a staff grade from 1 to 6, shown as a letter by
                 // StaffClass.
-                noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_SUCCES_2"), StaffClass(couponCount));
+                noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_SUCCES_2"), StaffClass(rewardValue));
                 break;
             case 4:
-                GameData.StoreLoadData storeLoadData = GameData.Instance._storeLoadDataDic[couponCount];
+                GameData.StoreLoadData storeLoadData = GameData.Instance._storeLoadDataDic[rewardValue];
                 noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_SUCCES_3"), Localization.Get(storeLoadData.nameCode));
                 break;
         }
         // Kept in a field because the popup callback receives no arguments.
-        couponValue = couponCount; //보상된 값을 나중에 계산하기위해서 전역으로 말씀.
+        couponValue = rewardValue; //보상된 값을 나중에 계산하기위해서 전역으로 말씀.
         GameData.Instance._uiMN.NoticePopupOpen(1, noticeText, gameObject, "GetCouponReward_" + couponType);//쿠폰 타입에 따른 보상
     }
     //보상 내용 설명        
@@ -144,10 +144,10 @@ public class CouponMN : MonoBehaviour {
     /// <summary>
     /// Maps grades 1-6 to E..S; any other value gives an empty string.
     /// </summary>
-    public string StaffClass(int count) {
-        Debug.Log("직원 등급" + count);
+    public string StaffClass(int grade) {
+        Debug.Log("직원 등급" + grade);
         string resultString = string.Empty;
-        switch (count) {
+        switch (grade) {
             case 1:
                 resultString = "E";
                 break;
