@@ -340,9 +340,9 @@ public class FaceBookMN : MonoBehaviour
 
 			if(_data != null && _data.ContainsKey("id"))
 			{
-				string _facebookuserID = _data["id"].ToString();
-				Debug.Log(_facebookuserID);
-				_imageUID = _facebookuserID;
+				string _photoID = _data["id"].ToString();
+				Debug.Log(_photoID);
+				_imageUID = _photoID;
 				StartCoroutine(GetScreenShotPhoto());
 			}
 		}
@@ -490,8 +490,7 @@ public class FaceBookMN : MonoBehaviour
 
 	public void ShareLink()
 	{
-		string _appLink = string.Empty;
-		_appLink = "http://solvinixs.com/gofish";
+		string _appLink = "http://solvinixs.com/gofish";
 
 		if(FB.IsLoggedIn)
 		{
@@ -548,16 +547,16 @@ public class FaceBookMN : MonoBehaviour
 		if(FB.IsLoggedIn)
 		{
 			string _message = "Welcome! and Enjoy this game!!";
-			List<object> _tesDataFilter = new List<object> {"app_non_users", "app_users"};
+			List<object> _inviteFilter = new List<object> {"app_non_users", "app_users"};
 
 			FB.AppRequest(_message,
 				null,
-				_tesDataFilter,
+				_inviteFilter,
 				null,
 				null,
 				null,
 				null,
-				AppReqestCallback);
+				AppRequestCallback);
 		}
 		else
 		{
@@ -566,7 +565,7 @@ public class FaceBookMN : MonoBehaviour
 		}
 	}
 
-	protected void AppReqestCallback(IAppRequestResult result)
+	protected void AppRequestCallback(IAppRequestResult result)
 	{
 		// Nothing is recorded unless the dialog returns a non-empty raw result with no error or
 		// cancel.
@@ -575,18 +574,18 @@ public class FaceBookMN : MonoBehaviour
 			return;
 		}
 
-		List<string> _tempList = new List<string>();
+		List<string> _newFriendList = new List<string>();
 
-		char[] _ipSplitString = {','};
+		char[] _commaSeparator = {','};
 
 		JsonData jsonData = JsonMapper.ToObject(result.RawResult);
 		List<string> _friendList = new List<string>();
 
 		// The "to" field is converted to a string and split on commas, one entry per invitee id.
-		string[] _friendName = jsonData["to"].ToString().Split(_ipSplitString);
-		for(int i=0;i<_friendName.Length;i++)
+		string[] _friendIds = jsonData["to"].ToString().Split(_commaSeparator);
+		for(int i=0;i<_friendIds.Length;i++)
 		{
-			_friendList.Add(_friendName[i]);
+			_friendList.Add(_friendIds[i]);
 			Debug.Log("친구초대 결과2 " + _friendList[i]);
 		}
 
@@ -601,14 +600,14 @@ public class FaceBookMN : MonoBehaviour
 		{
 			if(GameData.Instance._playerData._faceBookFriendList.Count == 0)
 			{
-				_tempList.Add(_friendList[i].ToString());
+				_newFriendList.Add(_friendList[i]);
 			}
 			else
 			{
 				bool _addCheck = true;
 				for(int j=0;j<GameData.Instance._playerData._faceBookFriendList.Count;j++)
 				{
-					if(GameData.Instance._playerData._faceBookFriendList[j] == _friendList[i].ToString())
+					if(GameData.Instance._playerData._faceBookFriendList[j] == _friendList[i])
 					{
 						_addCheck = false;
 						break;
@@ -616,24 +615,23 @@ public class FaceBookMN : MonoBehaviour
 				}
 				if(_addCheck)
 				{
-					_tempList.Add(_friendList[i].ToString());
+					_newFriendList.Add(_friendList[i]);
 				}
 			}
-			Debug.Log("친구 리스트 " + _friendList[i].ToString());
+			Debug.Log("친구 리스트 " + _friendList[i]);
 		}
 
 		// Saves and notifies only when there are new invitees. The count label and the analytics
 		// event still update either way.
-		if(_tempList.Count > 0)
+		if(_newFriendList.Count > 0)
 		{
-			for(int i=0;i<_tempList.Count;i++)
+			for(int i=0;i<_newFriendList.Count;i++)
 			{
-				GameData.Instance._playerData._faceBookFriendList.Add(_tempList[i]);
+				GameData.Instance._playerData._faceBookFriendList.Add(_newFriendList[i]);
 			}
 
 			GameData.Instance.SaveData();
-			string _strFormat;
-			_strFormat = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("FACEBOOK_MENT4"), _tempList.Count.ToString());
+			string _strFormat = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("FACEBOOK_MENT4"), _newFriendList.Count.ToString());
 			GameData.Instance._uiMN.NoticePopupOpen(0, _strFormat, null, "CloseAllNoticePopup", 0);
 		}
 
@@ -665,8 +663,7 @@ public class FaceBookMN : MonoBehaviour
 		// LikeResult callback runs.
 		if(!GameData.Instance._playerData.likeChk)
 		{
-			string _content;
-			_content = Localization.Get("FACEBOOK_LIKE_RESPON");
+			string _content = Localization.Get("FACEBOOK_LIKE_RESPON");
 			GameData.Instance._uiMN.NoticePopupOpen(0, _content, this.gameObject, "LikeResult", 0);
 			GameData.Instance._playerData.likeChk = true;
 			GameData.Instance.SaveData();
@@ -675,9 +672,8 @@ public class FaceBookMN : MonoBehaviour
 
 	public void LikeResult()
 	{
-		string _content;
 		// The "10" shown must match the DiaGet amount below.
-		_content = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_REWARD_1"), "10");
+		string _content = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("COUPONE_REWARD_1"), "10");
 		GameData.Instance._uiMN.NoticePopupOpen(0, _content, null, "CloseAllNoticePopup", 0);
 		GameData.Instance._gm.DiaGet(10);
 	}
