@@ -822,7 +822,7 @@ public partial class GM : MonoBehaviour
                 _serverUploadTimer += Time.unscaledDeltaTime;
                 if (_serverUploadTimer > _serverUploadTimerLimit)
                 {
-                    StartCoroutine(GameData.Instance._serverMN.ServernfoLoop());
+                    StartCoroutine(GameData.Instance._serverMN.ServerInfoLoop());
                     _serverUploadTimer = 0;
                 }
 

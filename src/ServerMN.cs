@@ -8,7 +8,7 @@ public class ServerMN : MonoBehaviour
 {
     // Global
     public string _gameVersion_One, _gameVersion_And, _gameVersion_Ios, _iosVer;
-    public string _url, _solvinixSeverUrl, _tiwanServerUrl, _globalServerUrl;
+    public string _url, _solvinixServerUrl, _taiwanServerUrl, _globalServerUrl;
 
     public string _uuid, _testUuid;
     public bool _debugChk;
@@ -100,7 +100,7 @@ public class ServerMN : MonoBehaviour
 
         if (timer > 60)
         {
-            resultStr = int.Parse(((timer - timer % 60 ) / 60f).ToString("N0")) + Localization.Get("MINUTE") + (int)(timer % 60) + Localization.Get("SECOND") + "";
+            resultStr = int.Parse(((timer - timer % 60 ) / 60f).ToString("N0")) + Localization.Get("MINUTE") + (int)(timer % 60) + Localization.Get("SECOND");
         }
         else
         {
@@ -147,9 +147,9 @@ public class ServerMN : MonoBehaviour
 
         if (wwwUser.error == null || wwwUser.error.Length == 0)
         {
-            JsonData nameResultResult = JsonMapper.ToObject(wwwUser.text);
+            JsonData nameResult = JsonMapper.ToObject(wwwUser.text);
 
-            if (System.Convert.ToInt32(nameResultResult["result"].ToString()) == 902)
+            if (System.Convert.ToInt32(nameResult["result"].ToString()) == 902)
             {
                 _nameInput.value = string.Empty;
                 GameData.Instance._uiMN.ShowInputResultPopup(1);
@@ -178,7 +178,7 @@ public class ServerMN : MonoBehaviour
 
     #endregion
     #region 서버 루프 정보체크
-    public IEnumerator ServernfoLoop()
+    public IEnumerator ServerInfoLoop()
     {
         yield return StartCoroutine(UploadLoopInfo());
         yield return StartCoroutine(ServerInfoLoopChk());
@@ -689,17 +689,17 @@ public class ServerMN : MonoBehaviour
 
     public string Version()
     {
-        string tempVersion = string.Empty;
+        string version = string.Empty;
 
         if (GameData.Instance._inappPurchaseMN._oneStore)
         {
-            tempVersion = this._gameVersion_One;
+            version = this._gameVersion_One;
         }
         else
         {
-            tempVersion = this._gameVersion_And;
+            version = this._gameVersion_And;
         }
-        return tempVersion;
+        return version;
     }
 
     public void ServerLoadFail()
@@ -982,16 +982,16 @@ public class ServerMN : MonoBehaviour
         {
             if (w != null && w.text.Length > 0)
             {
-                JsonData _errCodes = JsonMapper.ToObject(w.text);
+                JsonData _jsonList = JsonMapper.ToObject(w.text);
 
-                int resultValue = System.Convert.ToInt32(_errCodes["result"].ToString());
+                int resultValue = System.Convert.ToInt32(_jsonList["result"].ToString());
 
                 if(resultValue == 0)
                 {
-                    int couponCode2 = System.Convert.ToInt32(_errCodes["rewardCode"].ToString());
-                    int couponCount = System.Convert.ToInt32(_errCodes["count"].ToString());
+                    int couponType = System.Convert.ToInt32(_jsonList["rewardCode"].ToString());
+                    int couponCount = System.Convert.ToInt32(_jsonList["count"].ToString());
                         
-                    GameData.Instance._couponMN.ConfirmCouponUse(couponCode2, couponCount, true);
+                    GameData.Instance._couponMN.ConfirmCouponUse(couponType, couponCount, true);
                 }
                 else
                 {
@@ -1007,7 +1007,7 @@ public class ServerMN : MonoBehaviour
         }
         else
         {
-            GameData.Instance._uiMN.NoticePopupOpen(0, w.error.ToString(), null, "CloseAllNoticePopup", 0);
+            GameData.Instance._uiMN.NoticePopupOpen(0, w.error, null, "CloseAllNoticePopup", 0);
             GameData.Instance._loadingDelay.LoadingOnOff(false);
         }
     }
@@ -1080,7 +1080,7 @@ public class ServerMN : MonoBehaviour
 
                             int userId = System.Convert.ToInt32(_rankInfo["UserID"].ToString());
                             int index = System.Convert.ToInt32(_rankInfo["index"].ToString());
-                            long exp = System.Convert.ToInt64(_rankInfo["Gold"].ToString());
+                            long gold = System.Convert.ToInt64(_rankInfo["Gold"].ToString());
                             int rank = System.Convert.ToInt32(_rankInfo["Rank"].ToString());
 
                             int level = ((IDictionary)_rankInfo).Contains("Level") ? System.Convert.ToInt32(_rankInfo["Level"].ToString()) : 0;
@@ -1091,7 +1091,7 @@ public class ServerMN : MonoBehaviour
                                 GameObject newRank = Instantiate(_rankObj);
                                 newRank.transform.parent = _rankParent;
                                 newRank.transform.localPosition = new Vector3(0, 0, 0);
-                                newRank.GetComponent<RankObj>().InitRank(userId, index, exp, rank, level, nickName);
+                                newRank.GetComponent<RankObj>().InitRank(userId, index, gold, rank, level, nickName);
                                 _rankList.Add(newRank);
                             }
                             else
@@ -1099,7 +1099,7 @@ public class ServerMN : MonoBehaviour
                                 GameObject newRank = Instantiate(_rankObj_Other);
                                 newRank.transform.parent = _rankParent;
                                 newRank.transform.localPosition = new Vector3(0, 0, 0);
-                                newRank.GetComponent<RankObj>().InitRank(userId, index, exp, rank, level, nickName);
+                                newRank.GetComponent<RankObj>().InitRank(userId, index, gold, rank, level, nickName);
                                 _rankList.Add(newRank);
                             }
                         }
@@ -1112,7 +1112,7 @@ public class ServerMN : MonoBehaviour
 
                             int userId = System.Convert.ToInt32(_rankInfo["UserID"].ToString());
                             int index = System.Convert.ToInt32(_rankInfo["index"].ToString());
-                            long exp = System.Convert.ToInt64(_rankInfo["Gold"].ToString());
+                            long gold = System.Convert.ToInt64(_rankInfo["Gold"].ToString());
                             int rank = System.Convert.ToInt32(_rankInfo["Rank"].ToString());
 
                             int level = ((IDictionary)_rankInfo).Contains("Level") ? System.Convert.ToInt32(_rankInfo["Level"].ToString()) : 0;
@@ -1120,7 +1120,7 @@ public class ServerMN : MonoBehaviour
 
                             if (_lists.Count == _rankList.Count)
                             {
-                                _rankList[i].GetComponent<RankObj>().InitRank(userId, index, exp, rank, level, nickName);
+                                _rankList[i].GetComponent<RankObj>().InitRank(userId, index, gold, rank, level, nickName);
                             }
 
                             else
@@ -1130,7 +1130,7 @@ public class ServerMN : MonoBehaviour
                                     GameObject newRank = Instantiate(_rankObj);
                                     newRank.transform.parent = _rankParent;
                                     newRank.transform.localPosition = new Vector3(0, 0, 0);
-                                    newRank.GetComponent<RankObj>().InitRank(userId, index, exp, rank, level, nickName);
+                                    newRank.GetComponent<RankObj>().InitRank(userId, index, gold, rank, level, nickName);
                                     _rankList.Add(newRank);
                                 }
                                 else
@@ -1138,7 +1138,7 @@ public class ServerMN : MonoBehaviour
                                     GameObject newRank = Instantiate(_rankObj_Other);
                                     newRank.transform.parent = _rankParent;
                                     newRank.transform.localPosition = new Vector3(0, 0, 0);
-                                    newRank.GetComponent<RankObj>().InitRank(userId, index, exp, rank, level, nickName);
+                                    newRank.GetComponent<RankObj>().InitRank(userId, index, gold, rank, level, nickName);
                                     _rankList.Add(newRank);
                                 }
                             }
@@ -1927,9 +1927,9 @@ public class ServerMN : MonoBehaviour
         if (w.error == null || w.error.Length == 0)
         {
             JsonData _localInfos = JsonMapper.ToObject(w.text);
-            int firstType = GameData.Instance._nowDustLocalCode;
+            int localCode = GameData.Instance._nowDustLocalCode;
 
-            GameData.Instance._nowDustValue = System.Convert.ToDouble(_localInfos[firstType]["value"].ToString());
+            GameData.Instance._nowDustValue = System.Convert.ToDouble(_localInfos[localCode]["value"].ToString());
         }
         else
         {
