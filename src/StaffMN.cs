@@ -135,7 +135,7 @@ public class StaffMN : MonoBehaviour
             SelectStaffDictionaryFromIndex(indexList[i]);
 
             StaffListObj _staffListObj = GameData.Instance._staffListObj;
-            GameObject spawnObj = Instantiate(_staffGotchaObj, new Vector3(0f, 0f, 0f), Quaternion.identity, _staffGotchaParent) as GameObject;
+            GameObject spawnObj = Instantiate(_staffGotchaObj, new Vector3(0f, 0f, 0f), Quaternion.identity, _staffGotchaParent);
             spawnObj.GetComponent<StaffGotChaObj>().InitStaffGotchaObj(_staffListObj.index, _staffListObj.grade, _staffListObj.designType, _staffListObj.purchased, i);
             _listInterviewer.Add(spawnObj);
         }
@@ -542,8 +542,6 @@ public class StaffMN : MonoBehaviour
     }
     public void AutoAddStaff(int type, int ovenOrder)
     {
-        // This local is not used; the oven comes from ovenOrder.
-        int currentOrder = nowSelected;
         GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[type];
         GameData.StaffLoadData _staffLoadData = GameData.Instance._staffLoadDataDic[type];
         StaffObjMN stepObj = GameData.Instance._staffMN._staffList[ovenOrder].GetComponent<StaffObjMN>();
@@ -732,9 +730,9 @@ public class StaffMN : MonoBehaviour
 	    */
     public IEnumerator LoadStaffData()
     {
-        TextAsset t = (TextAsset)Resources.Load(_fileName, typeof(TextAsset));
-        yield return t;
-        yield return StartCoroutine(GetStaffData(t.text));
+        TextAsset staffText = (TextAsset)Resources.Load(_fileName, typeof(TextAsset));
+        yield return staffText;
+        yield return StartCoroutine(GetStaffData(staffText.text));
         // Save entries are created for staff missing from the player data only when the counts
         // differ, so newly added catalogue entries get default save rows.
         if(GameData.Instance._playerData._staffDataList.Count != GameData.Instance._staffLoadDataDic.Count)
@@ -742,9 +740,9 @@ public class StaffMN : MonoBehaviour
             yield return StartCoroutine(SetSaveMonsterData());
         }
         yield return StartCoroutine(ApplySavedata());
-        TextAsset m = (TextAsset)Resources.Load(_filename_ment, typeof(TextAsset));
-        yield return m;
-        yield return StartCoroutine(GetStaffmentData(m.text));
+        TextAsset mentText = (TextAsset)Resources.Load(_filename_ment, typeof(TextAsset));
+        yield return mentText;
+        yield return StartCoroutine(GetStaffmentData(mentText.text));
 
         StaffPopup();
 
@@ -896,7 +894,7 @@ public class StaffMN : MonoBehaviour
     {
         _posChk.Clear();
         _indexChk.Clear();
-        List<int> _tmpSave = new List<int>();
+        List<int> _takenOrders = new List<int>();
         //직원 데이터.
         for (int i = 1; i < GameData.Instance._playerData._staffDataList.Count + 1; i++)
         {
@@ -914,9 +912,9 @@ public class StaffMN : MonoBehaviour
                         // one keeps it, and later ones are reset to idle with currentOrder -1.
                         if (OvenPositionChk(i, _staffSaveData.currentOrder))
                         {
-                            if (!_tmpSave.Contains(_staffSaveData.currentOrder))
+                            if (!_takenOrders.Contains(_staffSaveData.currentOrder))
                             {
-                                _tmpSave.Add(_staffSaveData.currentOrder);
+                                _takenOrders.Add(_staffSaveData.currentOrder);
                                 StaffObjMN stepObj = GameData.Instance._staffMN._staffList[_staffSaveData.currentOrder].GetComponent<StaffObjMN>();
                                 stepObj.type = _staffSaveData.index;
                                 stepObj.currentOrder = _staffSaveData.currentOrder;
@@ -1024,10 +1022,10 @@ public class StaffMN : MonoBehaviour
                     // IsGetStaff returns one entry keyed true when the staff has no row yet, so a
                     // row is spawned only for staff not already listed and repeated calls do not
                     // duplicate.
-                    List<bool> _chk = new List<bool>(IsGetStaff(saveData.index).Keys);
-                    if (_chk[0])
+                    List<bool> _isNew = new List<bool>(IsGetStaff(saveData.index).Keys);
+                    if (_isNew[0])
                     {
-                        GameObject spawnObj = Instantiate(_staffGotchaListObj, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                        GameObject spawnObj = Instantiate(_staffGotchaListObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
                         spawnObj.transform.parent = _gridParent[0].transform;
                         spawnObj.transform.localScale = new Vector3(1f, 1f, 1f);
                         StaffListObj _sLO = spawnObj.GetComponent<StaffListObj>();
@@ -1127,8 +1125,8 @@ public class StaffMN : MonoBehaviour
             case 1:
                 break;
         }
-        int tempSize = grade.Count;
-        int temGrade = 1;
+        int remainingCount = grade.Count;
+        int currentGrade = 1;
         // This repeats the grade-bucket pattern: the grade counter steps up only once a full pass
         // removes nothing. A grade that no row carries is skipped after one empty pass, but a row
         // whose grade is never reached by counting up would keep this loop running.
@@ -1136,7 +1134,7 @@ public class StaffMN : MonoBehaviour
         {
             for (int i = 0; i < _sceneObjlist.Count; i++)
             {
-                if (_sceneObjlist[i].GetComponent<StaffListObj>().grade == temGrade)
+                if (_sceneObjlist[i].GetComponent<StaffListObj>().grade == currentGrade)
                 {
                     switch (listNum)
                     {
@@ -1151,13 +1149,13 @@ public class StaffMN : MonoBehaviour
                     _sceneObjlist.Remove(_sceneObjlist[i]);
                 }
             }
-            if (tempSize == _sceneObjlist.Count)
+            if (remainingCount == _sceneObjlist.Count)
             {
-                temGrade++;
+                currentGrade++;
             }
             else
             {
-                tempSize = _sceneObjlist.Count;
+                remainingCount = _sceneObjlist.Count;
             }
         }
     }
@@ -1166,19 +1164,19 @@ public class StaffMN : MonoBehaviour
     public Dictionary<bool, StaffListObj> IsGetStaff(int index)
     {
         Dictionary<bool, StaffListObj> dataList = new Dictionary<bool, StaffListObj>();
-        bool IsNew = true;
-        StaffListObj sLO = null;
+        bool isNew = true;
+        StaffListObj staffListObj = null;
         for (int i = 0; i < _getStaffList.Count; i++)
         {
             if (_getStaffList[i].GetComponent<StaffListObj>().index == index)
             {
-                sLO = _getStaffList[i].GetComponent<StaffListObj>();
-                sLO.InitStaffInfo();
-                IsNew = false;
+                staffListObj = _getStaffList[i].GetComponent<StaffListObj>();
+                staffListObj.InitStaffInfo();
+                isNew = false;
                 break;
             }
         }
-        dataList.Add(IsNew, sLO);
+        dataList.Add(isNew, staffListObj);
         return dataList;
     }
     public void InitStaffInteview()
@@ -1193,12 +1191,12 @@ public class StaffMN : MonoBehaviour
         GameData.Instance._uiMN.PopupChange(GameData.Instance._uiMN._staffMarketSwitch, 2);
         GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffBottmTapBtn, 1);
         GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffNullIcon, 100, true);
-        int temIndex = 0;
+        int selectedIndex = 0;
         if(_getStaffList.Count>0)
         {
-            // The current selection is read only when owned staff exist; otherwise temIndex stays
-            // 0.
-            temIndex = GameData.Instance._staffListObj.index;
+            // The current selection is read only when owned staff exist; otherwise selectedIndex
+            // stays 0.
+            selectedIndex = GameData.Instance._staffListObj.index;
         }
         //이미 생성되서 있을경우 초기화
         if (_staffDictonary.Count > 0)
@@ -1207,34 +1205,34 @@ public class StaffMN : MonoBehaviour
             {
                 _staffDictonary[i].GetComponent<StaffListObj>().InitStaffInfo();
             }
-            SelectStaffDictionaryFromIndex(temIndex);
+            SelectStaffDictionaryFromIndex(selectedIndex);
         }
         else
         {
             //직원의 종류 갯수
             int staffTypeCount = GameData.Instance._staffLoadDataDic.Count;
-            int temp = 1;
-            int sizeTS = _staffDictonary.Count;
-            List<int> cL = new List<int>();
+            int currentGrade = 1;
+            int dictionaryCount = _staffDictonary.Count;
+            List<int> staffIndexList = new List<int>();
             for (int i = 1; i < GameData.Instance._staffLoadDataDic.Count + 1; i++)
             {
-                cL.Add(GameData.Instance._staffLoadDataDic[i].index);
+                staffIndexList.Add(GameData.Instance._staffLoadDataDic[i].index);
             }
             // The dictionary is built grade by grade. Each pass adds at most one staff of the
             // current grade and restarts the scan. The grade advances only after a pass adds
             // nothing, so the catalogue ends up grouped by ascending grade.
-            while (cL.Count > 0)
+            while (staffIndexList.Count > 0)
             {
 
-                for (int i = 0; i < cL.Count; i++)
+                for (int i = 0; i < staffIndexList.Count; i++)
                 {
-                    if (GameData.Instance._playerData._staffDataList.ContainsKey(cL[i]))
+                    if (GameData.Instance._playerData._staffDataList.ContainsKey(staffIndexList[i]))
                     {
-                        GameData.StaffSaveData saveData = GameData.Instance._playerData._staffDataList[cL[i]];
-                        GameData.StaffLoadData staffData = GameData.Instance._staffLoadDataDic[cL[i]];
-                        if (staffData.grade == temp)
+                        GameData.StaffSaveData saveData = GameData.Instance._playerData._staffDataList[staffIndexList[i]];
+                        GameData.StaffLoadData staffData = GameData.Instance._staffLoadDataDic[staffIndexList[i]];
+                        if (staffData.grade == currentGrade)
                         {
-                            GameObject spawnObj = Instantiate(_staffGotchaListObj, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                            GameObject spawnObj = Instantiate(_staffGotchaListObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
                             spawnObj.transform.parent = _gridParent[2].transform;
                             spawnObj.transform.localScale = new Vector3(1f, 1f, 1f);
                             StaffListObj _sLO = spawnObj.GetComponent<StaffListObj>();
@@ -1253,20 +1251,20 @@ public class StaffMN : MonoBehaviour
                             }
                             _sLO.InitStaffInfo();
                             _staffDictonary.Add(spawnObj);
-                            // Removing from cL while iterating is safe only because the loop
-                            // breaks immediately afterward.
-                            cL.Remove(cL[i]);
+                            // Removing from staffIndexList while iterating is safe only because
+                            // the loop breaks immediately afterward.
+                            staffIndexList.Remove(staffIndexList[i]);
                             break;
                         }
                     }
                 }
-                if (sizeTS == _staffDictonary.Count)
+                if (dictionaryCount == _staffDictonary.Count)
                 {
-                    temp++;
+                    currentGrade++;
                 }
                 else
                 {
-                    sizeTS = _staffDictonary.Count;
+                    dictionaryCount = _staffDictonary.Count;
                 }
             }
         }
@@ -1313,19 +1311,17 @@ public class StaffMN : MonoBehaviour
     public float CalculateTotalStatus(float sense, float exp, float crush, float fatigue)
     {
 
-        float totalStatus = 0;
         // The weighted score is 70% sense, 20% exp and 10% crush, reduced by 0.5% per fatigue
         // point. For example, sense 80, exp 50, crush 30 at fatigue 20 gives (56+10+3)*0.9 = 62.1.
         // Fatigue 100 halves the score, and fatigue above 200 would make it negative.
-        totalStatus = (((sense) * 0.7f) + (exp * 0.2f) + (crush * 0.1f)) * (1f - 0.005f * fatigue);
+        float totalStatus = (((sense) * 0.7f) + (exp * 0.2f) + (crush * 0.1f)) * (1f - 0.005f * fatigue);
         return totalStatus;
     }
     public float CaluculateStaffSalary(float sense, float exp, float crush, float fatigue)
     {
-        float returnSalary = 0;
         // Salary uses the same weighting but ignores fatigue. Raising to the sixth power makes it
         // steep: a score of 100 gives 300, a score of 50 gives 300*0.5^6 ≈ 4.7, and 0 gives 0.
-        returnSalary = 300 * Mathf.Pow(((((sense) * 0.7f) + (exp * 0.2f) + (crush * 0.1f)) * 0.01f), 6);
+        float returnSalary = 300 * Mathf.Pow(((((sense) * 0.7f) + (exp * 0.2f) + (crush * 0.1f)) * 0.01f), 6);
         return returnSalary;
     }
 
@@ -1333,13 +1329,13 @@ public class StaffMN : MonoBehaviour
     {
         if (order % childCount == 0)
         {
-            GameObject spawnObj = Instantiate(_staffGrid, new Vector3(0f, 0f, 0f), Quaternion.identity, _gridParent[parentOrder]) as GameObject;
+            GameObject spawnObj = Instantiate(_staffGrid, new Vector3(0f, 0f, 0f), Quaternion.identity, _gridParent[parentOrder]);
             _gridList.Add(spawnObj);
         }
         // Multiplying by 0.2 takes one grid per five items. This matches childCount only when
         // childCount is 5.
-        int v = (int)Mathf.Floor((order * 0.2f));
-        return _gridList[v].transform;
+        int gridIndex = (int)Mathf.Floor((order * 0.2f));
+        return _gridList[gridIndex].transform;
     }
     public void ShowCharacter(int index)
     {
@@ -1349,8 +1345,8 @@ public class StaffMN : MonoBehaviour
         float crush = _staffSaveData.crush;
         float exp = _staffSaveData.exp;
         float fatigue = _staffSaveData.fatigue;
-        float tempFat = CalculateTotalStatus(sense, exp, crush, fatigue);
-        float tempFatigueValue = 0f;
+        float timerFactor = CalculateTotalStatus(sense, exp, crush, fatigue);
+        float speedUpPercent = 0f;
         float needPoint = 0f;
         //피로도 증가율 적용 하고 적용 값 X원본값.
         if (fatigue <= 50)
@@ -1358,13 +1354,13 @@ public class StaffMN : MonoBehaviour
             // This is the same multiplier as the kitchen timer formula. 100*(1-multiplier) is
             // shown as a percentage: positive is a speed-up, negative a slowdown. For example, a
             // multiplier of 0.68 shows 32.00% and fatigue 70 shows -40.00%.
-            tempFat = 1f - (0.004f * tempFat * (1f - (0.004f * fatigue)));
+            timerFactor = 1f - (0.004f * timerFactor * (1f - (0.004f * fatigue)));
         }
         else
         {
-            tempFat = 1f + (fatigue - 50f) * 0.02f;
+            timerFactor = 1f + (fatigue - 50f) * 0.02f;
         }
-        tempFatigueValue = 100 * (1f - (tempFat));
+        speedUpPercent = 100 * (1f - (timerFactor));
         // This mirrors the gauge: below 98 the next point is exp+1, then 99 is held across the
         // 98-100 stretch, and 100 or more is the cap.
         if(exp<98)
@@ -1379,7 +1375,7 @@ public class StaffMN : MonoBehaviour
         {
             needPoint = 100;
         }
-        ShowCharacterInfo(WorkingType(index), Localization.Get(_staffLoadData.nameCode), CalculateTotalStatus(sense, exp, crush, fatigue), tempFatigueValue, crush, CaluculateStaffSalary(sense, exp, crush, fatigue), needPoint, SkillType(_staffLoadData.skillType) + _staffLoadData.skillTypeValue, SkillExplain(_staffLoadData.skillType, _staffLoadData.skillTypeValue * GameData.Instance._staffBuffMN._pointPerValue[_staffLoadData.skillType]), CurrentRateString(fatigue,_staffLoadData.grade), _staffLoadData.design);
+        ShowCharacterInfo(WorkingType(index), Localization.Get(_staffLoadData.nameCode), CalculateTotalStatus(sense, exp, crush, fatigue), speedUpPercent, crush, CaluculateStaffSalary(sense, exp, crush, fatigue), needPoint, SkillType(_staffLoadData.skillType) + _staffLoadData.skillTypeValue, SkillExplain(_staffLoadData.skillType, _staffLoadData.skillTypeValue * GameData.Instance._staffBuffMN._pointPerValue[_staffLoadData.skillType]), CurrentRateString(fatigue,_staffLoadData.grade), _staffLoadData.design);
         BtnInit(_staffSaveData.purchased, _staffSaveData.expMaxRewardGet, _staffSaveData.firstGet, _staffSaveData.exp);
         SwitchSkillIcon(_staffLoadData.skillType);
         SwitchGradeIcon(_staffLoadData.grade);
@@ -1395,21 +1391,21 @@ public class StaffMN : MonoBehaviour
             // This keeps only the fractional part of exp for the gauge. 42.3 gives 42.3-42 = 0.3,
             // while a whole value such as 42 gives 42-41 = 1, a full gauge. Values of 1 or below
             // are used as they are.
-            float temExp = (exp > 1f) ? exp - (Mathf.CeilToInt(exp)-1) : exp;
+            float gaugeExp = (exp > 1f) ? exp - (Mathf.CeilToInt(exp)-1) : exp;
             if (exp < 98)
             {
-                _levelGaze.fillAmount = temExp;
+                _levelGaze.fillAmount = gaugeExp;
 
             }
             else if (exp >= 98 && exp < 99)
             {
                 // From 98 to 100 one displayed level spans two exp points. Each point fills half
                 // of the gauge: 98.4 shows 0.2 and 99.4 shows 0.7.
-                _levelGaze.fillAmount = temExp * 0.5f;
+                _levelGaze.fillAmount = gaugeExp * 0.5f;
             }
             else if (exp >= 99 && exp < 100)
             {
-                _levelGaze.fillAmount = (temExp * 0.5f) + (0.5f);
+                _levelGaze.fillAmount = (gaugeExp * 0.5f) + (0.5f);
             }
             else
             {
@@ -1532,20 +1528,20 @@ public class StaffMN : MonoBehaviour
     public string WorkingType(int index)
     {
         GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[index];
-        string tempStr = string.Empty;
+        string workingTypeText = string.Empty;
         switch (_staffSaveData.workingType)
         {
             case 0:
-                tempStr = "-";
+                workingTypeText = "-";
                 break;
             case 1:
-                tempStr = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("UI_TITLE_152"),(_staffSaveData.currentOrder+1).ToString());
+                workingTypeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("UI_TITLE_152"),(_staffSaveData.currentOrder+1).ToString());
                 break;
             case 2:
-                tempStr = Localization.Get("UI_TITLE_121");
+                workingTypeText = Localization.Get("UI_TITLE_121");
                 break;
         }
-        return tempStr;
+        return workingTypeText;
     }
 
     public void GetDiaFirstStaff()
@@ -1563,8 +1559,7 @@ public class StaffMN : MonoBehaviour
             string sentenceContents = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_FIRST_DIA"));
             GameData.Instance._uiMN.NoticePopupOpen(0, sentenceContents, null, "CloseAllNoticePopup", 0);
 
-            StaffListObj sOM = GameData.Instance._staffListObj;
-            sOM.ShowCharacterInfo();
+            GameData.Instance._staffListObj.ShowCharacterInfo();
         }
         else
         {
@@ -1905,7 +1900,7 @@ public class StaffMN : MonoBehaviour
             {
                 StaffListObj _staffListObj = _getStaffList[i].GetComponent<StaffListObj>();
                 GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[_staffListObj.index];
-                GameObject spawnObj = Instantiate(_staffGotchaListObj, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+                GameObject spawnObj = Instantiate(_staffGotchaListObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
                 spawnObj.transform.parent = _reopenStaffGrid.transform;
                 spawnObj.transform.localScale = new Vector3(1f, 1f, 1f);
                 spawnObj.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -1945,17 +1940,17 @@ public class StaffMN : MonoBehaviour
     }
     public bool ChkSelectStaff(int index)
     {
-        bool chk = false;
+        bool selected = false;
         GameData.PlayerData _playerData = GameData.Instance._playerData;
         for (int i = 0; i < _playerData._reOpenClienIndex.Count; i++)
         {
             if (index == _playerData._reOpenClienIndex[i])
             {
-                chk = true;
+                selected = true;
                 break;
             }
         }
-        return chk;
+        return selected;
     }
     public void ChoiceReOpenStaffGet()
     {
@@ -1963,12 +1958,12 @@ public class StaffMN : MonoBehaviour
         if (ReopenStaffListChk())
         {
             int order = GameData.Instance._reOpenStaffGetSlotObj.index;
-            ReopenStaffGetSlotObj rSO = _reOpenStaffSlot[order].GetComponent<ReopenStaffGetSlotObj>();
-            rSO._anim.gameObject.SetActive(true);
-            rSO._anim._texture = _characterTexture[GameData.Instance._staffListObj.designType];
-            rSO._anim.InitTexture();
-            rSO._anim.InitAnimation(1);
-            GameData.Instance._playerData._reOpenClienIndex[rSO.index] = GameData.Instance._staffListObj.index;
+            ReopenStaffGetSlotObj slotObj = _reOpenStaffSlot[order].GetComponent<ReopenStaffGetSlotObj>();
+            slotObj._anim.gameObject.SetActive(true);
+            slotObj._anim._texture = _characterTexture[GameData.Instance._staffListObj.designType];
+            slotObj._anim.InitTexture();
+            slotObj._anim.InitAnimation(1);
+            GameData.Instance._playerData._reOpenClienIndex[slotObj.index] = GameData.Instance._staffListObj.index;
             GameData.Instance.SaveData();
             GameData.Instance._uiMN.OpenBankurupcyInfoPopup();
         }
@@ -1981,16 +1976,16 @@ public class StaffMN : MonoBehaviour
 
     public bool ReopenStaffListChk()
     {
-        bool chk = true;
+        bool notChosen = true;
         for (int i = 0; i < GameData.Instance._playerData._reOpenClienIndex.Count; i++)
         {
             if (GameData.Instance._staffListObj.index == GameData.Instance._playerData._reOpenClienIndex[i])
             {
-                chk = false;
+                notChosen = false;
                 break;
             }
         }
-        return chk;
+        return notChosen;
     }
 
     public void BuySlot_Dia(int order)
@@ -2026,24 +2021,23 @@ public class StaffMN : MonoBehaviour
     public void TiredState(int index, List<GameObject> _conditionGroup, bool listChk = false)
     {
         int _fatigueState = 0;
-        float fatLimit = 0f;
         GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[index];
-        fatLimit = _staffSaveData.fatigue;
+        float fatigue = _staffSaveData.fatigue;
         // The fatigue bands are: 10 or less is 0, over 10 is 1, over 20 is 2, over 50 is 3, over
         // 70 is 4. The fail-rate bands below share the 20, 50 and 70 cut points.
-        if (fatLimit > 70)
+        if (fatigue > 70)
         {
             _fatigueState = 4;
         }
-        else if (fatLimit > 50)
+        else if (fatigue > 50)
         {
             _fatigueState = 3;
         }
-        else if (fatLimit > 20)
+        else if (fatigue > 20)
         {
             _fatigueState = 2;
         }
-        else if (fatLimit > 10)
+        else if (fatigue > 10)
         {
             _fatigueState = 1;
         }
@@ -2155,22 +2149,20 @@ public class StaffMN : MonoBehaviour
                 int index = GameData.Instance._staffListObj.index;
                 GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[index];
                 GameData.StaffLoadData _staffLoadData = GameData.Instance._staffLoadDataDic[index];
-                int diaCost = 0;
-
                 // The cost grows with fatigue, fame level and grade. For example, fatigue 40, fame
                 // level 2, grade 3 gives 50*40*3*1.3 = 7800. Zero fatigue costs 0. The negative
                 // clamp below only matters if fatigue is ever below zero. The price is charged in
                 // gold in FatigueCleareDone, not in diamonds.
-                diaCost = (int)(50f * _staffSaveData.fatigue * (GameData.Instance._playerData.playerFameLevel + 1) * (1f + (_staffLoadData.grade * 0.1f)));
-                if (diaCost < 0)
+                int goldCost = (int)(50f * _staffSaveData.fatigue * (GameData.Instance._playerData.playerFameLevel + 1) * (1f + (_staffLoadData.grade * 0.1f)));
+                if (goldCost < 0)
                 {
-                    diaCost = 0;
+                    goldCost = 0;
                 }
-                string sentenceContents = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_FATIGUE_CLEAR"), string.Format("{0:n0}", diaCost).ToString(), Localization.Get(_staffLoadData.nameCode));
+                string sentenceContents = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_FATIGUE_CLEAR"), string.Format("{0:n0}", goldCost), Localization.Get(_staffLoadData.nameCode));
                 GameData.Instance._uiMN.NoticePopupOpen(1, sentenceContents, gameObject, "FatigueCleareDone", 0);
                 // The cost is stored for the confirm callback, which spends this value and does
                 // not recompute it. Fatigue may change between the prompt and the confirmation.
-                fatigueClearCost = diaCost;
+                fatigueClearCost = goldCost;
             }
             else
             {
@@ -2196,15 +2188,15 @@ public class StaffMN : MonoBehaviour
             GameData.Instance._playerData._staffDataList[index] = _staffSaveData;
             if (_staffSaveData.workingType == 1)
             {
-                StaffObjMN sOM = _staffList[_staffSaveData.currentOrder].GetComponent<StaffObjMN>();
-                TiredState(sOM.type, sOM._conditionShow);
+                StaffObjMN staffObjMN = _staffList[_staffSaveData.currentOrder].GetComponent<StaffObjMN>();
+                TiredState(staffObjMN.type, staffObjMN._conditionShow);
             }
             else if (_staffSaveData.workingType == 2)
             {
-                ManagerMN mN = GameData.Instance._managerMN;
-                if (mN.isManagerHire)
+                ManagerMN managerMN = GameData.Instance._managerMN;
+                if (managerMN.isManagerHire)
                 {
-                    TiredState(mN.index,_workingStaffInOvenCondition);
+                    TiredState(managerMN.index,_workingStaffInOvenCondition);
                     _workingStaffConditionGroup.SetActive(true);
                 }
             }
@@ -2303,52 +2295,52 @@ public class StaffMN : MonoBehaviour
     public int CalcurateWorkingType(int index)
     {
         GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[index];
-        int temWorkingType = 0;
+        int sortKey = 0;
         if(_staffSaveData.workingType==0)
         {
-            temWorkingType = (int)CalculateTotalStatus(_staffSaveData.sense, _staffSaveData.exp, _staffSaveData.crush, _staffSaveData.fatigue);
+            sortKey = (int)CalculateTotalStatus(_staffSaveData.sense, _staffSaveData.exp, _staffSaveData.crush, _staffSaveData.fatigue);
         }
         else if(_staffSaveData.workingType ==1)
         {
             // Oven workers map to 1000 minus their oven order, so after the descending sort lower
             // oven numbers come first and sit below the manager's 2000. Idle staff sort by total
             // status, which stays well below 1000.
-            temWorkingType = 1000 - _staffSaveData.currentOrder;
+            sortKey = 1000 - _staffSaveData.currentOrder;
         }
         else
         {
             // Only workingType 2 reaches here in practice, giving 2000, so the manager always
             // sorts to the top.
-            temWorkingType = _staffSaveData.workingType * 1000;
+            sortKey = _staffSaveData.workingType * 1000;
         }
-        return temWorkingType;
+        return sortKey;
     }
     public void ArrangeTotalStatus()
     {
-        List<float> temChkIndex = new List<float>();
+        List<float> sortKeys = new List<float>();
         for(int i=0;i<_getStaffList.Count;i++)
         {
             // Rows are moved under _tempList while reordering and then reparented in the new
             // order, so the UIGrid lays them out by sibling order once it is re-enabled.
             _getStaffList[i].transform.parent = _tempList;
-            temChkIndex.Add(CalculateTotalStatusFromIndex(_getStaffList[i].GetComponent<StaffListObj>().index));
+            sortKeys.Add(CalculateTotalStatusFromIndex(_getStaffList[i].GetComponent<StaffListObj>().index));
         }
-        float temSaveNum = 0;
-        GameObject temTime;
-        for (int i = 0; i < temChkIndex.Count; i++)
+        float swapKey = 0;
+        GameObject swapRow;
+        for (int i = 0; i < sortKeys.Count; i++)
         {
-            for (int j = 0; j < temChkIndex.Count - 1; j++)
+            for (int j = 0; j < sortKeys.Count - 1; j++)
             {
                 // This is a bubble sort, descending, which swaps the key list and _getStaffList in
                 // step so each score stays paired with its row object.
-                if (temChkIndex[j] < temChkIndex[j + 1])
+                if (sortKeys[j] < sortKeys[j + 1])
                 {
-                    temSaveNum = temChkIndex[j];
-                    temChkIndex[j] = temChkIndex[j + 1];
-                    temChkIndex[j + 1] = temSaveNum;
-                    temTime = _getStaffList[j];
+                    swapKey = sortKeys[j];
+                    sortKeys[j] = sortKeys[j + 1];
+                    sortKeys[j + 1] = swapKey;
+                    swapRow = _getStaffList[j];
                     _getStaffList[j] = _getStaffList[j + 1];
-                    _getStaffList[j + 1] = temTime;
+                    _getStaffList[j + 1] = swapRow;
                 }
             }
         }
@@ -2363,27 +2355,27 @@ public class StaffMN : MonoBehaviour
     }
     public void ArrangeWorkingType()
     {
-        List<int> temChkIndex = new List<int>();
+        List<int> sortKeys = new List<int>();
 
         for (int i = 0; i < _getStaffList.Count; i++)
         {
             _getStaffList[i].transform.parent = _tempList;
-            temChkIndex.Add(CalcurateWorkingType(_getStaffList[i].GetComponent<StaffListObj>().index));
+            sortKeys.Add(CalcurateWorkingType(_getStaffList[i].GetComponent<StaffListObj>().index));
         }
-        int temSaveNum = 0;
-        GameObject temTime;
-        for (int i = 0; i < temChkIndex.Count; i++)
+        int swapKey = 0;
+        GameObject swapRow;
+        for (int i = 0; i < sortKeys.Count; i++)
         {
-            for (int j = 0; j < temChkIndex.Count - 1; j++)
+            for (int j = 0; j < sortKeys.Count - 1; j++)
             {
-                if (temChkIndex[j] < temChkIndex[j + 1])
+                if (sortKeys[j] < sortKeys[j + 1])
                 {
-                    temSaveNum = temChkIndex[j];
-                    temChkIndex[j] = temChkIndex[j + 1];
-                    temChkIndex[j + 1] = temSaveNum;
-                    temTime = _getStaffList[j];
+                    swapKey = sortKeys[j];
+                    sortKeys[j] = sortKeys[j + 1];
+                    sortKeys[j + 1] = swapKey;
+                    swapRow = _getStaffList[j];
                     _getStaffList[j] = _getStaffList[j + 1];
-                    _getStaffList[j + 1] = temTime;
+                    _getStaffList[j + 1] = swapRow;
                 }
             }
         }
@@ -2398,28 +2390,28 @@ public class StaffMN : MonoBehaviour
     }
     public void ArrangeExp()
     {
-        List<float> temChkIndex = new List<float>();
+        List<float> sortKeys = new List<float>();
         for (int i = 0; i < _getStaffList.Count; i++)
         {
             _getStaffList[i].transform.parent = _tempList;
             int index = _getStaffList[i].GetComponent<StaffListObj>().index;
             GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[index];
-            temChkIndex.Add(_staffSaveData.exp);
+            sortKeys.Add(_staffSaveData.exp);
         }
-        float temSaveNum = 0;
-        GameObject temTime;
-        for (int i = 0; i < temChkIndex.Count; i++)
+        float swapKey = 0;
+        GameObject swapRow;
+        for (int i = 0; i < sortKeys.Count; i++)
         {
-            for (int j = 0; j < temChkIndex.Count - 1; j++)
+            for (int j = 0; j < sortKeys.Count - 1; j++)
             {
-                if (temChkIndex[j] < temChkIndex[j + 1])
+                if (sortKeys[j] < sortKeys[j + 1])
                 {
-                    temSaveNum = temChkIndex[j];
-                    temChkIndex[j] = temChkIndex[j + 1];
-                    temChkIndex[j + 1] = temSaveNum;
-                    temTime = _getStaffList[j];
+                    swapKey = sortKeys[j];
+                    sortKeys[j] = sortKeys[j + 1];
+                    sortKeys[j + 1] = swapKey;
+                    swapRow = _getStaffList[j];
                     _getStaffList[j] = _getStaffList[j + 1];
-                    _getStaffList[j + 1] = temTime;
+                    _getStaffList[j + 1] = swapRow;
                 }
             }
         }
@@ -2434,30 +2426,30 @@ public class StaffMN : MonoBehaviour
     }
     public void ArrangeFatigue()
     {
-        List<float> temChkIndex = new List<float>();
+        List<float> sortKeys = new List<float>();
         for (int i = 0; i < _getStaffList.Count; i++)
         {
             _getStaffList[i].transform.parent = _tempList;
             int index = _getStaffList[i].GetComponent<StaffListObj>().index;
             GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[index];
-            temChkIndex.Add(_staffSaveData.fatigue);
+            sortKeys.Add(_staffSaveData.fatigue);
         }
-        float temSaveNum = 0;
-        GameObject temTime;
-        for (int i = 0; i < temChkIndex.Count; i++)
+        float swapKey = 0;
+        GameObject swapRow;
+        for (int i = 0; i < sortKeys.Count; i++)
         {
             // Unlike the other three sorts, this one is ascending, so the least tired staff come
             // first.
-            for (int j = i+1; j < temChkIndex.Count; j++)
+            for (int j = i+1; j < sortKeys.Count; j++)
             {
-                if (temChkIndex[i] > temChkIndex[j])
+                if (sortKeys[i] > sortKeys[j])
                 {
-                    temSaveNum = temChkIndex[i];
-                    temChkIndex[i] = temChkIndex[j];
-                    temChkIndex[j] = temSaveNum;
-                    temTime = _getStaffList[i];
+                    swapKey = sortKeys[i];
+                    sortKeys[i] = sortKeys[j];
+                    sortKeys[j] = swapKey;
+                    swapRow = _getStaffList[i];
                     _getStaffList[i] = _getStaffList[j];
-                    _getStaffList[j] = temTime;
+                    _getStaffList[j] = swapRow;
                 }
             }
         }
