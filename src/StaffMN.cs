@@ -76,8 +76,8 @@ public class StaffMN : MonoBehaviour
     public Transform _tempList;
 
 	public List<GameObject> _effectType = new List<GameObject>();
-	private int tempChangeStaffIndex;
-	private int tempManagerIndex;
+	private int pendingStaffIndex;
+	private int pendingManagerIndex;
 	private StaffListObj sloTemp;
     public List<float> _normalGrilledFailRate = new List<float>(); //전체 직원들 oven 작업시 빵이 탈 확률.
     public List<float> _badGrilledFailRate = new List<float>(); //전체 직원들 oven 작업시 빵이 탈 확률.
@@ -400,7 +400,7 @@ public class StaffMN : MonoBehaviour
                                 string sentenceContents = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_WORK_ALREADY"),Localization.Get(nameCode),Localization.Get(changeToNewNameCode),(nowSelected+1).ToString());
                                 GameData.Instance._uiMN.NoticePopupOpen(1, sentenceContents, gameObject, "FireOldStaffHireNewStaff", 0);
                                 // The newcomer is stored for the confirm callback ChangeStaff.
-                                tempChangeStaffIndex = index;
+                                pendingStaffIndex = index;
                             }
                         }
                         else
@@ -443,7 +443,7 @@ public class StaffMN : MonoBehaviour
         GameData.Instance._uiMN.HomeScene();
         // A short real-time wait lets the removal settle before the new worker is placed.
         yield return new WaitForSecondsRealtime(0.1f);
-        AddStep(tempChangeStaffIndex);
+        AddStep(pendingStaffIndex);
         if (GameData.Instance._staffListObj != null)
         {
             GameData.Instance._staffListObj.InitStaffInfo();
@@ -461,12 +461,12 @@ public class StaffMN : MonoBehaviour
         FireManager();
         // Yielding a bool only waits a single frame; it does not wait for the flag to change.
         yield return !GameData.Instance._managerMN.isManagerHire;
-        AddManager(tempManagerIndex);
+        AddManager(pendingManagerIndex);
         for(int i=0;i<_getStaffList.Count;i++)
         {
             StaffListObj sLO = _getStaffList[i].GetComponent<StaffListObj>();
             sLO.InitStaffInfo();
-            if(sLO.index==tempManagerIndex)
+            if(sLO.index==pendingManagerIndex)
             {
                 sLO.ShowCharacterInfo();
             }
@@ -487,7 +487,7 @@ public class StaffMN : MonoBehaviour
                         GameData.StaffLoadData dataStaff = GameData.Instance._staffLoadDataDic[index];
                         string sentenceContents = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("STAFF_MANAGER_ALREADY"), Localization.Get(dataManager.nameCode), Localization.Get(dataStaff.nameCode));
                         GameData.Instance._uiMN.NoticePopupOpen(1, sentenceContents, gameObject, "FireOldManagerHireNewManager", 0);
-                        tempManagerIndex = index;
+                        pendingManagerIndex = index;
                     }
                     else
                     {
@@ -737,7 +737,7 @@ public class StaffMN : MonoBehaviour
         // differ, so newly added catalogue entries get default save rows.
         if(GameData.Instance._playerData._staffDataList.Count != GameData.Instance._staffLoadDataDic.Count)
         {
-            yield return StartCoroutine(SetSaveMonsterData());
+            yield return StartCoroutine(SetSaveStaffData());
         }
         yield return StartCoroutine(ApplySavedata());
         TextAsset mentText = (TextAsset)Resources.Load(_filename_ment, typeof(TextAsset));
@@ -814,7 +814,7 @@ public class StaffMN : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator SetSaveMonsterData()
+    IEnumerator SetSaveStaffData()
     {
         // Both dictionaries are walked by key 1..Count, which assumes staff indices are contiguous
         // and start at 1.
