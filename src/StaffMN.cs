@@ -15,7 +15,7 @@ public class StaffMN : MonoBehaviour
 
     public GameObject _staffGrid;
     public UISprite _levelGaze;
-    public UILabel _aleadyGetStaffLabel;
+    public UILabel _alreadyGetStaffLabel;
 
     public GameObject _workingStaffConditionGroup;
     public UILabel _workingStaffInOvenTypeValue;
@@ -39,7 +39,7 @@ public class StaffMN : MonoBehaviour
 
     public GameObject _hireBtn;
     public List<GameObject> _managerHireStateBtn = new List<GameObject>();
-    public List<GameObject> _staffHireSateBtn = new List<GameObject>();
+    public List<GameObject> _staffHireStateBtn = new List<GameObject>();
 	public GameObject _interviewerComming;
 
     public List<Texture> _characterTexture = new List<Texture>();
@@ -48,7 +48,7 @@ public class StaffMN : MonoBehaviour
     public List<SpriteAnim> _characterPhoto = new List<SpriteAnim>();
     public List<GameObject> _workingStaffInOvenType = new List<GameObject>(); //내가 오븐에 일하는 직원 타입
     public List<GameObject> _workingStaffInOvenCondition = new List<GameObject>(); //내가 오븐에 일하는 직원의 컨디션
-    public List<GameObject> _contidionListStaff = new List<GameObject>();
+    public List<GameObject> _conditionListStaff = new List<GameObject>();
 
     public GameObject _firstStaffGetDiabtn;
     public GameObject _expmaxGetDiaBtn;
@@ -280,7 +280,7 @@ public class StaffMN : MonoBehaviour
         // displayed values stay in sync.
         if (!_staffSaveData.purchased)
         {
-            _aleadyGetStaffLabel.text = string.Empty;
+            _alreadyGetStaffLabel.text = string.Empty;
             //상저가 아닌경우.
             _staffSaveData.workingType = 0;
             //현재 피로
@@ -288,7 +288,7 @@ public class StaffMN : MonoBehaviour
         }
         else
         {
-            _aleadyGetStaffLabel.text = Localization.Get("UI_TITLE_240");
+            _alreadyGetStaffLabel.text = Localization.Get("UI_TITLE_240");
             if (_staffSaveData.workingType == 2)
             {
                 _staffSaveData.exp += 10;
@@ -1380,7 +1380,7 @@ public class StaffMN : MonoBehaviour
         SwitchSkillIcon(_staffLoadData.skillType);
         SwitchGradeIcon(_staffLoadData.grade);
         SwitchBtn(index);
-        TiredState(index, _contidionListStaff, true);
+        TiredState(index, _conditionListStaff, true);
         ExpGaze(exp, _staffSaveData.purchased);
     }
 
@@ -1628,15 +1628,15 @@ public class StaffMN : MonoBehaviour
         {
             case 0:
                 GameData.Instance._uiMN.ListOrder(_managerHireStateBtn, 0, true);
-                GameData.Instance._uiMN.ListOrder(_staffHireSateBtn, 0, true);
+                GameData.Instance._uiMN.ListOrder(_staffHireStateBtn, 0, true);
                 break;
             case 1:
                 GameData.Instance._uiMN.ListOrder(_managerHireStateBtn, 0, true);
-                GameData.Instance._uiMN.ListOrder(_staffHireSateBtn, 1, true);
+                GameData.Instance._uiMN.ListOrder(_staffHireStateBtn, 1, true);
                 break;
             case 2:
                 GameData.Instance._uiMN.ListOrder(_managerHireStateBtn, 1, true);
-                GameData.Instance._uiMN.ListOrder(_staffHireSateBtn, 0, true);
+                GameData.Instance._uiMN.ListOrder(_staffHireStateBtn, 0, true);
                 break;
         }
     }
