@@ -523,7 +523,7 @@ public class StaffMN : MonoBehaviour
             stepObj.type = _staffSaveData.index;
             stepObj.grilledFishCount = _staffSaveData.grilledFishCount;
             stepObj.grilledScoreTotal = _staffSaveData.griiledScoreTotal;
-            stepObj.sence = _staffSaveData.sense;
+            stepObj.sense = _staffSaveData.sense;
             stepObj.crush = _staffSaveData.crush;
             stepObj.workingExp = _staffSaveData.exp;
             stepObj.skillType = _staffLoadData.skillType;
@@ -550,7 +550,7 @@ public class StaffMN : MonoBehaviour
             stepObj.type = _staffSaveData.index;
             stepObj.grilledFishCount = _staffSaveData.grilledFishCount;
             stepObj.grilledScoreTotal = _staffSaveData.griiledScoreTotal;
-            stepObj.sence = _staffSaveData.sense;
+            stepObj.sense = _staffSaveData.sense;
             stepObj.crush = _staffSaveData.crush;
             stepObj.workingExp = _staffSaveData.exp;
             stepObj.skillType = _staffLoadData.skillType;
@@ -924,7 +924,7 @@ public class StaffMN : MonoBehaviour
                                 }
                                 stepObj.workingExp = _staffSaveData.exp;
                                 stepObj.crush = _staffSaveData.crush;
-                                stepObj.sence = _staffSaveData.sense; //감각.
+                                stepObj.sense = _staffSaveData.sense; //감각.
                                 stepObj.purchased = _staffSaveData.purchased;
                                 stepObj.design = _staffLoadData.design;
                                 stepObj.fatigue = _staffSaveData.fatigue;

@@ -27,7 +27,7 @@ public class StaffObjMN : MonoBehaviour
     public int grilledScoreTotal;
     public int currentOrder;
     public float crush;
-    public float sence;
+    public float sense;
     public float fatigue;
     public int currentBranch;
     public int currentStoreTheme;
@@ -42,10 +42,10 @@ public class StaffObjMN : MonoBehaviour
 
     private float _destroyTimer;
     public float _increaseExpValue;
-    private float _desyroyTimerLimit = 1f;
+    private float _destroyTimerLimit = 1f;
 
    
-    public GameObject _staffObPrefabj;
+    public GameObject _staffObjPrefab;
     public GameObject _staffObj;
     public Transform _parent;
     public OvenItmeMN _ovenItemMN;
@@ -83,7 +83,7 @@ public class StaffObjMN : MonoBehaviour
 
     public MentState _mentState;
 
-    public float expresiionTimer;
+    public float expressionTimer;
     public float expressionTimerLimit;
 
     public bool _animChkForResult;
@@ -94,7 +94,7 @@ public class StaffObjMN : MonoBehaviour
 
     private int crushObjectOrder;
 
-    public bool showExpresion;
+    public bool showExpression;
     private void Update()
     {
 
@@ -187,9 +187,9 @@ public class StaffObjMN : MonoBehaviour
         else
         {
             // The timer only runs while no staff is joined. The character object is destroyed
-            // after _desyroyTimerLimit seconds, and the timer restarts each time.
+            // after _destroyTimerLimit seconds, and the timer restarts each time.
             _destroyTimer += Time.deltaTime;
-            if (_destroyTimer > _desyroyTimerLimit)
+            if (_destroyTimer > _destroyTimerLimit)
             {
                 _destroyTimer = 0f;
                 Destroy(_staffObj);
@@ -362,7 +362,7 @@ public class StaffObjMN : MonoBehaviour
         _coolTime = 0f;
         _nowGrilled = false;
         _endResultShow = false;
-        showExpresion = false;
+        showExpression = false;
     }
     public void ShowResult()
     {
@@ -384,8 +384,8 @@ public class StaffObjMN : MonoBehaviour
         }
         SaveStepData(false);
         _coolTime = 0f;
-        expresiionTimer = 0f;
-        showExpresion = true;
+        expressionTimer = 0f;
+        showExpression = true;
         
     }
 
@@ -403,7 +403,7 @@ public class StaffObjMN : MonoBehaviour
             float bonus = 0f;
             // Example: exp 50, crush 40, sense 60, fatigue 20 gives (15 + 8 + 30) * 0.9 = 47.7.
             // Only the fail path reads this value.
-            _grilledAccuracy = (workingExp * 0.3f + crush * 0.2f + sence * 0.5f) * (1f - fatigue * 0.005f);
+            _grilledAccuracy = (workingExp * 0.3f + crush * 0.2f + sense * 0.5f) * (1f - fatigue * 0.005f);
             float rateValue = UnityEngine.Random.Range(0f, 1f);
 
 
@@ -535,7 +535,7 @@ public class StaffObjMN : MonoBehaviour
 
     /// <summary>
     /// resetChk false keeps _spendGrilledTimer, which is the non-autoFire removal path. crush,
-    /// sence and fatigue are not cleared here.
+    /// sense and fatigue are not cleared here.
     /// </summary>
     public void ResetStepObj(bool resetChk = true)
     {
@@ -573,7 +573,7 @@ public class StaffObjMN : MonoBehaviour
             saveData.exp = workingExp;
             saveData.grilledFishCount = grilledFishCount;
             saveData.crush = crush;
-            saveData.sense = sence;
+            saveData.sense = sense;
             
             saveData.workingType = workingType;
             saveData.purchased = purchased;
@@ -699,7 +699,7 @@ public class StaffObjMN : MonoBehaviour
         {
             if (_ovenItemMN._isStepJoin)
             {
-                _staffObj = Instantiate(_staffObPrefabj, new Vector3(0f, 0f, 0f), Quaternion.identity, transform);
+                _staffObj = Instantiate(_staffObjPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity, transform);
                 _staffObj.GetComponent<SpriteAnim>()._texture = GameData.Instance._staffMN._characterTexture[design];
                 _staffObj.GetComponent<SpriteAnim>().InitTexture();
             }
