@@ -400,7 +400,6 @@ public class StaffObjMN : MonoBehaviour
             _nowGrilled = true;
             _spendGrilledTimer = 0f;
             float rValue = UnityEngine.Random.Range(0f, 100f);
-            float bonus = 0f;
             // Example: exp 50, crush 40, sense 60, fatigue 20 gives (15 + 8 + 30) * 0.9 = 47.7.
             // Only the fail path reads this value.
             _grilledAccuracy = (workingExp * 0.3f + crush * 0.2f + sense * 0.5f) * (1f - fatigue * 0.005f);
@@ -457,8 +456,8 @@ public class StaffObjMN : MonoBehaviour
         float mediumTimer = GameData.Instance._kitchenMN._mediumTimer[ovenGradeType];
         if (!GameData.Instance._isNowTutorial)
         {
-            _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.8f, (float)rareTimer + (float)mediumTimer - 1f);
-            _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.8f, (float)rareTimer + (float)mediumTimer - 1f);
+            _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.8f, rareTimer + mediumTimer - 1f);
+            _backGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.8f, rareTimer + mediumTimer - 1f);
         }
         else
         {
@@ -483,9 +482,8 @@ public class StaffObjMN : MonoBehaviour
         float rareTimer = GameData.Instance._kitchenMN._rareTimer[ovenGradeType];
         float mediumTimer = GameData.Instance._kitchenMN._mediumTimer[ovenGradeType];
         float welldoneTimer = GameData.Instance._kitchenMN._welldoneTimer[ovenGradeType];
-        float randomValue1 = UnityEngine.Random.Range(0f, 100f);
-        int randomValue2;
-        if (randomValue1 <= correctRateValue)
+        float overcookRoll = UnityEngine.Random.Range(0f, 100f);
+        if (overcookRoll <= correctRateValue)
         {
             _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
             _backGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
@@ -495,39 +493,39 @@ public class StaffObjMN : MonoBehaviour
         {
             // The int Range upper bound is exclusive, so the result is in 0..6, with one case for
             // each.
-            randomValue2 = UnityEngine.Random.Range(0, 7);
-            switch (randomValue2)
+            int mixRoll = UnityEngine.Random.Range(0, 7);
+            switch (mixRoll)
             {
                 case 0:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
                     break;
                 case 1:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.01f, (float)rareTimer + (float)mediumTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.01f, rareTimer + mediumTimer);
                     break;
 
                 case 2:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + (float)mediumTimer, (float)rareTimer + (float)mediumTimer + (float)welldoneTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
                     break;
 
                 case 3:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.01f, (float)rareTimer + (float)mediumTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.01f, rareTimer + mediumTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
                     break;
 
                 case 4:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.01f, (float)rareTimer + (float)mediumTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + (float)mediumTimer, (float)rareTimer + (float)mediumTimer + (float)welldoneTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.01f, rareTimer + mediumTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
                     break;
                 case 5:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + (float)mediumTimer, (float)rareTimer + (float)mediumTimer + (float)welldoneTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
                     break;
                 case 6:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + (float)mediumTimer, (float)rareTimer + (float)mediumTimer + (float)welldoneTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.01f, (float)rareTimer + (float)mediumTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.01f, rareTimer + mediumTimer);
                     break;
             }
         }
