@@ -160,7 +160,7 @@ public class ManagerMN : MonoBehaviour
                             dialogShowDelayTimer += managerTimerLimit;
                             if (dialogShowDelayTimer > dialogShowDelayTimerLimit)
                             {
-                                HideMentDialog(false);
+                                SwitchMentDialog(false);
                                 CrushChange(-1, false);
                                 _mentState = MentState.showingWait;
                                 dialogShowDelayTimer = 0;
@@ -179,7 +179,7 @@ public class ManagerMN : MonoBehaviour
     /// direction true grows and fades the bubble in, false shrinks and fades it out; tutorial just
     /// deactivates it without tweening.
     /// </summary>
-    public void HideMentDialog(bool direction, bool tutorial = false)
+    public void SwitchMentDialog(bool direction, bool tutorial = false)
     {
         if (!tutorial)
         {
@@ -257,7 +257,7 @@ public class ManagerMN : MonoBehaviour
     {
         int tempMycode = UnityEngine.Random.Range(1, GameData.Instance._staffMentDataDic.Count + 1);
 
-        HideMentDialog(true);
+        SwitchMentDialog(true);
     }
 
     /// <summary>
@@ -418,7 +418,7 @@ public class ManagerMN : MonoBehaviour
         fatigue = 0.0f;
 
         GameData.Instance._staffBuffMN._autoChk.text = Localization.Get("UI_TITLE_6");
-        HideMentDialog(false, true);
+        SwitchMentDialog(false, true);
     }
     public int ManagerAddTaste()
     {

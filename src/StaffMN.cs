@@ -1672,13 +1672,13 @@ public class StaffMN : MonoBehaviour
     {
         if(GameData.Instance._staffObjMN != null)
         {
-            GameData.Instance._staffObjMN.HideMentDialog(false);
+            GameData.Instance._staffObjMN.SwitchMentDialog(false);
             GameData.Instance._staffObjMN.CrushChange(1, false);
             GameData.Instance._staffObjMN._mentState = StaffObjMN.MentState.showingWait;
         }
         else
         {
-            GameData.Instance._managerMN.HideMentDialog(false, false);
+            GameData.Instance._managerMN.SwitchMentDialog(false, false);
             GameData.Instance._managerMN.CrushChange(1, false);
             GameData.Instance._managerMN._mentState = ManagerMN.MentState.showingWait;
         }

@@ -174,7 +174,7 @@ public class StaffObjMN : MonoBehaviour
                     dialogShowDelayTimer += Time.deltaTime;
                     if (dialogShowDelayTimer > dialogShowDelayTimerLimit)
                     {
-                        HideMentDialog(false);
+                        SwitchMentDialog(false);
                         // A bubble that goes unanswered until it hides always costs one point of
                         // crush. It passes limitChk false, so the toast is shown as well.
                         CrushChange(-1, false);
@@ -238,7 +238,7 @@ public class StaffObjMN : MonoBehaviour
     void ShowMentDialog()
     {
         int randomValue = UnityEngine.Random.Range(1, GameData.Instance._staffMentDataDic.Count + 1);
-        HideMentDialog(true);
+        SwitchMentDialog(true);
 
     }
 
@@ -250,10 +250,10 @@ public class StaffObjMN : MonoBehaviour
     }
 
     /// <summary>
-    /// The name aside, direction true plays the bubble in (scale and alpha 0 to 1) and false plays
-    /// it out. Every call also rolls a new wait of 60 to 120 seconds before the next bubble.
+    /// direction true plays the bubble in (scale and alpha 0 to 1) and false plays it out. Every
+    /// call also rolls a new wait of 60 to 120 seconds before the next bubble.
     /// </summary>
-    public void HideMentDialog(bool direction)
+    public void SwitchMentDialog(bool direction)
     {
         TweenScale dialogTween = _mentDialogObj.GetComponent<TweenScale>();
         _mentDialogObj.SetActive(true);
@@ -608,7 +608,7 @@ public class StaffObjMN : MonoBehaviour
 
         SaveStepData(false);
         ResetStepObj(autoFire);
-        HideMentDialog(false);
+        SwitchMentDialog(false);
         _mentDialogObj.SetActive(false);
         _mentState = MentState.showingWait;
         dialogShowDelayTimer = 0f;
@@ -621,7 +621,7 @@ public class StaffObjMN : MonoBehaviour
         workingType = 0;
         currentOrder = -1;
         _ovenItemMN.ResetOvenItem(true);
-        HideMentDialog(false);
+        SwitchMentDialog(false);
         _mentDialogObj.SetActive(false);
         ResetStepObj();
         _mentState = MentState.showingWait;
