@@ -20,7 +20,7 @@ public class ManagerMN : MonoBehaviour
 	public bool isManagerHire;
 	public bool autoGrilledChk;
 	public int managerSkillType;
-	public int managerSaraly;
+	public int managerSalary;
 	public int staffSkillType;
 	public float managerSkillValue;
 	public string managerName;
@@ -234,9 +234,9 @@ public class ManagerMN : MonoBehaviour
         float value = 1;
         if (isManagerHire)
         {
-            GameData.StaffSaveData sssd = GameData.Instance._playerData._staffDataList[index];
+            GameData.StaffSaveData saveData = GameData.Instance._playerData._staffDataList[index];
             value = GameData.Instance._staffMN.CalculateTotalStatus
-                (sssd.sense, sssd.exp, sssd.crush, sssd.fatigue);
+                (saveData.sense, saveData.exp, saveData.crush, saveData.fatigue);
             value = 1f - 0.003f * value;
         }
 
@@ -301,29 +301,29 @@ public class ManagerMN : MonoBehaviour
                 _crushIncreaseShow[crushObjectOrder].GetComponent<UILabel>().text = changeValue.ToString();
                 _crushIncreaseShow[crushObjectOrder].transform.parent = _parent;
 
-                GameData.StaffLoadData sld = GameData.Instance._staffLoadDataDic[index];
+                GameData.StaffLoadData loadData = GameData.Instance._staffLoadDataDic[index];
 
-                string inputString = string.Empty;
+                string message = string.Empty;
 
 
                 if (changeValue > 0)
                 {
-                    inputString = GameData.Instance._localizationBuilder.SentenceBuild(
+                    message = GameData.Instance._localizationBuilder.SentenceBuild(
                         Localization.Get("STAFF_CRUSH_UP"),
-                        Localization.Get(sld.nameCode),
+                        Localization.Get(loadData.nameCode),
                         changeValue.ToString()
                         );
 
                 }
                 else
                 {
-                    inputString = GameData.Instance._localizationBuilder.SentenceBuild(
+                    message = GameData.Instance._localizationBuilder.SentenceBuild(
                         Localization.Get("STAFF_CRUSH_DOWN"),
-                        Localization.Get(sld.nameCode),
+                        Localization.Get(loadData.nameCode),
                         changeValue.ToString()
                         );
                 }
-                GameData.Instance._uiMN.ToastPopup(inputString);
+                GameData.Instance._uiMN.ToastPopup(message);
 
                 _crushIncreaseShow[crushObjectOrder].TweeneStart(_crushIncreaseShow[crushObjectOrder].gameObject);
 
@@ -357,12 +357,12 @@ public class ManagerMN : MonoBehaviour
         // call.
         for (int i = 0; i < _stepMN._staffList.Count; i++)
         {
-            StaffObjMN staffOnj = _stepMN._staffList[i].GetComponent<StaffObjMN>();
+            StaffObjMN staffObj = _stepMN._staffList[i].GetComponent<StaffObjMN>();
 
-            if (!staffOnj._nowGrilled && staffOnj._endResultShow == false && staffOnj.type > 0)
+            if (!staffObj._nowGrilled && staffObj._endResultShow == false && staffObj.type > 0)
             {
                 // Recipe objects are indexed by fish type minus one, so fish types start at 1.
-                GameData.Instance._collectionMN._recipeObj[staffOnj._emptyOvenMN.currentMecroFishType - 1].AutoFishReady(true, i);
+                GameData.Instance._collectionMN._recipeObj[staffObj._emptyOvenMN.currentMecroFishType - 1].AutoFishReady(true, i);
                 break;
             }
 
@@ -411,7 +411,7 @@ public class ManagerMN : MonoBehaviour
         isManagerHire = false;
         managerSkillType = 0;
         staffSkillType = 0;
-        managerSaraly = 0;
+        managerSalary = 0;
         exp = 0.0f;
         crush = 0.0f;
         sense = 0.0f;
