@@ -11,7 +11,7 @@ public class StaffBuffMN : MonoBehaviour
 	public List<string> _buffName = new List<string> ();
 	public List<GameObject> _buffListGroup = new List<GameObject> ();
 	public List<StaffBuffObjMN> _staffBuffObjList = new List<StaffBuffObjMN> ();
-	public List<GameObject> _skillIconGorup = new List<GameObject> ();
+	public List<GameObject> _skillIconGroup = new List<GameObject> ();
 	public List<GameObject> _buffApplyBtn = new List<GameObject> ();
 	public List<GameObject> _autoGrilledChk = new List<GameObject> ();
 
@@ -57,7 +57,7 @@ public class StaffBuffMN : MonoBehaviour
 	public float ManagerResult (int type)
 	{
 		float currentBuff = 0;
-		float result = _skillPoint * 1f;
+		float result = _skillPoint;
 
 		if (type == _typeSkillCount && _managerMNSkill)
 		{
@@ -135,9 +135,7 @@ public class StaffBuffMN : MonoBehaviour
 				
 				uiMN.ToastPopup (autoChkString);
 				
-				bool _nowAutoGrilledChk = GameData.Instance._playerData._nowAutoGrilled;
-				
-				if (_nowAutoGrilledChk)
+				if (GameData.Instance._playerData._nowAutoGrilled)
 					_autoChk.text = Localization.Get ("UI_TITLE_45");
 				
 				else
@@ -177,9 +175,7 @@ public class StaffBuffMN : MonoBehaviour
 				
 				uiMN.ToastPopup (autoChkString);
 				
-				bool _nowAutoGrilledChk = GameData.Instance._playerData._nowAutoGrilled;
-				
-				if (_nowAutoGrilledChk)
+				if (GameData.Instance._playerData._nowAutoGrilled)
 					_autoChk.text = Localization.Get ("UI_TITLE_45");
 				
 				else
@@ -199,9 +195,7 @@ public class StaffBuffMN : MonoBehaviour
 
 		if (managerMN.isManagerHire)
 		{
-			GameData.StaffLoadData dic = GameData.Instance._staffLoadDataDic [managerMN.index];
-
-			float staffTotal = ((managerMN.exp * 0.4f) + (managerMN.crush * 0.1f) + (managerMN.sense * 0.5f)) * (1 - 0.005f * managerMN.fatigue);
+			GameData.StaffLoadData loadData = GameData.Instance._staffLoadDataDic [managerMN.index];
 		}
 	}
 
