@@ -18,7 +18,7 @@ public class ResearchCenterMN : MonoBehaviour
     public List<int> _multipleRate = new List<int>();
 
     int upgradeOrder;
-    int diaCostValue;
+    int upgradeCost;
 
     public LocalizationBuilder _lb;
 
@@ -187,7 +187,7 @@ public class ResearchCenterMN : MonoBehaviour
         if (GameData.Instance._playerData._reserachLevel[order] < _maxLevel[order])
         {
             int diaCost = (GameData.Instance._playerData._reserachLevel[order] + 1)  * _levelUpPerDia[order];
-            diaCostValue = diaCost;
+            upgradeCost = diaCost;
             if (GameData.Instance._playerData.diamond >= diaCost)
             {
                 string txt = _lb.SentenceBuild(Localization.Get("RESEARCH_CONFIRM"), diaCost.ToString(), Localization.Get("RESEARCH_TITLE_"+order));
@@ -209,13 +209,13 @@ public class ResearchCenterMN : MonoBehaviour
 
         if (GameData.Instance._playerData._reserachLevel[order] < _maxLevel[order])
         {
-            // Despite the name this is a gold price: (level + 1) squared times _levelUpPerDia.
-            int diaCost = (GameData.Instance._playerData._reserachLevel[order] + 1) * (GameData.Instance._playerData._reserachLevel[order] + 1);
-            int diaCost2 = diaCost * _levelUpPerDia[order];
-            diaCostValue = diaCost2;
-            if (GameData.Instance._playerData.gold >= diaCost2)
+            // A gold price: (level + 1) squared times _levelUpPerDia.
+            int levelSquared = (GameData.Instance._playerData._reserachLevel[order] + 1) * (GameData.Instance._playerData._reserachLevel[order] + 1);
+            int goldCost = levelSquared * _levelUpPerDia[order];
+            upgradeCost = goldCost;
+            if (GameData.Instance._playerData.gold >= goldCost)
             {
-                string txt = _lb.SentenceBuild(Localization.Get("RESEARCH_CONFIRM_GOLD"), string.Format("{0:n0}", diaCost2).ToString(), Localization.Get("RESEARCH_TITLE_" + order));
+                string txt = _lb.SentenceBuild(Localization.Get("RESEARCH_CONFIRM_GOLD"), string.Format("{0:n0}", goldCost), Localization.Get("RESEARCH_TITLE_" + order));
                 GameData.Instance._uiMN.NoticePopupOpen(1, txt, gameObject, "UpgradeChkDone_GOLD", 0);
             }
             else
@@ -238,7 +238,7 @@ public class ResearchCenterMN : MonoBehaviour
         // The level goes up before LevelChangeUI so the labels show the new level and the next
         // cost.
         GameData.Instance._playerData._reserachLevel[upgradeOrder]++;
-        GameData.Instance._gm.DiaGet(diaCostValue * -1);
+        GameData.Instance._gm.DiaGet(upgradeCost * -1);
         LevelChangeUI(upgradeOrder);
         GameData.Instance._playerData.researchCount++;
 
@@ -252,7 +252,7 @@ public class ResearchCenterMN : MonoBehaviour
         GameData.Instance._uiMN.CloseAllNoticePopup();
 
         GameData.Instance._playerData._reserachLevel[upgradeOrder]++;
-        GameData.Instance._gm.GoldGet(diaCostValue * -1);
+        GameData.Instance._gm.GoldGet(upgradeCost * -1);
         LevelChangeUI(upgradeOrder);
         GameData.Instance._playerData.researchCount++;
 
