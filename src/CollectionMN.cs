@@ -167,7 +167,7 @@ public class CollectionMN : MonoBehaviour {
     }
 
     public void SearchFish_Gold() {
-        needForSearchFishGold = (int)(GameData.Instance._playerData.needForSearchFishGold * GameData.Instance._researchCenterMN.CoinCostDcrease());
+        needForSearchFishGold = (int)(GameData.Instance._playerData.needForSearchFishGold * GameData.Instance._researchCenterMN.CoinCostDecrease());
         searchType = 0;
         SearchFish();
     }
@@ -185,7 +185,7 @@ public class CollectionMN : MonoBehaviour {
         canBuy = false;
         switch (searchType) {
             case 0:
-                needForSearchFishGold = (int)(GameData.Instance._playerData.needForSearchFishGold * GameData.Instance._researchCenterMN.CoinCostDcrease());
+                needForSearchFishGold = (int)(GameData.Instance._playerData.needForSearchFishGold * GameData.Instance._researchCenterMN.CoinCostDecrease());
                 if (GameData.Instance._playerData.gold >= needForSearchFishGold) {
                     canBuy = true;
                     GameData.Instance._firebaseMN.LogEvent("findWithGold","");
@@ -246,7 +246,7 @@ public class CollectionMN : MonoBehaviour {
             GameData.Instance._playerData._fishDataList[result] = fishSaveData;
             GameData.Instance.SaveData();
             GameData.Instance._uiMN._labelList[50].text = GameData.Instance._playerData.needForSearchFishDia.ToString();
-            GameData.Instance._uiMN._labelList[51].text = ((int)(GameData.Instance._playerData.needForSearchFishGold * GameData.Instance._researchCenterMN.CoinCostDcrease())).ToString();
+            GameData.Instance._uiMN._labelList[51].text = ((int)(GameData.Instance._playerData.needForSearchFishGold * GameData.Instance._researchCenterMN.CoinCostDecrease())).ToString();
             ApplyFishData();
             GameData.Instance._uiMN.ShowSearchFishResult(result);
             GameData.Instance._uiMN.CloseAllNoticePopup();

@@ -132,12 +132,12 @@ public class ResearchCenterMN : MonoBehaviour
     //각기 레벨업 버튼에 실행시킬 스크립트
     public void AirCleanerUpLevelUp()
     {
-        UPgradeChk_Gold(0);
+        UpgradeChk_Gold(0);
     }
-    public void CoinCostDcreaseLevelUp()
+    public void CoinCostDecreaseLevelUp()
     {
 
-        UPgradeChk_Gold(1);
+        UpgradeChk_Gold(1);
     }
     public void AdsMicrodustDecreaseLevelUp()
     {
@@ -157,7 +157,7 @@ public class ResearchCenterMN : MonoBehaviour
     public void GrilledMicrodustDecreaseLevelUp()
     {
 
-        UPgradeChk_Gold(5);
+        UpgradeChk_Gold(5);
     }
     public void StaffFatigueDecreaseLevelUp()
     {
@@ -203,7 +203,7 @@ public class ResearchCenterMN : MonoBehaviour
     }
 
 
-    public void UPgradeChk_Gold(int order)
+    public void UpgradeChk_Gold(int order)
     {
         upgradeOrder = order;
 
@@ -269,7 +269,7 @@ public class ResearchCenterMN : MonoBehaviour
         return effectValue;
     }
     // 외부에 적용될 코인 재료비 삭감 값 제공
-    public float CoinCostDcrease()
+    public float CoinCostDecrease()
     {
         // A multiplier on ingredient cost: 1% off per level, e.g. level 10 gives 0.9; the tutorial
         // always uses 1.
