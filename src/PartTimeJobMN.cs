@@ -69,7 +69,7 @@ public class PartTimeJobMN : MonoBehaviour
 
             for (int i = 0; i < _partTimeTitle.Count; i++)
             {
-                _partTimeJobObj[i].GetComponent<PartTimeJobObjMN>().SetParTimeJobObj(_partTimeTitle[i]);
+                _partTimeJobObj[i].GetComponent<PartTimeJobObjMN>().SetPartTimeJobObj(_partTimeTitle[i]);
             }
         }
     }

@@ -7,7 +7,7 @@ public class PartTimeJobObjMN : MonoBehaviour
 	public UILabel _title;
 	public UILabel _explain;
 
-	public void SetParTimeJobObj(string title)
+	public void SetPartTimeJobObj(string title)
 	{
 		_title.text = title;
 	}

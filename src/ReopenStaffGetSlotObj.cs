@@ -27,11 +27,11 @@ public class ReopenStaffGetSlotObj : MonoBehaviour {
 			if(GameData.Instance._playerData._reOpenClienIndex.Count > 0) {
 				int staffIndex = GameData.Instance._playerData._reOpenClienIndex[index];
 				if(GameData.Instance._playerData._staffDataList.ContainsKey(staffIndex)) {
-					GameData.StaffSaveData data = GameData.Instance._playerData._staffDataList[staffIndex];
-					GameData.StaffLoadData staData = GameData.Instance._staffLoadDataDic[staffIndex];
+					GameData.StaffSaveData saveData = GameData.Instance._playerData._staffDataList[staffIndex];
+					GameData.StaffLoadData loadData = GameData.Instance._staffLoadDataDic[staffIndex];
 
-					if(data.purchased) {
-						_anim._texture = GameData.Instance._staffMN._characterTexture[staData.design];
+					if(saveData.purchased) {
+						_anim._texture = GameData.Instance._staffMN._characterTexture[loadData.design];
 						_anim.InitTexture();
 						_anim.InitAnimation(1);
 						_anim.gameObject.SetActive(true);
