@@ -71,7 +71,7 @@ public class StaffGotChaObj : MonoBehaviour
 		_alreadyGetStaffSign.SetActive (alreadyGetStaff);
 	}
 
-	public void AlliveAnim ()
+	public void ArriveAnim ()
 	{
 		_spriteAnim.InitAnimation (1);
 		
