@@ -27,7 +27,7 @@ public class StaffObjMN : MonoBehaviour
     public int grilledScoreTotal;
     public int currentOrder;
     public float crush;
-    public float sence;
+    public float sense;
     public float fatigue;
     public int currentBranch;
     public int currentStoreTheme;
@@ -42,10 +42,10 @@ public class StaffObjMN : MonoBehaviour
 
     private float _destroyTimer;
     public float _increaseExpValue;
-    private float _desyroyTimerLimit = 1f;
+    private float _destroyTimerLimit = 1f;
 
    
-    public GameObject _staffObPrefabj;
+    public GameObject _staffObjPrefab;
     public GameObject _staffObj;
     public Transform _parent;
     public OvenItmeMN _ovenItemMN;
@@ -83,7 +83,7 @@ public class StaffObjMN : MonoBehaviour
 
     public MentState _mentState;
 
-    public float expresiionTimer;
+    public float expressionTimer;
     public float expressionTimerLimit;
 
     public bool _animChkForResult;
@@ -94,7 +94,7 @@ public class StaffObjMN : MonoBehaviour
 
     private int crushObjectOrder;
 
-    public bool showExpresion;
+    public bool showExpression;
     private void Update()
     {
 
@@ -174,7 +174,7 @@ public class StaffObjMN : MonoBehaviour
                     dialogShowDelayTimer += Time.deltaTime;
                     if (dialogShowDelayTimer > dialogShowDelayTimerLimit)
                     {
-                        HideMentDialog(false);
+                        SwitchMentDialog(false);
                         // A bubble that goes unanswered until it hides always costs one point of
                         // crush. It passes limitChk false, so the toast is shown as well.
                         CrushChange(-1, false);
@@ -187,9 +187,9 @@ public class StaffObjMN : MonoBehaviour
         else
         {
             // The timer only runs while no staff is joined. The character object is destroyed
-            // after _desyroyTimerLimit seconds, and the timer restarts each time.
+            // after _destroyTimerLimit seconds, and the timer restarts each time.
             _destroyTimer += Time.deltaTime;
-            if (_destroyTimer > _desyroyTimerLimit)
+            if (_destroyTimer > _destroyTimerLimit)
             {
                 _destroyTimer = 0f;
                 Destroy(_staffObj);
@@ -238,7 +238,7 @@ public class StaffObjMN : MonoBehaviour
     void ShowMentDialog()
     {
         int randomValue = UnityEngine.Random.Range(1, GameData.Instance._staffMentDataDic.Count + 1);
-        HideMentDialog(true);
+        SwitchMentDialog(true);
 
     }
 
@@ -250,10 +250,10 @@ public class StaffObjMN : MonoBehaviour
     }
 
     /// <summary>
-    /// The name aside, direction true plays the bubble in (scale and alpha 0 to 1) and false plays
-    /// it out. Every call also rolls a new wait of 60 to 120 seconds before the next bubble.
+    /// direction true plays the bubble in (scale and alpha 0 to 1) and false plays it out. Every
+    /// call also rolls a new wait of 60 to 120 seconds before the next bubble.
     /// </summary>
-    public void HideMentDialog(bool direction)
+    public void SwitchMentDialog(bool direction)
     {
         TweenScale dialogTween = _mentDialogObj.GetComponent<TweenScale>();
         _mentDialogObj.SetActive(true);
@@ -362,7 +362,7 @@ public class StaffObjMN : MonoBehaviour
         _coolTime = 0f;
         _nowGrilled = false;
         _endResultShow = false;
-        showExpresion = false;
+        showExpression = false;
     }
     public void ShowResult()
     {
@@ -384,8 +384,8 @@ public class StaffObjMN : MonoBehaviour
         }
         SaveStepData(false);
         _coolTime = 0f;
-        expresiionTimer = 0f;
-        showExpresion = true;
+        expressionTimer = 0f;
+        showExpression = true;
         
     }
 
@@ -400,10 +400,9 @@ public class StaffObjMN : MonoBehaviour
             _nowGrilled = true;
             _spendGrilledTimer = 0f;
             float rValue = UnityEngine.Random.Range(0f, 100f);
-            float bonus = 0f;
             // Example: exp 50, crush 40, sense 60, fatigue 20 gives (15 + 8 + 30) * 0.9 = 47.7.
             // Only the fail path reads this value.
-            _grilledAccuracy = (workingExp * 0.3f + crush * 0.2f + sence * 0.5f) * (1f - fatigue * 0.005f);
+            _grilledAccuracy = (workingExp * 0.3f + crush * 0.2f + sense * 0.5f) * (1f - fatigue * 0.005f);
             float rateValue = UnityEngine.Random.Range(0f, 1f);
 
 
@@ -457,8 +456,8 @@ public class StaffObjMN : MonoBehaviour
         float mediumTimer = GameData.Instance._kitchenMN._mediumTimer[ovenGradeType];
         if (!GameData.Instance._isNowTutorial)
         {
-            _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.8f, (float)rareTimer + (float)mediumTimer - 1f);
-            _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.8f, (float)rareTimer + (float)mediumTimer - 1f);
+            _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.8f, rareTimer + mediumTimer - 1f);
+            _backGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.8f, rareTimer + mediumTimer - 1f);
         }
         else
         {
@@ -483,9 +482,8 @@ public class StaffObjMN : MonoBehaviour
         float rareTimer = GameData.Instance._kitchenMN._rareTimer[ovenGradeType];
         float mediumTimer = GameData.Instance._kitchenMN._mediumTimer[ovenGradeType];
         float welldoneTimer = GameData.Instance._kitchenMN._welldoneTimer[ovenGradeType];
-        float randomValue1 = UnityEngine.Random.Range(0f, 100f);
-        int randomValue2;
-        if (randomValue1 <= correctRateValue)
+        float overcookRoll = UnityEngine.Random.Range(0f, 100f);
+        if (overcookRoll <= correctRateValue)
         {
             _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
             _backGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
@@ -495,39 +493,39 @@ public class StaffObjMN : MonoBehaviour
         {
             // The int Range upper bound is exclusive, so the result is in 0..6, with one case for
             // each.
-            randomValue2 = UnityEngine.Random.Range(0, 7);
-            switch (randomValue2)
+            int mixRoll = UnityEngine.Random.Range(0, 7);
+            switch (mixRoll)
             {
                 case 0:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
                     break;
                 case 1:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.01f, (float)rareTimer + (float)mediumTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.01f, rareTimer + mediumTimer);
                     break;
 
                 case 2:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + (float)mediumTimer, (float)rareTimer + (float)mediumTimer + (float)welldoneTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
                     break;
 
                 case 3:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.01f, (float)rareTimer + (float)mediumTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.01f, rareTimer + mediumTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
                     break;
 
                 case 4:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.01f, (float)rareTimer + (float)mediumTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + (float)mediumTimer, (float)rareTimer + (float)mediumTimer + (float)welldoneTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.01f, rareTimer + mediumTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
                     break;
                 case 5:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + (float)mediumTimer, (float)rareTimer + (float)mediumTimer + (float)welldoneTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer * 0.5f, (float)rareTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer * 0.5f, rareTimer);
                     break;
                 case 6:
-                    _frontGrilledTimer = UnityEngine.Random.Range((float)rareTimer + (float)mediumTimer, (float)rareTimer + (float)mediumTimer + (float)welldoneTimer);
-                    _backGrilledTimer = UnityEngine.Random.Range((float)rareTimer + 0.01f, (float)rareTimer + (float)mediumTimer);
+                    _frontGrilledTimer = UnityEngine.Random.Range(rareTimer + mediumTimer, rareTimer + mediumTimer + welldoneTimer);
+                    _backGrilledTimer = UnityEngine.Random.Range(rareTimer + 0.01f, rareTimer + mediumTimer);
                     break;
             }
         }
@@ -535,7 +533,7 @@ public class StaffObjMN : MonoBehaviour
 
     /// <summary>
     /// resetChk false keeps _spendGrilledTimer, which is the non-autoFire removal path. crush,
-    /// sence and fatigue are not cleared here.
+    /// sense and fatigue are not cleared here.
     /// </summary>
     public void ResetStepObj(bool resetChk = true)
     {
@@ -573,7 +571,7 @@ public class StaffObjMN : MonoBehaviour
             saveData.exp = workingExp;
             saveData.grilledFishCount = grilledFishCount;
             saveData.crush = crush;
-            saveData.sense = sence;
+            saveData.sense = sense;
             
             saveData.workingType = workingType;
             saveData.purchased = purchased;
@@ -610,7 +608,7 @@ public class StaffObjMN : MonoBehaviour
 
         SaveStepData(false);
         ResetStepObj(autoFire);
-        HideMentDialog(false);
+        SwitchMentDialog(false);
         _mentDialogObj.SetActive(false);
         _mentState = MentState.showingWait;
         dialogShowDelayTimer = 0f;
@@ -623,7 +621,7 @@ public class StaffObjMN : MonoBehaviour
         workingType = 0;
         currentOrder = -1;
         _ovenItemMN.ResetOvenItem(true);
-        HideMentDialog(false);
+        SwitchMentDialog(false);
         _mentDialogObj.SetActive(false);
         ResetStepObj();
         _mentState = MentState.showingWait;
@@ -699,7 +697,7 @@ public class StaffObjMN : MonoBehaviour
         {
             if (_ovenItemMN._isStepJoin)
             {
-                _staffObj = Instantiate(_staffObPrefabj, new Vector3(0f, 0f, 0f), Quaternion.identity, transform);
+                _staffObj = Instantiate(_staffObjPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity, transform);
                 _staffObj.GetComponent<SpriteAnim>()._texture = GameData.Instance._staffMN._characterTexture[design];
                 _staffObj.GetComponent<SpriteAnim>().InitTexture();
             }
