@@ -139,10 +139,10 @@ public partial class GM : MonoBehaviour
 
     public GameState _gameState;
 
-    float fatigueDcTimer;
-    float fatigudcTimer;
+    float fatigueLimit;
+    float fatigueDCLimit;
     float usingGoldRate;
-    float totlaUsingGoldRate;
+    float totalUsingGoldRate;
     float getGoldRate;
     float salaryGoldRate;
     public long _deltaTime;
@@ -196,33 +196,33 @@ public partial class GM : MonoBehaviour
 
         GameData.Instance.ChkFilePath();
 
-        bool TutoRialStart=false;
+        bool tutorialStart=false;
         if (GameData.Instance._isNowTutorial)
         {
-            TutoRialStart = true;
+            tutorialStart = true;
             Debug.Log("게임 내에서 튜토리얼이 켜짐");
         }
         else if (GameData.Instance._fileChkPath == false)
         {
             if (GameData.Instance._fileChkDone)
             {
-                TutoRialStart = false;
+                tutorialStart = false;
                 GameData.Instance._isNowTutorial = false;
                 Debug.Log("최초 사용자이고 튜토리얼을 한번 확인함.");
             }
             else
             {
-                TutoRialStart = true;
+                tutorialStart = true;
                 GameData.Instance._isNowTutorial = true;
                 Debug.Log("최초 사용자이고 튜토리얼을 한번 확인하지않음.");
             }
         }
         else
         {
-            TutoRialStart = false;
+            tutorialStart = false;
         }
-        Debug.Log(TutoRialStart);
-        if (TutoRialStart == true)
+        Debug.Log(tutorialStart);
+        if (tutorialStart == true)
         {
             Debug.Log("튜토리얼 로드 시작...");
             //오프라인 데이터로드
@@ -529,14 +529,14 @@ public partial class GM : MonoBehaviour
         ChangeLanguage(4);
     }
 
-    void ChangeLanguage(int tempLanguage)
+    void ChangeLanguage(int languageIndex)
     {
         string newlanguage = string.Empty;
         // When _day7Chk is set, any choice is forced to ChineseTraditional. An index outside 0 to
         // 4 leaves newlanguage empty and writes it to Localization and PlayerPrefs.
         if (GameData.Instance._inappPurchaseMN._day7Chk==false)
         {
-            switch (tempLanguage)
+            switch (languageIndex)
             {
                 case 0:
                     newlanguage = "Korean";
@@ -579,7 +579,6 @@ public partial class GM : MonoBehaviour
 
         GameData.Instance._uiMN.ListOrder(_titleType, 1);
 
-        string lag = string.Empty;
         if (GameData.Instance._inappPurchaseMN._day7Chk == false)
         {
             if (PlayerPrefs.HasKey("LanguageChange") == false)
@@ -764,11 +763,11 @@ public partial class GM : MonoBehaviour
 
                 _fatigueTimer += Time.deltaTime;
 
-                fatigueDcTimer = GameData.Instance._isNowTutorial ? _fatigueTimerLimit : (_fatigueTimerLimit * GameData.Instance._researchCenterMN.StaffFatigueDecrease());
+                fatigueLimit = GameData.Instance._isNowTutorial ? _fatigueTimerLimit : (_fatigueTimerLimit * GameData.Instance._researchCenterMN.StaffFatigueDecrease());
 
                 // The limit is scaled by a research multiplier, so research changes how often
                 // fatigue ticks and not how much each tick changes.
-                if (_fatigueTimer > fatigueDcTimer)
+                if (_fatigueTimer > fatigueLimit)
                 {
                     GameData.Instance._staffMN.WorkingStaffFatigue(false);
                     _fatigueTimer = 0;
@@ -777,10 +776,10 @@ public partial class GM : MonoBehaviour
 
                 _fatigueDCTimer += Time.deltaTime;
 
-                fatigudcTimer = GameData.Instance._isNowTutorial ? _fatigueDCTimerLimit : (_fatigueDCTimerLimit * GameData.Instance._researchCenterMN.StaffFatigueUp());
+                fatigueDCLimit = GameData.Instance._isNowTutorial ? _fatigueDCTimerLimit : (_fatigueDCTimerLimit * GameData.Instance._researchCenterMN.StaffFatigueUp());
 
 
-                if (_fatigueDCTimer > fatigudcTimer)
+                if (_fatigueDCTimer > fatigueDCLimit)
                 {
                     GameData.Instance._staffMN.WorkingStaffFatigue(true);
                     _fatigueDCTimer = 0;
@@ -1265,11 +1264,10 @@ public partial class GM : MonoBehaviour
             // sum. A gold value of zero also lands here and adds nothing.
             _t._totalUsingGold += gold;
         }
-        long tg = GameData.Instance._playerData.gold;
-        tg = tg + gold;
+        long newGold = GameData.Instance._playerData.gold + gold;
         // The bankruptcy countdown starts as soon as the new balance reaches zero or below, not
         // only when it goes negative. The balance is still stored, so gold can go below zero.
-        if (tg <= 0)
+        if (newGold <= 0)
         {
             // The timer is reset only when the warning is not already showing, so repeated
             // spending while broke does not restart the 10 second countdown.
@@ -1294,7 +1292,7 @@ public partial class GM : MonoBehaviour
         GameData.Instance._uiMN.ValueChangeTween(1);
         // The label shows the balance before it is stored; the stored gold is written a few lines
         // later. Code between the two must not read _playerData.gold expecting the new value.
-        GameData.Instance._uiMN._labelList[4].text = GameData.Instance._unitChangeMN.ChangeUnit(tg);
+        GameData.Instance._uiMN._labelList[4].text = GameData.Instance._unitChangeMN.ChangeUnit(newGold);
 
         if (saveChk)
         {
@@ -1306,17 +1304,17 @@ public partial class GM : MonoBehaviour
             _goldShow.GetComponent<UILabel>().text = s;
             GameData.Instance._uiMN.ShowValueChangeTweenPosAndAlpha(_goldShow, true, _goldChangeParent);
         }
-        GameData.Instance._playerData.gold = tg;
+        GameData.Instance._playerData.gold = newGold;
 
         // maxGold only ever rises. Leaderboard scores are skipped during the tutorial, so tutorial
         // gold never posts a score.
-        if (tg > GameData.Instance._playerData.maxGold)
+        if (newGold > GameData.Instance._playerData.maxGold)
         {
 
-            GameData.Instance._playerData.maxGold = tg;
+            GameData.Instance._playerData.maxGold = newGold;
             if (!GameData.Instance._isNowTutorial)
             {
-                GameData.Instance._socialMN.UpdateLeaderBoard(tg);
+                GameData.Instance._socialMN.UpdateLeaderBoard(newGold);
 
             }
         }
@@ -1337,8 +1335,7 @@ public partial class GM : MonoBehaviour
         // bottom-ads adjustment can change gold per tick.
         if (GameData.Instance._playerData.playerFameLevel >= 5)
         {
-            int mic = _microdustMN._goldPerSec[_microdustMN.currnetGrade];   //콜렛션 이펙트
-            usingGoldRate = mic;
+            usingGoldRate = _microdustMN._goldPerSec[_microdustMN.currnetGrade];   //콜렛션 이펙트
             float decreasePercent = GameData.Instance._nowDustGradeValue.buff;
             // Buff is a fraction that reduces the cost. For example, 20 gold per second with a
             // buff of 0.25 gives 15.
@@ -1355,15 +1352,15 @@ public partial class GM : MonoBehaviour
             usingGoldRate = usingGoldRate + 5f;
         }
 
-        totlaUsingGoldRate = usingGoldRate + salaryGoldRate;
+        totalUsingGoldRate = usingGoldRate + salaryGoldRate;
         // The net per-tick amount goes in with saveChk false, so periodic drains neither save nor
         // show the floating "+gold" label. The cast truncates toward zero, so a net of -3.9
         // applies as -3.
-        GoldGet((int)totlaUsingGoldRate, false);
+        GoldGet((int)totalUsingGoldRate, false);
         // This overwrites the per-tick value just applied with the lifetime average spend per
         // second, so labels show the average and not the current tick. Seconds come from
         // _t._currentSpendTime; if it is zero, float division gives infinity or NaN.
-        totlaUsingGoldRate = _t._totalUsingGold / sec;
+        totalUsingGoldRate = _t._totalUsingGold / sec;
         getGoldRate = _t._totalIncome / sec;
 
         _uiMN._labelList[35].alpha = 0;
@@ -1374,7 +1371,7 @@ public partial class GM : MonoBehaviour
         else
             _uiMN._labelList[36].text = Localization.Get("UI_TITLE_306") + " " + usingGoldRate.ToString("N1");
         _uiMN._labelList[37].text = getGoldRate.ToString("N1");
-        _uiMN._labelList[38].text = totlaUsingGoldRate.ToString("N1");
+        _uiMN._labelList[38].text = totalUsingGoldRate.ToString("N1");
 
         _uiMN.ShowValueChangeTweenPosAndAlpha(_timerPerDecreaseSalaryShow, false);
         _uiMN.ShowValueChangeTweenPosAndAlpha(_timerPerDecraseGoldShow, false);
@@ -1392,16 +1389,16 @@ public partial class GM : MonoBehaviour
         {
             GameData.Instance._soundMN.ClickSOund((int)SoundList.Dev_Biyong_Eat);
         }
-        long tg = GameData.Instance._playerData.diamond;
+        long diamond = GameData.Instance._playerData.diamond;
 
         if (dia < 0)
         {
             GameData.Instance._playerData.totalUsingDia += dia * -1;
         }
 
-        tg = tg + dia;
-        _uiMN._labelList[5].text = tg.ToString();
-        GameData.Instance._playerData.diamond = tg;
+        diamond = diamond + dia;
+        _uiMN._labelList[5].text = diamond.ToString();
+        GameData.Instance._playerData.diamond = diamond;
         GameData.Instance.SaveData();
     }
 
@@ -1444,11 +1441,10 @@ public partial class GM : MonoBehaviour
     {
         int index = GameData.Instance._currentMentIndex;
         GameData.StaffMentData m = GameData.Instance._staffMentDataDic[index];
-        float effecValue;
         // The penalty is the current microdust times the event value, with the sign flipped before
         // it goes to tax data as type 2.
-        effecValue = (float)(GameData.Instance._playerData.microDust * m.eventValue * -1d);
-        GameData.Instance._taxMN.ApplyTaxData(2, 0, effecValue);
+        float effectValue = (float)(GameData.Instance._playerData.microDust * m.eventValue * -1d);
+        GameData.Instance._taxMN.ApplyTaxData(2, 0, effectValue);
         _uiMN.CloseAllPopup();
         _uiMN.ShowValueChangeTweenPosAndAlpha(_microDustDecreaseShow, false, _uiMN._labelList[6].transform);
     }
@@ -1469,19 +1465,18 @@ public partial class GM : MonoBehaviour
 
     public bool ChkToday()
     {
-        bool todayCheck = false;
         // Zero or a negative stored time counts as a first play: it stores the current time and
         // reports a new day.
         if (GameData.Instance._playerData._dailyChkTime > 0)
         {
-            long mydate = GameData.Instance._playerData._dailyChkTime;
-            TimeSpan result1 = new TimeSpan(mydate);
-            long newDate = DateTime.UtcNow.Ticks;
-            TimeSpan result2 = new TimeSpan(newDate);
+            long savedTicks = GameData.Instance._playerData._dailyChkTime;
+            TimeSpan savedTime = new TimeSpan(savedTicks);
+            long nowTicks = DateTime.UtcNow.Ticks;
+            TimeSpan nowTime = new TimeSpan(nowTicks);
             // Days are compared as whole days of UTC ticks since year 1, so the reset happens at
             // UTC midnight and not local midnight. It returns true at most once per UTC day
             // because the stored time is updated.
-            if ((int)result1.TotalDays != (int)result2.TotalDays)
+            if ((int)savedTime.TotalDays != (int)nowTime.TotalDays)
             {
                 GameData.Instance._playerData._dailyChkTime = DateTime.UtcNow.Ticks;
                 return true;
