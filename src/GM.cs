@@ -33,21 +33,21 @@ public partial class GM : MonoBehaviour
     public float _staffFatigueTimer;
     public float _staffFatigueTimerLimit;
     public float _secondPerWeek;
-    public bool _dailyFirtChk = true;
+    public bool _dailyFirstChk = true;
 
     public Transform _goldChangeParent;
     public GameObject _goldShow;
     public GameObject _timerPerDecreaseSalaryShow;
-    public GameObject _timerPerDecraseGoldShow;
+    public GameObject _timerPerDecreaseGoldShow;
     public GameObject _microDustDecreaseShow;
     public List<UILabel> _microDustDecreaseShowObj = new List<UILabel>();
     public List<GameObject> _titleType = new List<GameObject>();
 
     //bankurupce popup
     public GameObject _bankurupcyTimerObj;
-    public UISprite _bankurucyTimerGaze;
+    public UISprite _bankurupcyTimerGaze;
     public float _bankurupcyTimer = 10f;
-    public bool _chkBnkurupcyTimer = false;
+    public bool _chkBankurupcyTimer = false;
 
     [HideInInspector]
     public bool pausedChk = false;
@@ -63,7 +63,7 @@ public partial class GM : MonoBehaviour
     public GameObject _specialPopup;
     public float _speicalPopupTimer;
     public float _specialPopupTimerLimit;
-    public UISprite _speicialPopupGaze;
+    public UISprite _specialPopupGaze;
     public float _specialPopupFirstTimerLimit;
 
     [HideInInspector]
@@ -794,8 +794,8 @@ public partial class GM : MonoBehaviour
                     GameData.Instance._uiMN.ToastPopup(sent);
                     _dailyChk = true;
                     _dailyNightChk = false;
-                    _dailyFirtChk = false;
-                    if (!_dailyFirtChk)
+                    _dailyFirstChk = false;
+                    if (!_dailyFirstChk)
                     {
                         MorningNightChange();
                     }
@@ -886,7 +886,7 @@ public partial class GM : MonoBehaviour
                     if (_canSpecialPack)
                         _speicalPopupTimer += Time.unscaledDeltaTime;
 
-                    _speicialPopupGaze.fillAmount = _speicalPopupTimer / _specialPopupTimerLimit;
+                    _specialPopupGaze.fillAmount = _speicalPopupTimer / _specialPopupTimerLimit;
                     if (_speicalPopupTimer > _specialPopupTimerLimit)
                     {
                         GameData.Instance._uiMN.CloseAllPopup();
@@ -999,18 +999,18 @@ public partial class GM : MonoBehaviour
             }
 
             //파산 타이머
-            if (_chkBnkurupcyTimer)
+            if (_chkBankurupcyTimer)
             {
                 _bankurupcyTimer += Time.deltaTime;
                 // 0.1f matches the hard-coded 10 second limit below, so the gauge fills from 0 to
                 // 1. For example, 4 seconds gives 0.4. Both numbers must change together.
-                _bankurucyTimerGaze.fillAmount = _bankurupcyTimer * 0.1f;
+                _bankurupcyTimerGaze.fillAmount = _bankurupcyTimer * 0.1f;
 
                 if (_bankurupcyTimer > 10f)
                 {
                     _bankurupcyTimer = 0;
                     _bankurupcyTimerObj.SetActive(false);
-                    _chkBnkurupcyTimer = false;
+                    _chkBankurupcyTimer = false;
                     GameData.Instance._backKeyMN.None();
                     GameData.Instance._uiMN.OpenBankurupcySelectPopup();
                 }
@@ -1276,7 +1276,7 @@ public partial class GM : MonoBehaviour
                 _bankurupcyTimer = 0f;
             }
                 _bankurupcyTimerObj.SetActive(true);
-                _chkBnkurupcyTimer = true;
+                _chkBankurupcyTimer = true;
                 GameData.Instance._soundMN.TimerSound(true);
             
         }
@@ -1284,7 +1284,7 @@ public partial class GM : MonoBehaviour
         {
             _bankurupcyTimerObj.SetActive(false);
             GameData.Instance._soundMN.TimerSound(false);
-            _chkBnkurupcyTimer = false;
+            _chkBankurupcyTimer = false;
             // Setting the timer to 10 leaves the gauge full for the next time the warning appears;
             // GoldGet resets it to 0 before the countdown runs.
             _bankurupcyTimer = 10f;
@@ -1374,7 +1374,7 @@ public partial class GM : MonoBehaviour
         _uiMN._labelList[38].text = totalUsingGoldRate.ToString("N1");
 
         _uiMN.ShowValueChangeTweenPosAndAlpha(_timerPerDecreaseSalaryShow, false);
-        _uiMN.ShowValueChangeTweenPosAndAlpha(_timerPerDecraseGoldShow, false);
+        _uiMN.ShowValueChangeTweenPosAndAlpha(_timerPerDecreaseGoldShow, false);
     }
 
     public void IncomeRateSec()//genU
