@@ -563,7 +563,7 @@ public partial class GM : MonoBehaviour
         }
         PlayerPrefs.SetString("LanguageChange", newlanguage);
         GameData.Instance.SaveData();
-        _uiMN.OpenLangugeSet();
+        _uiMN.OpenLanguageSet();
         GameData.Instance._famouesMN.LanguageChangeFamouseList();
         GameData.Instance._famouesMN.CalculatePlayerFameous(0);
         GameData.Instance._staffBuffMN.CurrentAutoGrillState();
@@ -1033,7 +1033,7 @@ public partial class GM : MonoBehaviour
                 _uiMN._bgTweenAlpha[0].PlayReverse();
 
                 _uiMN._bgTweenAlpha[0].enabled = true;
-                _uiMN.ListOrder(_uiMN._tiwanObj, 100);
+                _uiMN.ListOrder(_uiMN._taiwanObj, 100);
             }
             else if (GameData.Instance._playerData.currentStoreTheme == 18)
             {
@@ -1062,7 +1062,7 @@ public partial class GM : MonoBehaviour
                 _uiMN._uiTweenAlpha[4].enabled = true;
                 _uiMN._bgTweenAlpha[0].PlayForward();
                 _uiMN._bgTweenAlpha[0].enabled = true;
-                _uiMN.ListOrder(_uiMN._tiwanObj, 100, false);
+                _uiMN.ListOrder(_uiMN._taiwanObj, 100, false);
             }
             else if (GameData.Instance._playerData.currentStoreTheme == 18)
             {

@@ -1010,7 +1010,7 @@ public class StaffMN : MonoBehaviour
         }
         bool newItem = false;
         GameData.Instance._uiMN.PopupChange(GameData.Instance._uiMN._staffMarketSwitch, 0);
-        GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffBottmTapBtn, 0);
+        GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffBottomTabBtn, 0);
 
         for (int i = 1; i < GameData.Instance._playerData._staffDataList.Count + 1; i++)
         {
@@ -1185,13 +1185,13 @@ public class StaffMN : MonoBehaviour
     {
         ClearStaffInfo();
         GameData.Instance._uiMN.PopupChange(GameData.Instance._uiMN._staffMarketSwitch, 1);
-        GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffBottmTapBtn, 2);
+        GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffBottomTabBtn, 2);
         GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffNullIcon, 100, true);
     }
     public void InitStaffDictionary()
     {
         GameData.Instance._uiMN.PopupChange(GameData.Instance._uiMN._staffMarketSwitch, 2);
-        GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffBottmTapBtn, 1);
+        GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffBottomTabBtn, 1);
         GameData.Instance._uiMN.ListOrder(GameData.Instance._uiMN._staffNullIcon, 100, true);
         int temIndex = 0;
         if(_getStaffList.Count>0)

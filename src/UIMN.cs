@@ -33,10 +33,10 @@ public class UIMN : MonoBehaviour
     public Transform _resultObjParent;
     public List<Transform> _resultObjPoint = new List<Transform>();
     public List<GameObject> _staffMarketSwitch = new List<GameObject>();
-    public List<GameObject> _staffBottmTapBtn = new List<GameObject>();
+    public List<GameObject> _staffBottomTabBtn = new List<GameObject>();
     public List<GameObject> _staffNullIcon = new List<GameObject>();
     public GameObject _staffPosIcon;
-    public List<GameObject> _tiwanObj = new List<GameObject>();
+    public List<GameObject> _taiwanObj = new List<GameObject>();
     public List<GameObject> _christMas = new List<GameObject>();
     public List<GameObject> _grilledState = new List<GameObject>();
     public GameObject _feverPopup;
@@ -303,7 +303,7 @@ public class UIMN : MonoBehaviour
         OpenPopup(16);
     }
 
-    public void OpenLangugeSet()
+    public void OpenLanguageSet()
     {
         OpenPopup(17);
     }
