@@ -162,7 +162,7 @@ public class FaceBookMN : MonoBehaviour
 		Debug.Log(result);
 		// Cleared on every callback, including cancel. FBSShotAndUpload sets it again only after
 		// it calls this login.
-		GameData.Instance._famouesMN.facebookUpload = false;
+		GameData.Instance._famousMN.facebookUpload = false;
 		if(FB.IsLoggedIn)
 		{
 			// AccessToken class will have session details
@@ -241,7 +241,7 @@ public class FaceBookMN : MonoBehaviour
 		}
 
 		// Set on both branches. On the login branch AuthCallback clears it again when it fires.
-		GameData.Instance._famouesMN.facebookUpload = true;
+		GameData.Instance._famousMN.facebookUpload = true;
 	}
 
 	public IEnumerator FaceBookScreenShot()
@@ -426,7 +426,7 @@ public class FaceBookMN : MonoBehaviour
 		if(!_errChk)
 		{
 			GameData.Instance._uiMN.ToastPopup(Localization.Get("FACEBOOK_PIC_SHARE_END"));
-			GameData.Instance._famouesMN.EndUpload();
+			GameData.Instance._famousMN.EndUpload();
 			GameData.Instance._loadingDelay.LoadingOnOff(false);
 		}
 	}

@@ -69,11 +69,11 @@ public class FamousMN : MonoBehaviour {
 
     /// <summary>
     /// Registers itself on GameData so other code, and this class's own CalculatePlayerFameous,
-    /// reach it through GameData.Instance._famouesMN.
+    /// reach it through GameData.Instance._famousMN.
     /// </summary>
     void Awake()
     {
-        GameData.Instance._famouesMN = this;
+        GameData.Instance._famousMN = this;
     }
 
     void Update()
@@ -248,7 +248,7 @@ public class FamousMN : MonoBehaviour {
                 // overwritten, so the old level can still be passed as lastLevel.
                 if (taste != 0 && GameData.Instance._playerData.playerFameLevel != i)
                 {
-                    GameData.Instance._famouesMN.facebookUpload = false;
+                    GameData.Instance._famousMN.facebookUpload = false;
                     famousLevelTempLast = GameData.Instance._playerData.playerFameLevel;
                     famousLevelTemp = i;
                     ChangeFamousLevel(GameData.Instance._playerData.playerFameLevel, famousLevelTemp);

@@ -318,7 +318,7 @@ public partial class GM : MonoBehaviour
         _uiMN._labelList[60].text = Localization.Get("LOADING_PROGRESS_1");
         yield return StartCoroutine(GameData.Instance._staffMN.LoadStaffData());
         yield return StartCoroutine(GameData.Instance._collectionMN.LoadFishData());
-        yield return StartCoroutine(GameData.Instance._famouesMN.LoadFameData());
+        yield return StartCoroutine(GameData.Instance._famousMN.LoadFameData());
         yield return StartCoroutine(GameData.Instance._orderMN.InitClient());
         yield return StartCoroutine(GameData.Instance._achievementMN.LoadAchievementeData());
         yield return new WaitForSecondsRealtime(0.1f);
@@ -338,7 +338,7 @@ public partial class GM : MonoBehaviour
         yield return new WaitForSecondsRealtime(0.1f);
         GameData.Instance._bankMN.InitBankMN();
         yield return new WaitForSecondsRealtime(0.1f);
-        GameData.Instance._famouesMN.InitFamouse();
+        GameData.Instance._famousMN.InitFamouse();
         yield return new WaitForSecondsRealtime(0.1f);
         GameData.Instance._gotchaMN.InitEachGradeGotchaRate();
         yield return new WaitForSecondsRealtime(0.1f);
@@ -564,8 +564,8 @@ public partial class GM : MonoBehaviour
         PlayerPrefs.SetString("LanguageChange", newlanguage);
         GameData.Instance.SaveData();
         _uiMN.OpenLanguageSet();
-        GameData.Instance._famouesMN.LanguageChangeFamouseList();
-        GameData.Instance._famouesMN.CalculatePlayerFameous(0);
+        GameData.Instance._famousMN.LanguageChangeFamouseList();
+        GameData.Instance._famousMN.CalculatePlayerFameous(0);
         GameData.Instance._staffBuffMN.CurrentAutoGrillState();
         GameData.Instance._serverMN.ChangeRecommandCodeLan();
         GameData.Instance._faceBookMN.ChangeFaceBookLanguage();
@@ -742,7 +742,7 @@ public partial class GM : MonoBehaviour
     {
         if (GameData.Instance._gameLoadingState == 4)
         {
-            GameData.Instance._famouesMN.CliendComeTimerSet();//클라이언트 수 오름
+            GameData.Instance._famousMN.CliendComeTimerSet();//클라이언트 수 오름
 
 
             if (GameData.Instance._isNowTutorial == false)
@@ -755,7 +755,7 @@ public partial class GM : MonoBehaviour
 
                     GameData.Instance._achievementMN.AchieveStateChk();
 
-                    GameData.Instance._famouesMN.FamouseGradeChk();
+                    GameData.Instance._famousMN.FamouseGradeChk();
 
                     GameData.Instance._taxMN.SaveTaxData(false);
                     _saveTimer = 0;

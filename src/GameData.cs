@@ -36,7 +36,7 @@ public class GameData
     public PurchaseMN _purchaseMN;
     public KitchenMN _kitchenMN;
     public TaxMN _taxMN;
-    public FamousMN _famouesMN;
+    public FamousMN _famousMN;
     public SoundMN _soundMN;
     public StaffMN _staffMN;
     public ManagerMN _managerMN;

@@ -1259,7 +1259,7 @@ public class OrderObj : MonoBehaviour {
         {
             if (_notPenelty == false)
             {
-                GameData.Instance._famouesMN.CalculatePlayerFameous(-10);
+                GameData.Instance._famousMN.CalculatePlayerFameous(-10);
                 Debug.Log("명성치 감소");
             }
 

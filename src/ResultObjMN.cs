@@ -156,7 +156,7 @@ public class ResultObjMN : MonoBehaviour
         go.transform.localPosition = transform.localPosition;                                       // 그위치로 이동
         Destroy(go, 0.4f);                                                                          // 이펙트 삭제
         // The float value is truncated to int, e.g. 2.9 fame becomes 2.
-        GameData.Instance._famouesMN.CalculatePlayerFameous((int)_sendValue);                       // 점수계산
+        GameData.Instance._famousMN.CalculatePlayerFameous((int)_sendValue);                       // 점수계산
         Destroy(gameObject);                                                                        // 오브젝트 삭제
     }
 }

@@ -365,12 +365,12 @@ public class TaxMN : MonoBehaviour {
 
         GameData.Instance._staffMN.StaffPopup();
         GameData.Instance._staffMN.InitStaffScroll();
-        GameData.Instance._famouesMN.FameReset();
+        GameData.Instance._famousMN.FameReset();
        
         UIMN uimn = GameData.Instance._uiMN;
         GameData.Instance._totalNeedFishCount = 0;
         GameData.Instance._nowGrilledCount = 0;
-        GameData.Instance._famouesMN.CalculatePlayerFameous(0);
+        GameData.Instance._famousMN.CalculatePlayerFameous(0);
         GameData.Instance._microdustMN.InitMicrodust();
         uimn._labelList[6].text = GameData.Instance._playerData.microDust.ToString("N1");
         
@@ -506,12 +506,12 @@ public class TaxMN : MonoBehaviour {
 
         GameData.Instance._staffMN.StaffPopup();
         GameData.Instance._staffMN.InitStaffScroll();
-        GameData.Instance._famouesMN.FameReset();
+        GameData.Instance._famousMN.FameReset();
 
         UIMN uimn = GameData.Instance._uiMN;
         GameData.Instance._totalNeedFishCount = 0;
         GameData.Instance._nowGrilledCount = 0;
-        GameData.Instance._famouesMN.CalculatePlayerFameous(0);
+        GameData.Instance._famousMN.CalculatePlayerFameous(0);
         GameData.Instance._microdustMN.InitMicrodust();
         uimn._labelList[6].text = GameData.Instance._playerData.microDust.ToString("N1");
         
