@@ -71,7 +71,7 @@ public class CollectionMN : MonoBehaviour {
     }
 
     /// <summary>
-    /// Copies each JSON record into the shared GameData._fishLoadhData and adds it under its index.
+    /// Copies each JSON record into the shared GameData._fishLoadData and adds it under its index.
     /// A duplicate index keeps the first record but is still added to _fishIndexList and still
     /// counted in totalGetRate.
     /// </summary>
@@ -82,26 +82,26 @@ public class CollectionMN : MonoBehaviour {
         _fishIndexList.Clear();
         totalGetRate = 0;
         for (int i = 0; i < _jsonList.Count; i++) {
-            GameData.Instance._fishLoadhData.index = System.Convert.ToInt32(_jsonList[i]["index"].ToString());
-            GameData.Instance._fishLoadhData.name = (string)_jsonList[i]["name"];
-            GameData.Instance._fishLoadhData.nameCode = (string)_jsonList[i]["nameCode"];
-            GameData.Instance._fishLoadhData.explain = (string)_jsonList[i]["explain"];
-            GameData.Instance._fishLoadhData.explainCode = (string)_jsonList[i]["explainCode"];
-            GameData.Instance._fishLoadhData.level = System.Convert.ToInt32(_jsonList[i]["level"].ToString());
-            GameData.Instance._fishLoadhData.getRate = float.Parse(_jsonList[i]["getRate"].ToString());
-            GameData.Instance._fishLoadhData.diaCost = System.Convert.ToInt32(_jsonList[i]["diaCost"].ToString());
-            GameData.Instance._fishLoadhData.goldCost = System.Convert.ToInt32(_jsonList[i]["goldCost"].ToString());
-            GameData.Instance._fishLoadhData.tasteExp = float.Parse(_jsonList[i]["tasteExp"].ToString());
-            GameData.Instance._fishLoadhData.microdust = float.Parse(_jsonList[i]["microdust"].ToString());
-            GameData.Instance._fishLoadhData.microdustDC = float.Parse(_jsonList[i]["microdustDC"].ToString());
-            GameData.Instance._fishLoadhData.fameExpUp = float.Parse(_jsonList[i]["fameExpUp"].ToString());
-            GameData.Instance._fishLoadhData.goldAdd = float.Parse(_jsonList[i]["goldAdd"].ToString());
-            GameData.Instance._fishLoadhData.expRate = float.Parse(_jsonList[i]["expRate"].ToString());
-            totalGetRate += GameData.Instance._fishLoadhData.getRate;
-            if (!GameData.Instance._fishLoadDataList.ContainsKey(GameData.Instance._fishLoadhData.index)) {
-                GameData.Instance._fishLoadDataList.Add(GameData.Instance._fishLoadhData.index, GameData.Instance._fishLoadhData);
+            GameData.Instance._fishLoadData.index = System.Convert.ToInt32(_jsonList[i]["index"].ToString());
+            GameData.Instance._fishLoadData.name = (string)_jsonList[i]["name"];
+            GameData.Instance._fishLoadData.nameCode = (string)_jsonList[i]["nameCode"];
+            GameData.Instance._fishLoadData.explain = (string)_jsonList[i]["explain"];
+            GameData.Instance._fishLoadData.explainCode = (string)_jsonList[i]["explainCode"];
+            GameData.Instance._fishLoadData.level = System.Convert.ToInt32(_jsonList[i]["level"].ToString());
+            GameData.Instance._fishLoadData.getRate = float.Parse(_jsonList[i]["getRate"].ToString());
+            GameData.Instance._fishLoadData.diaCost = System.Convert.ToInt32(_jsonList[i]["diaCost"].ToString());
+            GameData.Instance._fishLoadData.goldCost = System.Convert.ToInt32(_jsonList[i]["goldCost"].ToString());
+            GameData.Instance._fishLoadData.tasteExp = float.Parse(_jsonList[i]["tasteExp"].ToString());
+            GameData.Instance._fishLoadData.microdust = float.Parse(_jsonList[i]["microdust"].ToString());
+            GameData.Instance._fishLoadData.microdustDC = float.Parse(_jsonList[i]["microdustDC"].ToString());
+            GameData.Instance._fishLoadData.fameExpUp = float.Parse(_jsonList[i]["fameExpUp"].ToString());
+            GameData.Instance._fishLoadData.goldAdd = float.Parse(_jsonList[i]["goldAdd"].ToString());
+            GameData.Instance._fishLoadData.expRate = float.Parse(_jsonList[i]["expRate"].ToString());
+            totalGetRate += GameData.Instance._fishLoadData.getRate;
+            if (!GameData.Instance._fishLoadDataList.ContainsKey(GameData.Instance._fishLoadData.index)) {
+                GameData.Instance._fishLoadDataList.Add(GameData.Instance._fishLoadData.index, GameData.Instance._fishLoadData);
             }
-            _fishIndexList.Add(GameData.Instance._fishLoadhData.index);
+            _fishIndexList.Add(GameData.Instance._fishLoadData.index);
         }
 
         // Assumes fish indexes run 1..N with no gaps, in both the save and the catalogue; a

@@ -469,9 +469,9 @@ public class GameData
         public float tasteExp;
         public float microdust;
     }
-    public FishLoadData _fishLoadhData;
+    public FishLoadData _fishLoadData;
     public Dictionary<int, FishLoadData> _fishLoadDataList = new Dictionary<int, FishLoadData>();
-    public FishLoadData _fishSavehData;
+    public FishLoadData _fishSaveData;
     #endregion
     #region 문어 손님 데이터
     [Serializable]
