@@ -279,7 +279,7 @@ public class AdsManager : MonoBehaviour
 	/// </summary>
 	public void Callback(int err, string _msg)
 	{
-		GameData.Instance._iponePause = false;
+		GameData.Instance._iphonePause = false;
 		string _str = string.Empty;
 		sb = new StringBuilder();
 		GameData.Instance._gm._canSpecialPack = true;

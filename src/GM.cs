@@ -232,7 +232,7 @@ public partial class GM : MonoBehaviour
             GameData.Instance._backKeyMN.Tutorial();
             // The first tutorial run writes a tutorial save and loads it back, so later steps read
             // the saved state.
-            if (GameData.Instance._firstTotuChk)
+            if (GameData.Instance._firstTutoChk)
             {
                 GameData.Instance.SaveDataTuto();
                 yield return new WaitForSecondsRealtime(0.1f);

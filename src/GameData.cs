@@ -94,7 +94,7 @@ public class GameData
     public string _presenter = string.Empty;
     public int _presenterCount = 0;
     public int _loadCount;
-    public bool _iponePause = false;
+    public bool _iphonePause = false;
     public bool _canSaveData = true;
     public string _saveFileDataLog = string.Empty;
     public string _storeName;
@@ -515,7 +515,7 @@ public class GameData
         public bool getReward;
         public bool toastChk;
     }
-    public AchievementSaveData _achievemnetSaveData;
+    public AchievementSaveData _achievementSaveData;
     public Dictionary<String, AchievementSaveData> _achieveSaveData = new Dictionary<string, AchievementSaveData>();
     #endregion
     #endregion
@@ -550,7 +550,7 @@ public class GameData
     #endregion
     public int dataNum;
     public bool _fileChkPath = false;
-    public bool _firstTotuChk = true;
+    public bool _firstTutoChk = true;
     public bool _filemake = false;
     public bool _fileChkDone = false;
     public PlayerData _tmpCloudData = null;
@@ -718,7 +718,7 @@ public class GameData
             String path = Application.persistentDataPath;
             filepath = string.Format("{0}{1}", path, "/SaveFileTotu.dat");
             PlayerData _tempSave = new PlayerData();
-            if (!_firstTotuChk)
+            if (!_firstTutoChk)
             {
                 _tempSave = _playerData;
             }
@@ -950,24 +950,24 @@ public class GameData
                         file.Close();
                         file.Dispose();
                         _playerData = data;
-                        _firstTotuChk = false;
+                        _firstTutoChk = false;
                    
                     }
                     else
                     {
-                        _firstTotuChk = true;
+                        _firstTutoChk = true;
                         Debug.Log("File Load failed");
                     }
                 }
                 else
                 {
-                    _firstTotuChk = true;
+                    _firstTutoChk = true;
                     Debug.Log("File Load failed");
                 }
             }
             else
             {
-                _firstTotuChk = true;
+                _firstTutoChk = true;
                 Debug.Log("No data in this project, first game.");
             }
             yield return new WaitForSecondsRealtime(0.1f);

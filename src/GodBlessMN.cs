@@ -63,7 +63,7 @@ public class GodBlessMN : MonoBehaviour {
 	void Update () {
         // The timer advances only once loading state 4 is reached, outside the tutorial and while
         // not paused, so time spent in those states never counts toward the next blessing.
-        if (GameData.Instance._gameLoadingState == 4 && !GameData.Instance._isNowTutorial && !GameData.Instance._iponePause)
+        if (GameData.Instance._gameLoadingState == 4 && !GameData.Instance._isNowTutorial && !GameData.Instance._iphonePause)
         {
             if (GameData.Instance._playerData.godBlessDelayTimerLimit == 0)
             {
