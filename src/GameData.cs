@@ -570,18 +570,17 @@ public class GameData
     #region 타이머 컨트롤
     public int TimerChangeMinute(float timer)
     {
-        int tempHour = 0;
+        int minutes = 0;
         if (timer > 60)
         {
-            tempHour = (int)(timer / 60);
+            minutes = (int)(timer / 60);
         }
-        return tempHour;
+        return minutes;
     }
     public int TimerChangeSecond(float timer)
     {
-        int tempSec = 0;
-        tempSec = (int)(timer % 60);
-        return tempSec;
+        int seconds = (int)(timer % 60);
+        return seconds;
     }
     #endregion
     #region SaveLoad
@@ -610,8 +609,7 @@ public class GameData
                 _playerData._nowSaveNumber = 0;
             }
             filepath = string.Format("{0}{1}{2}{3}", path, "/SaveFile", dataNum, ".dat");
-            PlayerData _tempSave = new PlayerData();
-            _tempSave = _playerData;
+            PlayerData _tempSave = _playerData;
 
             _tempSave._lastPlayTime = System.DateTime.UtcNow.Ticks;
             BinaryFormatter bf = new BinaryFormatter();
@@ -674,7 +672,7 @@ public class GameData
 
                 try
                 {
-                    FileSaveToPrefab();
+                    SaveToPlayerPrefs();
                 }
                 catch (Exception ex)
                 {
@@ -690,7 +688,7 @@ public class GameData
         }
     }
 
-    private void FileSaveToPrefab()
+    private void SaveToPlayerPrefs()
     {
         BinaryFormatter bf = new BinaryFormatter();
         MemoryStream ms = new MemoryStream();
@@ -798,14 +796,14 @@ public class GameData
     {
         Debug.Log("일반 게임 데이터 로드..");
         long _lastTime = 0;
-        int _latestData = 0;
+        int _latestSlot = 0;
         BinaryFormatter bf = new BinaryFormatter();
         FileStream f1 = null;
         string gameDataFilePath = string.Empty;
         bool _fileExist = false;
         bool _fileDataExist = false;
         PlayerData data = null;
-        PlayerData data1 = null;
+        PlayerData latestData = null;
         String path = Application.persistentDataPath;
 
         for (int i = 0; i < 10; i++)
@@ -837,7 +835,7 @@ public class GameData
                         if (data._lastPlayTime >= _lastTime)
                         {
                             _lastTime = data._lastPlayTime;
-                            _latestData = dataNum;
+                            _latestSlot = dataNum;
                         }
                     }
                 }
@@ -849,15 +847,15 @@ public class GameData
         {
             if (_fileDataExist)
             {
-                string gameDataFilePath2 = string.Format("{0}{1}{2}{3}", path, "/SaveFile", _latestData, ".dat");
-                Debug.Log( gameDataFilePath2);
-                f1 = File.Open(gameDataFilePath2, FileMode.Open);
+                string latestFilePath = string.Format("{0}{1}{2}{3}", path, "/SaveFile", _latestSlot, ".dat");
+                Debug.Log( latestFilePath);
+                f1 = File.Open(latestFilePath, FileMode.Open);
                 if (f1.Length > 0 && f1 != null)
                 {
-                    data1 = (PlayerData)bf.Deserialize(f1);
+                    latestData = (PlayerData)bf.Deserialize(f1);
                     f1.Close();
                     f1.Dispose();
-                    _playerData = data1;
+                    _playerData = latestData;
                     _loadChkInit = false;
  
                 }
@@ -1003,12 +1001,10 @@ public class GameData
             _tmpCloudData = _tmpData;
             Time.timeScale = 1f;
             Instance._loadingDelay.LoadingOnOff(false);
-            String _famoTitle = string.Empty;
-            _famoTitle = Localization.Get(_fameDataDic[_tmpData.playerFameLevel].fameTitleCode);
+            String _famoTitle = Localization.Get(_fameDataDic[_tmpData.playerFameLevel].fameTitleCode);
 
-            int _mode = 0;
             var _notiValue = string.Format(Localization.Get("UI_TITLE_351"), _saveFileDataLog, _tmpData._totalPlayTime.ToString("N1"), _tmpData.gold.ToString(), _famoTitle,  _tmpData.diamond.ToString());
-            _uiMN.NoticePopupOpen(1, _notiValue, _gm.gameObject, "LoadCloudSave", _mode);
+            _uiMN.NoticePopupOpen(1, _notiValue, _gm.gameObject, "LoadCloudSave", 0);
         }
         else
         {
@@ -1036,8 +1032,7 @@ public class GameData
                     }
                 filepath = string.Format("{0}{1}{2}{3}", path, "/SaveFile", dataNum, ".dat");
                 
-                PlayerData _tmpSave = new PlayerData();
-                _tmpSave = _tmpCloudData;
+                PlayerData _tmpSave = _tmpCloudData;
                 _tmpSave._lastPlayTime = System.DateTime.UtcNow.Ticks;
                 BinaryFormatter bf = new BinaryFormatter();
                 FileStream file = null;
