@@ -50,8 +50,6 @@ public class TaxMN : MonoBehaviour {
     {
         GameData.Instance._taxMN = this;
 
-        float value = Mathf.Pow(4, 5);
-
         // Integer division: 180 / 30 = 6. Any value below 30 gives 0.
         timerToDay = _monthToMinute / 30;
     }
@@ -154,8 +152,7 @@ public class TaxMN : MonoBehaviour {
             }
         }
 
-        // One week lasts 180 units of _currentSpendTime, which the existing comment calls 3
-        // minutes.
+        // One week lasts 180 seconds of _currentSpendTime.
         _monthToMinute = 180;    //3분
 
         _purchaseFishCount = 0;
@@ -204,16 +201,16 @@ public class TaxMN : MonoBehaviour {
 
         for (int i = 0; i < GameData.Instance._kitchenMN._ovenSpace.Count; i++)
         {
-            EmptyOvenMN tempMN = GameData.Instance._kitchenMN._ovenSpace[i].GetComponent<EmptyOvenMN>();
-            if (tempMN._typeOven > 0)
+            EmptyOvenMN emptyOven = GameData.Instance._kitchenMN._ovenSpace[i].GetComponent<EmptyOvenMN>();
+            if (emptyOven._typeOven > 0)
             {
-                if (tempMN._btnOrder > 0)
+                if (emptyOven._btnOrder > 0)
                 {
-                    tempMN.DeleteItem();
-                    refundGold += tempMN.buyItemGold;
+                    emptyOven.DeleteItem();
+                    refundGold += emptyOven.buyItemGold;
                 }
 
-                tempMN._ovenItem.ResetOvenItem(true);
+                emptyOven._ovenItem.ResetOvenItem(true);
             }
         }
 
@@ -258,9 +255,9 @@ public class TaxMN : MonoBehaviour {
         {
             if (GameData.Instance._playerData._collectionDataList.ContainsKey(i) == true)
             {
-                GameData.CollectionData tempData = GameData.Instance._playerData._collectionDataList[i];
-                tempData.count = 0;
-                GameData.Instance._playerData._collectionDataList[i] = tempData;
+                GameData.CollectionData collectionData = GameData.Instance._playerData._collectionDataList[i];
+                collectionData.count = 0;
+                GameData.Instance._playerData._collectionDataList[i] = collectionData;
             }
         }
 
@@ -285,10 +282,10 @@ public class TaxMN : MonoBehaviour {
         // KeyNotFoundException.
         for (int i = 1; i < GameData.Instance._playerData._staffDataList.Count + 1; i++)
         {
-            GameData.StaffSaveData tempData = GameData.Instance._playerData._staffDataList[i];
-            tempData.purchased = false;
-            tempData.workingType = 0;
-            GameData.Instance._playerData._staffDataList[i] = tempData;
+            GameData.StaffSaveData staffData = GameData.Instance._playerData._staffDataList[i];
+            staffData.purchased = false;
+            staffData.workingType = 0;
+            GameData.Instance._playerData._staffDataList[i] = staffData;
         }
 
         GameData.Instance._managerMN.RemoveManager();
@@ -316,14 +313,10 @@ public class TaxMN : MonoBehaviour {
 
         // The fame table entry must be read before playerFameLevel is reset to 0 below. Otherwise
         // the restart grant comes from level 0 instead of the level the player reached.
-        GameData.FameData tempFameMN = GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel];
+        GameData.FameData fameData = GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel];
 
-        // fameLoss is computed from the fame level before the reset, e.g. level 2 gives 2^3*50 =
-        // 400. It is not used later in this method.
-        int fameLoss = Mathf.FloorToInt(Mathf.Pow(GameData.Instance._playerData.playerFameLevel, 3) * 50);
-
-        int helpGold = tempFameMN.reopenHelpGold;
-        int helpDia = tempFameMN.reopenHelpDia;
+        int helpGold = fameData.reopenHelpGold;
+        int helpDia = fameData.reopenHelpDia;
 
         GameData.Instance._playerData.gold = 0;
 
@@ -356,10 +349,10 @@ public class TaxMN : MonoBehaviour {
 
             if (GameData.Instance._playerData._staffDataList.ContainsKey(staffIndex))
             {
-                GameData.StaffSaveData tempData = GameData.Instance._playerData._staffDataList[staffIndex];
-                tempData.purchased = true;
+                GameData.StaffSaveData staffData = GameData.Instance._playerData._staffDataList[staffIndex];
+                staffData.purchased = true;
 
-                GameData.Instance._playerData._staffDataList[staffIndex] = tempData;
+                GameData.Instance._playerData._staffDataList[staffIndex] = staffData;
             }
         }
 
@@ -388,15 +381,15 @@ public class TaxMN : MonoBehaviour {
 
         for (int i = 0; i < GameData.Instance._kitchenMN._ovenSpace.Count; i++)
         {
-            EmptyOvenMN tempMN = GameData.Instance._kitchenMN._ovenSpace[i].GetComponent<EmptyOvenMN>();
-            if (tempMN._typeOven > 0)
+            EmptyOvenMN emptyOven = GameData.Instance._kitchenMN._ovenSpace[i].GetComponent<EmptyOvenMN>();
+            if (emptyOven._typeOven > 0)
             {
-                if (tempMN._btnOrder > 0)
+                if (emptyOven._btnOrder > 0)
                 {
-                    tempMN.DeleteItem();
-                    refundGold += tempMN.buyItemGold;
+                    emptyOven.DeleteItem();
+                    refundGold += emptyOven.buyItemGold;
                 }
-                tempMN._ovenItem.ResetOvenItem(true);
+                emptyOven._ovenItem.ResetOvenItem(true);
             }
         }
 
@@ -439,14 +432,14 @@ public class TaxMN : MonoBehaviour {
             // Every key in that range must exist in both collections.
             for (int i = 1; i < GameData.Instance._playerData._fishDataList.Count + 1; i++)
             {
-                GameData.FishSaveData tempdata = GameData.Instance._playerData._fishDataList[i];
-                GameData.FishLoadData localdata = GameData.Instance._fishLoadDataList[i];
+                GameData.FishSaveData fishSaveData = GameData.Instance._playerData._fishDataList[i];
+                GameData.FishLoadData fishLoadData = GameData.Instance._fishLoadDataList[i];
 
-                tempdata.microdust = localdata.microdust;
-                tempdata.tasteExp = localdata.tasteExp;
-                tempdata.level = localdata.level;
+                fishSaveData.microdust = fishLoadData.microdust;
+                fishSaveData.tasteExp = fishLoadData.tasteExp;
+                fishSaveData.level = fishLoadData.level;
 
-                GameData.Instance._playerData._fishDataList[i] = tempdata;
+                GameData.Instance._playerData._fishDataList[i] = fishSaveData;
             }
         }
 
@@ -483,8 +476,6 @@ public class TaxMN : MonoBehaviour {
         _isBankruptcy = false;
         GameData.Instance._uiMN.CloseAllNoticePopup();
 
-        GameData.Instance._nowGrilledCount = 0;
-        GameData.Instance._currentSellCount = 0;
         GameData.Instance._nowGrilledCount = 0;
         GameData.Instance._currentSellCount = 0;
 
