@@ -63,8 +63,8 @@ public class FamousMN : MonoBehaviour {
     public bool timerStart = false;
     public bool facebookUpload = false;
 
-    private int famousLevelTemp;
-    private int famousLevelTempLast;
+    private int newFameLevel;
+    private int lastFameLevel;
     public bool _showDirection;
 
     /// <summary>
@@ -93,17 +93,17 @@ public class FamousMN : MonoBehaviour {
                     // At level 30 there is no next entry, so the current level's threshold is used
                     // instead.
                     if(GameData.Instance._playerData.playerFameLevel < 30)
-                        _changeDecreaseExpGaze.fillAmount = (float)_currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel+1].promotionPower;
+                        _changeDecreaseExpGaze.fillAmount = _currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel+1].promotionPower;
                     else
-                        _changeDecreaseExpGaze.fillAmount = (float)_currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel].promotionPower;
+                        _changeDecreaseExpGaze.fillAmount = _currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel].promotionPower;
                     _currentExp -= ChangeValue();
                 }
                 else
                 {
                     if (GameData.Instance._playerData.playerFameLevel < 30)
-                        _changeExpGaze.fillAmount = (float)_currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel + 1].promotionPower;
+                        _changeExpGaze.fillAmount = _currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel + 1].promotionPower;
                     else
-                        _changeExpGaze.fillAmount = (float)_currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel].promotionPower;
+                        _changeExpGaze.fillAmount = _currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel].promotionPower;
                     _currentExp += ChangeValue();
                 }
             }
@@ -209,9 +209,9 @@ public class FamousMN : MonoBehaviour {
         _changeDecreaseExpGaze.fillAmount = 0;
 
         if(GameData.Instance._playerData.playerFameLevel < 30)
-            _changeExpGaze.fillAmount = (_currentExp * 1f) / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel + 1].promotionPower;
+            _changeExpGaze.fillAmount = _currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel + 1].promotionPower;
         else
-            _changeExpGaze.fillAmount = (_currentExp * 1f) / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel].promotionPower;
+            _changeExpGaze.fillAmount = _currentExp / GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel].promotionPower;
 
         FamouseGradeChk();
     }
@@ -249,9 +249,9 @@ public class FamousMN : MonoBehaviour {
                 if (taste != 0 && GameData.Instance._playerData.playerFameLevel != i)
                 {
                     GameData.Instance._famousMN.facebookUpload = false;
-                    famousLevelTempLast = GameData.Instance._playerData.playerFameLevel;
-                    famousLevelTemp = i;
-                    ChangeFamousLevel(GameData.Instance._playerData.playerFameLevel, famousLevelTemp);
+                    lastFameLevel = GameData.Instance._playerData.playerFameLevel;
+                    newFameLevel = i;
+                    ChangeFamousLevel(GameData.Instance._playerData.playerFameLevel, newFameLevel);
                 }
 
                 GameData.Instance._playerData.playerFameLevel = i;
@@ -286,9 +286,9 @@ public class FamousMN : MonoBehaviour {
             GameData.Instance._uiMN._labelList[7].text = ((int)GameData.Instance._playerData.totalFameExp + "/" + GameData.Instance._fameDataDic[(nowFameLevel + 1)].promotionPower);
             GameData.Instance._uiMN._labelList[22].text = Localization.Get(nowData.fameTitleCode);
             GameData.Instance._uiMN._labelList[21].text = string.Format("{0:n0}", GameData.Instance._currentSellCount);
-            CliendComeTimerSet();
-            _changeExpGaze.fillAmount = (GameData.Instance._playerData.totalFameExp * 1f) / GameData.Instance._fameDataDic[(nowFameLevel + 1)].promotionPower;
-            _expGaze.fillAmount = (GameData.Instance._playerData.totalFameExp * 1f) / GameData.Instance._fameDataDic[(nowFameLevel + 1)].promotionPower;
+            ClientComeTimerSet();
+            _changeExpGaze.fillAmount = GameData.Instance._playerData.totalFameExp / GameData.Instance._fameDataDic[(nowFameLevel + 1)].promotionPower;
+            _expGaze.fillAmount = GameData.Instance._playerData.totalFameExp / GameData.Instance._fameDataDic[(nowFameLevel + 1)].promotionPower;
 
             GameData.FameData nextData = GameData.Instance._fameDataDic[(nowFameLevel + 1)];
             GameData.Instance._uiMN._labelList[56].text = Localization.Get(nextData.fameTitleCode);
@@ -298,9 +298,9 @@ public class FamousMN : MonoBehaviour {
             GameData.Instance._uiMN._labelList[7].text = ((int)GameData.Instance._playerData.totalFameExp + "/" + GameData.Instance._fameDataDic[nowFameLevel].promotionPower);
             GameData.Instance._uiMN._labelList[22].text = Localization.Get(nowData.fameTitleCode);
             GameData.Instance._uiMN._labelList[21].text = string.Format("{0:n0}", GameData.Instance._currentSellCount);
-            CliendComeTimerSet();
-            _changeExpGaze.fillAmount = (GameData.Instance._playerData.totalFameExp * 1f) / GameData.Instance._fameDataDic[(nowFameLevel)].promotionPower;
-            _expGaze.fillAmount = (GameData.Instance._playerData.totalFameExp * 1f) / GameData.Instance._fameDataDic[(nowFameLevel)].promotionPower;
+            ClientComeTimerSet();
+            _changeExpGaze.fillAmount = GameData.Instance._playerData.totalFameExp / GameData.Instance._fameDataDic[(nowFameLevel)].promotionPower;
+            _expGaze.fillAmount = GameData.Instance._playerData.totalFameExp / GameData.Instance._fameDataDic[(nowFameLevel)].promotionPower;
             GameData.Instance._uiMN._labelList[56].text = "-";
         }
 
@@ -316,16 +316,15 @@ public class FamousMN : MonoBehaviour {
 
     public void CallChangeFamousLevel()
     {
-        ChangeFamousLevel(famousLevelTempLast, famousLevelTemp);
+        ChangeFamousLevel(lastFameLevel, newFameLevel);
     }
 
-    public void CliendComeTimerSet()
+    public void ClientComeTimerSet()
     {
-        // The label uses the full product as the upper bound and 75% of it as the lower bound. The
-        // names are swapped relative to their values.
-        float minTime = clientComTimer * GameData.Instance._orderMN._timerForDayAndNight * GameData.Instance._storeMN.StoreSkin_Skill2() * GameData.Instance._orderMN._mValue * GameData.Instance._feverTimer;
-        float maxTime = minTime * 0.75f;
-        GameData.Instance._uiMN._labelList[20].text = maxTime.ToString("N1") + "~" + minTime.ToString("N1");
+        // The label uses the full product as the upper bound and 75% of it as the lower bound.
+        float maxTime = clientComTimer * GameData.Instance._orderMN._timerForDayAndNight * GameData.Instance._storeMN.StoreSkin_Skill2() * GameData.Instance._orderMN._mValue * GameData.Instance._feverTimer;
+        float minTime = maxTime * 0.75f;
+        GameData.Instance._uiMN._labelList[20].text = minTime.ToString("N1") + "~" + maxTime.ToString("N1");
     }
 
     // 증감 속도 제어
@@ -377,11 +376,9 @@ public class FamousMN : MonoBehaviour {
 
     public int CurrentMaxClientOrderCount()
     {
-        int value = 0;
-
         // Indexed by current fame level, so _limitClientOrderCount must hold an entry for every
         // reachable level, up to 30.
-        value = _limitClientOrderCount[GameData.Instance._playerData.playerFameLevel];
+        int value = _limitClientOrderCount[GameData.Instance._playerData.playerFameLevel];
 
         return value;
     }
@@ -471,7 +468,6 @@ public class FamousMN : MonoBehaviour {
 
     public void ShowFamouseChange()
     {
-        bool difference = true;
         _godEmotion.InitTexture();
         if (!_showDirection)
         {
@@ -481,7 +477,7 @@ public class FamousMN : MonoBehaviour {
             _gradeChangeBox[2].TweeneStart(_gradeChangeBox[2].gameObject, true);
             _godEmotion.InitAnimation(3);
         }
-        else if (_showDirection == difference)
+        else if (_showDirection)
         {
             _directionIcon.transform.localRotation = new Quaternion(0, 0, 180, 0);
             _godEmotion.InitAnimation(2);

@@ -742,7 +742,7 @@ public partial class GM : MonoBehaviour
     {
         if (GameData.Instance._gameLoadingState == 4)
         {
-            GameData.Instance._famousMN.CliendComeTimerSet();//클라이언트 수 오름
+            GameData.Instance._famousMN.ClientComeTimerSet();//클라이언트 수 오름
 
 
             if (GameData.Instance._isNowTutorial == false)
