@@ -289,7 +289,7 @@ public class AdsManager : MonoBehaviour
 			switch (rewardType)
 			{
 			case 0:
-				GameData.Instance._gotchaMN.PrimiumGotcha();
+				GameData.Instance._gotchaMN.PremiumGotcha();
 				break;
 			case 1:
 				GameData.Instance._firebaseMN.LogEvent("dustAds", string.Empty);

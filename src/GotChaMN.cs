@@ -52,13 +52,13 @@ public class GotChaMN : MonoBehaviour {
     }
 
     //일반 가챠 버튼
-    public void NormarGotChaBtn()
+    public void NormalGotchaBtn()
     {
         GotCha(0);
     }
 
     //고급 가챠 버튼
-    public void PrimiumGotchaBtn()
+    public void PremiumGotchaBtn()
     {
         GotCha(1);
     }
@@ -87,12 +87,12 @@ public class GotChaMN : MonoBehaviour {
                     {
                         case 0:
                             // The method name is passed so the confirm button in the popup calls
-                            // back by name on this object. Renaming NormarGotcha, PrimiumGotcha or
+                            // back by name on this object. Renaming NormalGotcha, PremiumGotcha or
                             // UltraGotcha breaks the confirm button.
-                            GameData.Instance._uiMN.NoticePopupOpen(1, str, gameObject, "NormarGotcha", 0);
+                            GameData.Instance._uiMN.NoticePopupOpen(1, str, gameObject, "NormalGotcha", 0);
                             break;
                         case 1:
-                            GameData.Instance._uiMN.NoticePopupOpen(1, str, gameObject, "PrimiumGotcha", 0);
+                            GameData.Instance._uiMN.NoticePopupOpen(1, str, gameObject, "PremiumGotcha", 0);
                             break;
                         case 2:
                             GameData.Instance._uiMN.NoticePopupOpen(1, str, gameObject, "UltraGotcha", 0);
@@ -134,7 +134,7 @@ public class GotChaMN : MonoBehaviour {
     }
 
     //일반 가챠 함수
-    public void NormarGotcha()
+    public void NormalGotcha()
     {
         GameData.Instance._staffMN._hireBtn.SetActive(false);
         if(GameData.Instance._staffMN._listInterviewer.Count > 0)
@@ -251,7 +251,7 @@ public class GotChaMN : MonoBehaviour {
     }
 
     //고급 가챠 함수
-    public void PrimiumGotcha()
+    public void PremiumGotcha()
     {
         GameData.Instance._staffMN._hireBtn.SetActive(false);
         if (GameData.Instance._staffMN._listInterviewer.Count > 0)
