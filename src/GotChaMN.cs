@@ -197,7 +197,7 @@ public class GotChaMN : MonoBehaviour {
                 }
                 else
                 {
-                    bool nCheck = false;
+                    bool isNew = false;
                     for (int _index = 0; _index < list.Count; _index++)
                     {
                         if (list[_index] == resultIndex)
@@ -206,15 +206,15 @@ public class GotChaMN : MonoBehaviour {
                             // This loops forever if a grade pool has fewer distinct reachable
                             // staff than the slots requested.
                             j--;
-                            nCheck = false;
+                            isNew = false;
                             break;
                         }
                         else
                         {
-                            nCheck = true;
+                            isNew = true;
                         }
                     }
-                    if (nCheck)
+                    if (isNew)
                         list.Add(resultIndex);
                 }
             }
@@ -309,21 +309,21 @@ public class GotChaMN : MonoBehaviour {
             }
             else
             {
-                bool nCheck = false;
+                bool isNew = false;
                 for (int _index = 0; _index < list.Count; _index++)
                 {
                     if (list[_index] == resultIndex)
                     {
                         j--;
-                        nCheck = false;
+                        isNew = false;
                         break;
                     }
                     else
                     {
-                        nCheck = true;
+                        isNew = true;
                     }
                 }
-                if (nCheck)
+                if (isNew)
                     list.Add(resultIndex);
             }
         }
@@ -385,7 +385,7 @@ public class GotChaMN : MonoBehaviour {
             }
 
             //중복 제거
-            bool nCheck = false;
+            bool isNew = false;
             // Unlike the other draws, the duplicate scan runs before the empty-list add, so the
             // first result is added by the check below.
             for (int _index = 0; _index < list.Count; _index++)
@@ -393,15 +393,15 @@ public class GotChaMN : MonoBehaviour {
                 if (list[_index] == resultIndex)
                 {
                     j--;
-                    nCheck = false;
+                    isNew = false;
                     break;
                 }
                 else
                 {
-                    nCheck = true;
+                    isNew = true;
                 }
             }
-            if (nCheck)
+            if (isNew)
                 list.Add(resultIndex);
 
             if (list.Count == 0)
@@ -420,14 +420,12 @@ public class GotChaMN : MonoBehaviour {
     //서버 데이터 토탈 계산
     public float TotalServerRate()
     {
-        float totalValue = 0;
-
         _cServerRate = float.Parse(GameData.Instance._serverDataDic["val3"], System.Globalization.CultureInfo.InvariantCulture);
         _bServerRate = float.Parse(GameData.Instance._serverDataDic["val4"], System.Globalization.CultureInfo.InvariantCulture);
         _aServerRate = float.Parse(GameData.Instance._serverDataDic["val5"], System.Globalization.CultureInfo.InvariantCulture);
         _sServerRate = float.Parse(GameData.Instance._serverDataDic["val6"], System.Globalization.CultureInfo.InvariantCulture);
 
-        totalValue = _cServerRate + _bServerRate + _aServerRate + _sServerRate;
+        float totalValue = _cServerRate + _bServerRate + _aServerRate + _sServerRate;
 
         return totalValue;
     }
@@ -581,12 +579,10 @@ public class GotChaMN : MonoBehaviour {
     }
 
     //스태프 뽑기 인덱스 반환
-    public void GetStaff_Index(int count)
+    public void GetStaff_Index(int grade)
     {
-        int gradeClassify = 1;
-
-        gradeClassify = GotchaResultIndex(count);
-        GameData.Instance._staffMN.GetStaff(gradeClassify);
+        int staffIndex = GotchaResultIndex(grade);
+        GameData.Instance._staffMN.GetStaff(staffIndex);
     }
 
     //B급 스태프 지급 이벤트
@@ -607,7 +603,7 @@ public class GotChaMN : MonoBehaviour {
 
     public int NotSameStaffIndex()
     {
-        List<int> arrays = new List<int>();
+        List<int> undrawnStaff = new List<int>();
         for (int i = 0; i < _gradeS_Asc.Count;i++)
         {
             // Only S grade entries the player has never drawn are preferred. The first such entry
@@ -616,15 +612,15 @@ public class GotChaMN : MonoBehaviour {
             {
                 if (!GameData.Instance._playerData._staffDataList[_gradeS_Asc[i]].oneMorGotchaed)
                 {
-                    arrays.Add(_gradeS_Asc[i]);
+                    undrawnStaff.Add(_gradeS_Asc[i]);
                 }
             }
         }
 
         int resultIndex = 1;
-        if (arrays.Count > 0)
+        if (undrawnStaff.Count > 0)
         {
-            resultIndex = arrays[0];
+            resultIndex = undrawnStaff[0];
         }
         else
         {
