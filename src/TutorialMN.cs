@@ -40,7 +40,7 @@ public class TutorialMN : MonoBehaviour
 	//컴포넌트
 	public LocalizationBuilder lb;
 	public UIMN _uiMN;
-	private OvenItmeMN o;
+	private OvenItmeMN ovenItem;
 
 	//간단튜토
 	public GameObject _pointObj_Simple;
@@ -57,7 +57,7 @@ public class TutorialMN : MonoBehaviour
 	public bool tutorialExplainInit;
 	public BoxCollider _topBlockCollider;
 	
-	private bool banckurupcyChk;
+	private bool bankruptcyChk;
 	private int progress;
 	private int staffCountBeforeHire;
 	
@@ -91,7 +91,7 @@ public class TutorialMN : MonoBehaviour
 		_tutorialPopup.SetActive(true);
 		//튜토리얼 단축키 옵션이 true일 때
 		if( GameData.Instance._playerData._tutorialEasy ){
-			SetTutorailList();
+			SetTutorialList();
 			_uiMN.ListOrder( _tutorialGroup, 1, true );
 			tutorialExplainInit = false;
 		}else{
@@ -100,17 +100,15 @@ public class TutorialMN : MonoBehaviour
 			_uiMN.ListOrder( _tutorialGroup, 2, true );
 			tutorialExplainInit = true;
 		}
-		_nextBtn.target = this.gameObject;
+		_nextBtn.target = gameObject;
 	}
 	
-	public void SetTutorailList()
+	public void SetTutorialList()
 	{
 		_currentTutorialProgress = 0;
 		_btnClick = false;
 		_skipBtn.SetActive(false);
 		_topBlockCollider.enabled = false;
-		
-		int currentTutoraisStep = GameData.Instance._playerData.tutorialStep;
 		
 		//리스트 체크하면서 완료한 튜토리얼 숨기기
 		if( GameData.Instance._playerData._tutorialChk.Count > 0 ){
@@ -283,11 +281,11 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage( false, true ,true );
 									tutorialInit = true;
 									// The oven item is cached here and read by later steps (15 and
-									// 20 also use o). Entering those steps without going through a
-									// step that assigns o would leave it stale or null.
-									o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
+									// 20 also use ovenItem). Entering those steps without going through a
+									// step that assigns ovenItem would leave it stale or null.
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
 								}else if( tutorialInit == ok ){
-									if( o._ovenState == OvenItmeMN.OvenState.fishOn ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishOn ){
 										_currentTutorialProgress = 12;
 										tutorialInit = false;
 										_btnClick = true;
@@ -340,18 +338,18 @@ public class TutorialMN : MonoBehaviour
 									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE4_MENT0");
 									ColliderOnOff( 1, 2 );
 									Time.timeScale = 0.0f;
-									o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
 									tutorialInit = true;
 								}else if( tutorialInit == ok){
 									// After the flip, only button 0 stays usable so the player
 									// cannot click the oven again mid-turn. The step advances once
 									// the back side is grilled.
-									if( o._ovenState == OvenItmeMN.OvenState.fishRotate ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishRotate ){
 										_tutorialBtn[0].enabled = true;
 										_tutorialBtn[1].enabled = false;
 										_tutorialBtn[2].enabled = false;
 									}
-									if( o._ovenState == OvenItmeMN.OvenState.fishGrilledBack ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishGrilledBack ){
 										tutorialInit = false;
 										_btnClick = true;
 										_currentTutorialProgress = 16;
@@ -380,9 +378,6 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage(false, true, false);
 									Time.timeScale = 1.0f;
 									ColliderOnOff( 1, 1000 );
-									// The timer is reset here but not in step 14's setup. Step 14
-									// relies on the timer having been cleared when the previous
-									// timed step ended.
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[0] + 1.0f;
 									_tutorialTimer = 0.0f;
 									tutorialInit = true;
@@ -420,7 +415,7 @@ public class TutorialMN : MonoBehaviour
 									// When the fish is finished, input is reopened and time
 									// resumes. The lesson ends only when the order list becomes
 									// empty, meaning the customer has been served.
-									if( o._ovenState == OvenItmeMN.OvenState.fishFin ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishFin ){
 										ColliderOnOff( 1, 1000 );
 										Time.timeScale = 1.0f;
 									}
@@ -548,7 +543,7 @@ public class TutorialMN : MonoBehaviour
 									// and reset are repeated every frame until something else
 									// changes the state.
 									_uiMN.ListOrder( _tutorialGroup, 1 , true );
-									SetTutorailList();
+									SetTutorialList();
 									_btnClick = true;
 								}
 								break;
@@ -933,10 +928,10 @@ public class TutorialMN : MonoBehaviour
 										ObjShowManage(false, true, true);
 										ColliderOnOff( 1, 3 );
 										Time.timeScale = 0.0f;
-										o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
+										ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
 										progress = 1;
 									}else if( progress == 1 ){
-										if( o._ovenState == OvenItmeMN.OvenState.fishOn ){
+										if( ovenItem._ovenState == OvenItmeMN.OvenState.fishOn ){
 											tutorialInit = true;
 											ObjShowManage(false, true, false);
 											ColliderOnOff( 1, 1000 );
@@ -956,8 +951,8 @@ public class TutorialMN : MonoBehaviour
 											OrderObj order = GameData.Instance._orderMN._currentOrderList[i].GetComponent<OrderObj>();
 											order.ExitClient();	
 										}
-										o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
-										o.ResetOvenItem(false);
+										ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
+										ovenItem.ResetOvenItem(false);
 										
 										_currentTutorialProgress = 40;
 										_tutorialTimer = 0.0f;
@@ -1149,7 +1144,7 @@ public class TutorialMN : MonoBehaviour
 							case 58:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 						}
@@ -1267,7 +1262,7 @@ public class TutorialMN : MonoBehaviour
 							case 13:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 							
@@ -1450,9 +1445,9 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									// This lesson uses the second oven space, index 1, instead of
 									// index 0.
-									o = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
 								}else if( tutorialInit == ok ){
-									if( o._ovenState == OvenItmeMN.OvenState.fishOn ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishOn ){
 										_currentTutorialProgress = 15;
 										tutorialInit = false;
 										_btnClick = true;
@@ -1485,10 +1480,10 @@ public class TutorialMN : MonoBehaviour
 									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE4_MENT0");
 									ColliderOnOff( 1, 36 );
 									Time.timeScale = 0.0f;
-									o = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
 									tutorialInit = true;
 								}else if( tutorialInit == ok){
-									if( o._ovenState == OvenItmeMN.OvenState.fishRotate ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishRotate ){
 										_tutorialBtn[0].enabled = true;
 										_tutorialBtn[1].enabled = false;
 										_tutorialBtn[36].enabled = false;
@@ -1496,7 +1491,7 @@ public class TutorialMN : MonoBehaviour
 										// flipping.
 										Time.timeScale = 1.0f;
 									}
-									if( o._ovenState == OvenItmeMN.OvenState.fishGrilledBack ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishGrilledBack ){
 										tutorialInit = false;
 										_btnClick = true;
 										_currentTutorialProgress = 17;
@@ -1532,9 +1527,9 @@ public class TutorialMN : MonoBehaviour
 									_tutorialTimerLimit = 4.0f;
 									tutorialInit = true;
 									Time.timeScale = 0.0f;
-									o = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
 								}else if( tutorialInit == ok ){
-									if( o._ovenState == OvenItmeMN.OvenState.fishFin ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishFin ){
 										ColliderOnOff( 1, 1000 );
 										// Progress jumps to 19 without resetting tutorialInit, so
 										// step 19's setup branch does not run. Its polling branch
@@ -1761,7 +1756,7 @@ public class TutorialMN : MonoBehaviour
 							case 39:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 							
@@ -1830,7 +1825,7 @@ public class TutorialMN : MonoBehaviour
 							case 7:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 							
@@ -1930,16 +1925,16 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 1000 );
 									Time.timeScale = 1.0f;
 									GameData.Instance._gameLoadingState = 4;
-									banckurupcyChk = true;
+									bankruptcyChk = true;
 									tutorialInit = true;
 								}else if( tutorialInit == ok ){
-									// banckurupcyChk makes the pointer setup run once, at the
+									// bankruptcyChk makes the pointer setup run once, at the
 									// first frame the bankruptcy panel is active.
-									if( _uiMN._tweenPos[20].gameObject.activeInHierarchy && banckurupcyChk ){
+									if( _uiMN._tweenPos[20].gameObject.activeInHierarchy && bankruptcyChk ){
 										_pointObj.SetActive(true);
 										ColliderOnOff( 1, 37 );
 										_pointObj.transform.localPosition = _tutorialBtn[37].transform.localPosition;
-										banckurupcyChk = false;
+										bankruptcyChk = false;
 									}
 									if( _uiMN._tweenPos[14].transform.localPosition == new Vector3(0,0,0) ){
 										// Progress jumps from 9 to 12; there are no cases 10 and
@@ -2034,7 +2029,7 @@ public class TutorialMN : MonoBehaviour
 							case 22:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 						}
@@ -2214,7 +2209,7 @@ public class TutorialMN : MonoBehaviour
 	public void StartDeepTutorial()
 	{
 		_uiMN.ListOrder( _tutorialGroup, 1, true );
-		SetTutorailList();			
+		SetTutorialList();			
 	}
 	
 	/// <summary>
@@ -2270,7 +2265,7 @@ public class TutorialMN : MonoBehaviour
 			GameData.Instance._playerData.tutorialStep++;
 			GameData.Instance._playerData.tutorialProgress = 0;
 			GameData.Instance._gameLoadingState = 0;
-			SetTutorailList();
+			SetTutorialList();
 		}
 		_currentTutorialProgress = 0;
 		// The game is left paused. The list screen shown afterwards is expected to drive what
@@ -2281,12 +2276,12 @@ public class TutorialMN : MonoBehaviour
 	public void TutorialStart()
 	{
 		string s = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("TUTO_PROGRESS_CHK"));
-		GameData.Instance._uiMN.NoticePopupOpen(1, s , this.gameObject, "TutorialStartDone", 0 );		
+		GameData.Instance._uiMN.NoticePopupOpen(1, s , gameObject, "TutorialStartDone", 0 );		
 	}
 	
 	/// <summary>
 	/// Runs after the start confirmation. The live game is saved first, then LoadOtherData reloads
-	/// state, presumably into tutorial mode since _isNowTutorial is set beforehand.
+	/// state in tutorial mode, since _isNowTutorial is set beforehand.
 	/// </summary>
 	public void TutorialStartDone()
 	{
@@ -2316,7 +2311,7 @@ public class TutorialMN : MonoBehaviour
 	public void EndTutorial() 
 	{
 		string s = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("TUTO_END_CHK"));
-		_uiMN.NoticePopupOpen(1, s , this.gameObject, "EndTutorialDone", 0 );	
+		_uiMN.NoticePopupOpen(1, s , gameObject, "EndTutorialDone", 0 );	
 	}
 	
 	/// <summary>
@@ -2446,25 +2441,23 @@ public class TutorialMN : MonoBehaviour
 		}
 	}
 	
-	public void TweenAlphaSingle(TweenAlpha _tweenlist, bool direction = true) 
+	public void TweenAlphaSingle(TweenAlpha _tween, bool direction = true) 
 	{
 		if( direction ){
-			TweenAlpha th1 = _tweenlist;
-			th1.from = 0.7058824f;
-			th1.to = 0.05f;
-			th1.ResetToBeginning();
-			th1.PlayForward();
-			th1.enabled = true;
+			_tween.from = 0.7058824f;
+			_tween.to = 0.05f;
+			_tween.ResetToBeginning();
+			_tween.PlayForward();
+			_tween.enabled = true;
 		}else{
-			TweenAlpha th2 = _tweenlist;
 			// The fade back to dark runs only when the background is nearly transparent, so
 			// repeated calls do not restart a fade that is already dark.
-			if( th2.GetComponent<UISprite>().alpha < 0.1f ){
-				th2.from = 0.05f;
-				th2.to = 0.7058824f;
-				th2.ResetToBeginning();
-				th2.PlayForward();
-				th2.enabled = true;
+			if( _tween.GetComponent<UISprite>().alpha < 0.1f ){
+				_tween.from = 0.05f;
+				_tween.to = 0.7058824f;
+				_tween.ResetToBeginning();
+				_tween.PlayForward();
+				_tween.enabled = true;
 			}
 		}
 	}
