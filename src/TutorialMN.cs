@@ -129,8 +129,6 @@ public class TutorialMN : MonoBehaviour
 
 	void Update()
 	{		
-		bool ok = true;
-		
 		if( _tutorialState ){
 			// The delay uses unscaled time because most steps set Time.timeScale to 0, and scaled
 			// time would never unlock the button.
@@ -157,7 +155,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 0, 1000 );
 									Time.timeScale = 0.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE0_MENT0");
 									_nextBtn.functionName = "NextTutorialProgress";
 								}
@@ -190,7 +188,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1 , 1000 );
 									ObjShowManage( false , true, false );
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._orderMN._currentOrderList.Count > 0 ){
 										GameData.Instance._gameLoadingState = 5;
 										GameData.Instance._currentClientComeDelay = 100000.0f;
@@ -245,7 +243,7 @@ public class TutorialMN : MonoBehaviour
 									_pointObj.transform.localPosition = _tutorialBtn[2].transform.localPosition;
 									ColliderOnOff( 1, 2 );
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// A panel counts as open when its tween sits exactly at the
 									// origin and as closed otherwise. Moving a panel's resting
 									// position would break this step and every similar check
@@ -284,7 +282,7 @@ public class TutorialMN : MonoBehaviour
 									// 20 also use ovenItem). Entering those steps without going through a
 									// step that assigns ovenItem would leave it stale or null.
 									ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishOn ){
 										_currentTutorialProgress = 12;
 										tutorialInit = false;
@@ -320,7 +318,7 @@ public class TutorialMN : MonoBehaviour
 									// tutorial pauses again.
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[0] + 1.0f;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										_currentTutorialProgress = 15;
@@ -340,7 +338,7 @@ public class TutorialMN : MonoBehaviour
 									Time.timeScale = 0.0f;
 									ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
 									tutorialInit = true;
-								}else if( tutorialInit == ok){
+								}else if( tutorialInit){
 									// After the flip, only button 0 stays usable so the player
 									// cannot click the oven again mid-turn. The step advances once
 									// the back side is grilled.
@@ -381,7 +379,7 @@ public class TutorialMN : MonoBehaviour
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[0] + 1.0f;
 									_tutorialTimer = 0.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										tutorialInit = false;
@@ -411,7 +409,7 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									Time.timeScale = 0.0f;
 									GameData.Instance._managerMN.CountNeedFish();
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// When the fish is finished, input is reopened and time
 									// resumes. The lesson ends only when the order list becomes
 									// empty, meaning the customer has been served.
@@ -437,7 +435,7 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = 5.0f;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										tutorialInit = false;
@@ -472,7 +470,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 4);
 									Time.timeScale = 0.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[9].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 25;
 										_btnClick = true;
@@ -520,7 +518,7 @@ public class TutorialMN : MonoBehaviour
 									Time.timeScale = 0.0f;
 									ColliderOnOff( 1, 5 );
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[9].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 30;
 										tutorialInit = false;
@@ -592,7 +590,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 6 );
 									_pointObj.transform.localPosition = _tutorialBtn[6].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[3].transform.localPosition == new Vector3(0f, 0f, 0f) ){
 										_currentTutorialProgress = 5;
 										tutorialInit = false;
@@ -634,7 +632,7 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage( false, true, true );
 									_pointObj.transform.localPosition = _tutorialBtn[8].transform.localPosition;
 									tutorialInit = true;
-								}else if(tutorialInit == ok ){
+								}else if(tutorialInit ){
 									if( GameData.Instance._staffMN._listInterviewer.Count > 0 ){
 										ColliderOnOff( 1, 1000 );
 										_currentTutorialProgress = 9;
@@ -756,7 +754,7 @@ public class TutorialMN : MonoBehaviour
 									// The hire list is cleared so that any later entry counts as a
 									// hire made during this lesson.
 									GameData.Instance._staffMN._getStaffList.Clear();
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._staffMN._getStaffList.Count > 0 ){
 										_pointObj.SetActive(false);
 										// Advancing also waits for the hire panel to be inactive,
@@ -814,7 +812,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 10 );
 									_pointObj.transform.localPosition = _tutorialBtn[10].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[19].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 31;
 										Time.timeScale = 0.0f;
@@ -831,7 +829,7 @@ public class TutorialMN : MonoBehaviour
 									// progress is a separate sub-step counter, reused in step 39
 									// to split its setup into two phases.
 									progress = 0;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[19].transform.localPosition != new Vector3(0,0,0) ){
 										progress = 1;
 										_currentTutorialProgress = 32;
@@ -856,7 +854,7 @@ public class TutorialMN : MonoBehaviour
 									GameData.Instance._currentClientComeDelay = 2.0f;
 									Time.timeScale = 1.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._orderMN._currentOrderList.Count > 0 ){
 										GameData.Instance._gameLoadingState = 5;
 										GameData.Instance._currentClientComeDelay = 10000.0f;
@@ -875,7 +873,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 2 );
 									_pointObj.transform.localPosition = _tutorialBtn[2].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[1].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 35;
 										tutorialInit = false;
@@ -888,7 +886,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 3 );
 									_pointObj.transform.localPosition = _tutorialBtn[3].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[2].transform.localPosition != new Vector3(0,0,0) ){
 										Time.timeScale = 0.0f;
 										_currentTutorialProgress = 36;
@@ -941,7 +939,7 @@ public class TutorialMN : MonoBehaviour
 											_tutorialTimerLimit = 28.0f;
 										}
 									}
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										// When time runs out, every customer leaves and the oven
@@ -983,7 +981,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 6 );
 									_pointObj.transform.localPosition = _tutorialBtn[6].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[3].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 43;
 										tutorialInit = false;
@@ -997,7 +995,7 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage(false, true, true);
 									_pointObj.transform.localPosition = _tutorialBtn[8].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._staffMN._listInterviewer.Count > 0 ){
 										ColliderOnOff( 1, 1000 );
 										_currentTutorialProgress = 44;
@@ -1017,7 +1015,7 @@ public class TutorialMN : MonoBehaviour
 										tutorialInit = true;                        
 										staffCountBeforeHire = GameData.Instance._staffMN._getStaffList.Count;
 									}
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// Waits for one more hire here, however many the earlier free
 									// step made.
 									if( GameData.Instance._staffMN._getStaffList.Count > staffCountBeforeHire ){
@@ -1047,7 +1045,7 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage(false, true, true);
 									_pointObj.transform.localPosition = _tutorialBtn[13].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._managerMN.isManagerHire ){
 										// Opens the staff info popup as soon as a manager is
 										// hired, so the following explanation has it on screen.
@@ -1118,7 +1116,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 35 );
 									_pointObj.transform.localPosition = _tutorialBtn[35].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[3].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 56;
 										Time.timeScale = 0.0f;
@@ -1183,7 +1181,7 @@ public class TutorialMN : MonoBehaviour
 									_pointObj.transform.localRotation=Quaternion.Euler(0, 0, 105.94f);
 									_pointObj.transform.localPosition = _tutorialBtn[16].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[12].transform.localPosition == new Vector3(0,0,0)){
 										tutorialInit = false;
 										_currentTutorialProgress = 4;
@@ -1245,7 +1243,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 18 );
 									_pointObj.transform.localPosition = _tutorialBtn[18].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[12].transform.localPosition != new Vector3(0,0,0)){
 										tutorialInit = false;
 										_currentTutorialProgress = 12;
@@ -1308,7 +1306,7 @@ public class TutorialMN : MonoBehaviour
 									GameData.Instance._gm.GoldGet(50000, true);
 									_pointObj.transform.localPosition = _tutorialBtn[34].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// Time is kept frozen every frame while the player buys oven
 									// space 2. Purchasing does not depend on scaled time.
 									Time.timeScale = 0.0f;
@@ -1330,7 +1328,7 @@ public class TutorialMN : MonoBehaviour
 									// after the purchase, so a carried-over tap does not skip this
 									// message.
 									_btnClick = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									Time.timeScale = 0.0f;
 								}
 								break;
@@ -1346,7 +1344,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 22 ); 
 									_pointObj.transform.localPosition = _tutorialBtn[22].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if( _uiMN._tweenPos[0].transform.localPosition == new Vector3(0f, 0f, 0f) ){
 										_currentTutorialProgress = 8;
 										tutorialInit = false;
@@ -1371,7 +1369,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 23 ); 
 									_pointObj.transform.localPosition = _tutorialBtn[23].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if( GameData.Instance._kitchenMN.currentSelectOvenItem == 1 ){
 										_currentTutorialProgress = 10;
 										tutorialInit = false;
@@ -1384,7 +1382,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 24 ); 
 									_pointObj.transform.localPosition = _tutorialBtn[24].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if( _uiMN._tweenPos[0].transform.localPosition != new Vector3(0f, 0f, 0f) ){
 										Time.timeScale = 0.0f;
 										_currentTutorialProgress = 11;
@@ -1410,7 +1408,7 @@ public class TutorialMN : MonoBehaviour
 									GameData.Instance._gameLoadingState = 4;
 									GameData.Instance._currentClientComeDelay = 2.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._orderMN._currentOrderList.Count >= 1 ){
 										if( GameData.Instance._orderMN._currentOrderList[0].GetComponent<OrderObj>()._arrivedChk ){
 											GameData.Instance._currentClientComeDelay = 100000.0f;
@@ -1429,7 +1427,7 @@ public class TutorialMN : MonoBehaviour
 									_pointObj.transform.localPosition = _tutorialBtn[36].transform.localPosition;
 									ColliderOnOff( 1, 36 );
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if( _uiMN._tweenPos[1].transform.localPosition == new Vector3(0f, 0f, 0f) ){
 										_currentTutorialProgress = 14;
 										tutorialInit = false;
@@ -1446,7 +1444,7 @@ public class TutorialMN : MonoBehaviour
 									// This lesson uses the second oven space, index 1, instead of
 									// index 0.
 									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishOn ){
 										_currentTutorialProgress = 15;
 										tutorialInit = false;
@@ -1462,7 +1460,7 @@ public class TutorialMN : MonoBehaviour
 									Time.timeScale = 1.0f;
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[1] + 1.0f;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										_currentTutorialProgress = 16;
@@ -1482,7 +1480,7 @@ public class TutorialMN : MonoBehaviour
 									Time.timeScale = 0.0f;
 									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
 									tutorialInit = true;
-								}else if( tutorialInit == ok){
+								}else if( tutorialInit){
 									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishRotate ){
 										_tutorialBtn[0].enabled = true;
 										_tutorialBtn[1].enabled = false;
@@ -1506,7 +1504,7 @@ public class TutorialMN : MonoBehaviour
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[1] + 1.0f;
 									_tutorialTimer = 0.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										tutorialInit = false;
@@ -1528,7 +1526,7 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									Time.timeScale = 0.0f;
 									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishFin ){
 										ColliderOnOff( 1, 1000 );
 										// Progress jumps to 19 without resetting tutorialInit, so
@@ -1547,7 +1545,7 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = 2.0f;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										tutorialInit = false;
@@ -1617,7 +1615,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 25 );
 									_pointObj.transform.localPosition = _tutorialBtn[25].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[0].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 27;
 										tutorialInit = false;
@@ -1630,7 +1628,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 26 );
 									_pointObj.transform.localPosition = _tutorialBtn[26].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._kitchenMN.currentSelectOvenItem == 3 ){
 										_currentTutorialProgress = 28;
 										tutorialInit = false;
@@ -1643,7 +1641,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 24 );
 									_pointObj.transform.localPosition = _tutorialBtn[24].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[0].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 29;
 										tutorialInit = false;
@@ -1656,7 +1654,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 28 );
 									_pointObj.transform.localPosition = _tutorialBtn[28].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[0].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 30;
 										tutorialInit = false;
@@ -1682,7 +1680,7 @@ public class TutorialMN : MonoBehaviour
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = 5.0f;
 									tutorialInit = true;	
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if(_tutorialTimer > _tutorialTimerLimit ){
 										_tutorialTimer = 0.0f;
@@ -1708,7 +1706,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 19 );
 									_pointObj.transform.localPosition = _tutorialBtn[19].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[2].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 34;
 										tutorialInit = false;
@@ -1786,7 +1784,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 29 ); 
 									_pointObj.transform.localPosition = _tutorialBtn[29].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if(_uiMN._tweenPos[13].transform.localPosition == new Vector3(0,0,0)){
 										_currentTutorialProgress = 3;
 										tutorialInit = false;
@@ -1906,7 +1904,7 @@ public class TutorialMN : MonoBehaviour
 									// after three ticks and moves on to the bankruptcy step.
 									GameData.Instance._playerData.gold = 10000;
 									GameData.Instance._gm.GoldGet(-3000, true);
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if(_tutorialTimer > _tutorialTimerLimit){
 										GameData.Instance._gm.GoldGet(-3000, true);
@@ -1927,7 +1925,7 @@ public class TutorialMN : MonoBehaviour
 									GameData.Instance._gameLoadingState = 4;
 									bankruptcyChk = true;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// bankruptcyChk makes the pointer setup run once, at the
 									// first frame the bankruptcy panel is active.
 									if( _uiMN._tweenPos[20].gameObject.activeInHierarchy && bankruptcyChk ){
@@ -1953,7 +1951,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 0, 1000 );
 									_mentLabel.text = Localization.Get("TUTO_STEP6_TYPE0_MENT9");
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// The timer sound is silenced every frame during this step,
 									// not only once, so it stays off while the message is shown.
 									GameData.Instance._soundMN.TimerSound(false);
@@ -1978,7 +1976,7 @@ public class TutorialMN : MonoBehaviour
 									_pointObj.transform.localPosition = _tutorialBtn[33].transform.localPosition;
 									_mentLabel.text = "";
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[14].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 16;
 										tutorialInit = false;
@@ -2035,7 +2033,7 @@ public class TutorialMN : MonoBehaviour
 						}
 						break;
 				}
-			}else if( tutorialExplainInit == ok ){
+			}else if( tutorialExplainInit ){
 				switch( _currentTutorialProgress ){
 					case 0:
 						if( !tutorialInit ){
