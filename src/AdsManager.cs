@@ -277,7 +277,7 @@ public class AdsManager : MonoBehaviour
 	/// </summary>
 	public void Callback(int err, string _msg)
 	{
-		GameData.Instance._iponePause = false;
+		GameData.Instance._iphonePause = false;
 		sb = new StringBuilder();
 		GameData.Instance._gm._canSpecialPack = true;
 		switch (err)
@@ -286,7 +286,7 @@ public class AdsManager : MonoBehaviour
 			switch (rewardType)
 			{
 			case 0:
-				GameData.Instance._gotchaMN.PrimiumGotcha();
+				GameData.Instance._gotchaMN.PremiumGotcha();
 				break;
 			case 1:
 				GameData.Instance._firebaseMN.LogEvent("dustAds", string.Empty);

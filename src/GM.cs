@@ -33,21 +33,21 @@ public partial class GM : MonoBehaviour
     public float _staffFatigueTimer;
     public float _staffFatigueTimerLimit;
     public float _secondPerWeek;
-    public bool _dailyFirtChk = true;
+    public bool _dailyFirstChk = true;
 
     public Transform _goldChangeParent;
     public GameObject _goldShow;
     public GameObject _timerPerDecreaseSalaryShow;
-    public GameObject _timerPerDecraseGoldShow;
+    public GameObject _timerPerDecreaseGoldShow;
     public GameObject _microDustDecreaseShow;
     public List<UILabel> _microDustDecreaseShowObj = new List<UILabel>();
     public List<GameObject> _titleType = new List<GameObject>();
 
     //bankurupce popup
     public GameObject _bankurupcyTimerObj;
-    public UISprite _bankurucyTimerGaze;
+    public UISprite _bankurupcyTimerGaze;
     public float _bankurupcyTimer = 10f;
-    public bool _chkBnkurupcyTimer = false;
+    public bool _chkBankurupcyTimer = false;
 
     [HideInInspector]
     public bool pausedChk = false;
@@ -63,7 +63,7 @@ public partial class GM : MonoBehaviour
     public GameObject _specialPopup;
     public float _speicalPopupTimer;
     public float _specialPopupTimerLimit;
-    public UISprite _speicialPopupGaze;
+    public UISprite _specialPopupGaze;
     public float _specialPopupFirstTimerLimit;
 
     [HideInInspector]
@@ -139,10 +139,10 @@ public partial class GM : MonoBehaviour
 
     public GameState _gameState;
 
-    float fatigueDcTimer;
-    float fatigudcTimer;
+    float fatigueLimit;
+    float fatigueDCLimit;
     float usingGoldRate;
-    float totlaUsingGoldRate;
+    float totalUsingGoldRate;
     float getGoldRate;
     float salaryGoldRate;
     public long _deltaTime;
@@ -196,33 +196,33 @@ public partial class GM : MonoBehaviour
 
         GameData.Instance.ChkFilePath();
 
-        bool TutoRialStart=false;
+        bool tutorialStart=false;
         if (GameData.Instance._isNowTutorial)
         {
-            TutoRialStart = true;
+            tutorialStart = true;
             Debug.Log("게임 내에서 튜토리얼이 켜짐");
         }
         else if (GameData.Instance._fileChkPath == false)
         {
             if (GameData.Instance._fileChkDone)
             {
-                TutoRialStart = false;
+                tutorialStart = false;
                 GameData.Instance._isNowTutorial = false;
                 Debug.Log("최초 사용자이고 튜토리얼을 한번 확인함.");
             }
             else
             {
-                TutoRialStart = true;
+                tutorialStart = true;
                 GameData.Instance._isNowTutorial = true;
                 Debug.Log("최초 사용자이고 튜토리얼을 한번 확인하지않음.");
             }
         }
         else
         {
-            TutoRialStart = false;
+            tutorialStart = false;
         }
-        Debug.Log(TutoRialStart);
-        if (TutoRialStart == true)
+        Debug.Log(tutorialStart);
+        if (tutorialStart == true)
         {
             Debug.Log("튜토리얼 로드 시작...");
             //오프라인 데이터로드
@@ -232,7 +232,7 @@ public partial class GM : MonoBehaviour
             GameData.Instance._backKeyMN.Tutorial();
             // The first tutorial run writes a tutorial save and loads it back, so later steps read
             // the saved state.
-            if (GameData.Instance._firstTotuChk)
+            if (GameData.Instance._firstTutoChk)
             {
                 GameData.Instance.SaveDataTuto();
                 yield return new WaitForSecondsRealtime(0.1f);
@@ -318,7 +318,7 @@ public partial class GM : MonoBehaviour
         _uiMN._labelList[60].text = Localization.Get("LOADING_PROGRESS_1");
         yield return StartCoroutine(GameData.Instance._staffMN.LoadStaffData());
         yield return StartCoroutine(GameData.Instance._collectionMN.LoadFishData());
-        yield return StartCoroutine(GameData.Instance._famouesMN.LoadFameData());
+        yield return StartCoroutine(GameData.Instance._famousMN.LoadFameData());
         yield return StartCoroutine(GameData.Instance._orderMN.InitClient());
         yield return StartCoroutine(GameData.Instance._achievementMN.LoadAchievementeData());
         yield return new WaitForSecondsRealtime(0.1f);
@@ -338,7 +338,7 @@ public partial class GM : MonoBehaviour
         yield return new WaitForSecondsRealtime(0.1f);
         GameData.Instance._bankMN.InitBankMN();
         yield return new WaitForSecondsRealtime(0.1f);
-        GameData.Instance._famouesMN.InitFamouse();
+        GameData.Instance._famousMN.InitFamouse();
         yield return new WaitForSecondsRealtime(0.1f);
         GameData.Instance._gotchaMN.InitEachGradeGotchaRate();
         yield return new WaitForSecondsRealtime(0.1f);
@@ -529,14 +529,14 @@ public partial class GM : MonoBehaviour
         ChangeLanguage(4);
     }
 
-    void ChangeLanguage(int tempLanguage)
+    void ChangeLanguage(int languageIndex)
     {
         string newlanguage = string.Empty;
         // When _day7Chk is set, any choice is forced to ChineseTraditional. An index outside 0 to
         // 4 leaves newlanguage empty and writes it to Localization and PlayerPrefs.
         if (GameData.Instance._inappPurchaseMN._day7Chk==false)
         {
-            switch (tempLanguage)
+            switch (languageIndex)
             {
                 case 0:
                     newlanguage = "Korean";
@@ -563,9 +563,9 @@ public partial class GM : MonoBehaviour
         }
         PlayerPrefs.SetString("LanguageChange", newlanguage);
         GameData.Instance.SaveData();
-        _uiMN.OpenLangugeSet();
-        GameData.Instance._famouesMN.LanguageChangeFamouseList();
-        GameData.Instance._famouesMN.CalculatePlayerFameous(0);
+        _uiMN.OpenLanguageSet();
+        GameData.Instance._famousMN.LanguageChangeFamouseList();
+        GameData.Instance._famousMN.CalculatePlayerFameous(0);
         GameData.Instance._staffBuffMN.CurrentAutoGrillState();
         GameData.Instance._serverMN.ChangeRecommandCodeLan();
         GameData.Instance._faceBookMN.ChangeFaceBookLanguage();
@@ -579,7 +579,6 @@ public partial class GM : MonoBehaviour
 
         GameData.Instance._uiMN.ListOrder(_titleType, 1);
 
-        string lag = string.Empty;
         if (GameData.Instance._inappPurchaseMN._day7Chk == false)
         {
             if (PlayerPrefs.HasKey("LanguageChange") == false)
@@ -743,7 +742,7 @@ public partial class GM : MonoBehaviour
     {
         if (GameData.Instance._gameLoadingState == 4)
         {
-            GameData.Instance._famouesMN.CliendComeTimerSet();//클라이언트 수 오름
+            GameData.Instance._famousMN.ClientComeTimerSet();//클라이언트 수 오름
 
 
             if (GameData.Instance._isNowTutorial == false)
@@ -756,7 +755,7 @@ public partial class GM : MonoBehaviour
 
                     GameData.Instance._achievementMN.AchieveStateChk();
 
-                    GameData.Instance._famouesMN.FamouseGradeChk();
+                    GameData.Instance._famousMN.FamouseGradeChk();
 
                     GameData.Instance._taxMN.SaveTaxData(false);
                     _saveTimer = 0;
@@ -764,11 +763,11 @@ public partial class GM : MonoBehaviour
 
                 _fatigueTimer += Time.deltaTime;
 
-                fatigueDcTimer = GameData.Instance._isNowTutorial ? _fatigueTimerLimit : (_fatigueTimerLimit * GameData.Instance._researchCenterMN.StaffFatigueDecrease());
+                fatigueLimit = GameData.Instance._isNowTutorial ? _fatigueTimerLimit : (_fatigueTimerLimit * GameData.Instance._researchCenterMN.StaffFatigueDecrease());
 
                 // The limit is scaled by a research multiplier, so research changes how often
                 // fatigue ticks and not how much each tick changes.
-                if (_fatigueTimer > fatigueDcTimer)
+                if (_fatigueTimer > fatigueLimit)
                 {
                     GameData.Instance._staffMN.WorkingStaffFatigue(false);
                     _fatigueTimer = 0;
@@ -777,10 +776,10 @@ public partial class GM : MonoBehaviour
 
                 _fatigueDCTimer += Time.deltaTime;
 
-                fatigudcTimer = GameData.Instance._isNowTutorial ? _fatigueDCTimerLimit : (_fatigueDCTimerLimit * GameData.Instance._researchCenterMN.StaffFatigueUp());
+                fatigueDCLimit = GameData.Instance._isNowTutorial ? _fatigueDCTimerLimit : (_fatigueDCTimerLimit * GameData.Instance._researchCenterMN.StaffFatigueUp());
 
 
-                if (_fatigueDCTimer > fatigudcTimer)
+                if (_fatigueDCTimer > fatigueDCLimit)
                 {
                     GameData.Instance._staffMN.WorkingStaffFatigue(true);
                     _fatigueDCTimer = 0;
@@ -795,8 +794,8 @@ public partial class GM : MonoBehaviour
                     GameData.Instance._uiMN.ToastPopup(sent);
                     _dailyChk = true;
                     _dailyNightChk = false;
-                    _dailyFirtChk = false;
-                    if (!_dailyFirtChk)
+                    _dailyFirstChk = false;
+                    if (!_dailyFirstChk)
                     {
                         MorningNightChange();
                     }
@@ -887,7 +886,7 @@ public partial class GM : MonoBehaviour
                     if (_canSpecialPack)
                         _speicalPopupTimer += Time.unscaledDeltaTime;
 
-                    _speicialPopupGaze.fillAmount = _speicalPopupTimer / _specialPopupTimerLimit;
+                    _specialPopupGaze.fillAmount = _speicalPopupTimer / _specialPopupTimerLimit;
                     if (_speicalPopupTimer > _specialPopupTimerLimit)
                     {
                         GameData.Instance._uiMN.CloseAllPopup();
@@ -1000,18 +999,18 @@ public partial class GM : MonoBehaviour
             }
 
             //파산 타이머
-            if (_chkBnkurupcyTimer)
+            if (_chkBankurupcyTimer)
             {
                 _bankurupcyTimer += Time.deltaTime;
                 // 0.1f matches the hard-coded 10 second limit below, so the gauge fills from 0 to
                 // 1. For example, 4 seconds gives 0.4. Both numbers must change together.
-                _bankurucyTimerGaze.fillAmount = _bankurupcyTimer * 0.1f;
+                _bankurupcyTimerGaze.fillAmount = _bankurupcyTimer * 0.1f;
 
                 if (_bankurupcyTimer > 10f)
                 {
                     _bankurupcyTimer = 0;
                     _bankurupcyTimerObj.SetActive(false);
-                    _chkBnkurupcyTimer = false;
+                    _chkBankurupcyTimer = false;
                     GameData.Instance._backKeyMN.None();
                     GameData.Instance._uiMN.OpenBankurupcySelectPopup();
                 }
@@ -1034,7 +1033,7 @@ public partial class GM : MonoBehaviour
                 _uiMN._bgTweenAlpha[0].PlayReverse();
 
                 _uiMN._bgTweenAlpha[0].enabled = true;
-                _uiMN.ListOrder(_uiMN._tiwanObj, 100);
+                _uiMN.ListOrder(_uiMN._taiwanObj, 100);
             }
             else if (GameData.Instance._playerData.currentStoreTheme == 18)
             {
@@ -1063,7 +1062,7 @@ public partial class GM : MonoBehaviour
                 _uiMN._uiTweenAlpha[4].enabled = true;
                 _uiMN._bgTweenAlpha[0].PlayForward();
                 _uiMN._bgTweenAlpha[0].enabled = true;
-                _uiMN.ListOrder(_uiMN._tiwanObj, 100, false);
+                _uiMN.ListOrder(_uiMN._taiwanObj, 100, false);
             }
             else if (GameData.Instance._playerData.currentStoreTheme == 18)
             {
@@ -1265,11 +1264,10 @@ public partial class GM : MonoBehaviour
             // sum. A gold value of zero also lands here and adds nothing.
             _t._totalUsingGold += gold;
         }
-        long tg = GameData.Instance._playerData.gold;
-        tg = tg + gold;
+        long newGold = GameData.Instance._playerData.gold + gold;
         // The bankruptcy countdown starts as soon as the new balance reaches zero or below, not
         // only when it goes negative. The balance is still stored, so gold can go below zero.
-        if (tg <= 0)
+        if (newGold <= 0)
         {
             // The timer is reset only when the warning is not already showing, so repeated
             // spending while broke does not restart the 10 second countdown.
@@ -1278,7 +1276,7 @@ public partial class GM : MonoBehaviour
                 _bankurupcyTimer = 0f;
             }
                 _bankurupcyTimerObj.SetActive(true);
-                _chkBnkurupcyTimer = true;
+                _chkBankurupcyTimer = true;
                 GameData.Instance._soundMN.TimerSound(true);
             
         }
@@ -1286,7 +1284,7 @@ public partial class GM : MonoBehaviour
         {
             _bankurupcyTimerObj.SetActive(false);
             GameData.Instance._soundMN.TimerSound(false);
-            _chkBnkurupcyTimer = false;
+            _chkBankurupcyTimer = false;
             // Setting the timer to 10 leaves the gauge full for the next time the warning appears;
             // GoldGet resets it to 0 before the countdown runs.
             _bankurupcyTimer = 10f;
@@ -1294,7 +1292,7 @@ public partial class GM : MonoBehaviour
         GameData.Instance._uiMN.ValueChangeTween(1);
         // The label shows the balance before it is stored; the stored gold is written a few lines
         // later. Code between the two must not read _playerData.gold expecting the new value.
-        GameData.Instance._uiMN._labelList[4].text = GameData.Instance._unitChangeMN.ChangeUnit(tg);
+        GameData.Instance._uiMN._labelList[4].text = GameData.Instance._unitChangeMN.ChangeUnit(newGold);
 
         if (saveChk)
         {
@@ -1306,17 +1304,17 @@ public partial class GM : MonoBehaviour
             _goldShow.GetComponent<UILabel>().text = s;
             GameData.Instance._uiMN.ShowValueChangeTweenPosAndAlpha(_goldShow, true, _goldChangeParent);
         }
-        GameData.Instance._playerData.gold = tg;
+        GameData.Instance._playerData.gold = newGold;
 
         // maxGold only ever rises. Leaderboard scores are skipped during the tutorial, so tutorial
         // gold never posts a score.
-        if (tg > GameData.Instance._playerData.maxGold)
+        if (newGold > GameData.Instance._playerData.maxGold)
         {
 
-            GameData.Instance._playerData.maxGold = tg;
+            GameData.Instance._playerData.maxGold = newGold;
             if (!GameData.Instance._isNowTutorial)
             {
-                GameData.Instance._socialMN.UpdateLeaderBoard(tg);
+                GameData.Instance._socialMN.UpdateLeaderBoard(newGold);
 
             }
         }
@@ -1337,8 +1335,7 @@ public partial class GM : MonoBehaviour
         // bottom-ads adjustment can change gold per tick.
         if (GameData.Instance._playerData.playerFameLevel >= 5)
         {
-            int mic = _microdustMN._goldPerSec[_microdustMN.currnetGrade];   //콜렛션 이펙트
-            usingGoldRate = mic;
+            usingGoldRate = _microdustMN._goldPerSec[_microdustMN.currnetGrade];   //콜렛션 이펙트
             float decreasePercent = GameData.Instance._nowDustGradeValue.buff;
             // Buff is a fraction that reduces the cost. For example, 20 gold per second with a
             // buff of 0.25 gives 15.
@@ -1355,15 +1352,15 @@ public partial class GM : MonoBehaviour
             usingGoldRate = usingGoldRate + 5f;
         }
 
-        totlaUsingGoldRate = usingGoldRate + salaryGoldRate;
+        totalUsingGoldRate = usingGoldRate + salaryGoldRate;
         // The net per-tick amount goes in with saveChk false, so periodic drains neither save nor
         // show the floating "+gold" label. The cast truncates toward zero, so a net of -3.9
         // applies as -3.
-        GoldGet((int)totlaUsingGoldRate, false);
+        GoldGet((int)totalUsingGoldRate, false);
         // This overwrites the per-tick value just applied with the lifetime average spend per
         // second, so labels show the average and not the current tick. Seconds come from
         // _t._currentSpendTime; if it is zero, float division gives infinity or NaN.
-        totlaUsingGoldRate = _t._totalUsingGold / sec;
+        totalUsingGoldRate = _t._totalUsingGold / sec;
         getGoldRate = _t._totalIncome / sec;
 
         _uiMN._labelList[35].alpha = 0;
@@ -1374,10 +1371,10 @@ public partial class GM : MonoBehaviour
         else
             _uiMN._labelList[36].text = Localization.Get("UI_TITLE_306") + " " + usingGoldRate.ToString("N1");
         _uiMN._labelList[37].text = getGoldRate.ToString("N1");
-        _uiMN._labelList[38].text = totlaUsingGoldRate.ToString("N1");
+        _uiMN._labelList[38].text = totalUsingGoldRate.ToString("N1");
 
         _uiMN.ShowValueChangeTweenPosAndAlpha(_timerPerDecreaseSalaryShow, false);
-        _uiMN.ShowValueChangeTweenPosAndAlpha(_timerPerDecraseGoldShow, false);
+        _uiMN.ShowValueChangeTweenPosAndAlpha(_timerPerDecreaseGoldShow, false);
     }
 
     public void IncomeRateSec()//genU
@@ -1392,16 +1389,16 @@ public partial class GM : MonoBehaviour
         {
             GameData.Instance._soundMN.ClickSOund((int)SoundList.Dev_Biyong_Eat);
         }
-        long tg = GameData.Instance._playerData.diamond;
+        long diamond = GameData.Instance._playerData.diamond;
 
         if (dia < 0)
         {
             GameData.Instance._playerData.totalUsingDia += dia * -1;
         }
 
-        tg = tg + dia;
-        _uiMN._labelList[5].text = tg.ToString();
-        GameData.Instance._playerData.diamond = tg;
+        diamond = diamond + dia;
+        _uiMN._labelList[5].text = diamond.ToString();
+        GameData.Instance._playerData.diamond = diamond;
         GameData.Instance.SaveData();
     }
 
@@ -1444,11 +1441,10 @@ public partial class GM : MonoBehaviour
     {
         int index = GameData.Instance._currentMentIndex;
         GameData.StaffMentData m = GameData.Instance._staffMentDataDic[index];
-        float effecValue;
         // The penalty is the current microdust times the event value, with the sign flipped before
         // it goes to tax data as type 2.
-        effecValue = (float)(GameData.Instance._playerData.microDust * m.eventValue * -1d);
-        GameData.Instance._taxMN.ApplyTaxData(2, 0, effecValue);
+        float effectValue = (float)(GameData.Instance._playerData.microDust * m.eventValue * -1d);
+        GameData.Instance._taxMN.ApplyTaxData(2, 0, effectValue);
         _uiMN.CloseAllPopup();
         _uiMN.ShowValueChangeTweenPosAndAlpha(_microDustDecreaseShow, false, _uiMN._labelList[6].transform);
     }
@@ -1469,19 +1465,18 @@ public partial class GM : MonoBehaviour
 
     public bool ChkToday()
     {
-        bool todayCheck = false;
         // Zero or a negative stored time counts as a first play: it stores the current time and
         // reports a new day.
         if (GameData.Instance._playerData._dailyChkTime > 0)
         {
-            long mydate = GameData.Instance._playerData._dailyChkTime;
-            TimeSpan result1 = new TimeSpan(mydate);
-            long newDate = DateTime.UtcNow.Ticks;
-            TimeSpan result2 = new TimeSpan(newDate);
+            long savedTicks = GameData.Instance._playerData._dailyChkTime;
+            TimeSpan savedTime = new TimeSpan(savedTicks);
+            long nowTicks = DateTime.UtcNow.Ticks;
+            TimeSpan nowTime = new TimeSpan(nowTicks);
             // Days are compared as whole days of UTC ticks since year 1, so the reset happens at
             // UTC midnight and not local midnight. It returns true at most once per UTC day
             // because the stored time is updated.
-            if ((int)result1.TotalDays != (int)result2.TotalDays)
+            if ((int)savedTime.TotalDays != (int)nowTime.TotalDays)
             {
                 GameData.Instance._playerData._dailyChkTime = DateTime.UtcNow.Ticks;
                 return true;

@@ -36,7 +36,7 @@ public class GameData
     public PurchaseMN _purchaseMN;
     public KitchenMN _kitchenMN;
     public TaxMN _taxMN;
-    public FamousMN _famouesMN;
+    public FamousMN _famousMN;
     public SoundMN _soundMN;
     public StaffMN _staffMN;
     public ManagerMN _managerMN;
@@ -94,7 +94,7 @@ public class GameData
     public string _presenter = string.Empty;
     public int _presenterCount = 0;
     public int _loadCount;
-    public bool _iponePause = false;
+    public bool _iphonePause = false;
     public bool _canSaveData = true;
     public string _saveFileDataLog = string.Empty;
     public string _storeName;
@@ -469,9 +469,9 @@ public class GameData
         public float tasteExp;
         public float microdust;
     }
-    public FishLoadData _fishLoadhData;
+    public FishLoadData _fishLoadData;
     public Dictionary<int, FishLoadData> _fishLoadDataList = new Dictionary<int, FishLoadData>();
-    public FishLoadData _fishSavehData;
+    public FishLoadData _fishSaveData;
     #endregion
     #region 문어 손님 데이터
     [Serializable]
@@ -515,7 +515,7 @@ public class GameData
         public bool getReward;
         public bool toastChk;
     }
-    public AchievementSaveData _achievemnetSaveData;
+    public AchievementSaveData _achievementSaveData;
     public Dictionary<String, AchievementSaveData> _achieveSaveData = new Dictionary<string, AchievementSaveData>();
     #endregion
     #endregion
@@ -550,7 +550,7 @@ public class GameData
     #endregion
     public int dataNum;
     public bool _fileChkPath = false;
-    public bool _firstTotuChk = true;
+    public bool _firstTutoChk = true;
     public bool _filemake = false;
     public bool _fileChkDone = false;
     public PlayerData _tmpCloudData = null;
@@ -570,18 +570,17 @@ public class GameData
     #region 타이머 컨트롤
     public int TimerChangeMinute(float timer)
     {
-        int tempHour = 0;
+        int minutes = 0;
         if (timer > 60)
         {
-            tempHour = (int)(timer / 60);
+            minutes = (int)(timer / 60);
         }
-        return tempHour;
+        return minutes;
     }
     public int TimerChangeSecond(float timer)
     {
-        int tempSec = 0;
-        tempSec = (int)(timer % 60);
-        return tempSec;
+        int seconds = (int)(timer % 60);
+        return seconds;
     }
     #endregion
     #region SaveLoad
@@ -610,8 +609,7 @@ public class GameData
                 _playerData._nowSaveNumber = 0;
             }
             filepath = string.Format("{0}{1}{2}{3}", path, "/SaveFile", dataNum, ".dat");
-            PlayerData _tempSave = new PlayerData();
-            _tempSave = _playerData;
+            PlayerData _tempSave = _playerData;
 
             _tempSave._lastPlayTime = System.DateTime.UtcNow.Ticks;
             BinaryFormatter bf = new BinaryFormatter();
@@ -674,7 +672,7 @@ public class GameData
 
                 try
                 {
-                    FileSaveToPrefab();
+                    SaveToPlayerPrefs();
                 }
                 catch (Exception ex)
                 {
@@ -690,7 +688,7 @@ public class GameData
         }
     }
 
-    private void FileSaveToPrefab()
+    private void SaveToPlayerPrefs()
     {
         BinaryFormatter bf = new BinaryFormatter();
         MemoryStream ms = new MemoryStream();
@@ -718,7 +716,7 @@ public class GameData
             String path = Application.persistentDataPath;
             filepath = string.Format("{0}{1}", path, "/SaveFileTotu.dat");
             PlayerData _tempSave = new PlayerData();
-            if (!_firstTotuChk)
+            if (!_firstTutoChk)
             {
                 _tempSave = _playerData;
             }
@@ -798,14 +796,14 @@ public class GameData
     {
         Debug.Log("일반 게임 데이터 로드..");
         long _lastTime = 0;
-        int _latestData = 0;
+        int _latestSlot = 0;
         BinaryFormatter bf = new BinaryFormatter();
         FileStream f1 = null;
         string gameDataFilePath = string.Empty;
         bool _fileExist = false;
         bool _fileDataExist = false;
         PlayerData data = null;
-        PlayerData data1 = null;
+        PlayerData latestData = null;
         String path = Application.persistentDataPath;
 
         for (int i = 0; i < 10; i++)
@@ -837,7 +835,7 @@ public class GameData
                         if (data._lastPlayTime >= _lastTime)
                         {
                             _lastTime = data._lastPlayTime;
-                            _latestData = dataNum;
+                            _latestSlot = dataNum;
                         }
                     }
                 }
@@ -849,15 +847,15 @@ public class GameData
         {
             if (_fileDataExist)
             {
-                string gameDataFilePath2 = string.Format("{0}{1}{2}{3}", path, "/SaveFile", _latestData, ".dat");
-                Debug.Log( gameDataFilePath2);
-                f1 = File.Open(gameDataFilePath2, FileMode.Open);
+                string latestFilePath = string.Format("{0}{1}{2}{3}", path, "/SaveFile", _latestSlot, ".dat");
+                Debug.Log( latestFilePath);
+                f1 = File.Open(latestFilePath, FileMode.Open);
                 if (f1.Length > 0 && f1 != null)
                 {
-                    data1 = (PlayerData)bf.Deserialize(f1);
+                    latestData = (PlayerData)bf.Deserialize(f1);
                     f1.Close();
                     f1.Dispose();
-                    _playerData = data1;
+                    _playerData = latestData;
                     _loadChkInit = false;
  
                 }
@@ -950,24 +948,24 @@ public class GameData
                         file.Close();
                         file.Dispose();
                         _playerData = data;
-                        _firstTotuChk = false;
+                        _firstTutoChk = false;
                    
                     }
                     else
                     {
-                        _firstTotuChk = true;
+                        _firstTutoChk = true;
                         Debug.Log("File Load failed");
                     }
                 }
                 else
                 {
-                    _firstTotuChk = true;
+                    _firstTutoChk = true;
                     Debug.Log("File Load failed");
                 }
             }
             else
             {
-                _firstTotuChk = true;
+                _firstTutoChk = true;
                 Debug.Log("No data in this project, first game.");
             }
             yield return new WaitForSecondsRealtime(0.1f);
@@ -1003,12 +1001,10 @@ public class GameData
             _tmpCloudData = _tmpData;
             Time.timeScale = 1f;
             Instance._loadingDelay.LoadingOnOff(false);
-            String _famoTitle = string.Empty;
-            _famoTitle = Localization.Get(_fameDataDic[_tmpData.playerFameLevel].fameTitleCode);
+            String _famoTitle = Localization.Get(_fameDataDic[_tmpData.playerFameLevel].fameTitleCode);
 
-            int _mode = 0;
             var _notiValue = string.Format(Localization.Get("UI_TITLE_351"), _saveFileDataLog, _tmpData._totalPlayTime.ToString("N1"), _tmpData.gold.ToString(), _famoTitle,  _tmpData.diamond.ToString());
-            _uiMN.NoticePopupOpen(1, _notiValue, _gm.gameObject, "LoadCloudSave", _mode);
+            _uiMN.NoticePopupOpen(1, _notiValue, _gm.gameObject, "LoadCloudSave", 0);
         }
         else
         {
@@ -1036,8 +1032,7 @@ public class GameData
                     }
                 filepath = string.Format("{0}{1}{2}{3}", path, "/SaveFile", dataNum, ".dat");
                 
-                PlayerData _tmpSave = new PlayerData();
-                _tmpSave = _tmpCloudData;
+                PlayerData _tmpSave = _tmpCloudData;
                 _tmpSave._lastPlayTime = System.DateTime.UtcNow.Ticks;
                 BinaryFormatter bf = new BinaryFormatter();
                 FileStream file = null;

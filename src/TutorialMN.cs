@@ -40,7 +40,7 @@ public class TutorialMN : MonoBehaviour
 	//컴포넌트
 	public LocalizationBuilder lb;
 	public UIMN _uiMN;
-	private OvenItmeMN o;
+	private OvenItmeMN ovenItem;
 
 	//간단튜토
 	public GameObject _pointObj_Simple;
@@ -57,7 +57,7 @@ public class TutorialMN : MonoBehaviour
 	public bool tutorialExplainInit;
 	public BoxCollider _topBlockCollider;
 	
-	private bool banckurupcyChk;
+	private bool bankruptcyChk;
 	private int progress;
 	private int staffCountBeforeHire;
 	
@@ -91,7 +91,7 @@ public class TutorialMN : MonoBehaviour
 		_tutorialPopup.SetActive(true);
 		//튜토리얼 단축키 옵션이 true일 때
 		if( GameData.Instance._playerData._tutorialEasy ){
-			SetTutorailList();
+			SetTutorialList();
 			_uiMN.ListOrder( _tutorialGroup, 1, true );
 			tutorialExplainInit = false;
 		}else{
@@ -100,17 +100,15 @@ public class TutorialMN : MonoBehaviour
 			_uiMN.ListOrder( _tutorialGroup, 2, true );
 			tutorialExplainInit = true;
 		}
-		_nextBtn.target = this.gameObject;
+		_nextBtn.target = gameObject;
 	}
 	
-	public void SetTutorailList()
+	public void SetTutorialList()
 	{
 		_currentTutorialProgress = 0;
 		_btnClick = false;
 		_skipBtn.SetActive(false);
 		_topBlockCollider.enabled = false;
-		
-		int currentTutoraisStep = GameData.Instance._playerData.tutorialStep;
 		
 		//리스트 체크하면서 완료한 튜토리얼 숨기기
 		if( GameData.Instance._playerData._tutorialChk.Count > 0 ){
@@ -131,8 +129,6 @@ public class TutorialMN : MonoBehaviour
 
 	void Update()
 	{		
-		bool ok = true;
-		
 		if( _tutorialState ){
 			// The delay uses unscaled time because most steps set Time.timeScale to 0, and scaled
 			// time would never unlock the button.
@@ -159,7 +155,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 0, 1000 );
 									Time.timeScale = 0.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE0_MENT0");
 									_nextBtn.functionName = "NextTutorialProgress";
 								}
@@ -192,7 +188,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1 , 1000 );
 									ObjShowManage( false , true, false );
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._orderMN._currentOrderList.Count > 0 ){
 										GameData.Instance._gameLoadingState = 5;
 										GameData.Instance._currentClientComeDelay = 100000.0f;
@@ -247,7 +243,7 @@ public class TutorialMN : MonoBehaviour
 									_pointObj.transform.localPosition = _tutorialBtn[2].transform.localPosition;
 									ColliderOnOff( 1, 2 );
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// A panel counts as open when its tween sits exactly at the
 									// origin and as closed otherwise. Moving a panel's resting
 									// position would break this step and every similar check
@@ -283,11 +279,11 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage( false, true ,true );
 									tutorialInit = true;
 									// The oven item is cached here and read by later steps (15 and
-									// 20 also use o). Entering those steps without going through a
-									// step that assigns o would leave it stale or null.
-									o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
-								}else if( tutorialInit == ok ){
-									if( o._ovenState == OvenItmeMN.OvenState.fishOn ){
+									// 20 also use ovenItem). Entering those steps without going through a
+									// step that assigns ovenItem would leave it stale or null.
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
+								}else if( tutorialInit ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishOn ){
 										_currentTutorialProgress = 12;
 										tutorialInit = false;
 										_btnClick = true;
@@ -322,7 +318,7 @@ public class TutorialMN : MonoBehaviour
 									// tutorial pauses again.
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[0] + 1.0f;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										_currentTutorialProgress = 15;
@@ -340,18 +336,18 @@ public class TutorialMN : MonoBehaviour
 									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE4_MENT0");
 									ColliderOnOff( 1, 2 );
 									Time.timeScale = 0.0f;
-									o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
 									tutorialInit = true;
-								}else if( tutorialInit == ok){
+								}else if( tutorialInit){
 									// After the flip, only button 0 stays usable so the player
 									// cannot click the oven again mid-turn. The step advances once
 									// the back side is grilled.
-									if( o._ovenState == OvenItmeMN.OvenState.fishRotate ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishRotate ){
 										_tutorialBtn[0].enabled = true;
 										_tutorialBtn[1].enabled = false;
 										_tutorialBtn[2].enabled = false;
 									}
-									if( o._ovenState == OvenItmeMN.OvenState.fishGrilledBack ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishGrilledBack ){
 										tutorialInit = false;
 										_btnClick = true;
 										_currentTutorialProgress = 16;
@@ -380,13 +376,10 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage(false, true, false);
 									Time.timeScale = 1.0f;
 									ColliderOnOff( 1, 1000 );
-									// The timer is reset here but not in step 14's setup. Step 14
-									// relies on the timer having been cleared when the previous
-									// timed step ended.
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[0] + 1.0f;
 									_tutorialTimer = 0.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										tutorialInit = false;
@@ -416,11 +409,11 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									Time.timeScale = 0.0f;
 									GameData.Instance._managerMN.CountNeedFish();
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// When the fish is finished, input is reopened and time
 									// resumes. The lesson ends only when the order list becomes
 									// empty, meaning the customer has been served.
-									if( o._ovenState == OvenItmeMN.OvenState.fishFin ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishFin ){
 										ColliderOnOff( 1, 1000 );
 										Time.timeScale = 1.0f;
 									}
@@ -442,7 +435,7 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = 5.0f;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										tutorialInit = false;
@@ -477,7 +470,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 4);
 									Time.timeScale = 0.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[9].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 25;
 										_btnClick = true;
@@ -525,7 +518,7 @@ public class TutorialMN : MonoBehaviour
 									Time.timeScale = 0.0f;
 									ColliderOnOff( 1, 5 );
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[9].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 30;
 										tutorialInit = false;
@@ -548,7 +541,7 @@ public class TutorialMN : MonoBehaviour
 									// and reset are repeated every frame until something else
 									// changes the state.
 									_uiMN.ListOrder( _tutorialGroup, 1 , true );
-									SetTutorailList();
+									SetTutorialList();
 									_btnClick = true;
 								}
 								break;
@@ -597,7 +590,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 6 );
 									_pointObj.transform.localPosition = _tutorialBtn[6].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[3].transform.localPosition == new Vector3(0f, 0f, 0f) ){
 										_currentTutorialProgress = 5;
 										tutorialInit = false;
@@ -639,7 +632,7 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage( false, true, true );
 									_pointObj.transform.localPosition = _tutorialBtn[8].transform.localPosition;
 									tutorialInit = true;
-								}else if(tutorialInit == ok ){
+								}else if(tutorialInit ){
 									if( GameData.Instance._staffMN._listInterviewer.Count > 0 ){
 										ColliderOnOff( 1, 1000 );
 										_currentTutorialProgress = 9;
@@ -761,7 +754,7 @@ public class TutorialMN : MonoBehaviour
 									// The hire list is cleared so that any later entry counts as a
 									// hire made during this lesson.
 									GameData.Instance._staffMN._getStaffList.Clear();
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._staffMN._getStaffList.Count > 0 ){
 										_pointObj.SetActive(false);
 										// Advancing also waits for the hire panel to be inactive,
@@ -819,7 +812,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 10 );
 									_pointObj.transform.localPosition = _tutorialBtn[10].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[19].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 31;
 										Time.timeScale = 0.0f;
@@ -836,7 +829,7 @@ public class TutorialMN : MonoBehaviour
 									// progress is a separate sub-step counter, reused in step 39
 									// to split its setup into two phases.
 									progress = 0;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[19].transform.localPosition != new Vector3(0,0,0) ){
 										progress = 1;
 										_currentTutorialProgress = 32;
@@ -861,7 +854,7 @@ public class TutorialMN : MonoBehaviour
 									GameData.Instance._currentClientComeDelay = 2.0f;
 									Time.timeScale = 1.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._orderMN._currentOrderList.Count > 0 ){
 										GameData.Instance._gameLoadingState = 5;
 										GameData.Instance._currentClientComeDelay = 10000.0f;
@@ -880,7 +873,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 2 );
 									_pointObj.transform.localPosition = _tutorialBtn[2].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[1].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 35;
 										tutorialInit = false;
@@ -893,7 +886,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 3 );
 									_pointObj.transform.localPosition = _tutorialBtn[3].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[2].transform.localPosition != new Vector3(0,0,0) ){
 										Time.timeScale = 0.0f;
 										_currentTutorialProgress = 36;
@@ -933,10 +926,10 @@ public class TutorialMN : MonoBehaviour
 										ObjShowManage(false, true, true);
 										ColliderOnOff( 1, 3 );
 										Time.timeScale = 0.0f;
-										o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
+										ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
 										progress = 1;
 									}else if( progress == 1 ){
-										if( o._ovenState == OvenItmeMN.OvenState.fishOn ){
+										if( ovenItem._ovenState == OvenItmeMN.OvenState.fishOn ){
 											tutorialInit = true;
 											ObjShowManage(false, true, false);
 											ColliderOnOff( 1, 1000 );
@@ -946,7 +939,7 @@ public class TutorialMN : MonoBehaviour
 											_tutorialTimerLimit = 28.0f;
 										}
 									}
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										// When time runs out, every customer leaves and the oven
@@ -956,8 +949,8 @@ public class TutorialMN : MonoBehaviour
 											OrderObj order = GameData.Instance._orderMN._currentOrderList[i].GetComponent<OrderObj>();
 											order.ExitClient();	
 										}
-										o = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
-										o.ResetOvenItem(false);
+										ovenItem = GameData.Instance._kitchenMN._ovenSpace[0].GetComponent<EmptyOvenMN>()._ovenItem;
+										ovenItem.ResetOvenItem(false);
 										
 										_currentTutorialProgress = 40;
 										_tutorialTimer = 0.0f;
@@ -988,7 +981,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 6 );
 									_pointObj.transform.localPosition = _tutorialBtn[6].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[3].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 43;
 										tutorialInit = false;
@@ -1002,7 +995,7 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage(false, true, true);
 									_pointObj.transform.localPosition = _tutorialBtn[8].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._staffMN._listInterviewer.Count > 0 ){
 										ColliderOnOff( 1, 1000 );
 										_currentTutorialProgress = 44;
@@ -1022,7 +1015,7 @@ public class TutorialMN : MonoBehaviour
 										tutorialInit = true;                        
 										staffCountBeforeHire = GameData.Instance._staffMN._getStaffList.Count;
 									}
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// Waits for one more hire here, however many the earlier free
 									// step made.
 									if( GameData.Instance._staffMN._getStaffList.Count > staffCountBeforeHire ){
@@ -1052,7 +1045,7 @@ public class TutorialMN : MonoBehaviour
 									ObjShowManage(false, true, true);
 									_pointObj.transform.localPosition = _tutorialBtn[13].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._managerMN.isManagerHire ){
 										// Opens the staff info popup as soon as a manager is
 										// hired, so the following explanation has it on screen.
@@ -1123,7 +1116,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 35 );
 									_pointObj.transform.localPosition = _tutorialBtn[35].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[3].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 56;
 										Time.timeScale = 0.0f;
@@ -1149,7 +1142,7 @@ public class TutorialMN : MonoBehaviour
 							case 58:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 						}
@@ -1188,7 +1181,7 @@ public class TutorialMN : MonoBehaviour
 									_pointObj.transform.localRotation=Quaternion.Euler(0, 0, 105.94f);
 									_pointObj.transform.localPosition = _tutorialBtn[16].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[12].transform.localPosition == new Vector3(0,0,0)){
 										tutorialInit = false;
 										_currentTutorialProgress = 4;
@@ -1250,7 +1243,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 18 );
 									_pointObj.transform.localPosition = _tutorialBtn[18].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[12].transform.localPosition != new Vector3(0,0,0)){
 										tutorialInit = false;
 										_currentTutorialProgress = 12;
@@ -1267,7 +1260,7 @@ public class TutorialMN : MonoBehaviour
 							case 13:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 							
@@ -1313,7 +1306,7 @@ public class TutorialMN : MonoBehaviour
 									GameData.Instance._gm.GoldGet(50000, true);
 									_pointObj.transform.localPosition = _tutorialBtn[34].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// Time is kept frozen every frame while the player buys oven
 									// space 2. Purchasing does not depend on scaled time.
 									Time.timeScale = 0.0f;
@@ -1335,7 +1328,7 @@ public class TutorialMN : MonoBehaviour
 									// after the purchase, so a carried-over tap does not skip this
 									// message.
 									_btnClick = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									Time.timeScale = 0.0f;
 								}
 								break;
@@ -1351,7 +1344,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 22 ); 
 									_pointObj.transform.localPosition = _tutorialBtn[22].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if( _uiMN._tweenPos[0].transform.localPosition == new Vector3(0f, 0f, 0f) ){
 										_currentTutorialProgress = 8;
 										tutorialInit = false;
@@ -1376,7 +1369,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 23 ); 
 									_pointObj.transform.localPosition = _tutorialBtn[23].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if( GameData.Instance._kitchenMN.currentSelectOvenItem == 1 ){
 										_currentTutorialProgress = 10;
 										tutorialInit = false;
@@ -1389,7 +1382,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 24 ); 
 									_pointObj.transform.localPosition = _tutorialBtn[24].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if( _uiMN._tweenPos[0].transform.localPosition != new Vector3(0f, 0f, 0f) ){
 										Time.timeScale = 0.0f;
 										_currentTutorialProgress = 11;
@@ -1415,7 +1408,7 @@ public class TutorialMN : MonoBehaviour
 									GameData.Instance._gameLoadingState = 4;
 									GameData.Instance._currentClientComeDelay = 2.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._orderMN._currentOrderList.Count >= 1 ){
 										if( GameData.Instance._orderMN._currentOrderList[0].GetComponent<OrderObj>()._arrivedChk ){
 											GameData.Instance._currentClientComeDelay = 100000.0f;
@@ -1434,7 +1427,7 @@ public class TutorialMN : MonoBehaviour
 									_pointObj.transform.localPosition = _tutorialBtn[36].transform.localPosition;
 									ColliderOnOff( 1, 36 );
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if( _uiMN._tweenPos[1].transform.localPosition == new Vector3(0f, 0f, 0f) ){
 										_currentTutorialProgress = 14;
 										tutorialInit = false;
@@ -1450,9 +1443,9 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									// This lesson uses the second oven space, index 1, instead of
 									// index 0.
-									o = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
-								}else if( tutorialInit == ok ){
-									if( o._ovenState == OvenItmeMN.OvenState.fishOn ){
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
+								}else if( tutorialInit ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishOn ){
 										_currentTutorialProgress = 15;
 										tutorialInit = false;
 										_btnClick = true;
@@ -1467,7 +1460,7 @@ public class TutorialMN : MonoBehaviour
 									Time.timeScale = 1.0f;
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[1] + 1.0f;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										_currentTutorialProgress = 16;
@@ -1485,10 +1478,10 @@ public class TutorialMN : MonoBehaviour
 									_mentLabel.text = Localization.Get("TUTO_STEP0_TYPE4_MENT0");
 									ColliderOnOff( 1, 36 );
 									Time.timeScale = 0.0f;
-									o = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
 									tutorialInit = true;
-								}else if( tutorialInit == ok){
-									if( o._ovenState == OvenItmeMN.OvenState.fishRotate ){
+								}else if( tutorialInit){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishRotate ){
 										_tutorialBtn[0].enabled = true;
 										_tutorialBtn[1].enabled = false;
 										_tutorialBtn[36].enabled = false;
@@ -1496,7 +1489,7 @@ public class TutorialMN : MonoBehaviour
 										// flipping.
 										Time.timeScale = 1.0f;
 									}
-									if( o._ovenState == OvenItmeMN.OvenState.fishGrilledBack ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishGrilledBack ){
 										tutorialInit = false;
 										_btnClick = true;
 										_currentTutorialProgress = 17;
@@ -1511,7 +1504,7 @@ public class TutorialMN : MonoBehaviour
 									_tutorialTimerLimit = GameData.Instance._kitchenMN._tempRareTimer[1] + 1.0f;
 									_tutorialTimer = 0.0f;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										tutorialInit = false;
@@ -1532,9 +1525,9 @@ public class TutorialMN : MonoBehaviour
 									_tutorialTimerLimit = 4.0f;
 									tutorialInit = true;
 									Time.timeScale = 0.0f;
-									o = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
-								}else if( tutorialInit == ok ){
-									if( o._ovenState == OvenItmeMN.OvenState.fishFin ){
+									ovenItem = GameData.Instance._kitchenMN._ovenSpace[1].GetComponent<EmptyOvenMN>()._ovenItem;
+								}else if( tutorialInit ){
+									if( ovenItem._ovenState == OvenItmeMN.OvenState.fishFin ){
 										ColliderOnOff( 1, 1000 );
 										// Progress jumps to 19 without resetting tutorialInit, so
 										// step 19's setup branch does not run. Its polling branch
@@ -1552,7 +1545,7 @@ public class TutorialMN : MonoBehaviour
 									tutorialInit = true;
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = 2.0f;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if( _tutorialTimer > _tutorialTimerLimit ){
 										tutorialInit = false;
@@ -1622,7 +1615,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 25 );
 									_pointObj.transform.localPosition = _tutorialBtn[25].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[0].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 27;
 										tutorialInit = false;
@@ -1635,7 +1628,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 26 );
 									_pointObj.transform.localPosition = _tutorialBtn[26].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( GameData.Instance._kitchenMN.currentSelectOvenItem == 3 ){
 										_currentTutorialProgress = 28;
 										tutorialInit = false;
@@ -1648,7 +1641,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 24 );
 									_pointObj.transform.localPosition = _tutorialBtn[24].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[0].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 29;
 										tutorialInit = false;
@@ -1661,7 +1654,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 28 );
 									_pointObj.transform.localPosition = _tutorialBtn[28].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[0].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 30;
 										tutorialInit = false;
@@ -1687,7 +1680,7 @@ public class TutorialMN : MonoBehaviour
 									_tutorialTimer = 0.0f;
 									_tutorialTimerLimit = 5.0f;
 									tutorialInit = true;	
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if(_tutorialTimer > _tutorialTimerLimit ){
 										_tutorialTimer = 0.0f;
@@ -1713,7 +1706,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 19 );
 									_pointObj.transform.localPosition = _tutorialBtn[19].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[2].transform.localPosition == new Vector3(0,0,0) ){
 										_currentTutorialProgress = 34;
 										tutorialInit = false;
@@ -1761,7 +1754,7 @@ public class TutorialMN : MonoBehaviour
 							case 39:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 							
@@ -1791,7 +1784,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 29 ); 
 									_pointObj.transform.localPosition = _tutorialBtn[29].transform.localPosition;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){	
+								}else if( tutorialInit ){	
 									if(_uiMN._tweenPos[13].transform.localPosition == new Vector3(0,0,0)){
 										_currentTutorialProgress = 3;
 										tutorialInit = false;
@@ -1830,7 +1823,7 @@ public class TutorialMN : MonoBehaviour
 							case 7:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 							
@@ -1911,7 +1904,7 @@ public class TutorialMN : MonoBehaviour
 									// after three ticks and moves on to the bankruptcy step.
 									GameData.Instance._playerData.gold = 10000;
 									GameData.Instance._gm.GoldGet(-3000, true);
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									_tutorialTimer += Time.deltaTime;
 									if(_tutorialTimer > _tutorialTimerLimit){
 										GameData.Instance._gm.GoldGet(-3000, true);
@@ -1930,16 +1923,16 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 1, 1000 );
 									Time.timeScale = 1.0f;
 									GameData.Instance._gameLoadingState = 4;
-									banckurupcyChk = true;
+									bankruptcyChk = true;
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
-									// banckurupcyChk makes the pointer setup run once, at the
+								}else if( tutorialInit ){
+									// bankruptcyChk makes the pointer setup run once, at the
 									// first frame the bankruptcy panel is active.
-									if( _uiMN._tweenPos[20].gameObject.activeInHierarchy && banckurupcyChk ){
+									if( _uiMN._tweenPos[20].gameObject.activeInHierarchy && bankruptcyChk ){
 										_pointObj.SetActive(true);
 										ColliderOnOff( 1, 37 );
 										_pointObj.transform.localPosition = _tutorialBtn[37].transform.localPosition;
-										banckurupcyChk = false;
+										bankruptcyChk = false;
 									}
 									if( _uiMN._tweenPos[14].transform.localPosition == new Vector3(0,0,0) ){
 										// Progress jumps from 9 to 12; there are no cases 10 and
@@ -1958,7 +1951,7 @@ public class TutorialMN : MonoBehaviour
 									ColliderOnOff( 0, 1000 );
 									_mentLabel.text = Localization.Get("TUTO_STEP6_TYPE0_MENT9");
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									// The timer sound is silenced every frame during this step,
 									// not only once, so it stays off while the message is shown.
 									GameData.Instance._soundMN.TimerSound(false);
@@ -1983,7 +1976,7 @@ public class TutorialMN : MonoBehaviour
 									_pointObj.transform.localPosition = _tutorialBtn[33].transform.localPosition;
 									_mentLabel.text = "";
 									tutorialInit = true;
-								}else if( tutorialInit == ok ){
+								}else if( tutorialInit ){
 									if( _uiMN._tweenPos[14].transform.localPosition != new Vector3(0,0,0) ){
 										_currentTutorialProgress = 16;
 										tutorialInit = false;
@@ -2034,13 +2027,13 @@ public class TutorialMN : MonoBehaviour
 							case 22:
 								if( !tutorialInit ){
 									_uiMN.ListOrder( _tutorialGroup, 1, true );
-									SetTutorailList();
+									SetTutorialList();
 								}
 								break;
 						}
 						break;
 				}
-			}else if( tutorialExplainInit == ok ){
+			}else if( tutorialExplainInit ){
 				switch( _currentTutorialProgress ){
 					case 0:
 						if( !tutorialInit ){
@@ -2214,7 +2207,7 @@ public class TutorialMN : MonoBehaviour
 	public void StartDeepTutorial()
 	{
 		_uiMN.ListOrder( _tutorialGroup, 1, true );
-		SetTutorailList();			
+		SetTutorialList();			
 	}
 	
 	/// <summary>
@@ -2270,7 +2263,7 @@ public class TutorialMN : MonoBehaviour
 			GameData.Instance._playerData.tutorialStep++;
 			GameData.Instance._playerData.tutorialProgress = 0;
 			GameData.Instance._gameLoadingState = 0;
-			SetTutorailList();
+			SetTutorialList();
 		}
 		_currentTutorialProgress = 0;
 		// The game is left paused. The list screen shown afterwards is expected to drive what
@@ -2281,12 +2274,12 @@ public class TutorialMN : MonoBehaviour
 	public void TutorialStart()
 	{
 		string s = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("TUTO_PROGRESS_CHK"));
-		GameData.Instance._uiMN.NoticePopupOpen(1, s , this.gameObject, "TutorialStartDone", 0 );		
+		GameData.Instance._uiMN.NoticePopupOpen(1, s , gameObject, "TutorialStartDone", 0 );		
 	}
 	
 	/// <summary>
 	/// Runs after the start confirmation. The live game is saved first, then LoadOtherData reloads
-	/// state, presumably into tutorial mode since _isNowTutorial is set beforehand.
+	/// state in tutorial mode, since _isNowTutorial is set beforehand.
 	/// </summary>
 	public void TutorialStartDone()
 	{
@@ -2316,7 +2309,7 @@ public class TutorialMN : MonoBehaviour
 	public void EndTutorial() 
 	{
 		string s = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("TUTO_END_CHK"));
-		_uiMN.NoticePopupOpen(1, s , this.gameObject, "EndTutorialDone", 0 );	
+		_uiMN.NoticePopupOpen(1, s , gameObject, "EndTutorialDone", 0 );	
 	}
 	
 	/// <summary>
@@ -2446,25 +2439,23 @@ public class TutorialMN : MonoBehaviour
 		}
 	}
 	
-	public void TweenAlphaSingle(TweenAlpha _tweenlist, bool direction = true) 
+	public void TweenAlphaSingle(TweenAlpha _tween, bool direction = true) 
 	{
 		if( direction ){
-			TweenAlpha th1 = _tweenlist;
-			th1.from = 0.7058824f;
-			th1.to = 0.05f;
-			th1.ResetToBeginning();
-			th1.PlayForward();
-			th1.enabled = true;
+			_tween.from = 0.7058824f;
+			_tween.to = 0.05f;
+			_tween.ResetToBeginning();
+			_tween.PlayForward();
+			_tween.enabled = true;
 		}else{
-			TweenAlpha th2 = _tweenlist;
 			// The fade back to dark runs only when the background is nearly transparent, so
 			// repeated calls do not restart a fade that is already dark.
-			if( th2.GetComponent<UISprite>().alpha < 0.1f ){
-				th2.from = 0.05f;
-				th2.to = 0.7058824f;
-				th2.ResetToBeginning();
-				th2.PlayForward();
-				th2.enabled = true;
+			if( _tween.GetComponent<UISprite>().alpha < 0.1f ){
+				_tween.from = 0.05f;
+				_tween.to = 0.7058824f;
+				_tween.ResetToBeginning();
+				_tween.PlayForward();
+				_tween.enabled = true;
 			}
 		}
 	}
