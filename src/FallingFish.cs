@@ -33,7 +33,7 @@ public class FallingFish : MonoBehaviour
 	{
 		// Removed from the loader's list before destroy so the list never holds a destroyed
 		// object.
-		GameData.Instance._loadingMN._fallingFishList.Remove(this.gameObject);
-		Destroy(this.gameObject);
+		GameData.Instance._loadingMN._fallingFishList.Remove(gameObject);
+		Destroy(gameObject);
 	}
 }

@@ -35,8 +35,8 @@ public class Fish : MonoBehaviour
     public float timer = 0;
     bool grilledFin = false;
     bool blingChk = false;
-    bool addFuntionChk = false;
-    bool canOnFinishied = false;
+    bool addFunctionChk = false;
+    bool canOnFinished = false;
 
     // Use this for initialization
     void Start()
@@ -94,7 +94,7 @@ public class Fish : MonoBehaviour
         transform.localScale = new Vector3(1f, 1f, 1f);
         for (int i = 0; i < _spriteAnim.Count; ++i)
             _spriteAnim[i].InitAnimation(1);
-        for (int i = 0; i < this._grillAlphaProgress.Count; ++i)
+        for (int i = 0; i < _grillAlphaProgress.Count; ++i)
             _grillAlphaProgress[i].value = 0f;
     }
 
@@ -111,10 +111,10 @@ public class Fish : MonoBehaviour
 
         // This flag is never cleared, so ShowBling is added to the first tween only once, however
         // often SwitchAlpha runs.
-        if (!addFuntionChk)
+        if (!addFunctionChk)
         {
             _grillAlphaProgress[0].AddOnFinished(ShowBling);
-            addFuntionChk = true;
+            addFunctionChk = true;
         }
 
         // The second fade waits out the rare and medium phases before it starts; with fresh 4,
@@ -129,7 +129,7 @@ public class Fish : MonoBehaviour
         _shiningIcon.SetActive(false);
 
         blingChk = false;
-        canOnFinishied = true;
+        canOnFinished = true;
 
         timer = 0;
     }
@@ -138,11 +138,11 @@ public class Fish : MonoBehaviour
     {
         // SwitchAlpha arms this flag and the shine clears it, so one grilling shows the shine at
         // most once.
-        if (canOnFinishied)
+        if (canOnFinished)
         {
             blingChk = true;
             _shiningIcon.SetActive(true);
-            canOnFinishied = false;
+            canOnFinished = false;
         }
     }
 
@@ -156,8 +156,6 @@ public class Fish : MonoBehaviour
         _ovenBonus = ovenBonus;
         // With taste 80, rate 0.5 and bonus 3 this gives 43; the cast truncates toward zero.
         _taste = (int)(taste * _tasteRate) + ovenBonus;
-
-        int order = GameData.Instance._kitchenMN.Order(grilledState);
 
         transform.localScale = new Vector3(1f, 1f, 1f);
     }
