@@ -10,7 +10,7 @@ public class EmptyOvenMN : MonoBehaviour {
     public int currentMecroFishType = 1;  // 현재 값으로 어느 구간에서 미세먼지를 활성화 시킬것인지 결정
     public int _btnOrder;   // 몇번째 빈공간버튼인지
     public int _typeOven; // 오븐종류
-    public int _oevnLevel;  // 오븐 레벨
+    public int _ovenLevel;  // 오븐 레벨
     public bool _purchased; // 미구매/구매
     public int _currentBranch;  // 어느 위치 정보에 따라 비활성화 하고 할지 유무를 결정 할 것
     public int _currentStoreBranch; // 현재 유저가 위치하고 있는 상점 위치 정보를 가짐.(유저가 위치하지 않고 있으면 0상황)
@@ -57,7 +57,7 @@ public class EmptyOvenMN : MonoBehaviour {
                 // scaled by the type number. For example, a type 2 oven at level 3 with a base
                 // bonus of 5 gives 5 + 2 * 0.01 * 2 = 5.04. Levels 1 to 99 are ovens, and 100 and
                 // above are purifiers.
-                tasteTotal = _ovenBonus[_typeOven - 1] + ((_oevnLevel - 1) * 0.01f * _typeOven);
+                tasteTotal = _ovenBonus[_typeOven - 1] + ((_ovenLevel - 1) * 0.01f * _typeOven);
             }
             switch (_typeOven)
             {
@@ -92,7 +92,7 @@ public class EmptyOvenMN : MonoBehaviour {
                     cleanerTotal = 0;
                     // Purifier types are stored from 100 upward, so subtracting 100 gives the
                     // index into the decrease-rate table. Type 100 reads index 0.
-                    cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, (float)(_oevnLevel-1));
+                    cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, (float)(_ovenLevel-1));
 
 
                     // Slot 0 of _ovenItemList holds the purifier and slot 1 holds the oven. When a
@@ -234,7 +234,7 @@ public class EmptyOvenMN : MonoBehaviour {
         _ovenSpaceData.order = _btnOrder;
         _ovenSpaceData.type = type;
         _ovenSpaceData.purchased = _purchased;
-        _ovenSpaceData.level = _oevnLevel;
+        _ovenSpaceData.level = _ovenLevel;
         _ovenSpaceData.currentMecroFishType = currentMecroFishType;
         // Saving also refreshes the purchased and unpurchased visuals, so every path that saves
         // updates the display too.
@@ -428,7 +428,7 @@ public class EmptyOvenMN : MonoBehaviour {
         if (_typeOven >= 100)
             GameData.Instance._playerData.currentDiscountMicrodust -= 0.2f;
         _typeOven = 0;
-        _oevnLevel = 1;
+        _ovenLevel = 1;
         tasteTotal = 0;
         cleanerTotal = 0;
 
@@ -444,11 +444,11 @@ public class EmptyOvenMN : MonoBehaviour {
             // The upgrade cost is 1% of the base price multiplied by the next level. For example,
             // 1000 gold at level 2 costs 1000 * 0.01 * 3 = 30. It is rounded, as UpgradeItemDone
             // charges it.
-            _cost = Mathf.RoundToInt((float)_gold[_typeOven - 1] * 0.01f * (_oevnLevel + 1));
+            _cost = Mathf.RoundToInt((float)_gold[_typeOven - 1] * 0.01f * (_ovenLevel + 1));
         }
         else
         {
-            _cost = Mathf.RoundToInt((float)_gold_AirClieaner[_typeOven - 100] * 0.01f * (_oevnLevel + 1));
+            _cost = Mathf.RoundToInt((float)_gold_AirClieaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
         }
 
         string _itemName = string.Empty;
@@ -468,11 +468,11 @@ public class EmptyOvenMN : MonoBehaviour {
         {
             // This is the same formula as the prompt, recomputed at confirm time from the current
             // level.
-            _cost = Mathf.RoundToInt((float)_gold[_typeOven - 1] * 0.01f * (_oevnLevel + 1));
+            _cost = Mathf.RoundToInt((float)_gold[_typeOven - 1] * 0.01f * (_ovenLevel + 1));
         }
         else
         {
-            _cost = Mathf.RoundToInt((float)_gold_AirClieaner[_typeOven - 100] * 0.01f * (_oevnLevel + 1));
+            _cost = Mathf.RoundToInt((float)_gold_AirClieaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
         }
 
         if (GameData.Instance._playerData.gold >= _cost)
@@ -480,19 +480,19 @@ public class EmptyOvenMN : MonoBehaviour {
             GameData.Instance._gm.GoldGet(_cost * -1, true); //골드뺏음 TaxList,TaxMenu 횟수 1번만 올림
             // The saved level and the live level are raised together so the stored slot data
             // matches the runtime state.
-            _ovenSpaceData.level = _oevnLevel + 1;
+            _ovenSpaceData.level = _ovenLevel + 1;
             _ovenSpaceData.currentMecroFishType = currentMecroFishType;
-            _oevnLevel += 1;
+            _ovenLevel += 1;
 
             if (_typeOven < 100)
             {
-                tasteTotal = _ovenBonus[_typeOven - 1] + ((_oevnLevel - 1) * 0.01f * _typeOven);
+                tasteTotal = _ovenBonus[_typeOven - 1] + ((_ovenLevel - 1) * 0.01f * _typeOven);
             }
             else
             {
                 // The purifier rate compounds by 2% per level above 1. For example, a base of 10
                 // at level 3 gives 10 * 1.02^2 = 10.404.
-                cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, (float)(_oevnLevel-1));
+                cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, (float)(_ovenLevel-1));
             }
 
             int key = _btnOrder;

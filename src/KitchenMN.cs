@@ -310,7 +310,7 @@ public class KitchenMN : MonoBehaviour
 				tempEOMN._purchased = GameData.Instance._playerData._ovenSpaceDataDic[i].purchased;
 				tempEOMN._ovenSpaceData = GameData.Instance._playerData._ovenSpaceDataDic[i];
 				// A saved level of 0 means unset, so it becomes 1.
-				tempEOMN._oevnLevel = (GameData.Instance._playerData._ovenSpaceDataDic[i].level == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].level;
+				tempEOMN._ovenLevel = (GameData.Instance._playerData._ovenSpaceDataDic[i].level == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].level;
 
 				// A saved fish type of 0 means unset, so it becomes 1.
 				tempEOMN.currentMecroFishType = (GameData.Instance._playerData._ovenSpaceDataDic[i].currentMecroFishType == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].currentMecroFishType;

@@ -448,7 +448,7 @@ public class UIMN : MonoBehaviour
     public void OvenParameterApply()
     {
         EmptyOvenMN e = GameData.Instance._emptyOvenMN;
-        _ovenParameterLabel.text = e.ItemName() + " Lv." + e._oevnLevel;
+        _ovenParameterLabel.text = e.ItemName() + " Lv." + e._ovenLevel;
     }
     #endregion
 

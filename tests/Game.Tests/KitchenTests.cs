@@ -25,7 +25,7 @@ public class KitchenTests : GameTest
         Assert.Equal(2, slot._typeOven);
         Assert.Equal(gold - 5000 - 5000, P.gold);
         Run("tap Oven2.Info", "tap OvenUpgradeBtn", "tap NoticeYes");
-        Assert.Equal(2, slot._oevnLevel);
+        Assert.Equal(2, slot._ovenLevel);
         Run("tap Oven2.Info", "tap OvenSellBtn", "tap NoticeYes");
         Assert.Equal(0, slot._typeOven);
         Assert.Equal(gold - 10000 - 100 + 2500, P.gold);
@@ -58,7 +58,7 @@ public class KitchenTests : GameTest
         WaitFor("StartBtn");
         Run("tap StartBtn", "wait 3");
         Assert.Equal(1, At<EmptyOvenMN>("Oven0")._typeOven);
-        Assert.Equal(2, At<EmptyOvenMN>("Oven0")._oevnLevel);
+        Assert.Equal(2, At<EmptyOvenMN>("Oven0")._ovenLevel);
         Assert.Equal(-10 * 1.02f, At<EmptyOvenMN>("Oven1").cleanerTotal, 3);
         Run("tap Oven1.CleanerSell", "tap NoticeYes", "tap Oven0.Info", "tap OvenUpgradeBtn", "tap NoticeYes");
         Assert.Equal(0f, P.currentDiscountMicrodust, 3);
