@@ -33,7 +33,7 @@ public class EmptyOvenMN : MonoBehaviour {
     public List<float> _microDustOccurGrade = new List<float>(); // 미세먼지 발생 정도
     public List<int> _ovenBonus = new List<int>();   // 골드,오븐타입 = 오븐보너스 리스트
     public List<int> _gold = new List<int>();   // 골드
-    public List<int> _gold_AirClieaner = new List<int>();   // 공기 청정기 골드
+    public List<int> _gold_AirCleaner = new List<int>();   // 공기 청정기 골드
     public List<float> _sellPrice = new List<float>();   // 판매 가격
     public List<float> _sellPrice_AirCleaner = new List<float>();   // 판매 가격
 
@@ -305,7 +305,7 @@ public class EmptyOvenMN : MonoBehaviour {
         // 유저 명성 평판 레벨
         int _fameLv = GameData.Instance._playerData.playerFameLevel;
         // Gold equal to the purifier price is enough, as for an oven.
-        if (GameData.Instance._playerData.gold >= _gold_AirClieaner[airCleanerType])
+        if (GameData.Instance._playerData.gold >= _gold_AirCleaner[airCleanerType])
         {
             {
                 _ovenItemList[0].SetActive(true);
@@ -314,8 +314,8 @@ public class EmptyOvenMN : MonoBehaviour {
                 _ovenItemList[0].GetComponent<OvenItmeMN>().SettingOven(100 + airCleanerType, 0, 0, 0, 0, cleanerTotal);
                 _ovenItem = _ovenItemList[0].GetComponent<OvenItmeMN>();
 
-                GameData.Instance._gm.GoldGet((_gold_AirClieaner[airCleanerType] * -1), true); //골드뺏음  TaxList,TaxMenu 횟수 1번만 올림
-                GameData.Instance._taxMN.ApplyTaxData(1, _gold_AirClieaner[airCleanerType]);
+                GameData.Instance._gm.GoldGet((_gold_AirCleaner[airCleanerType] * -1), true); //골드뺏음  TaxList,TaxMenu 횟수 1번만 올림
+                GameData.Instance._taxMN.ApplyTaxData(1, _gold_AirCleaner[airCleanerType]);
                 // Purifier types are offset by 100 so they never collide with oven types 1 to 99.
                 _typeOven = 100 + (int)airCleanerType;
                 GameData.Instance._playerData.currentDiscountMicrodust += 0.2f;
@@ -400,7 +400,7 @@ public class EmptyOvenMN : MonoBehaviour {
         }
         else
         {
-            _firstCost = _gold_AirClieaner[_typeOven - 100];
+            _firstCost = _gold_AirCleaner[_typeOven - 100];
         }
         buyItemGold = (int)(_firstCost * 0.5f);
 
@@ -448,7 +448,7 @@ public class EmptyOvenMN : MonoBehaviour {
         }
         else
         {
-            _cost = Mathf.RoundToInt((float)_gold_AirClieaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
+            _cost = Mathf.RoundToInt((float)_gold_AirCleaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
         }
 
         string _itemName = string.Empty;
@@ -472,7 +472,7 @@ public class EmptyOvenMN : MonoBehaviour {
         }
         else
         {
-            _cost = Mathf.RoundToInt((float)_gold_AirClieaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
+            _cost = Mathf.RoundToInt((float)_gold_AirCleaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
         }
 
         if (GameData.Instance._playerData.gold >= _cost)
