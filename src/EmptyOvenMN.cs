@@ -359,7 +359,7 @@ public class EmptyOvenMN : MonoBehaviour {
         return _name;
     }
 
-    public void DelteItemDone()
+    public void DeleteItemDone()
     {
         if(!GameData.Instance._taxMN._isBankruptcy)
         {
@@ -410,11 +410,11 @@ public class EmptyOvenMN : MonoBehaviour {
             string _message = string.Empty;
             _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_RESELL"), _itemName, buyItemGold.ToString());
 
-            GameData.Instance._uiMN.NoticePopupOpen(1, _message, this.gameObject, "DelteItemDone");
+            GameData.Instance._uiMN.NoticePopupOpen(1, _message, this.gameObject, "DeleteItemDone");
         }
         else
         {
-            DelteItemDone();
+            DeleteItemDone();
             //해당 오븐 밑에 학생이 있으면 해고 처리
         }
     }

@@ -2238,11 +2238,11 @@ public class TutorialMN : MonoBehaviour
 				// Oven spaces 3 and 4 are cleaned up only when they hold an oven (type above 0).
 				if( GameData.Instance._kitchenMN._ovenSpace[3].GetComponent<EmptyOvenMN>()._typeOven > 0 ){
 					GameData.Instance._kitchenMN._ovenSpace[3].GetComponent<EmptyOvenMN>()._ovenItem.ResetOvenItem(true);
-					GameData.Instance._kitchenMN._ovenSpace[3].GetComponent<EmptyOvenMN>().DelteItemDone();
+					GameData.Instance._kitchenMN._ovenSpace[3].GetComponent<EmptyOvenMN>().DeleteItemDone();
 				}
 				if( GameData.Instance._kitchenMN._ovenSpace[4].GetComponent<EmptyOvenMN>()._typeOven > 0 ){
 					GameData.Instance._kitchenMN._ovenSpace[4].GetComponent<EmptyOvenMN>()._ovenItem.ResetOvenItem(true);
-					GameData.Instance._kitchenMN._ovenSpace[4].GetComponent<EmptyOvenMN>().DelteItemDone();
+					GameData.Instance._kitchenMN._ovenSpace[4].GetComponent<EmptyOvenMN>().DeleteItemDone();
 				}	
 				break;
 			case 4:
