@@ -55,7 +55,7 @@ public class EmptyOvenMN : MonoBehaviour {
             {
                 // Oven taste is the base bonus for the oven type plus 0.01 per level above 1,
                 // scaled by the type number. For example, a type 2 oven at level 3 with a base
-                // bonus of 5 gives 5 + 2 * 0.01 * 2 = 5.04. Levels 1 to 99 are ovens, and 100 and
+                // bonus of 5 gives 5 + 2 * 0.01 * 2 = 5.04. Types 1 to 99 are ovens, and 100 and
                 // above are purifiers.
                 tasteTotal = _ovenBonus[_typeOven - 1] + ((_ovenLevel - 1) * 0.01f * _typeOven);
             }
@@ -92,7 +92,7 @@ public class EmptyOvenMN : MonoBehaviour {
                     cleanerTotal = 0;
                     // Purifier types are stored from 100 upward, so subtracting 100 gives the
                     // index into the decrease-rate table. Type 100 reads index 0.
-                    cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, (float)(_ovenLevel-1));
+                    cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, _ovenLevel - 1);
 
 
                     // Slot 0 of _ovenItemList holds the purifier and slot 1 holds the oven. When a
@@ -136,7 +136,7 @@ public class EmptyOvenMN : MonoBehaviour {
         }
         else
         {
-            KitchenMN temp = GameData.Instance._kitchenMN;
+            KitchenMN kitchen = GameData.Instance._kitchenMN;
             int _cost = 0;
             string _message = string.Empty;
             // Buttons 2 to 5 map to gold cost indices 0 to 3. Any other button order makes no cost
@@ -144,25 +144,25 @@ public class EmptyOvenMN : MonoBehaviour {
             switch (_btnOrder)
             {
                 case 2:
-                    _cost = temp._ovenPurhcaseCost_Gold[0];
+                    _cost = kitchen._ovenPurhcaseCost_Gold[0];
                     // The slot number shown to the player is 1-based, so it is _btnOrder + 1.
                     _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_OPEN_GOLD"), _cost.ToString(), (_btnOrder+1).ToString());
-                    GameData.Instance._uiMN.NoticePopupOpen(1, _message, this.gameObject, "OvenOpen_Gold");
+                    GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "OvenOpen_Gold");
                     break;
                 case 3:
-                    _cost = temp._ovenPurhcaseCost_Gold[1];
+                    _cost = kitchen._ovenPurhcaseCost_Gold[1];
                     _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_OPEN_GOLD"), _cost.ToString(), (_btnOrder + 1).ToString());
-                    GameData.Instance._uiMN.NoticePopupOpen(1, _message, this.gameObject, "OvenOpen_Gold");
+                    GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "OvenOpen_Gold");
                     break;
                 case 4:
-                    _cost = temp._ovenPurhcaseCost_Gold[2];
+                    _cost = kitchen._ovenPurhcaseCost_Gold[2];
                     _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_OPEN_GOLD"), _cost.ToString(), (_btnOrder + 1).ToString());
-                    GameData.Instance._uiMN.NoticePopupOpen(1, _message, this.gameObject, "OvenOpen_Gold");
+                    GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "OvenOpen_Gold");
                     break;
                 case 5:
-                    _cost = temp._ovenPurhcaseCost_Gold[3];
+                    _cost = kitchen._ovenPurhcaseCost_Gold[3];
                     _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_OPEN_GOLD"), _cost.ToString(), (_btnOrder + 1).ToString());
-                    GameData.Instance._uiMN.NoticePopupOpen(1, _message, this.gameObject, "OvenOpen_Gold");
+                    GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "OvenOpen_Gold");
                     break;
             }
         }
@@ -184,8 +184,7 @@ public class EmptyOvenMN : MonoBehaviour {
         }
         else
         {
-            string _message = string.Empty; 
-            _message = Localization.Get("GOLD_LACK");
+            string _message = Localization.Get("GOLD_LACK");
             GameData.Instance._uiMN.NoticePopupOpen(0, _message);
         }
     }
@@ -204,8 +203,7 @@ public class EmptyOvenMN : MonoBehaviour {
         }
         else
         {
-            string _message = string.Empty;
-            _message = Localization.Get("DIA_LACK");
+            string _message = Localization.Get("DIA_LACK");
             GameData.Instance._uiMN.NoticePopupOpen(0, _message);
         }
     }
@@ -241,11 +239,9 @@ public class EmptyOvenMN : MonoBehaviour {
         _notPurchased.SetActive(!_purchased);
         _onPurchased.SetActive(_purchased);
 
-        int key = _btnOrder;
-
         // Slots are keyed by button order. Saving again for the same slot overwrites its previous
         // entry.
-        GameData.Instance._playerData._ovenSpaceDataDic[key] = _ovenSpaceData;
+        GameData.Instance._playerData._ovenSpaceDataDic[_btnOrder] = _ovenSpaceData;
         GameData.Instance.SaveData();
     }
 
@@ -258,7 +254,6 @@ public class EmptyOvenMN : MonoBehaviour {
     // 설치 유무 함수
     public void OvenSetting(int ovenItemOrder)
     {
-        int _fameLv = GameData.Instance._playerData.playerFameLevel;
         // An oven is affordable when gold equals the price, as is a purifier in CleanerSetting.
         if (GameData.Instance._playerData.gold >= _gold[ovenItemOrder])
         {
@@ -294,16 +289,13 @@ public class EmptyOvenMN : MonoBehaviour {
         }
         else
         {
-            string _message = string.Empty;
-            _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("GOLD_LACK"));
+            string _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("GOLD_LACK"));
             GameData.Instance._uiMN.NoticePopupOpen(0, _message);
         }
     }
 
     public void CleanerSetting(int airCleanerType)
     {
-        // 유저 명성 평판 레벨
-        int _fameLv = GameData.Instance._playerData.playerFameLevel;
         // Gold equal to the purifier price is enough, as for an oven.
         if (GameData.Instance._playerData.gold >= _gold_AirCleaner[airCleanerType])
         {
@@ -317,7 +309,7 @@ public class EmptyOvenMN : MonoBehaviour {
                 GameData.Instance._gm.GoldGet((_gold_AirCleaner[airCleanerType] * -1), true); //골드뺏음  TaxList,TaxMenu 횟수 1번만 올림
                 GameData.Instance._taxMN.ApplyTaxData(1, _gold_AirCleaner[airCleanerType]);
                 // Purifier types are offset by 100 so they never collide with oven types 1 to 99.
-                _typeOven = 100 + (int)airCleanerType;
+                _typeOven = 100 + airCleanerType;
                 GameData.Instance._playerData.currentDiscountMicrodust += 0.2f;
 
                 GameData.Instance._uiMN.CloseAllNoticePopup();
@@ -328,8 +320,7 @@ public class EmptyOvenMN : MonoBehaviour {
         }
         else
         {
-            string _message = string.Empty;
-            _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("GOLD_LACK"));
+            string _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("GOLD_LACK"));
             GameData.Instance._uiMN.NoticePopupOpen(0, _message);
         }
     }
@@ -378,18 +369,17 @@ public class EmptyOvenMN : MonoBehaviour {
         GameData.Instance._uiMN.ListOrder(_ovenItemList, 100, true);
         // The refund is copied before ResetOvenItem and ResetOven run, and gold is granted last,
         // after the slot has already been saved as empty.
-        int temp = buyItemGold;
+        int refund = buyItemGold;
         _ovenItem.ResetOvenItem(true);
-        GameData.Instance._taxMN.ApplyTaxData(9, temp);
+        GameData.Instance._taxMN.ApplyTaxData(9, refund);
 
         ResetOven();
-        GameData.Instance._gm.GoldGet(temp, true);
+        GameData.Instance._gm.GoldGet(refund, true);
     }
 
     public void DeleteItem()
     {
-        string _itemName = string.Empty;
-        _itemName = ItemName();
+        string _itemName = ItemName();
 
         float _firstCost = 0;
         if (_typeOven < 100)
@@ -407,10 +397,9 @@ public class EmptyOvenMN : MonoBehaviour {
 
         if(!GameData.Instance._taxMN._isBankruptcy)
         {
-            string _message = string.Empty;
-            _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_RESELL"), _itemName, buyItemGold.ToString());
+            string _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_RESELL"), _itemName, buyItemGold.ToString());
 
-            GameData.Instance._uiMN.NoticePopupOpen(1, _message, this.gameObject, "DeleteItemDone");
+            GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "DeleteItemDone");
         }
         else
         {
@@ -444,21 +433,19 @@ public class EmptyOvenMN : MonoBehaviour {
             // The upgrade cost is 1% of the base price multiplied by the next level. For example,
             // 1000 gold at level 2 costs 1000 * 0.01 * 3 = 30. It is rounded, as UpgradeItemDone
             // charges it.
-            _cost = Mathf.RoundToInt((float)_gold[_typeOven - 1] * 0.01f * (_ovenLevel + 1));
+            _cost = Mathf.RoundToInt(_gold[_typeOven - 1] * 0.01f * (_ovenLevel + 1));
         }
         else
         {
-            _cost = Mathf.RoundToInt((float)_gold_AirCleaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
+            _cost = Mathf.RoundToInt(_gold_AirCleaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
         }
 
-        string _itemName = string.Empty;
-        _itemName = ItemName();
+        string _itemName = ItemName();
 
 
-        string _message = string.Empty;
-            _message = _itemName + "를 " + _cost + " 골드로 업그레이드 하겠습니까?";
+        string _message = _itemName + "를 " + _cost + " 골드로 업그레이드 하겠습니까?";
 
-        GameData.Instance._uiMN.NoticePopupOpen(1, _message, this.gameObject, "UpgradeItemDone");
+        GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "UpgradeItemDone");
     }
     
     public void UpgradeItemDone()
@@ -468,11 +455,11 @@ public class EmptyOvenMN : MonoBehaviour {
         {
             // This is the same formula as the prompt, recomputed at confirm time from the current
             // level.
-            _cost = Mathf.RoundToInt((float)_gold[_typeOven - 1] * 0.01f * (_ovenLevel + 1));
+            _cost = Mathf.RoundToInt(_gold[_typeOven - 1] * 0.01f * (_ovenLevel + 1));
         }
         else
         {
-            _cost = Mathf.RoundToInt((float)_gold_AirCleaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
+            _cost = Mathf.RoundToInt(_gold_AirCleaner[_typeOven - 100] * 0.01f * (_ovenLevel + 1));
         }
 
         if (GameData.Instance._playerData.gold >= _cost)
@@ -492,13 +479,12 @@ public class EmptyOvenMN : MonoBehaviour {
             {
                 // The purifier rate compounds by 2% per level above 1. For example, a base of 10
                 // at level 3 gives 10 * 1.02^2 = 10.404.
-                cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, (float)(_ovenLevel-1));
+                cleanerTotal = GameData.Instance._kitchenMN._microDustDecreaseRate[_typeOven - 100] * Mathf.Pow(1.02f, _ovenLevel - 1);
             }
 
-            int key = _btnOrder;
             // The slot is re-stored under its button order before saving, so the level change
             // persists.
-            GameData.Instance._playerData._ovenSpaceDataDic[key] = _ovenSpaceData;
+            GameData.Instance._playerData._ovenSpaceDataDic[_btnOrder] = _ovenSpaceData;
             
             GameData.Instance._taxMN.ApplyTaxData(5, _cost);
             GameData.Instance.SaveData();
@@ -511,8 +497,7 @@ public class EmptyOvenMN : MonoBehaviour {
         {
             GameData.Instance._uiMN.CloseAllNoticePopup();
 
-            string _message = string.Empty;
-            _message = " 업그레이드 비용이 부족합니다.";
+            string _message = " 업그레이드 비용이 부족합니다.";
 
             GameData.Instance._uiMN.NoticePopupOpen(0, _message);
         }
