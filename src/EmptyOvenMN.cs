@@ -144,23 +144,23 @@ public class EmptyOvenMN : MonoBehaviour {
             switch (_btnOrder)
             {
                 case 2:
-                    _cost = kitchen._ovenPurhcaseCost_Gold[0];
+                    _cost = kitchen._ovenPurchaseCost_Gold[0];
                     // The slot number shown to the player is 1-based, so it is _btnOrder + 1.
                     _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_OPEN_GOLD"), _cost.ToString(), (_btnOrder+1).ToString());
                     GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "OvenOpen_Gold");
                     break;
                 case 3:
-                    _cost = kitchen._ovenPurhcaseCost_Gold[1];
+                    _cost = kitchen._ovenPurchaseCost_Gold[1];
                     _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_OPEN_GOLD"), _cost.ToString(), (_btnOrder + 1).ToString());
                     GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "OvenOpen_Gold");
                     break;
                 case 4:
-                    _cost = kitchen._ovenPurhcaseCost_Gold[2];
+                    _cost = kitchen._ovenPurchaseCost_Gold[2];
                     _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_OPEN_GOLD"), _cost.ToString(), (_btnOrder + 1).ToString());
                     GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "OvenOpen_Gold");
                     break;
                 case 5:
-                    _cost = kitchen._ovenPurhcaseCost_Gold[3];
+                    _cost = kitchen._ovenPurchaseCost_Gold[3];
                     _message = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("OVEN_OPEN_GOLD"), _cost.ToString(), (_btnOrder + 1).ToString());
                     GameData.Instance._uiMN.NoticePopupOpen(1, _message, gameObject, "OvenOpen_Gold");
                     break;
@@ -173,13 +173,13 @@ public class EmptyOvenMN : MonoBehaviour {
     {
         // The gold cost index is _btnOrder - 2, matching the mapping in SettingSpace. The check
         // allows the purchase when gold exactly equals the cost.
-        if(GameData.Instance._kitchenMN._ovenPurhcaseCost_Gold[_btnOrder - 2] <= GameData.Instance._playerData.gold)
+        if(GameData.Instance._kitchenMN._ovenPurchaseCost_Gold[_btnOrder - 2] <= GameData.Instance._playerData.gold)
         {
             _purchased = true;
             // Save with type 0 right after the purchase, so the bought slot persists as empty
             // before the gold is taken.
             SaveOvenSpace(0);
-            GameData.Instance._gm.GoldGet((GameData.Instance._kitchenMN._ovenPurhcaseCost_Gold[_btnOrder - 2] * -1), true); //골드뺏음 TaxList,TaxMenu 횟수 1번만 올림
+            GameData.Instance._gm.GoldGet((GameData.Instance._kitchenMN._ovenPurchaseCost_Gold[_btnOrder - 2] * -1), true); //골드뺏음 TaxList,TaxMenu 횟수 1번만 올림
             GameData.Instance._uiMN.CloseAllNoticePopup();
         }
         else
@@ -194,11 +194,11 @@ public class EmptyOvenMN : MonoBehaviour {
     {
         // Diamond costs start at button 4, so the index is _btnOrder - 4. Any button below 4 would
         // give a negative index.
-        if(GameData.Instance._kitchenMN._ovenPurhcaseCost_Dia[_btnOrder - 4] <= GameData.Instance._playerData.diamond)
+        if(GameData.Instance._kitchenMN._ovenPurchaseCost_Dia[_btnOrder - 4] <= GameData.Instance._playerData.diamond)
         {
             _purchased = true;
             SaveOvenSpace(0);
-            GameData.Instance._gm.DiaGet((GameData.Instance._kitchenMN._ovenPurhcaseCost_Dia[_btnOrder - 4] * -1));
+            GameData.Instance._gm.DiaGet((GameData.Instance._kitchenMN._ovenPurchaseCost_Dia[_btnOrder - 4] * -1));
             GameData.Instance._uiMN.CloseAllNoticePopup();
         }
         else

@@ -21,7 +21,7 @@ public class KitchenMN : MonoBehaviour
 	public UIScrollView _recipeScroll;
 	public List<UIGrid> _grilledFishShow = new List<UIGrid>();
 
-	public List<GameObject> _selececIcon = new List<GameObject>();
+	public List<GameObject> _selectIcon = new List<GameObject>();
 	public List<GameObject> _ovenIcon = new List<GameObject>();
 
 
@@ -45,8 +45,8 @@ public class KitchenMN : MonoBehaviour
 	public List<string> _title = new List<string>();
 
 
-	public List<int> _ovenPurhcaseCost_Gold = new List<int>();
-	public List<int> _ovenPurhcaseCost_Dia = new List<int>();
+	public List<int> _ovenPurchaseCost_Gold = new List<int>();
+	public List<int> _ovenPurchaseCost_Dia = new List<int>();
 
 	public List<Fish> _fishObjectPool = new List<Fish>();
 	public List<Texture> _fishRareTexture = new List<Texture>();
@@ -161,7 +161,7 @@ public class KitchenMN : MonoBehaviour
 		}
 		_ovenInfoLabel[4].text = Localization.Get(_title[type]);
 		
-		GameData.Instance._uiMN.ListOrder(_selececIcon, type);
+		GameData.Instance._uiMN.ListOrder(_selectIcon, type);
 		GameData.Instance._uiMN.ListOrder(_ovenIcon, type);
 
 
@@ -464,7 +464,7 @@ public class KitchenMN : MonoBehaviour
 	{
 	}
 
-	public void ReArragneGrid()
+	public void ReArrangeGrid()
 	{
 		for(int i=0;i<_grilledFishStack.Count;i++)
 		{
