@@ -98,19 +98,19 @@ public class KitchenMN : MonoBehaviour
 		int goldGet = 0;
 		for(int i=0; i<_ovenSpace.Count; i++)
 		{
-			OvenItmeMN tempOven = _ovenSpace[i].GetComponent<EmptyOvenMN>()._ovenItem;
+			OvenItmeMN oven = _ovenSpace[i].GetComponent<EmptyOvenMN>()._ovenItem;
 			
 			// The count is taken before the reset, because ResetOvenItem changes the state being
 			// checked.
-			if(tempOven._ovenState != OvenItmeMN.OvenState.airClear
-			&& tempOven._ovenState != OvenItmeMN.OvenState.normal) 
+			if(oven._ovenState != OvenItmeMN.OvenState.airClear
+			&& oven._ovenState != OvenItmeMN.OvenState.normal) 
 			{
 				outcomeCount+=1;
 			}
 			
 
-			tempOven._staffObjMN.EffectInit();
-			tempOven.ResetOvenItem(false);
+			oven._staffObjMN.EffectInit();
+			oven.ResetOvenItem(false);
 		}
 		
 		_grilledFishStack.Clear();
@@ -118,12 +118,12 @@ public class KitchenMN : MonoBehaviour
 		
 		if(!direction)
 		{
-			GameData.FameData tempData = GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel];
-			int tempGold = (int)tempData.sellPrice;
+			GameData.FameData fameData = GameData.Instance._fameDataDic[GameData.Instance._playerData.playerFameLevel];
+			int sellPrice = (int)fameData.sellPrice;
 			
 			for(int i=0;i<outcomeCount;i++)
 			{
-				goldGet+=tempGold;
+				goldGet+=sellPrice;
 			}
 			
 			Debug.Log("판매 골드 " + goldGet);
@@ -234,8 +234,7 @@ public class KitchenMN : MonoBehaviour
 	}
 	public void AddNewOven()
 	{
-		int currentOrder = 0;
-		currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
+		int currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
 
 		
 		string ment = GameData.Instance._localizationBuilder.SentenceBuild(
@@ -248,8 +247,7 @@ public class KitchenMN : MonoBehaviour
 	}
 	public void AddNewOven2()
 	{
-		int currentOrder = 0;
-		currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
+		int currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
 
 		string ment = GameData.Instance._localizationBuilder.SentenceBuild(
 			Localization.Get("OVEN_PURCHASE"), (GameData.Instance._emptyOvenMN._btnOrder+1).ToString(), Localization.Get(_title[1]));
@@ -260,8 +258,7 @@ public class KitchenMN : MonoBehaviour
 	}
 	public void AddNewOven3()
 	{
-		int currentOrder = 0;
-		currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
+		int currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
 
 		string ment = GameData.Instance._localizationBuilder.SentenceBuild(
 			Localization.Get("OVEN_PURCHASE"), (GameData.Instance._emptyOvenMN._btnOrder+1).ToString(), Localization.Get(_title[2]));
@@ -272,8 +269,7 @@ public class KitchenMN : MonoBehaviour
 	}
 	public void AddNewAirClear()
 	{
-		int currentOrder = 0;
-		currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
+		int currentOrder = GameData.Instance._emptyOvenMN._btnOrder;
 
 		string ment = GameData.Instance._localizationBuilder.SentenceBuild(
 			Localization.Get("OVEN_PURCHASE"), (GameData.Instance._emptyOvenMN._btnOrder+1).ToString(), Localization.Get(_title[3]));
@@ -301,21 +297,21 @@ public class KitchenMN : MonoBehaviour
 		{
 			for(int i=0;i<_ovenSpace.Count;i++)
 			{
-				EmptyOvenMN tempEOMN = _ovenSpace[i].GetComponent<EmptyOvenMN>();
+				EmptyOvenMN emptyOven = _ovenSpace[i].GetComponent<EmptyOvenMN>();
 				
 				// Expects saved keys 0 to _ovenSpace.Count-1. A missing key throws
 				// KeyNotFoundException.
-				tempEOMN._btnOrder = GameData.Instance._playerData._ovenSpaceDataDic[i].order;
-				tempEOMN._typeOven = GameData.Instance._playerData._ovenSpaceDataDic[i].type;
-				tempEOMN._purchased = GameData.Instance._playerData._ovenSpaceDataDic[i].purchased;
-				tempEOMN._ovenSpaceData = GameData.Instance._playerData._ovenSpaceDataDic[i];
+				emptyOven._btnOrder = GameData.Instance._playerData._ovenSpaceDataDic[i].order;
+				emptyOven._typeOven = GameData.Instance._playerData._ovenSpaceDataDic[i].type;
+				emptyOven._purchased = GameData.Instance._playerData._ovenSpaceDataDic[i].purchased;
+				emptyOven._ovenSpaceData = GameData.Instance._playerData._ovenSpaceDataDic[i];
 				// A saved level of 0 means unset, so it becomes 1.
-				tempEOMN._ovenLevel = (GameData.Instance._playerData._ovenSpaceDataDic[i].level == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].level;
+				emptyOven._ovenLevel = (GameData.Instance._playerData._ovenSpaceDataDic[i].level == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].level;
 
 				// A saved fish type of 0 means unset, so it becomes 1.
-				tempEOMN.currentMecroFishType = (GameData.Instance._playerData._ovenSpaceDataDic[i].currentMecroFishType == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].currentMecroFishType;
+				emptyOven.currentMecroFishType = (GameData.Instance._playerData._ovenSpaceDataDic[i].currentMecroFishType == 0)?1:GameData.Instance._playerData._ovenSpaceDataDic[i].currentMecroFishType;
 				
-				tempEOMN.InitSpace();
+				emptyOven.InitSpace();
 				_selectOvenPosList[i].GetComponent<OvenSelectPos>().currentPosition = i;
 
 			}
@@ -344,18 +340,17 @@ public class KitchenMN : MonoBehaviour
 
 				GameData.Instance._ovenSpaceData.order = i;
 				
-				// The same _ovenSpaceData object is added all six times. If it is a class, every
-				// entry shares the last values written.
+				// _ovenSpaceData is a struct, so each entry is a copy of the values written for it.
 				GameData.Instance._playerData._ovenSpaceDataDic.Add(i,GameData.Instance._ovenSpaceData);
 				
-				EmptyOvenMN tempEOMN = _ovenSpace[i].GetComponent<EmptyOvenMN>();
-				tempEOMN._btnOrder = GameData.Instance._playerData._ovenSpaceDataDic[i].order;
-				tempEOMN._typeOven = GameData.Instance._playerData._ovenSpaceDataDic[i].type;
-				tempEOMN._purchased = GameData.Instance._playerData._ovenSpaceDataDic[i].purchased;
+				EmptyOvenMN emptyOven = _ovenSpace[i].GetComponent<EmptyOvenMN>();
+				emptyOven._btnOrder = GameData.Instance._playerData._ovenSpaceDataDic[i].order;
+				emptyOven._typeOven = GameData.Instance._playerData._ovenSpaceDataDic[i].type;
+				emptyOven._purchased = GameData.Instance._playerData._ovenSpaceDataDic[i].purchased;
 
-				tempEOMN.currentMecroFishType = 1;
+				emptyOven.currentMecroFishType = 1;
 				
-				tempEOMN.InitSpace();
+				emptyOven.InitSpace();
 
 				_selectOvenPosList[i].GetComponent<OvenSelectPos>().currentPosition = i;
 
@@ -371,9 +366,7 @@ public class KitchenMN : MonoBehaviour
 	/// </summary>
 	public GameObject FishPool()
 	{
-		GameObject go = null;
-		
-		go = _fishObjectPool[nowFish].gameObject;
+		GameObject go = _fishObjectPool[nowFish].gameObject;
 		
 		nowFish+=1;
 
@@ -408,8 +401,8 @@ public class KitchenMN : MonoBehaviour
 		{
 			for(int i=0;i<GameData.Instance._playerData._grilledFishData.Count;i++)
 			{
-				GameObject g00 = (GameObject)Instantiate(_grilledFishPrefab[Order(GameData.Instance._playerData._grilledFishData[i].grilledState)],new Vector3(0,0,0),Quaternion.identity);
-				g00.GetComponent<Fish>().SettingGrilledFish(
+				GameObject grilledFish = Instantiate(_grilledFishPrefab[Order(GameData.Instance._playerData._grilledFishData[i].grilledState)],new Vector3(0,0,0),Quaternion.identity);
+				grilledFish.GetComponent<Fish>().SettingGrilledFish(
 				GameData.Instance._playerData._grilledFishData[i].type, 
 				GameData.Instance._playerData._grilledFishData[i].grilledState, 
 				GameData.Instance._playerData._grilledFishData[i].price, 
@@ -418,8 +411,8 @@ public class KitchenMN : MonoBehaviour
 				GameData.Instance._playerData._grilledFishData[i].taste);
 				
 
-				g00.transform.localScale = new Vector3(0.0015f,0.0015f,0.0015f);
-				GrilledFishAdd(g00.GetComponent<Fish>(), true);
+				grilledFish.transform.localScale = new Vector3(0.0015f,0.0015f,0.0015f);
+				GrilledFishAdd(grilledFish.GetComponent<Fish>(), true);
 			}
 		}
 		yield return null;
