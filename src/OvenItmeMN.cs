@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class OvenItmeMN : MonoBehaviour
 {
-    public EmptyOvenMN _mptyOvenMN;
+    public EmptyOvenMN _emptyOvenMN;
 
     public enum OvenState
     {
@@ -32,7 +32,7 @@ public class OvenItmeMN : MonoBehaviour
     public float _microDustOccur;
     public float _tasteGrade;
     public List<float> _grilledStateMicroDust = new List<float>();
-    public List<float> _grilledSatePurchaseCost = new List<float>();
+    public List<float> _grilledStatePurchaseCost = new List<float>();
     public List<float> _grilledStateTaste = new List<float>();
     public GameObject _nowGrilledFish;
 
@@ -49,7 +49,7 @@ public class OvenItmeMN : MonoBehaviour
 
     public float _cleanerTimer;
     public float _cleanerTimerLimit;
-    public UILabel _clenaerShowObj;
+    public UILabel _cleanerShowObj;
 
     public GameObject _dragPanObj;
     public SpriteAnim _panAnim;
@@ -78,8 +78,8 @@ public class OvenItmeMN : MonoBehaviour
 
     public void OpenOvenPopup()
     {
-        GameData.Instance._currentSelectOven = _mptyOvenMN._btnOrder;
-        GameData.Instance._emptyOvenMN = _mptyOvenMN;
+        GameData.Instance._currentSelectOven = _emptyOvenMN._btnOrder;
+        GameData.Instance._emptyOvenMN = _emptyOvenMN;
         // Recipe, staff and parameter popups apply only to grilling ovens, not air cleaners.
         if (itemType < 100)
         {
@@ -107,7 +107,7 @@ public class OvenItmeMN : MonoBehaviour
         GameData.Instance._soundMN.ClickSOund();
 
         // A _typeOven of 0 or below ignores clicks.
-        if (_mptyOvenMN._typeOven > 0)
+        if (_emptyOvenMN._typeOven > 0)
         {
             switch (_ovenState)
             {
@@ -383,7 +383,7 @@ public class OvenItmeMN : MonoBehaviour
         {
             string _toastText = Localization.Get("GRILLED_FAIL_0");
             GameData.Instance._uiMN.ToastPopup(_toastText);
-            GameData.Instance._uiMN.ListOrder(_mptyOvenMN._fireList, 100, true);
+            GameData.Instance._uiMN.ListOrder(_emptyOvenMN._fireList, 100, true);
             RePosFish(_nowGrilledFish, _cachingFish._type, true);
             _frontGrilledPoint = 0;
             _backGrilledPoint = 0;
@@ -458,7 +458,7 @@ public class OvenItmeMN : MonoBehaviour
         GameData.FishSaveData _fishData = GameData.Instance._playerData._fishDataList[type];
 
         float _staffResult = 1 - GameData.Instance._staffBuffMN.ManagerResult(0) * 0.01f;
-        float _oventype = 1.0f - _mptyOvenMN._microDustOccurGrade[itemType];
+        float _oventype = 1.0f - _emptyOvenMN._microDustOccurGrade[itemType];
         // Pollution multiplies the state base by the fish, research, store skin, manager buff and
         // oven grade factors.
         float _result = _microDustOccur * _fishData.microdust * GameData.Instance._researchCenterMN.GrilledMicrodustDecrease() * GameData.Instance._storeMN.StoreSkin_Skill0() * _staffResult * _oventype;
@@ -520,7 +520,7 @@ public class OvenItmeMN : MonoBehaviour
             _cachingFish._grilledState = 0;
         }
 
-        GameData.Instance._uiMN.ListOrder(_mptyOvenMN._fireList, 100, true);
+        GameData.Instance._uiMN.ListOrder(_emptyOvenMN._fireList, 100, true);
 
         GameData.FishSaveData _fishData = GameData.Instance._playerData._fishDataList[_cachingFish._type];
         int _cost = 0;
@@ -531,7 +531,7 @@ public class OvenItmeMN : MonoBehaviour
             _fishData.tasteExp,
             _fishData.microdust,
             _grilledStateTaste[_score],
-            _mptyOvenMN._ovenBonus[_mptyOvenMN._typeOven - 1]);
+            _emptyOvenMN._ovenBonus[_emptyOvenMN._typeOven - 1]);
 
         GameData.Instance._kitchenMN.GrilledFishAdd(_cachingFish, false);
 
@@ -550,7 +550,7 @@ public class OvenItmeMN : MonoBehaviour
                 // left and is free to buy.
                 if (_orderObj.orderCount[0] > 0 && _orderObj.remainTime > 0.1f && _orderObj._dontBuy == true)
                 {
-                    _orderObj.GetFishWait(_nowGrilledFish, _mptyOvenMN._btnOrder);
+                    _orderObj.GetFishWait(_nowGrilledFish, _emptyOvenMN._btnOrder);
                 }
                 else
                 {
@@ -570,7 +570,7 @@ public class OvenItmeMN : MonoBehaviour
                                 {
                                     if(_tempOrderObj.remainTime > 0.2f && _tempOrderObj._arrivedChk == true && _tempOrderObj._specicalGuest == false)
                                     {
-                                        _tempOrderObj.GetFishWait(_nowGrilledFish, _mptyOvenMN._btnOrder);
+                                        _tempOrderObj.GetFishWait(_nowGrilledFish, _emptyOvenMN._btnOrder);
                                         _nextOrderFishCheck = true;
 
                                         break;
@@ -602,7 +602,7 @@ public class OvenItmeMN : MonoBehaviour
                         // Special guests get the per-side scores as well as the total.
                         _cachingFish._frontGrilledState = _frontGrilledPoint;
                         _cachingFish._backGrilledState = _backGrilledPoint;
-                        _orderObj.GetFishWait(_nowGrilledFish, _mptyOvenMN._btnOrder);
+                        _orderObj.GetFishWait(_nowGrilledFish, _emptyOvenMN._btnOrder);
                     }
                     else
                     {
@@ -630,7 +630,7 @@ public class OvenItmeMN : MonoBehaviour
                                 {
                                     if(_tempOrderObj.remainTime > 0.2f && _tempOrderObj._arrivedChk == true && _tempOrderObj._specicalGuest == false)
                                     {
-                                        _tempOrderObj.GetFishWait(_nowGrilledFish, _mptyOvenMN._btnOrder);
+                                        _tempOrderObj.GetFishWait(_nowGrilledFish, _emptyOvenMN._btnOrder);
                                         _nextOrderFishCheck = true;
                                         break;
                                     }
@@ -701,7 +701,7 @@ public class OvenItmeMN : MonoBehaviour
             this._ovenCollider.enabled = true;
         }
 
-        GameData.Instance._uiMN.ListOrder(_mptyOvenMN._fireList, 100, true);
+        GameData.Instance._uiMN.ListOrder(_emptyOvenMN._fireList, 100, true);
         if (this._isStepJoin)
         {
             _staffObjMN.TimerReset();

@@ -518,7 +518,7 @@ public class StaffMN : MonoBehaviour
         StaffObjMN stepObj = GameData.Instance._staffMN._staffList[currentOrder].GetComponent<StaffObjMN>();
         // Placement only happens on an oven type from 1 to 99; otherwise nothing changes and the
         // step count stays the same.
-        if (stepObj._ovenItemMN._mptyOvenMN._typeOven < 100 && stepObj._ovenItemMN._mptyOvenMN._typeOven > 0)
+        if (stepObj._ovenItemMN._emptyOvenMN._typeOven < 100 && stepObj._ovenItemMN._emptyOvenMN._typeOven > 0)
         {
             stepObj.type = _staffSaveData.index;
             stepObj.grilledFishCount = _staffSaveData.grilledFishCount;
@@ -547,7 +547,7 @@ public class StaffMN : MonoBehaviour
         GameData.StaffSaveData _staffSaveData = GameData.Instance._playerData._staffDataList[type];
         GameData.StaffLoadData _staffLoadData = GameData.Instance._staffLoadDataDic[type];
         StaffObjMN stepObj = GameData.Instance._staffMN._staffList[ovenOrder].GetComponent<StaffObjMN>();
-        if (stepObj._ovenItemMN._mptyOvenMN._typeOven < 100 && stepObj._ovenItemMN._mptyOvenMN._typeOven > 0)
+        if (stepObj._ovenItemMN._emptyOvenMN._typeOven < 100 && stepObj._ovenItemMN._emptyOvenMN._typeOven > 0)
         {
             stepObj.type = _staffSaveData.index;
             stepObj.grilledFishCount = _staffSaveData.grilledFishCount;
