@@ -338,19 +338,19 @@ public class OvenItmeMN : MonoBehaviour
         _nowGrilledFish.transform.parent = _fishParent;
         _nowGrilledFish.transform.localPosition = new Vector3(0, 0, 0);
 
-        Fish _fo = _nowGrilledFish.GetComponent<Fish>();
-        _fo.ResetFish(type);
+        Fish _fish = _nowGrilledFish.GetComponent<Fish>();
+        _fish.ResetFish(type);
 
         _nowGrilledFish.SetActive(true);
         _dragPanObj.SetActive(true);
     }
 
-    public void DecreaseMicrodust(float disCountValue)
+    public void DecreaseMicrodust(float discountValue)
     {
         int rand = Random.Range(0, 4);
         GameData.Instance._uiMN.ShowValueChangeTweenPosAndAlpha(GameData.Instance._gm._microDustDecreaseShowObj[rand].gameObject, false, GameData.Instance._uiMN._labelList[6].transform);
-        GameData.Instance._gm._microDustDecreaseShowObj[rand].text = disCountValue.ToString("N1");
-        GameData.Instance._taxMN.ApplyTaxData(2, 0, disCountValue);
+        GameData.Instance._gm._microDustDecreaseShowObj[rand].text = discountValue.ToString("N1");
+        GameData.Instance._taxMN.ApplyTaxData(2, 0, discountValue);
     }
 
     public void RePosFish(GameObject fish, int order, bool finish = true)
@@ -398,9 +398,9 @@ public class OvenItmeMN : MonoBehaviour
 			GameData.Instance._nowGrilledCount = 0;
 		}
 
-        this._ovenCollider.enabled = true;
+        _ovenCollider.enabled = true;
 
-        if (this._isStepJoin)
+        if (_isStepJoin)
         {
             _staffObjMN.EndGrilled();
         }
@@ -414,7 +414,6 @@ public class OvenItmeMN : MonoBehaviour
     public void MicroDustOccur()
     {
         int type = _cachingFish._type;
-        float _microdustRate = _cachingFish._microDustRate;
         // The total picks the pollution entry: 0 uses index 0 and -4 uses index 5, and -2 splits
         // into one burnt side (2) or two rare sides (3).
         switch (_frontGrilledPoint + _backGrilledPoint)
@@ -458,20 +457,20 @@ public class OvenItmeMN : MonoBehaviour
         GameData.FishSaveData _fishData = GameData.Instance._playerData._fishDataList[type];
 
         float _staffResult = 1 - GameData.Instance._staffBuffMN.ManagerResult(0) * 0.01f;
-        float _oventype = 1.0f - _emptyOvenMN._microDustOccurGrade[itemType];
+        float _ovenFactor = 1.0f - _emptyOvenMN._microDustOccurGrade[itemType];
         // Pollution multiplies the state base by the fish, research, store skin, manager buff and
         // oven grade factors.
-        float _result = _microDustOccur * _fishData.microdust * GameData.Instance._researchCenterMN.GrilledMicrodustDecrease() * GameData.Instance._storeMN.StoreSkin_Skill0() * _staffResult * _oventype;
+        float _result = _microDustOccur * _fishData.microdust * GameData.Instance._researchCenterMN.GrilledMicrodustDecrease() * GameData.Instance._storeMN.StoreSkin_Skill0() * _staffResult * _ovenFactor;
 
         // Truncated to int, so results under 1 add no pollution.
-        int _feverCalculate = (int)_result;
+        int _microDustAmount = (int)_result;
         // With _feverTimer under 0.2 no pollution is added.
         if (GameData.Instance._feverTimer < 0.2f)
         {
-            _feverCalculate = 0;
+            _microDustAmount = 0;
         }
 
-        GameData.Instance._taxMN.ApplyTaxData(2, 0, _feverCalculate);
+        GameData.Instance._taxMN.ApplyTaxData(2, 0, _microDustAmount);
     }
 
     public void ClearRecipeObj()
@@ -665,18 +664,18 @@ public class OvenItmeMN : MonoBehaviour
 
     public bool RemainOrderFish(OrderObj _orderObj)
     {
-        bool falseChk = false;
+        bool remain = false;
         for (int i = 0; i < _orderObj.orderCount.Count; i++)
         {
             // True when any order slot still wants a positive count of this fish type.
             if ((_orderObj.orderCount[i] > 0) && (_orderObj.orderTypeCount[i] == _cachingFish._type))
             {
-                falseChk = true;
+                remain = true;
                 break;
             }
         }
 
-        return falseChk;
+        return remain;
     }
 
     public void ResetOvenItem(bool staffFire = true)
@@ -696,13 +695,13 @@ public class OvenItmeMN : MonoBehaviour
             _backGrilledPoint = 0;
         }
 
-        if (this._ovenCollider != null)
+        if (_ovenCollider != null)
         {
-            this._ovenCollider.enabled = true;
+            _ovenCollider.enabled = true;
         }
 
         GameData.Instance._uiMN.ListOrder(_emptyOvenMN._fireList, 100, true);
-        if (this._isStepJoin)
+        if (_isStepJoin)
         {
             _staffObjMN.TimerReset();
         }
@@ -754,7 +753,6 @@ public class OvenItmeMN : MonoBehaviour
                 break;
         }
 
-        int type = _cachingFish._type;
         for (int i = 0; i < _cachingFish._grillAlphaProgress.Count; i++)
         {
             _cachingFish._grillAlphaProgress[i].enabled = false;
