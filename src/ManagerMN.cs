@@ -451,9 +451,9 @@ public class ManagerMN : MonoBehaviour
             for (int i = 0; i < GameData.Instance._orderMN._currentOrderList.Count; i++)
             {
                 // Special guest orders do not count toward the fish need.
-                if (GameData.Instance._orderMN._currentOrderList[i] != null && GameData.Instance._orderMN._currentOrderList[i].GetComponent<OrderObj>()._specicalGuest == false)
+                if (GameData.Instance._orderMN._currentOrderList[i] != null && GameData.Instance._orderMN._currentOrderList[i].GetComponent<OrderObj>()._specialGuest == false)
                 {
-                    needFish += GameData.Instance._orderMN._currentOrderList[i].GetComponent<OrderObj>().purhcaseCount;
+                    needFish += GameData.Instance._orderMN._currentOrderList[i].GetComponent<OrderObj>().purchaseCount;
                 }
             }
             GameData.Instance._totalNeedFishCount = needFish;

@@ -160,7 +160,7 @@ public class OrderMN : MonoBehaviour
             {
                 for (int i = 0; i < _currentOrderList.Count; i++)
                 {
-                    if (_currentOrderList[i].GetComponent<OrderObj>()._specicalGuest == true)
+                    if (_currentOrderList[i].GetComponent<OrderObj>()._specialGuest == true)
                     {
                         temp = true;
                         break;
@@ -254,12 +254,12 @@ public class OrderMN : MonoBehaviour
         if (fishTypeList.Count > 1 || fishTypeList[0] != 0)
         {
             isDefault = false;
-            onlyOrder._specicalGuest = true;
+            onlyOrder._specialGuest = true;
         }
         else
         {
             isDefault = true;
-            onlyOrder._specicalGuest = false;
+            onlyOrder._specialGuest = false;
         }
 
         onlyOrder._orderMN = this;
@@ -315,9 +315,9 @@ public class OrderMN : MonoBehaviour
     {
         for (int i = 0; i < _currentOrderList.Count; i++)
         {
-            if (_currentOrderList[i].GetComponent<OrderObj>()._specicalGuest == false)
+            if (_currentOrderList[i].GetComponent<OrderObj>()._specialGuest == false)
             {
-                _currentOrderList[i].GetComponent<OrderObj>().ExitClientNotPenelty();
+                _currentOrderList[i].GetComponent<OrderObj>().ExitClientNotPenalty();
             }
         }
 
@@ -334,13 +334,13 @@ public class OrderMN : MonoBehaviour
         {
             OrderObj temp = _currentOrderList[i].GetComponent<OrderObj>();
 
-            if (temp._specicalGuest == false)
+            if (temp._specialGuest == false)
             {
                 // One shared _clientData object is filled and added for every order, so each entry
                 // refers to the same object.
                 GameData.Instance._clientData.gold = temp.gold;
                 GameData.Instance._clientData.type = temp.type;
-                GameData.Instance._clientData.purhcaseCount = temp.purhcaseCount;
+                GameData.Instance._clientData.purhcaseCount = temp.purchaseCount;
                 GameData.Instance._clientData.remainWatingTime = temp.remainTime;
                 GameData.Instance._clientData.taste = temp.taste;
                 GameData.Instance._clientData.waitingTime = temp.waitingTime;

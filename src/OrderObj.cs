@@ -10,7 +10,7 @@ public class OrderObj : MonoBehaviour {
     public GameObject _clientAnim;
     public GameObject _emotionAnim;
     public UISprite _timerGaze;
-    public Color _bakcColor;
+    public Color _backColor;
     public Color _originColor;
     public GameObject currentAnim;
     public GameObject backAnim;
@@ -22,7 +22,7 @@ public class OrderObj : MonoBehaviour {
     public float waitingTime;
     public int taste;
     public int gold;
-    public int purhcaseCount;
+    public int purchaseCount;
     public string clientTitle;
 
     public float remainTime;
@@ -46,7 +46,7 @@ public class OrderObj : MonoBehaviour {
 
     public List<Sprite> _orderTypeIconList = new List<Sprite>();
 
-    public List<Texture> _emotionTexutre = new List<Texture>();
+    public List<Texture> _emotionTexture = new List<Texture>();
 
     public List<GameObject> _btnType = new List<GameObject>();
 
@@ -84,8 +84,8 @@ public class OrderObj : MonoBehaviour {
 
     float _speed;
 
-    public bool _specicalGuest;
-    public bool _notPenelty;
+    public bool _specialGuest;
+    public bool _notPenalty;
 
     public float _firstDelayTime;
 
@@ -99,7 +99,7 @@ public class OrderObj : MonoBehaviour {
     public List<GameObject> _resultObj = new List<GameObject>();
 
     public GameObject _coinResultObj;
-    public GameObject _raputationResultObj;
+    public GameObject _reputationResultObj;
 
 
     // Use this for initialization
@@ -196,7 +196,7 @@ public class OrderObj : MonoBehaviour {
 
                     // Once every ordered fish is counted off, the timer is forced negative. This
                     // routes the next frame into the timeout branch, which only acts while
-                    // purhcaseCount is above 0.
+                    // purchaseCount is above 0.
                     if(_totalOrderCount == 0)
                     {
                         remainTime = -1;
@@ -239,7 +239,7 @@ public class OrderObj : MonoBehaviour {
                 {
                     // Only a customer with unserved fish times out. It is then hidden, shows anger
                     // and leaves through WaitEnd with the penalty.
-                    if (purhcaseCount > 0)
+                    if (purchaseCount > 0)
                     {
                         _dontBuy = false;
 
@@ -271,7 +271,7 @@ public class OrderObj : MonoBehaviour {
                     }
                 }
 
-                if (purchaseCost <= 0 && purhcaseCount <= 0)
+                if (purchaseCost <= 0 && purchaseCount <= 0)
                 {
                     remainTime = 0;
                     GameData.Instance._uiMN.ListOrder(_showClientInfo, 100, true);
@@ -288,7 +288,7 @@ public class OrderObj : MonoBehaviour {
 
                     if (distance.sqrMagnitude < 0.001f)
                     {
-                        RemoveClinet();
+                        RemoveClient();
                     }
                     else
                     {
@@ -329,9 +329,9 @@ public class OrderObj : MonoBehaviour {
             // WaitEnd marks them as leaving.
             if (GameData.Instance._gm._feverStartChk)
             {
-                if (_specicalGuest && _leaveClient == false)
+                if (_specialGuest && _leaveClient == false)
                 {
-                    ExitClientNotPenelty();
+                    ExitClientNotPenalty();
                 }
             }
 
@@ -357,10 +357,10 @@ public class OrderObj : MonoBehaviour {
         GameData.Instance._uiMN.CloseAllPopup();
     }
 
-    public void ExitClientNotPenelty()
+    public void ExitClientNotPenalty()
     {
         remainTime = 0;
-        _notPenelty = true;
+        _notPenalty = true;
         _dontBuy = false;
         GameData.Instance._uiMN.ListOrder(_showClientInfo, 100, true);
         if (gameObject.activeInHierarchy)
@@ -415,7 +415,7 @@ public class OrderObj : MonoBehaviour {
         }
     }
 
-    public void ShowGerFishEffect(bool direction)
+    public void ShowGetFishEffect(bool direction)
     {
         TweenScale _fishLoaded_Scale = _fishGetEffect.GetComponent<TweenScale>();
         if(!_fishLoaded_Scale.enabled)
@@ -440,13 +440,13 @@ public class OrderObj : MonoBehaviour {
 
         SetAnimation(4);
 
-        if (_specicalGuest)
+        if (_specialGuest)
         {
             SpecialGuestReset();
         }
         else
         {
-            _notPenelty = false;
+            _notPenalty = false;
         }
 
         int _orderTypeCount = orderTypeCount.Count;
@@ -522,7 +522,7 @@ public class OrderObj : MonoBehaviour {
 
     public void TotalGrilledCount()
     {
-        if( GameData.Instance._kitchenMN._grilledFishStack.Count < purhcaseCount)
+        if( GameData.Instance._kitchenMN._grilledFishStack.Count < purchaseCount)
         {
             _btnType[0].SetActive(true);
         }
@@ -557,8 +557,8 @@ public class OrderObj : MonoBehaviour {
 
         // Defaults to no penalty. SettingOrder clears it for normal customers, while special
         // guests keep it.
-        _notPenelty = true;
-        purhcaseCount = 0;
+        _notPenalty = true;
+        purchaseCount = 0;
         _totalGrilledState = 0;
         _emotionAnim.SetActive(false);
         _resultObj.Clear();
@@ -579,12 +579,12 @@ public class OrderObj : MonoBehaviour {
 
         for (int i = 0; i < _orderCount.Count; i++)
         {
-            purhcaseCount += _orderCount[i];
+            purchaseCount += _orderCount[i];
         }
 
-        // The original total is kept for the grilled-state average after purhcaseCount has been
+        // The original total is kept for the grilled-state average after purchaseCount has been
         // counted down.
-        _totalOrderCount = purhcaseCount;
+        _totalOrderCount = purchaseCount;
 
         SettingOrder();
     }
@@ -631,7 +631,7 @@ public class OrderObj : MonoBehaviour {
                 {
                     // The last fish triggers the full payout. Earlier fish only add to the running
                     // totals and extend patience.
-                    if (purhcaseCount == 1)
+                    if (purchaseCount == 1)
                     {
                         GetReward();
                     }
@@ -711,7 +711,7 @@ public class OrderObj : MonoBehaviour {
                 {
                     orderCount[i]--;
 
-                    if (_specicalGuest)
+                    if (_specialGuest)
                     {
                         Fish temp = GameData.Instance._kitchenMN._grilledFishStack[0];
                         if (temp._frontGrilledState != _grilledState_Front[i] || temp._backGrilledState != _grilledState_Back[i])
@@ -834,7 +834,7 @@ public class OrderObj : MonoBehaviour {
 
         _totalGrilledState += GameData.Instance._kitchenMN._grilledFishStack[0]._grilledState;
 
-        GameObject tempResult = Instantiate(_raputationResultObj, GameData.Instance._uiMN._resultObjParent);
+        GameObject tempResult = Instantiate(_reputationResultObj, GameData.Instance._uiMN._resultObjParent);
         tempResult.transform.localPosition = this.transform.localPosition;
         tempResult.transform.localScale = new Vector3(1, 1, 1);
         tempResult.GetComponent<ResultObjMN>().SetObj(tasteAvr);
@@ -842,10 +842,10 @@ public class OrderObj : MonoBehaviour {
 
         float staffBonus2 = GameData.Instance._staffBuffMN.ManagerResult(3);
 
-        // Runs purhcaseCount times, but by now only one fish is left to serve, since earlier fish
+        // Runs purchaseCount times, but by now only one fish is left to serve, since earlier fish
         // went through RemoveOneGrilledFish. It removes stack[0] each pass, so the stack must hold
-        // at least purhcaseCount fish or indexing throws.
-        for (int i = 0; i < purhcaseCount; i++)
+        // at least purchaseCount fish or indexing throws.
+        for (int i = 0; i < purchaseCount; i++)
         {
             purchaseCost += CalculateSellCost(GameData.Instance._kitchenMN._grilledFishStack[0]._grilledState);
             purchaseCost += GameData.Instance._kitchenMN._grilledFishStack[0]._price;
@@ -905,7 +905,7 @@ public class OrderObj : MonoBehaviour {
 
         // Taking the count to 0 marks the order as fully paid. Update's idle branch then hides the
         // info.
-        purhcaseCount--;
+        purchaseCount--;
 
         GameData.Instance._playerData._grilledFishData.Clear();
         for (int i = 0; i < GameData.Instance._kitchenMN._grilledFishStack.Count; i++)
@@ -934,12 +934,12 @@ public class OrderObj : MonoBehaviour {
         float orderResult = _totalGrilledState / _totalOrderCount;
 
         SpriteAnim _ani = _emotionAnim.GetComponent<SpriteAnim>();
-        if (purhcaseCount == 0 || remainTime > 0)
+        if (purchaseCount == 0 || remainTime > 0)
         {
             if (orderResult > -0.5f || _totalGrilledState == 0f)
             {
                 GameData.Instance._soundMN.ClickSOund(10);
-                _ani._texture = _emotionTexutre[0];
+                _ani._texture = _emotionTexture[0];
                 _ani.InitTexture();
                 SetAnimation(2);
                 _emotionAnim.transform.localScale = new Vector3(1.5f, 1.5f, 1);
@@ -950,7 +950,7 @@ public class OrderObj : MonoBehaviour {
             else if(orderResult > -2 && orderResult <= -0.5f)
             {
                 GameData.Instance._soundMN.ClickSOund(10);
-                _ani._texture = _emotionTexutre[0];
+                _ani._texture = _emotionTexture[0];
                 _ani.InitTexture();
                 SetAnimation(2);
 
@@ -960,7 +960,7 @@ public class OrderObj : MonoBehaviour {
             else
             {
                 GameData.Instance._soundMN.ClickSOund(11);
-                _ani._texture = _emotionTexutre[1];
+                _ani._texture = _emotionTexture[1];
                 _ani.InitTexture();
                 SetAnimation(3);
 
@@ -970,7 +970,7 @@ public class OrderObj : MonoBehaviour {
         }
         else
         {
-            _ani._texture = _emotionTexutre[1];
+            _ani._texture = _emotionTexture[1];
             _ani.InitTexture();
             SetAnimation(3);
         }
@@ -1008,7 +1008,7 @@ public class OrderObj : MonoBehaviour {
     {
         GameData.Instance._gm.ChallengeModeEnd();
 
-        if (_specicalGuest)
+        if (_specialGuest)
         {
             for (int i = 0; i < GameData.Instance._orderMN._sClassDesigonIndex.Count; i++)
             {
@@ -1032,7 +1032,7 @@ public class OrderObj : MonoBehaviour {
         // from the challenge timer.
         remainTime += waitingTime * 0.2f;
 
-        if (_specicalGuest)
+        if (_specialGuest)
         {
             GameData.Instance._gm._challengeModeTimer -= waitingTime * 0.2f;
         }
@@ -1065,7 +1065,7 @@ public class OrderObj : MonoBehaviour {
             GameData.Instance._playerData._grilledFishData.Add(i, GameData.Instance._grilledFishData);
         }
 
-        purhcaseCount--;
+        purchaseCount--;
 
         _orderMN.SaveOrderData();
 
@@ -1125,7 +1125,7 @@ public class OrderObj : MonoBehaviour {
     {
         // The explanation is shown once per player and only for guests standing in the first five
         // spots.
-        if (_specicalGuest && GameData.Instance._playerData._specialGuestExplain == false && listOrder <= 4)
+        if (_specialGuest && GameData.Instance._playerData._specialGuestExplain == false && listOrder <= 4)
         {
             GameData.Instance._currentSelectClientOrder = listOrder;
             _orderMN._currentOrderObj = this;
@@ -1143,7 +1143,7 @@ public class OrderObj : MonoBehaviour {
         GameData.Instance._currentSelectClientOrder = listOrder;
         _orderMN._currentOrderObj = this;
 
-        if(_specicalGuest && _orderMN._nowChallengeMode == false)
+        if(_specialGuest && _orderMN._nowChallengeMode == false)
         {
             for (int i = 0; i < GameData.Instance._orderMN._sClassDesigonIndex.Count; i++)
             {
@@ -1207,7 +1207,7 @@ public class OrderObj : MonoBehaviour {
         return sellCost;
     }
 
-    public void RemoveClinet()
+    public void RemoveClient()
     {
         GameData.Instance._orderMN.SaveOrderData();
         ResetClient();
@@ -1218,7 +1218,7 @@ public class OrderObj : MonoBehaviour {
         // Returns the object to the pool in its starting state. The next use begins with
         // moveToFirst through GetInfo.
         _clientMoveState = ClientMoveState.moveToFirst;
-        purhcaseCount = 0;
+        purchaseCount = 0;
         _dontBuy = false;
         remainTime = 0;
         _arrivedChk = false;
@@ -1242,7 +1242,7 @@ public class OrderObj : MonoBehaviour {
     }
 
     /// <summary>
-    /// waitEnd is true for a timeout: the -10 reputation penalty applies unless _notPenelty, and
+    /// waitEnd is true for a timeout: the -10 reputation penalty applies unless _notPenalty, and
     /// remaining purchases are cancelled. Served customers pass false and keep their count.
     /// </summary>
     public void EndWaitClient(bool waitEnd = true)
@@ -1257,13 +1257,13 @@ public class OrderObj : MonoBehaviour {
 
         if (waitEnd)
         {
-            if (_notPenelty == false)
+            if (_notPenalty == false)
             {
                 GameData.Instance._famouesMN.CalculatePlayerFameous(-10);
                 Debug.Log("명성치 감소");
             }
 
-            purhcaseCount = 0;
+            purchaseCount = 0;
         }
         ReArrange(waitEnd);
 
@@ -1294,13 +1294,13 @@ public class OrderObj : MonoBehaviour {
         currentAnim.transform.localScale = new Vector3(-1, 1, 1);
         currentAnim.GetComponent<SpriteAnim>().InitAnimation(4);
         UI2DSprite _clientAnim = currentAnim.GetComponent<SpriteAnim>()._anim.GetComponent<UI2DSprite>();
-        _clientAnim.color = _bakcColor;
+        _clientAnim.color = _backColor;
     }
 
     public IEnumerator WaitEnd()
     {
         _emotionAnim.SetActive(true);
-        _emotionAnim.GetComponent<SpriteAnim>()._texture = _emotionTexutre[1];
+        _emotionAnim.GetComponent<SpriteAnim>()._texture = _emotionTexture[1];
         _emotionAnim.GetComponent<SpriteAnim>().InitTexture();
         SetAnimation(3);
 
@@ -1310,7 +1310,7 @@ public class OrderObj : MonoBehaviour {
         // Real-time wait, so the angry reaction lasts 1 s even if time scale is 0.
         yield return new WaitForSecondsRealtime(1f);
 
-        if (_specicalGuest)
+        if (_specialGuest)
         {
             GameData.Instance._gm.ChallengeModeEnd();
         }

@@ -543,7 +543,7 @@ public class OvenItmeMN : MonoBehaviour
             }
 
             OrderObj _orderObj = GameData.Instance._orderMN._currentOrderList[GameData.Instance._currentSelectClientOrder].GetComponent<OrderObj>();
-            if(_orderObj._specicalGuest == false)
+            if(_orderObj._specialGuest == false)
             {
                 // The selected normal customer takes the fish only if it still orders, has time
                 // left and is free to buy.
@@ -567,7 +567,7 @@ public class OvenItmeMN : MonoBehaviour
                             {
                                 if (_tempOrderObj._dontBuy == true)
                                 {
-                                    if(_tempOrderObj.remainTime > 0.2f && _tempOrderObj._arrivedChk == true && _tempOrderObj._specicalGuest == false)
+                                    if(_tempOrderObj.remainTime > 0.2f && _tempOrderObj._arrivedChk == true && _tempOrderObj._specialGuest == false)
                                     {
                                         _tempOrderObj.GetFishWait(_nowGrilledFish, _emptyOvenMN._btnOrder);
                                         _nextOrderFishCheck = true;
@@ -627,7 +627,7 @@ public class OvenItmeMN : MonoBehaviour
                             {
                                 if (_tempOrderObj._dontBuy == true)
                                 {
-                                    if(_tempOrderObj.remainTime > 0.2f && _tempOrderObj._arrivedChk == true && _tempOrderObj._specicalGuest == false)
+                                    if(_tempOrderObj.remainTime > 0.2f && _tempOrderObj._arrivedChk == true && _tempOrderObj._specialGuest == false)
                                     {
                                         _tempOrderObj.GetFishWait(_nowGrilledFish, _emptyOvenMN._btnOrder);
                                         _nextOrderFishCheck = true;

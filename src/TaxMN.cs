@@ -87,7 +87,7 @@ public class TaxMN : MonoBehaviour {
         {
             // Each live order is sent off without the usual penalty before the list is cleared, so
             // no leftover customer can cost the player after the revival.
-            GameData.Instance._orderMN._currentOrderList[i].GetComponent<OrderObj>().ExitClientNotPenelty();
+            GameData.Instance._orderMN._currentOrderList[i].GetComponent<OrderObj>().ExitClientNotPenalty();
         }
         GameData.Instance._orderMN._currentOrderList.Clear();
 		GameData.Instance._playerData._clientDataList.Clear();
