@@ -170,7 +170,7 @@ public class OrderObj : MonoBehaviour {
                                 else
                                 {
                                     GameObject _getEffect = Instantiate(_fishGetEffect, new Vector3(0, 0, 0), Quaternion.identity);
-                                    _getEffect.transform.parent = this.gameObject.transform;
+                                    _getEffect.transform.parent = transform;
                                     _getEffect.transform.localPosition = new Vector3(0, 0, 0);
                                     Destroy(_getEffect, 0.4f);
 
@@ -209,11 +209,11 @@ public class OrderObj : MonoBehaviour {
                         case ClientMoveState.moveToFirst:
                             break;
                         case ClientMoveState.changeOrder:
-                            Vector3 distance = _orderMN._clientWaitingPoint[listOrder].position - this.transform.position;
+                            Vector3 distance = _orderMN._clientWaitingPoint[listOrder].position - transform.position;
 
                             // The direction points from the spot back to the customer, so the
                             // position is updated with -= to move toward the spot.
-                            Vector3 direction = (this.transform.position - _orderMN._clientWaitingPoint[listOrder].position).normalized;
+                            Vector3 direction = (transform.position - _orderMN._clientWaitingPoint[listOrder].position).normalized;
 
                             // Arrival is snapped by distance: squared 0.001 means within about
                             // 0.03 world units. At _speed 0.5 one frame step is far below that
@@ -225,7 +225,7 @@ public class OrderObj : MonoBehaviour {
                             }
                             else
                             {
-                                this.transform.position -= direction * Time.deltaTime * _speed;
+                                transform.position -= direction * Time.deltaTime * _speed;
                             }
                             break;
                         default:
@@ -282,9 +282,9 @@ public class OrderObj : MonoBehaviour {
             switch (_clientMoveState)
             {
                 case ClientMoveState.exit:
-                    Vector3 distance = _orderMN._exitPosition.position - this.transform.position;
+                    Vector3 distance = _orderMN._exitPosition.position - transform.position;
 
-                    Vector3 direction = (_orderMN._exitPosition.position - this.transform.position).normalized;
+                    Vector3 direction = (_orderMN._exitPosition.position - transform.position).normalized;
 
                     if (distance.sqrMagnitude < 0.001f)
                     {
@@ -292,7 +292,7 @@ public class OrderObj : MonoBehaviour {
                     }
                     else
                     {
-                        this.transform.position += direction * Time.deltaTime * _speed;
+                        transform.position += direction * Time.deltaTime * _speed;
                     }
                     break;
                 case ClientMoveState.moveToFirst:
@@ -304,9 +304,9 @@ public class OrderObj : MonoBehaviour {
                     }
                     else
                     {
-                        Vector3 distance1 = _orderMN._clientWaitingPoint[listOrder].position - this.transform.position;
+                        Vector3 distance1 = _orderMN._clientWaitingPoint[listOrder].position - transform.position;
 
-                        Vector3 direction1 = (this.transform.position - _orderMN._clientWaitingPoint[listOrder].position).normalized;
+                        Vector3 direction1 = (transform.position - _orderMN._clientWaitingPoint[listOrder].position).normalized;
 
                         if (distance1.sqrMagnitude < 0.001f)
                         {
@@ -316,7 +316,7 @@ public class OrderObj : MonoBehaviour {
                         }
                         else
                         {
-                            this.transform.position -= direction1 * Time.deltaTime * _speed;
+                            transform.position -= direction1 * Time.deltaTime * _speed;
                         }
                         _firstDelayTime = 0;
                     }
@@ -406,10 +406,8 @@ public class OrderObj : MonoBehaviour {
         {
             // Random.Range with int arguments excludes the upper bound, so each required side is
             // -1 or 0, never 1. These match the two states that GrilledStateToLabel can name.
-            int tempFront = Random.Range(-1, 1);
-            _grilledState_Front.Add(tempFront);
-            int tempBack = Random.Range(-1, 1);
-            _grilledState_Back.Add(tempBack);
+            _grilledState_Front.Add(Random.Range(-1, 1));
+            _grilledState_Back.Add(Random.Range(-1, 1));
 
             _grilledCorrectChk.Add(true);
         }
@@ -436,7 +434,7 @@ public class OrderObj : MonoBehaviour {
     public void SettingOrder()
     {
         GameData.Instance._uiMN.ListOrder(_showClientInfo, 100, true);
-        this.transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = new Vector3(1, 1, 1);
 
         SetAnimation(4);
 
@@ -507,7 +505,7 @@ public class OrderObj : MonoBehaviour {
         }
 
         // The customer starts off to the side and walks in through moveToFirst.
-        this.transform.localPosition = new Vector3(700, 0, 0);
+        transform.localPosition = new Vector3(700, 0, 0);
 
     }
 
@@ -535,7 +533,6 @@ public class OrderObj : MonoBehaviour {
     public void GetInfo(int _type, float _waitingTime, int _taste, int _gold, List<int> _orderTypeCount, List<int> _orderCount,
         float _remainTime, string _clientTitle)
     {
-        OrderMN _orderMN = GameData.Instance._orderMN;
         type = _type;
         // The lists are stored by reference, not copied, so OrderListChk's count-downs and
         // ResetBuffEffect change the caller's lists.
@@ -575,7 +572,7 @@ public class OrderObj : MonoBehaviour {
         }
 
         _showClientInfo[0].transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-        this.transform.localScale = new Vector3(1f, 1f, 1f);
+        transform.localScale = new Vector3(1f, 1f, 1f);
 
         for (int i = 0; i < _orderCount.Count; i++)
         {
@@ -596,11 +593,11 @@ public class OrderObj : MonoBehaviour {
         // Otherwise the fish is taken off the list and put back in its oven.
         if(remainTime > 0 && _arrivedChk)
         {
-            _grilledFishObj[_grilledFishObj.Count - 1].transform.parent = this.transform;
+            _grilledFishObj[_grilledFishObj.Count - 1].transform.parent = transform;
             _grilledFishObj[_grilledFishObj.Count - 1].transform.localScale = new Vector3(1, 1, 1);
-            Fish _f = fishObj.GetComponent<Fish>();
-            _f.AllStop(false);
-            _f.currentParentOvenOrder = order;
+            Fish _fish = fishObj.GetComponent<Fish>();
+            _fish.AllStop(false);
+            _fish.currentParentOvenOrder = order;
             OrderComplete();
         }
         else
@@ -676,7 +673,6 @@ public class OrderObj : MonoBehaviour {
         bool ListChk = false;
 
         int type = obj.GetComponent<Fish>()._type;
-        GameData.FishLoadData td = GameData.Instance._fishLoadDataList[type];
 
         for (int i = 0; i < orderTypeCount.Count; i++)
         {
@@ -713,8 +709,8 @@ public class OrderObj : MonoBehaviour {
 
                     if (_specialGuest)
                     {
-                        Fish temp = GameData.Instance._kitchenMN._grilledFishStack[0];
-                        if (temp._frontGrilledState != _grilledState_Front[i] || temp._backGrilledState != _grilledState_Back[i])
+                        Fish fish = GameData.Instance._kitchenMN._grilledFishStack[0];
+                        if (fish._frontGrilledState != _grilledState_Front[i] || fish._backGrilledState != _grilledState_Back[i])
                         {
                             _grilledCorrectChk[i] = false;
                         }
@@ -751,24 +747,24 @@ public class OrderObj : MonoBehaviour {
                                 // chance of 3–10×, 20% chance of 2–3×, and otherwise 0–2×.
                                 float chance = Random.Range(0f, 100f);
 
-                                float tempChance = 0;
+                                float multiplier = 0;
                                 if(chance >= 99)
                                 {
-                                    tempChance = Random.Range(10.0f, 100.0f);
+                                    multiplier = Random.Range(10.0f, 100.0f);
                                 }
                                 else if(chance >= 95 && chance < 99)
                                 {
-                                    tempChance = Random.Range(3.0f, 10.0f);
+                                    multiplier = Random.Range(3.0f, 10.0f);
                                 }
                                 else if (chance >= 75 && chance < 95)
                                 {
-                                    tempChance = Random.Range(2.0f, 3.0f);
+                                    multiplier = Random.Range(2.0f, 3.0f);
                                 }
                                 else
                                 {
-                                    tempChance = Random.Range(0f, 2.0f);
+                                    multiplier = Random.Range(0f, 2.0f);
                                 }
-                                _bonusEffect[2] += CalculateSellCost(0) * tempChance;
+                                _bonusEffect[2] += CalculateSellCost(0) * multiplier;
                                 break;
                             case 12: //확정 판매가
                                 _bonusEffect[2] += CalculateSellCost(0) * 0.1f;
@@ -834,11 +830,11 @@ public class OrderObj : MonoBehaviour {
 
         _totalGrilledState += GameData.Instance._kitchenMN._grilledFishStack[0]._grilledState;
 
-        GameObject tempResult = Instantiate(_reputationResultObj, GameData.Instance._uiMN._resultObjParent);
-        tempResult.transform.localPosition = this.transform.localPosition;
-        tempResult.transform.localScale = new Vector3(1, 1, 1);
-        tempResult.GetComponent<ResultObjMN>().SetObj(tasteAvr);
-        _resultObj.Add(tempResult);
+        GameObject reputationResult = Instantiate(_reputationResultObj, GameData.Instance._uiMN._resultObjParent);
+        reputationResult.transform.localPosition = transform.localPosition;
+        reputationResult.transform.localScale = new Vector3(1, 1, 1);
+        reputationResult.GetComponent<ResultObjMN>().SetObj(tasteAvr);
+        _resultObj.Add(reputationResult);
 
         float staffBonus2 = GameData.Instance._staffBuffMN.ManagerResult(3);
 
@@ -851,7 +847,6 @@ public class OrderObj : MonoBehaviour {
             purchaseCost += GameData.Instance._kitchenMN._grilledFishStack[0]._price;
             purchaseCost += (int)staffBonus2;
 
-            GameObject _returnObj = GameData.Instance._kitchenMN._grilledFishStack[0].gameObject;
             GameData.Instance._kitchenMN._grilledFishStack.Remove(GameData.Instance._kitchenMN._grilledFishStack[0]);
 
             GameData.Instance._playerData._grilledFishData.Remove(0);
@@ -895,11 +890,11 @@ public class OrderObj : MonoBehaviour {
             purchaseCost = purchaseCost * GameData.Instance._gm._feverCostRate;
         }
 
-        GameObject tempResult2 = Instantiate(_coinResultObj, GameData.Instance._uiMN._resultObjParent);
-        tempResult2.transform.localPosition = this.transform.localPosition;
-        tempResult2.transform.localScale = new Vector3(1, 1, 1);
-        tempResult2.GetComponent<ResultObjMN>().SetObj(purchaseCost);
-        _resultObj.Add(tempResult2);
+        GameObject coinResult = Instantiate(_coinResultObj, GameData.Instance._uiMN._resultObjParent);
+        coinResult.transform.localPosition = transform.localPosition;
+        coinResult.transform.localScale = new Vector3(1, 1, 1);
+        coinResult.GetComponent<ResultObjMN>().SetObj(purchaseCost);
+        _resultObj.Add(coinResult);
 
         GameData.Instance._taxMN.ApplyTaxData(8, purchaseCost, 0);
 
@@ -918,7 +913,7 @@ public class OrderObj : MonoBehaviour {
             GameData.Instance._playerData._grilledFishData.Add(i, GameData.Instance._grilledFishData);
         }
 
-        GameData.Instance._orderMN._currentOrderList.Remove(this.gameObject);
+        GameData.Instance._orderMN._currentOrderList.Remove(gameObject);
 
         GameData.Instance._uiMN.UIApply();
         GameData.Instance.SaveData();
@@ -926,7 +921,7 @@ public class OrderObj : MonoBehaviour {
         GameData.Instance._uiMN.ListOrder(_showClientInfo, 100, true);
     }
 
-    public System.Collections.IEnumerator ShowResultAnim(bool state = true)
+    public IEnumerator ShowResultAnim(bool state = true)
     {
         // This shadows the orderResult field and repeats the same average so the reaction matches
         // the payout. A zero _totalOrderCount gives NaN, and every comparison then fails, so the
@@ -1049,7 +1044,6 @@ public class OrderObj : MonoBehaviour {
 
         _totalGrilledState += GameData.Instance._kitchenMN._grilledFishStack[0]._grilledState;
 
-        GameObject _returnObj = GameData.Instance._kitchenMN._grilledFishStack[0].gameObject;
         GameData.Instance._kitchenMN._grilledFishStack.Remove(GameData.Instance._kitchenMN._grilledFishStack[0]);
 
         GameData.Instance._playerData._grilledFishData.Remove(0);
@@ -1104,13 +1098,13 @@ public class OrderObj : MonoBehaviour {
     {
         // The selection is kept on the same client as its index changes. This must run before
         // listOrder is overwritten.
-        if (GameData.Instance._currentSelectClientOrder == this.listOrder)
+        if (GameData.Instance._currentSelectClientOrder == listOrder)
         {
             _orderMN._currentOrderObj = this;
             GameData.Instance._currentSelectClientOrder = order;
         }
 
-        this.listOrder = order;
+        listOrder = order;
 
         // Only clients already standing at a spot walk to the new one. Clients still arriving go
         // straight to the updated spot through moveToFirst.
@@ -1223,11 +1217,11 @@ public class OrderObj : MonoBehaviour {
         remainTime = 0;
         _arrivedChk = false;
         _infoReset = true;
-        GameData.Instance._orderMN._currentOrderList.Remove(this.gameObject);
-       this.gameObject.SetActive(false);
-        this.transform.parent = GameData.Instance._orderMN._clientPoolParent;
-        this.transform.localPosition = new Vector3(0, 0, 0);
-        this.transform.localScale = new Vector3(1, 1, 1);
+        GameData.Instance._orderMN._currentOrderList.Remove(gameObject);
+        gameObject.SetActive(false);
+        transform.parent = GameData.Instance._orderMN._clientPoolParent;
+        transform.localPosition = new Vector3(0, 0, 0);
+        transform.localScale = new Vector3(1, 1, 1);
 
         for(int i = 0; i < _resultObj.Count; i++)
         {
@@ -1247,13 +1241,13 @@ public class OrderObj : MonoBehaviour {
     /// </summary>
     public void EndWaitClient(bool waitEnd = true)
     {
-        this.transform.SetParent(_orderMN._exitePoint);
+        transform.SetParent(_orderMN._exitePoint);
 
         // A negative x scale flips the customer to face the exit.
-        this.transform.localScale = new Vector3(-1, 1, 1);
+        transform.localScale = new Vector3(-1, 1, 1);
         _dontBuy = false;
         _leaveClient = true;
-        GameData.Instance._orderMN._currentOrderList.Remove(this.gameObject);
+        GameData.Instance._orderMN._currentOrderList.Remove(gameObject);
 
         if (waitEnd)
         {
@@ -1275,7 +1269,7 @@ public class OrderObj : MonoBehaviour {
         // it for the new type.
         if(currentAnim == null)
         {
-            currentAnim = Instantiate(_clientAnim, new Vector3(0f, 22f, 0f), Quaternion.identity, this.transform);
+            currentAnim = Instantiate(_clientAnim, new Vector3(0f, 22f, 0f), Quaternion.identity, transform);
 
             currentAnim.GetComponent<SpriteAnim>()._texture = GameData.Instance._staffMN._characterTexture[type];
             currentAnim.GetComponent<SpriteAnim>().InitTexture();
