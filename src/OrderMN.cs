@@ -16,7 +16,7 @@ public class OrderMN : MonoBehaviour
     public List<Transform> _clientWaitingPoint = new List<Transform>();
 
     public Transform _clientParent;
-    public Transform _exitePoint;
+    public Transform _exitPoint;
     public Transform _exitPosition;
 
     public UIScrollView _scroll;
@@ -37,7 +37,7 @@ public class OrderMN : MonoBehaviour
     public List<int> _rewardGold = new List<int>();
 
     public List<int> _sClassIndex = new List<int>();
-    public List<int> _sClassDesigonIndex = new List<int>();
+    public List<int> _sClassDesignIndex = new List<int>();
 
     public List<GameObject> _clientWaitingPool = new List<GameObject>();
 
@@ -116,9 +116,9 @@ public class OrderMN : MonoBehaviour
         // loops forever if every texture is one.
         int value = Random.Range(0, GameData.Instance._staffMN._characterTexture.Count);
 
-        for (int i = 0; i < _sClassDesigonIndex.Count; i++)
+        for (int i = 0; i < _sClassDesignIndex.Count; i++)
         {
-            if (value == _sClassDesigonIndex[i])
+            if (value == _sClassDesignIndex[i])
             {
                 value = Random.Range(0, GameData.Instance._staffMN._characterTexture.Count);
                 i = -1;
@@ -206,8 +206,8 @@ public class OrderMN : MonoBehaviour
         }
         else
         {
-            int classCharcter = Random.Range(0, _sClassDesigonIndex.Count);
-            assignedTexture = _sClassDesigonIndex[classCharcter];
+            int classCharcter = Random.Range(0, _sClassDesignIndex.Count);
+            assignedTexture = _sClassDesignIndex[classCharcter];
 
             List<int> fishIndexTemp = new List<int>();
 

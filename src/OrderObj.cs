@@ -1005,9 +1005,9 @@ public class OrderObj : MonoBehaviour {
 
         if (_specialGuest)
         {
-            for (int i = 0; i < GameData.Instance._orderMN._sClassDesigonIndex.Count; i++)
+            for (int i = 0; i < GameData.Instance._orderMN._sClassDesignIndex.Count; i++)
             {
-                if (type == GameData.Instance._orderMN._sClassDesigonIndex[i])
+                if (type == GameData.Instance._orderMN._sClassDesignIndex[i])
                 {
                     GameData.Instance._uiMN.SpecialGuestResult(GameData.Instance._orderMN._sClassIndex[i], SpecialGuestResult());
                     break;
@@ -1139,9 +1139,9 @@ public class OrderObj : MonoBehaviour {
 
         if(_specialGuest && _orderMN._nowChallengeMode == false)
         {
-            for (int i = 0; i < GameData.Instance._orderMN._sClassDesigonIndex.Count; i++)
+            for (int i = 0; i < GameData.Instance._orderMN._sClassDesignIndex.Count; i++)
             {
-                if (type == GameData.Instance._orderMN._sClassDesigonIndex[i])
+                if (type == GameData.Instance._orderMN._sClassDesignIndex[i])
                 {
                     GameData.Instance._uiMN.OpenSpecialGuestPopup(this, GameData.Instance._orderMN._sClassIndex[i], type);
                     break;
@@ -1241,7 +1241,7 @@ public class OrderObj : MonoBehaviour {
     /// </summary>
     public void EndWaitClient(bool waitEnd = true)
     {
-        transform.SetParent(_orderMN._exitePoint);
+        transform.SetParent(_orderMN._exitPoint);
 
         // A negative x scale flips the customer to face the exit.
         transform.localScale = new Vector3(-1, 1, 1);
