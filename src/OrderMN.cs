@@ -100,8 +100,8 @@ public class OrderMN : MonoBehaviour
 
     public void GiveUpSpecialGuest()
     {
-        OrderObj temp = _currentOrderList[GameData.Instance._currentSelectClientOrder].GetComponent<OrderObj>();
-        temp.TimerZero();
+        OrderObj order = _currentOrderList[GameData.Instance._currentSelectClientOrder].GetComponent<OrderObj>();
+        order.TimerZero();
     }
 
     public void EndChallengeMode()
@@ -139,8 +139,8 @@ public class OrderMN : MonoBehaviour
         {
             if (!GameData.Instance._playerData._specialGuestData.ContainsKey(_sClassIndex[i]))
             {
-                // Every entry added shares the one GameData._specialGuest object, so entries added
-                // in one call share state.
+                // GameData._specialGuest is a struct, so each entry added is a copy of the values
+                // set for it.
                 GameData.Instance._specialGuest.index = _sClassIndex[i];
                 GameData.Instance._specialGuest.trustLevel = 0;
                 GameData.Instance._playerData._specialGuestData.Add(_sClassIndex[i], GameData.Instance._specialGuest);
@@ -152,7 +152,7 @@ public class OrderMN : MonoBehaviour
     {
         // Returning true blocks special guests: during the tutorial, during fever, or while one is
         // already waiting.
-        bool temp = false;
+        bool blocked = false;
 
         if (GameData.Instance._isNowTutorial == false)
         {
@@ -162,42 +162,42 @@ public class OrderMN : MonoBehaviour
                 {
                     if (_currentOrderList[i].GetComponent<OrderObj>()._specialGuest == true)
                     {
-                        temp = true;
+                        blocked = true;
                         break;
                     }
                 }
             }
             else
             {
-                temp = true;
+                blocked = true;
             }
         }
         else
         {
-            temp = true;
+            blocked = true;
         }
 
-        return temp;
+        return blocked;
     }
 
     public void AddOrderObj()
     {
         int assignedTexture = 0;
 
-        int currnetFame = GameData.Instance._playerData.playerFameLevel;
+        int currentFame = GameData.Instance._playerData.playerFameLevel;
 
-        GameData.FameData temp = GameData.Instance._fameDataDic[currnetFame];
+        GameData.FameData fameData = GameData.Instance._fameDataDic[currentFame];
 
         List<int> fishTypeList = new List<int>();
         List<int> fishCountList = new List<int>();
 
-        float giveMenuInfo = 0;
+        float waitingTime = 0;
 
         float tempForCharacter = Random.Range(0, 1.0f);
 
-        int tempForOrderCount = Random.Range(1, temp.maxOrder + 1);
+        int tempForOrderCount = Random.Range(1, fameData.maxOrder + 1);
 
-        if (tempForCharacter >= temp.typeOrderRate || SpecialGuestChk() == true)
+        if (tempForCharacter >= fameData.typeOrderRate || SpecialGuestChk() == true)
         {
             assignedTexture = OrderTexture();
 
@@ -206,26 +206,25 @@ public class OrderMN : MonoBehaviour
         }
         else
         {
-            int classCharcter = Random.Range(0, _sClassDesignIndex.Count);
-            assignedTexture = _sClassDesignIndex[classCharcter];
+            int classCharacter = Random.Range(0, _sClassDesignIndex.Count);
+            assignedTexture = _sClassDesignIndex[classCharacter];
 
             List<int> fishIndexTemp = new List<int>();
 
             // Takes the first fishTypeRange + 1 fish; picks are removed as used, so maxTypeCount
             // must not exceed that size.
-            for (int i = 0; i < temp.fishTypeRange + 1; i++)
+            for (int i = 0; i < fameData.fishTypeRange + 1; i++)
             {
                 fishIndexTemp.Add(_collectionMN._fishIndexList[i]);
             }
 
-            int tempTypeCount = temp.maxTypeCount;
-            int tempOrderCount = temp.maxOrder;
+            int tempTypeCount = fameData.maxTypeCount;
             for (int i = 0; i < tempTypeCount; i++)
             {
                 int randomFish = Random.Range(0, fishIndexTemp.Count);
                 fishTypeList.Add(fishIndexTemp[randomFish]);
 
-                int fishCount = temp.maxCreadit;
+                int fishCount = fameData.maxCreadit;
                 fishCountList.Add(fishCount);
                 fishIndexTemp.Remove(fishIndexTemp[randomFish]);
             }
@@ -234,18 +233,18 @@ public class OrderMN : MonoBehaviour
         float adjustValue = GameData.Instance._playerData.playerFameLevel * 0.5f;
         // Wait time: 25 to 30 s less half the fame level, plus 5 per item and half the manager
         // buff, e.g. fame 4 with 2 items gives 33 to 38 s before the buff.
-        giveMenuInfo = Random.Range(25 - adjustValue, 30 - adjustValue) + (tempForOrderCount * 5) + (GameData.Instance._staffBuffMN.ManagerResult(2) * 0.5f);
+        waitingTime = Random.Range(25 - adjustValue, 30 - adjustValue) + (tempForOrderCount * 5) + (GameData.Instance._staffBuffMN.ManagerResult(2) * 0.5f);
 
         if (GameData.Instance._isNowTutorial == true)
         {
-            giveMenuInfo = 40;
+            waitingTime = 40;
         }
 
         int tempNumber = _currentOrderList.Count;
 
-        GameObject temporder = OrderListChk();
-        temporder.transform.parent = _clientParent;
-        OrderObj onlyOrder = temporder.GetComponent<OrderObj>();
+        GameObject clientObj = OrderListChk();
+        clientObj.transform.parent = _clientParent;
+        OrderObj onlyOrder = clientObj.GetComponent<OrderObj>();
 
         bool isDefault = true;
 
@@ -264,16 +263,16 @@ public class OrderMN : MonoBehaviour
 
         onlyOrder._orderMN = this;
         onlyOrder.listOrder = tempNumber;
-        onlyOrder.GetInfo(assignedTexture, giveMenuInfo, 0, GameData.Instance._taxMN._currentSellCost, fishTypeList, fishCountList, giveMenuInfo, string.Empty);
+        onlyOrder.GetInfo(assignedTexture, waitingTime, 0, GameData.Instance._taxMN._currentSellCost, fishTypeList, fishCountList, waitingTime, string.Empty);
 
         if (_currentOrderList.Count == 0)
         {
             _currentOrderObj = onlyOrder;
         }
 
-        temporder.transform.localScale = new Vector3(1, 1, 1);
+        clientObj.transform.localScale = new Vector3(1, 1, 1);
 
-        _currentOrderList.Add(temporder);
+        _currentOrderList.Add(clientObj);
 
         // Special guests are never saved, so adding one does not rewrite saved data.
         if (isDefault == true)
@@ -284,24 +283,22 @@ public class OrderMN : MonoBehaviour
 
     public GameObject OrderListChk()
     {
-        GameObject temp = null;
-
-        int tempValue = 0;
+        int freeIndex = 0;
         // Falls back to slot 0 when no pooled object is free, so that object is reused even if it
         // is busy.
         for (int i = 0; i < _clientWaitingPool.Count; i++)
         {
             if (_clientWaitingPool[i].GetComponent<OrderObj>()._infoReset == true)
             {
-                tempValue = i;
+                freeIndex = i;
                 break;
             }
         }
 
-        temp = _clientWaitingPool[tempValue];
-        temp.SetActive(true);
+        GameObject client = _clientWaitingPool[freeIndex];
+        client.SetActive(true);
         
-        return temp;
+        return client;
     }
 
     public void ChallengeModeStart()
@@ -332,39 +329,39 @@ public class OrderMN : MonoBehaviour
 
         for (int i = 0; i < _currentOrderList.Count; i++)
         {
-            OrderObj temp = _currentOrderList[i].GetComponent<OrderObj>();
+            OrderObj order = _currentOrderList[i].GetComponent<OrderObj>();
 
-            if (temp._specialGuest == false)
+            if (order._specialGuest == false)
             {
-                // One shared _clientData object is filled and added for every order, so each entry
-                // refers to the same object.
-                GameData.Instance._clientData.gold = temp.gold;
-                GameData.Instance._clientData.type = temp.type;
-                GameData.Instance._clientData.purhcaseCount = temp.purchaseCount;
-                GameData.Instance._clientData.remainWatingTime = temp.remainTime;
-                GameData.Instance._clientData.taste = temp.taste;
-                GameData.Instance._clientData.waitingTime = temp.waitingTime;
-                GameData.Instance._clientData.orderType_0 = temp.orderTypeCount[0];
+                // _clientData is a struct, so each entry added is a copy of the values filled in
+                // for its order.
+                GameData.Instance._clientData.gold = order.gold;
+                GameData.Instance._clientData.type = order.type;
+                GameData.Instance._clientData.purhcaseCount = order.purchaseCount;
+                GameData.Instance._clientData.remainWatingTime = order.remainTime;
+                GameData.Instance._clientData.taste = order.taste;
+                GameData.Instance._clientData.waitingTime = order.waitingTime;
+                GameData.Instance._clientData.orderType_0 = order.orderTypeCount[0];
                 // Higher slots are written only when present, so a shorter order keeps the values
                 // left from the previous one.
-                if (temp.orderTypeCount.Count > 1)
+                if (order.orderTypeCount.Count > 1)
                 {
-                    GameData.Instance._clientData.orderType_1 = temp.orderTypeCount[1];
+                    GameData.Instance._clientData.orderType_1 = order.orderTypeCount[1];
                 }
-                if (temp.orderTypeCount.Count > 2)
+                if (order.orderTypeCount.Count > 2)
                 {
-                    GameData.Instance._clientData.orderType_2 = temp.orderTypeCount[2];
+                    GameData.Instance._clientData.orderType_2 = order.orderTypeCount[2];
                 }
-                GameData.Instance._clientData.orderCount_0 = temp.orderCount[0];
-                if (temp.orderCount.Count > 1)
+                GameData.Instance._clientData.orderCount_0 = order.orderCount[0];
+                if (order.orderCount.Count > 1)
                 {
-                    GameData.Instance._clientData.orderCount_1 = temp.orderCount[1];
+                    GameData.Instance._clientData.orderCount_1 = order.orderCount[1];
                 }
-                if (temp.orderCount.Count > 2)
+                if (order.orderCount.Count > 2)
                 {
-                    GameData.Instance._clientData.orderCount_2 = temp.orderCount[2];
+                    GameData.Instance._clientData.orderCount_2 = order.orderCount[2];
                 }
-                GameData.Instance._clientData.orderTypeCount = temp.orderTypeCount.Count;
+                GameData.Instance._clientData.orderTypeCount = order.orderTypeCount.Count;
                 
                 GameData.Instance._playerData._clientDataList.Add(i, GameData.Instance._clientData);
             }
@@ -399,13 +396,10 @@ public class OrderMN : MonoBehaviour
                     {
                         int tempNumber = _currentOrderList.Count;
 
-                        GameObject temporder = OrderListChk();
+                        GameObject clientObj = OrderListChk();
 
                         List<int> tempType = new List<int>();
                         List<int> tempCount = new List<int>();
-
-                        tempType.Clear();
-                        tempCount.Clear();
 
                         int tempTypeCount = GameData.Instance._playerData._clientDataList[i].orderTypeCount;
 
@@ -429,11 +423,11 @@ public class OrderMN : MonoBehaviour
                             tempCount.Add(GameData.Instance._playerData._clientDataList[i].orderCount_2);
                         }
 
-                        temporder.transform.parent = _clientParent;
+                        clientObj.transform.parent = _clientParent;
 
                         if (tempCount[0]>0)
                         {
-                            OrderObj onlyOrder = temporder.GetComponent<OrderObj>();
+                            OrderObj onlyOrder = clientObj.GetComponent<OrderObj>();
                             onlyOrder._orderMN = this;
                             onlyOrder.listOrder = tempNumber;
                             // Each restored customer starts half a second after the one before it.
@@ -447,13 +441,13 @@ public class OrderMN : MonoBehaviour
                                 _currentOrderObj = onlyOrder;
                             }
 
-                            temporder.transform.localScale = new Vector3(1, 1, 1);
+                            clientObj.transform.localScale = new Vector3(1, 1, 1);
 
-                            _currentOrderList.Add(temporder);
+                            _currentOrderList.Add(clientObj);
                         }
                         else
                         {
-                            temporder.GetComponent<OrderObj>().ResetClient();
+                            clientObj.GetComponent<OrderObj>().ResetClient();
                             GameData.Instance._playerData._clientDataList.Remove(i);
                         }
                     }
