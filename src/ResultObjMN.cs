@@ -80,7 +80,7 @@ public class ResultObjMN : MonoBehaviour
                 _tp_X.ResetToBeginning();
                 _tp_X.PlayForward();
                 _tp_X.enabled = true;
-                _tp_X.AddOnFinished(RaputationObjArrive);
+                _tp_X.AddOnFinished(ReputationObjArrive);
                 _tp_Y.from = new Vector3(0, 0, 0);
                 _tp_Y.to = new Vector3(0, GameData.Instance._uiMN._resultObjPoint[1].localPosition.y, 0);
                 _tp_Y.ResetToBeginning();
@@ -148,7 +148,7 @@ public class ResultObjMN : MonoBehaviour
     }
 
     // 명성 오브젝트 도착한 이벤트
-    public void RaputationObjArrive()
+    public void ReputationObjArrive()
     {
         GameObject go = Instantiate(_effect, new Vector3(0, 0, 0), Quaternion.identity);            // 획득시 이펙트
         go.transform.parent = transform.parent;                                                     // 부모의 존을 지정
