@@ -10,7 +10,7 @@ public class OrderObj : MonoBehaviour {
     public GameObject _clientAnim;
     public GameObject _emotionAnim;
     public UISprite _timerGaze;
-    public Color _bakcColor;
+    public Color _backColor;
     public Color _originColor;
     public GameObject currentAnim;
     public GameObject backAnim;
@@ -22,7 +22,7 @@ public class OrderObj : MonoBehaviour {
     public float waitingTime;
     public int taste;
     public int gold;
-    public int purhcaseCount;
+    public int purchaseCount;
     public string clientTitle;
 
     public float remainTime;
@@ -46,7 +46,7 @@ public class OrderObj : MonoBehaviour {
 
     public List<Sprite> _orderTypeIconList = new List<Sprite>();
 
-    public List<Texture> _emotionTexutre = new List<Texture>();
+    public List<Texture> _emotionTexture = new List<Texture>();
 
     public List<GameObject> _btnType = new List<GameObject>();
 
@@ -84,8 +84,8 @@ public class OrderObj : MonoBehaviour {
 
     float _speed;
 
-    public bool _specicalGuest;
-    public bool _notPenelty;
+    public bool _specialGuest;
+    public bool _notPenalty;
 
     public float _firstDelayTime;
 
@@ -99,7 +99,7 @@ public class OrderObj : MonoBehaviour {
     public List<GameObject> _resultObj = new List<GameObject>();
 
     public GameObject _coinResultObj;
-    public GameObject _raputationResultObj;
+    public GameObject _reputationResultObj;
 
 
     // Use this for initialization
@@ -170,7 +170,7 @@ public class OrderObj : MonoBehaviour {
                                 else
                                 {
                                     GameObject _getEffect = Instantiate(_fishGetEffect, new Vector3(0, 0, 0), Quaternion.identity);
-                                    _getEffect.transform.parent = this.gameObject.transform;
+                                    _getEffect.transform.parent = transform;
                                     _getEffect.transform.localPosition = new Vector3(0, 0, 0);
                                     Destroy(_getEffect, 0.4f);
 
@@ -196,7 +196,7 @@ public class OrderObj : MonoBehaviour {
 
                     // Once every ordered fish is counted off, the timer is forced negative. This
                     // routes the next frame into the timeout branch, which only acts while
-                    // purhcaseCount is above 0.
+                    // purchaseCount is above 0.
                     if(_totalOrderCount == 0)
                     {
                         remainTime = -1;
@@ -209,11 +209,11 @@ public class OrderObj : MonoBehaviour {
                         case ClientMoveState.moveToFirst:
                             break;
                         case ClientMoveState.changeOrder:
-                            Vector3 distance = _orderMN._clientWaitingPoint[listOrder].position - this.transform.position;
+                            Vector3 distance = _orderMN._clientWaitingPoint[listOrder].position - transform.position;
 
                             // The direction points from the spot back to the customer, so the
                             // position is updated with -= to move toward the spot.
-                            Vector3 direction = (this.transform.position - _orderMN._clientWaitingPoint[listOrder].position).normalized;
+                            Vector3 direction = (transform.position - _orderMN._clientWaitingPoint[listOrder].position).normalized;
 
                             // Arrival is snapped by distance: squared 0.001 means within about
                             // 0.03 world units. At _speed 0.5 one frame step is far below that
@@ -225,7 +225,7 @@ public class OrderObj : MonoBehaviour {
                             }
                             else
                             {
-                                this.transform.position -= direction * Time.deltaTime * _speed;
+                                transform.position -= direction * Time.deltaTime * _speed;
                             }
                             break;
                         default:
@@ -239,7 +239,7 @@ public class OrderObj : MonoBehaviour {
                 {
                     // Only a customer with unserved fish times out. It is then hidden, shows anger
                     // and leaves through WaitEnd with the penalty.
-                    if (purhcaseCount > 0)
+                    if (purchaseCount > 0)
                     {
                         _dontBuy = false;
 
@@ -271,7 +271,7 @@ public class OrderObj : MonoBehaviour {
                     }
                 }
 
-                if (purchaseCost <= 0 && purhcaseCount <= 0)
+                if (purchaseCost <= 0 && purchaseCount <= 0)
                 {
                     remainTime = 0;
                     GameData.Instance._uiMN.ListOrder(_showClientInfo, 100, true);
@@ -282,17 +282,17 @@ public class OrderObj : MonoBehaviour {
             switch (_clientMoveState)
             {
                 case ClientMoveState.exit:
-                    Vector3 distance = _orderMN._exitPosition.position - this.transform.position;
+                    Vector3 distance = _orderMN._exitPosition.position - transform.position;
 
-                    Vector3 direction = (_orderMN._exitPosition.position - this.transform.position).normalized;
+                    Vector3 direction = (_orderMN._exitPosition.position - transform.position).normalized;
 
                     if (distance.sqrMagnitude < 0.001f)
                     {
-                        RemoveClinet();
+                        RemoveClient();
                     }
                     else
                     {
-                        this.transform.position += direction * Time.deltaTime * _speed;
+                        transform.position += direction * Time.deltaTime * _speed;
                     }
                     break;
                 case ClientMoveState.moveToFirst:
@@ -304,9 +304,9 @@ public class OrderObj : MonoBehaviour {
                     }
                     else
                     {
-                        Vector3 distance1 = _orderMN._clientWaitingPoint[listOrder].position - this.transform.position;
+                        Vector3 distance1 = _orderMN._clientWaitingPoint[listOrder].position - transform.position;
 
-                        Vector3 direction1 = (this.transform.position - _orderMN._clientWaitingPoint[listOrder].position).normalized;
+                        Vector3 direction1 = (transform.position - _orderMN._clientWaitingPoint[listOrder].position).normalized;
 
                         if (distance1.sqrMagnitude < 0.001f)
                         {
@@ -316,7 +316,7 @@ public class OrderObj : MonoBehaviour {
                         }
                         else
                         {
-                            this.transform.position -= direction1 * Time.deltaTime * _speed;
+                            transform.position -= direction1 * Time.deltaTime * _speed;
                         }
                         _firstDelayTime = 0;
                     }
@@ -329,9 +329,9 @@ public class OrderObj : MonoBehaviour {
             // WaitEnd marks them as leaving.
             if (GameData.Instance._gm._feverStartChk)
             {
-                if (_specicalGuest && _leaveClient == false)
+                if (_specialGuest && _leaveClient == false)
                 {
-                    ExitClientNotPenelty();
+                    ExitClientNotPenalty();
                 }
             }
 
@@ -357,10 +357,10 @@ public class OrderObj : MonoBehaviour {
         GameData.Instance._uiMN.CloseAllPopup();
     }
 
-    public void ExitClientNotPenelty()
+    public void ExitClientNotPenalty()
     {
         remainTime = 0;
-        _notPenelty = true;
+        _notPenalty = true;
         _dontBuy = false;
         GameData.Instance._uiMN.ListOrder(_showClientInfo, 100, true);
         if (gameObject.activeInHierarchy)
@@ -406,16 +406,14 @@ public class OrderObj : MonoBehaviour {
         {
             // Random.Range with int arguments excludes the upper bound, so each required side is
             // -1 or 0, never 1. These match the two states that GrilledStateToLabel can name.
-            int tempFront = Random.Range(-1, 1);
-            _grilledState_Front.Add(tempFront);
-            int tempBack = Random.Range(-1, 1);
-            _grilledState_Back.Add(tempBack);
+            _grilledState_Front.Add(Random.Range(-1, 1));
+            _grilledState_Back.Add(Random.Range(-1, 1));
 
             _grilledCorrectChk.Add(true);
         }
     }
 
-    public void ShowGerFishEffect(bool direction)
+    public void ShowGetFishEffect(bool direction)
     {
         TweenScale _fishLoaded_Scale = _fishGetEffect.GetComponent<TweenScale>();
         if(!_fishLoaded_Scale.enabled)
@@ -436,17 +434,17 @@ public class OrderObj : MonoBehaviour {
     public void SettingOrder()
     {
         GameData.Instance._uiMN.ListOrder(_showClientInfo, 100, true);
-        this.transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = new Vector3(1, 1, 1);
 
         SetAnimation(4);
 
-        if (_specicalGuest)
+        if (_specialGuest)
         {
             SpecialGuestReset();
         }
         else
         {
-            _notPenelty = false;
+            _notPenalty = false;
         }
 
         int _orderTypeCount = orderTypeCount.Count;
@@ -507,7 +505,7 @@ public class OrderObj : MonoBehaviour {
         }
 
         // The customer starts off to the side and walks in through moveToFirst.
-        this.transform.localPosition = new Vector3(700, 0, 0);
+        transform.localPosition = new Vector3(700, 0, 0);
 
     }
 
@@ -522,7 +520,7 @@ public class OrderObj : MonoBehaviour {
 
     public void TotalGrilledCount()
     {
-        if( GameData.Instance._kitchenMN._grilledFishStack.Count < purhcaseCount)
+        if( GameData.Instance._kitchenMN._grilledFishStack.Count < purchaseCount)
         {
             _btnType[0].SetActive(true);
         }
@@ -535,7 +533,6 @@ public class OrderObj : MonoBehaviour {
     public void GetInfo(int _type, float _waitingTime, int _taste, int _gold, List<int> _orderTypeCount, List<int> _orderCount,
         float _remainTime, string _clientTitle)
     {
-        OrderMN _orderMN = GameData.Instance._orderMN;
         type = _type;
         // The lists are stored by reference, not copied, so OrderListChk's count-downs and
         // ResetBuffEffect change the caller's lists.
@@ -557,8 +554,8 @@ public class OrderObj : MonoBehaviour {
 
         // Defaults to no penalty. SettingOrder clears it for normal customers, while special
         // guests keep it.
-        _notPenelty = true;
-        purhcaseCount = 0;
+        _notPenalty = true;
+        purchaseCount = 0;
         _totalGrilledState = 0;
         _emotionAnim.SetActive(false);
         _resultObj.Clear();
@@ -575,16 +572,16 @@ public class OrderObj : MonoBehaviour {
         }
 
         _showClientInfo[0].transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-        this.transform.localScale = new Vector3(1f, 1f, 1f);
+        transform.localScale = new Vector3(1f, 1f, 1f);
 
         for (int i = 0; i < _orderCount.Count; i++)
         {
-            purhcaseCount += _orderCount[i];
+            purchaseCount += _orderCount[i];
         }
 
-        // The original total is kept for the grilled-state average after purhcaseCount has been
+        // The original total is kept for the grilled-state average after purchaseCount has been
         // counted down.
-        _totalOrderCount = purhcaseCount;
+        _totalOrderCount = purchaseCount;
 
         SettingOrder();
     }
@@ -596,11 +593,11 @@ public class OrderObj : MonoBehaviour {
         // Otherwise the fish is taken off the list and put back in its oven.
         if(remainTime > 0 && _arrivedChk)
         {
-            _grilledFishObj[_grilledFishObj.Count - 1].transform.parent = this.transform;
+            _grilledFishObj[_grilledFishObj.Count - 1].transform.parent = transform;
             _grilledFishObj[_grilledFishObj.Count - 1].transform.localScale = new Vector3(1, 1, 1);
-            Fish _f = fishObj.GetComponent<Fish>();
-            _f.AllStop(false);
-            _f.currentParentOvenOrder = order;
+            Fish _fish = fishObj.GetComponent<Fish>();
+            _fish.AllStop(false);
+            _fish.currentParentOvenOrder = order;
             OrderComplete();
         }
         else
@@ -631,7 +628,7 @@ public class OrderObj : MonoBehaviour {
                 {
                     // The last fish triggers the full payout. Earlier fish only add to the running
                     // totals and extend patience.
-                    if (purhcaseCount == 1)
+                    if (purchaseCount == 1)
                     {
                         GetReward();
                     }
@@ -676,7 +673,6 @@ public class OrderObj : MonoBehaviour {
         bool ListChk = false;
 
         int type = obj.GetComponent<Fish>()._type;
-        GameData.FishLoadData td = GameData.Instance._fishLoadDataList[type];
 
         for (int i = 0; i < orderTypeCount.Count; i++)
         {
@@ -711,10 +707,10 @@ public class OrderObj : MonoBehaviour {
                 {
                     orderCount[i]--;
 
-                    if (_specicalGuest)
+                    if (_specialGuest)
                     {
-                        Fish temp = GameData.Instance._kitchenMN._grilledFishStack[0];
-                        if (temp._frontGrilledState != _grilledState_Front[i] || temp._backGrilledState != _grilledState_Back[i])
+                        Fish fish = GameData.Instance._kitchenMN._grilledFishStack[0];
+                        if (fish._frontGrilledState != _grilledState_Front[i] || fish._backGrilledState != _grilledState_Back[i])
                         {
                             _grilledCorrectChk[i] = false;
                         }
@@ -751,24 +747,24 @@ public class OrderObj : MonoBehaviour {
                                 // chance of 3–10×, 20% chance of 2–3×, and otherwise 0–2×.
                                 float chance = Random.Range(0f, 100f);
 
-                                float tempChance = 0;
+                                float multiplier = 0;
                                 if(chance >= 99)
                                 {
-                                    tempChance = Random.Range(10.0f, 100.0f);
+                                    multiplier = Random.Range(10.0f, 100.0f);
                                 }
                                 else if(chance >= 95 && chance < 99)
                                 {
-                                    tempChance = Random.Range(3.0f, 10.0f);
+                                    multiplier = Random.Range(3.0f, 10.0f);
                                 }
                                 else if (chance >= 75 && chance < 95)
                                 {
-                                    tempChance = Random.Range(2.0f, 3.0f);
+                                    multiplier = Random.Range(2.0f, 3.0f);
                                 }
                                 else
                                 {
-                                    tempChance = Random.Range(0f, 2.0f);
+                                    multiplier = Random.Range(0f, 2.0f);
                                 }
-                                _bonusEffect[2] += CalculateSellCost(0) * tempChance;
+                                _bonusEffect[2] += CalculateSellCost(0) * multiplier;
                                 break;
                             case 12: //확정 판매가
                                 _bonusEffect[2] += CalculateSellCost(0) * 0.1f;
@@ -834,24 +830,23 @@ public class OrderObj : MonoBehaviour {
 
         _totalGrilledState += GameData.Instance._kitchenMN._grilledFishStack[0]._grilledState;
 
-        GameObject tempResult = Instantiate(_raputationResultObj, GameData.Instance._uiMN._resultObjParent);
-        tempResult.transform.localPosition = this.transform.localPosition;
-        tempResult.transform.localScale = new Vector3(1, 1, 1);
-        tempResult.GetComponent<ResultObjMN>().SetObj(tasteAvr);
-        _resultObj.Add(tempResult);
+        GameObject reputationResult = Instantiate(_reputationResultObj, GameData.Instance._uiMN._resultObjParent);
+        reputationResult.transform.localPosition = transform.localPosition;
+        reputationResult.transform.localScale = new Vector3(1, 1, 1);
+        reputationResult.GetComponent<ResultObjMN>().SetObj(tasteAvr);
+        _resultObj.Add(reputationResult);
 
         float staffBonus2 = GameData.Instance._staffBuffMN.ManagerResult(3);
 
-        // Runs purhcaseCount times, but by now only one fish is left to serve, since earlier fish
+        // Runs purchaseCount times, but by now only one fish is left to serve, since earlier fish
         // went through RemoveOneGrilledFish. It removes stack[0] each pass, so the stack must hold
-        // at least purhcaseCount fish or indexing throws.
-        for (int i = 0; i < purhcaseCount; i++)
+        // at least purchaseCount fish or indexing throws.
+        for (int i = 0; i < purchaseCount; i++)
         {
             purchaseCost += CalculateSellCost(GameData.Instance._kitchenMN._grilledFishStack[0]._grilledState);
             purchaseCost += GameData.Instance._kitchenMN._grilledFishStack[0]._price;
             purchaseCost += (int)staffBonus2;
 
-            GameObject _returnObj = GameData.Instance._kitchenMN._grilledFishStack[0].gameObject;
             GameData.Instance._kitchenMN._grilledFishStack.Remove(GameData.Instance._kitchenMN._grilledFishStack[0]);
 
             GameData.Instance._playerData._grilledFishData.Remove(0);
@@ -895,17 +890,17 @@ public class OrderObj : MonoBehaviour {
             purchaseCost = purchaseCost * GameData.Instance._gm._feverCostRate;
         }
 
-        GameObject tempResult2 = Instantiate(_coinResultObj, GameData.Instance._uiMN._resultObjParent);
-        tempResult2.transform.localPosition = this.transform.localPosition;
-        tempResult2.transform.localScale = new Vector3(1, 1, 1);
-        tempResult2.GetComponent<ResultObjMN>().SetObj(purchaseCost);
-        _resultObj.Add(tempResult2);
+        GameObject coinResult = Instantiate(_coinResultObj, GameData.Instance._uiMN._resultObjParent);
+        coinResult.transform.localPosition = transform.localPosition;
+        coinResult.transform.localScale = new Vector3(1, 1, 1);
+        coinResult.GetComponent<ResultObjMN>().SetObj(purchaseCost);
+        _resultObj.Add(coinResult);
 
         GameData.Instance._taxMN.ApplyTaxData(8, purchaseCost, 0);
 
         // Taking the count to 0 marks the order as fully paid. Update's idle branch then hides the
         // info.
-        purhcaseCount--;
+        purchaseCount--;
 
         GameData.Instance._playerData._grilledFishData.Clear();
         for (int i = 0; i < GameData.Instance._kitchenMN._grilledFishStack.Count; i++)
@@ -918,7 +913,7 @@ public class OrderObj : MonoBehaviour {
             GameData.Instance._playerData._grilledFishData.Add(i, GameData.Instance._grilledFishData);
         }
 
-        GameData.Instance._orderMN._currentOrderList.Remove(this.gameObject);
+        GameData.Instance._orderMN._currentOrderList.Remove(gameObject);
 
         GameData.Instance._uiMN.UIApply();
         GameData.Instance.SaveData();
@@ -926,7 +921,7 @@ public class OrderObj : MonoBehaviour {
         GameData.Instance._uiMN.ListOrder(_showClientInfo, 100, true);
     }
 
-    public System.Collections.IEnumerator ShowResultAnim(bool state = true)
+    public IEnumerator ShowResultAnim(bool state = true)
     {
         // This shadows the orderResult field and repeats the same average so the reaction matches
         // the payout. A zero _totalOrderCount gives NaN, and every comparison then fails, so the
@@ -934,12 +929,12 @@ public class OrderObj : MonoBehaviour {
         float orderResult = _totalGrilledState / _totalOrderCount;
 
         SpriteAnim _ani = _emotionAnim.GetComponent<SpriteAnim>();
-        if (purhcaseCount == 0 || remainTime > 0)
+        if (purchaseCount == 0 || remainTime > 0)
         {
             if (orderResult > -0.5f || _totalGrilledState == 0f)
             {
                 GameData.Instance._soundMN.ClickSOund(10);
-                _ani._texture = _emotionTexutre[0];
+                _ani._texture = _emotionTexture[0];
                 _ani.InitTexture();
                 SetAnimation(2);
                 _emotionAnim.transform.localScale = new Vector3(1.5f, 1.5f, 1);
@@ -950,7 +945,7 @@ public class OrderObj : MonoBehaviour {
             else if(orderResult > -2 && orderResult <= -0.5f)
             {
                 GameData.Instance._soundMN.ClickSOund(10);
-                _ani._texture = _emotionTexutre[0];
+                _ani._texture = _emotionTexture[0];
                 _ani.InitTexture();
                 SetAnimation(2);
 
@@ -960,7 +955,7 @@ public class OrderObj : MonoBehaviour {
             else
             {
                 GameData.Instance._soundMN.ClickSOund(11);
-                _ani._texture = _emotionTexutre[1];
+                _ani._texture = _emotionTexture[1];
                 _ani.InitTexture();
                 SetAnimation(3);
 
@@ -970,7 +965,7 @@ public class OrderObj : MonoBehaviour {
         }
         else
         {
-            _ani._texture = _emotionTexutre[1];
+            _ani._texture = _emotionTexture[1];
             _ani.InitTexture();
             SetAnimation(3);
         }
@@ -1008,11 +1003,11 @@ public class OrderObj : MonoBehaviour {
     {
         GameData.Instance._gm.ChallengeModeEnd();
 
-        if (_specicalGuest)
+        if (_specialGuest)
         {
-            for (int i = 0; i < GameData.Instance._orderMN._sClassDesigonIndex.Count; i++)
+            for (int i = 0; i < GameData.Instance._orderMN._sClassDesignIndex.Count; i++)
             {
-                if (type == GameData.Instance._orderMN._sClassDesigonIndex[i])
+                if (type == GameData.Instance._orderMN._sClassDesignIndex[i])
                 {
                     GameData.Instance._uiMN.SpecialGuestResult(GameData.Instance._orderMN._sClassIndex[i], SpecialGuestResult());
                     break;
@@ -1032,7 +1027,7 @@ public class OrderObj : MonoBehaviour {
         // from the challenge timer.
         remainTime += waitingTime * 0.2f;
 
-        if (_specicalGuest)
+        if (_specialGuest)
         {
             GameData.Instance._gm._challengeModeTimer -= waitingTime * 0.2f;
         }
@@ -1049,7 +1044,6 @@ public class OrderObj : MonoBehaviour {
 
         _totalGrilledState += GameData.Instance._kitchenMN._grilledFishStack[0]._grilledState;
 
-        GameObject _returnObj = GameData.Instance._kitchenMN._grilledFishStack[0].gameObject;
         GameData.Instance._kitchenMN._grilledFishStack.Remove(GameData.Instance._kitchenMN._grilledFishStack[0]);
 
         GameData.Instance._playerData._grilledFishData.Remove(0);
@@ -1065,7 +1059,7 @@ public class OrderObj : MonoBehaviour {
             GameData.Instance._playerData._grilledFishData.Add(i, GameData.Instance._grilledFishData);
         }
 
-        purhcaseCount--;
+        purchaseCount--;
 
         _orderMN.SaveOrderData();
 
@@ -1104,13 +1098,13 @@ public class OrderObj : MonoBehaviour {
     {
         // The selection is kept on the same client as its index changes. This must run before
         // listOrder is overwritten.
-        if (GameData.Instance._currentSelectClientOrder == this.listOrder)
+        if (GameData.Instance._currentSelectClientOrder == listOrder)
         {
             _orderMN._currentOrderObj = this;
             GameData.Instance._currentSelectClientOrder = order;
         }
 
-        this.listOrder = order;
+        listOrder = order;
 
         // Only clients already standing at a spot walk to the new one. Clients still arriving go
         // straight to the updated spot through moveToFirst.
@@ -1125,7 +1119,7 @@ public class OrderObj : MonoBehaviour {
     {
         // The explanation is shown once per player and only for guests standing in the first five
         // spots.
-        if (_specicalGuest && GameData.Instance._playerData._specialGuestExplain == false && listOrder <= 4)
+        if (_specialGuest && GameData.Instance._playerData._specialGuestExplain == false && listOrder <= 4)
         {
             GameData.Instance._currentSelectClientOrder = listOrder;
             _orderMN._currentOrderObj = this;
@@ -1143,11 +1137,11 @@ public class OrderObj : MonoBehaviour {
         GameData.Instance._currentSelectClientOrder = listOrder;
         _orderMN._currentOrderObj = this;
 
-        if(_specicalGuest && _orderMN._nowChallengeMode == false)
+        if(_specialGuest && _orderMN._nowChallengeMode == false)
         {
-            for (int i = 0; i < GameData.Instance._orderMN._sClassDesigonIndex.Count; i++)
+            for (int i = 0; i < GameData.Instance._orderMN._sClassDesignIndex.Count; i++)
             {
-                if (type == GameData.Instance._orderMN._sClassDesigonIndex[i])
+                if (type == GameData.Instance._orderMN._sClassDesignIndex[i])
                 {
                     GameData.Instance._uiMN.OpenSpecialGuestPopup(this, GameData.Instance._orderMN._sClassIndex[i], type);
                     break;
@@ -1207,7 +1201,7 @@ public class OrderObj : MonoBehaviour {
         return sellCost;
     }
 
-    public void RemoveClinet()
+    public void RemoveClient()
     {
         GameData.Instance._orderMN.SaveOrderData();
         ResetClient();
@@ -1218,16 +1212,16 @@ public class OrderObj : MonoBehaviour {
         // Returns the object to the pool in its starting state. The next use begins with
         // moveToFirst through GetInfo.
         _clientMoveState = ClientMoveState.moveToFirst;
-        purhcaseCount = 0;
+        purchaseCount = 0;
         _dontBuy = false;
         remainTime = 0;
         _arrivedChk = false;
         _infoReset = true;
-        GameData.Instance._orderMN._currentOrderList.Remove(this.gameObject);
-       this.gameObject.SetActive(false);
-        this.transform.parent = GameData.Instance._orderMN._clientPoolParent;
-        this.transform.localPosition = new Vector3(0, 0, 0);
-        this.transform.localScale = new Vector3(1, 1, 1);
+        GameData.Instance._orderMN._currentOrderList.Remove(gameObject);
+        gameObject.SetActive(false);
+        transform.parent = GameData.Instance._orderMN._clientPoolParent;
+        transform.localPosition = new Vector3(0, 0, 0);
+        transform.localScale = new Vector3(1, 1, 1);
 
         for(int i = 0; i < _resultObj.Count; i++)
         {
@@ -1242,28 +1236,28 @@ public class OrderObj : MonoBehaviour {
     }
 
     /// <summary>
-    /// waitEnd is true for a timeout: the -10 reputation penalty applies unless _notPenelty, and
+    /// waitEnd is true for a timeout: the -10 reputation penalty applies unless _notPenalty, and
     /// remaining purchases are cancelled. Served customers pass false and keep their count.
     /// </summary>
     public void EndWaitClient(bool waitEnd = true)
     {
-        this.transform.SetParent(_orderMN._exitePoint);
+        transform.SetParent(_orderMN._exitPoint);
 
         // A negative x scale flips the customer to face the exit.
-        this.transform.localScale = new Vector3(-1, 1, 1);
+        transform.localScale = new Vector3(-1, 1, 1);
         _dontBuy = false;
         _leaveClient = true;
-        GameData.Instance._orderMN._currentOrderList.Remove(this.gameObject);
+        GameData.Instance._orderMN._currentOrderList.Remove(gameObject);
 
         if (waitEnd)
         {
-            if (_notPenelty == false)
+            if (_notPenalty == false)
             {
                 GameData.Instance._famousMN.CalculatePlayerFameous(-10);
                 Debug.Log("명성치 감소");
             }
 
-            purhcaseCount = 0;
+            purchaseCount = 0;
         }
         ReArrange(waitEnd);
 
@@ -1275,7 +1269,7 @@ public class OrderObj : MonoBehaviour {
         // it for the new type.
         if(currentAnim == null)
         {
-            currentAnim = Instantiate(_clientAnim, new Vector3(0f, 22f, 0f), Quaternion.identity, this.transform);
+            currentAnim = Instantiate(_clientAnim, new Vector3(0f, 22f, 0f), Quaternion.identity, transform);
 
             currentAnim.GetComponent<SpriteAnim>()._texture = GameData.Instance._staffMN._characterTexture[type];
             currentAnim.GetComponent<SpriteAnim>().InitTexture();
@@ -1294,13 +1288,13 @@ public class OrderObj : MonoBehaviour {
         currentAnim.transform.localScale = new Vector3(-1, 1, 1);
         currentAnim.GetComponent<SpriteAnim>().InitAnimation(4);
         UI2DSprite _clientAnim = currentAnim.GetComponent<SpriteAnim>()._anim.GetComponent<UI2DSprite>();
-        _clientAnim.color = _bakcColor;
+        _clientAnim.color = _backColor;
     }
 
     public IEnumerator WaitEnd()
     {
         _emotionAnim.SetActive(true);
-        _emotionAnim.GetComponent<SpriteAnim>()._texture = _emotionTexutre[1];
+        _emotionAnim.GetComponent<SpriteAnim>()._texture = _emotionTexture[1];
         _emotionAnim.GetComponent<SpriteAnim>().InitTexture();
         SetAnimation(3);
 
@@ -1310,7 +1304,7 @@ public class OrderObj : MonoBehaviour {
         // Real-time wait, so the angry reaction lasts 1 s even if time scale is 0.
         yield return new WaitForSecondsRealtime(1f);
 
-        if (_specicalGuest)
+        if (_specialGuest)
         {
             GameData.Instance._gm.ChallengeModeEnd();
         }
