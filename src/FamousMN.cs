@@ -465,7 +465,7 @@ public class FamousMN : MonoBehaviour {
 
         _gradeChangeBox[1].transform.localPosition = new Vector3(0, 120, 0);
         _gradeChangeBox[2].transform.localPosition = new Vector3(0, -130, 0);
-        _gradeChangeBox[0].TweeneStart(_gradeChangeBox[0].gameObject, true);
+        _gradeChangeBox[0].TweenStart(_gradeChangeBox[0].gameObject, true);
         GameData.Instance._uiMN.OpenFamouseLevelChangePopup();
     }
 
@@ -478,20 +478,20 @@ public class FamousMN : MonoBehaviour {
             // Sets quaternion components directly, without Euler angles. The up case puts 180 in
             // the z component.
             _directionIcon.transform.localRotation = new Quaternion(0, 0, 0, 0);
-            _gradeChangeBox[2].TweeneStart(_gradeChangeBox[2].gameObject, true);
+            _gradeChangeBox[2].TweenStart(_gradeChangeBox[2].gameObject, true);
             _godEmotion.InitAnimation(3);
         }
         else if (_showDirection == difference)
         {
             _directionIcon.transform.localRotation = new Quaternion(0, 0, 180, 0);
             _godEmotion.InitAnimation(2);
-            _gradeChangeBox[1].TweeneStart(_gradeChangeBox[1].gameObject, true);
+            _gradeChangeBox[1].TweenStart(_gradeChangeBox[1].gameObject, true);
         }
 
         _exitBtn.SetActive(true);
 
-        _gradeChangeBox[3].TweeneStart(_gradeChangeBox[3].gameObject, true);
-        _gradeChangeBox[4].TweeneStart(_gradeChangeBox[4].gameObject, true);
+        _gradeChangeBox[3].TweenStart(_gradeChangeBox[3].gameObject, true);
+        _gradeChangeBox[4].TweenStart(_gradeChangeBox[4].gameObject, true);
 
         
 

@@ -82,7 +82,7 @@ public class GodBlessMN : MonoBehaviour {
                         GameData.Instance._playerData.nowGodBless = 1;
                         GameData.Instance._playerData.godBlessDelayTimer = 0;
                         _waitingGodBlessClickTimer = 0;
-                        _godBlessTween[1].TweeneStart(_godBlessEffect, true);
+                        _godBlessTween[1].TweenStart(_godBlessEffect, true);
                         _godBlessState = GodBlessState.waitingDelay;
 
                         GameData.Instance.SaveData();
@@ -99,7 +99,7 @@ public class GodBlessMN : MonoBehaviour {
                     if (_waitingGodBlessClickTimer > 10.0f)
                     {
                         GameData.Instance._playerData.nowGodBless = 0;
-                        _godBlessTween[1].TweeneStart(_godBlessEffect, false);
+                        _godBlessTween[1].TweenStart(_godBlessEffect, false);
 
                         GameData.Instance._playerData.godBlessDelayTimer = 0;
                         GameData.Instance._playerData.godBlessDelayTimerLimit = UnityEngine.Random.Range(_godBlessTimerMin, _godBlessTimerMax);
@@ -163,7 +163,7 @@ public class GodBlessMN : MonoBehaviour {
     public void GodBlessSetting()
     {
         _godBlessEffect.SetActive(false);
-        _godBlessTween[1].TweeneStart(_godBlessEffect, false);
+        _godBlessTween[1].TweenStart(_godBlessEffect, false);
         _godBlessState = GodBlessState.buffTypeSelectDelay;
         _selectWaitingTimer = 10.0f;
         string str = string.Empty;

@@ -289,7 +289,7 @@ public class ManagerMN : MonoBehaviour
                 _crushIncreaseShow[crushObjectOrder].GetComponent<UILabel>().text = changeValue.ToString();
                 _crushIncreaseShow[crushObjectOrder].transform.parent = _parent;
 
-                _crushIncreaseShow[crushObjectOrder].TweeneStart(_crushIncreaseShow[crushObjectOrder].gameObject);
+                _crushIncreaseShow[crushObjectOrder].TweenStart(_crushIncreaseShow[crushObjectOrder].gameObject);
             }
         }
         else
@@ -325,7 +325,7 @@ public class ManagerMN : MonoBehaviour
                 }
                 GameData.Instance._uiMN.ToastPopup(inputString);
 
-                _crushIncreaseShow[crushObjectOrder].TweeneStart(_crushIncreaseShow[crushObjectOrder].gameObject);
+                _crushIncreaseShow[crushObjectOrder].TweenStart(_crushIncreaseShow[crushObjectOrder].gameObject);
 
 
             }

@@ -300,7 +300,7 @@ public class StaffObjMN : MonoBehaviour
     /// </summary>
     public void CrushChange(int changeValue, bool limitChk = true)
     {
-        _crushIncreaseShow[crushObjectOrder].TweeneStart(_crushIncreaseShow[crushObjectOrder].gameObject, true);
+        _crushIncreaseShow[crushObjectOrder].TweenStart(_crushIncreaseShow[crushObjectOrder].gameObject, true);
         if (limitChk)
         {
             if (crush < 90f)

@@ -2366,7 +2366,7 @@ public class TutorialMN : MonoBehaviour
 		// The exact x = -338 is taken to mean the timer panel is in its hidden position, so the
 		// tween is replayed to bring it back.
 		if( GameData.Instance._godBlessMN._godBlessTimerObj.transform.localPosition.x == -338.0f ){
-			GameData.Instance._godBlessMN._godBlessTween[0].TweeneStart(GameData.Instance._godBlessMN._godBlessTimerObj, false);
+			GameData.Instance._godBlessMN._godBlessTween[0].TweenStart(GameData.Instance._godBlessMN._godBlessTimerObj, false);
 		}
 		GameData.Instance._loadingDelay.LoadingOnOff(false);
 	}

@@ -8,7 +8,7 @@ public class UITween : MonoBehaviour
 {
     public Vector3 _endPos;
 
-    public void TweeneStart(GameObject target, bool direction = true)
+    public void TweenStart(GameObject target, bool direction = true)
     {
         target.SetActive(true);
         TweenPosition tp = target.GetComponent<TweenPosition>();
