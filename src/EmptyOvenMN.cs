@@ -213,19 +213,19 @@ public class EmptyOvenMN : MonoBehaviour {
     public void NewOven()
     {
         OvenSetting(0);
-        GameData.Instance._soundMN.ClickSOund(0);
+        GameData.Instance._soundMN.ClickSound(0);
     }
 
     public void NewOven_1()
     {
         OvenSetting(1);
-        GameData.Instance._soundMN.ClickSOund(0);
+        GameData.Instance._soundMN.ClickSound(0);
     }
 
     public void NewOven_2()
     {
         OvenSetting(2);
-        GameData.Instance._soundMN.ClickSOund(0);
+        GameData.Instance._soundMN.ClickSound(0);
     }
 
     // 빈공간 정보를 저장 하는 함수
@@ -252,7 +252,7 @@ public class EmptyOvenMN : MonoBehaviour {
     public void NewAirClear()
     {
         CleanerSetting(0);
-        GameData.Instance._soundMN.ClickSOund(0);
+        GameData.Instance._soundMN.ClickSound(0);
     }
 
     // 설치 유무 함수

@@ -452,7 +452,7 @@ public class FamousMN : MonoBehaviour {
             // down, the bottom slot when going up.
             _gradeChangeBox[0]._endPos = new Vector3(0, 120, 0);
             _showDirection = false;
-            GameData.Instance._soundMN.ClickSOund(8);
+            GameData.Instance._soundMN.ClickSound(8);
         }
         else
         {
@@ -460,7 +460,7 @@ public class FamousMN : MonoBehaviour {
             _famousPopupInfoLabel[7].text = Localization.Get("FAMOUSE_UP_MENT");
             _gradeChangeBox[0]._endPos = new Vector3(0, -130, 0);
             _showDirection = true;
-            GameData.Instance._soundMN.ClickSOund(9);
+            GameData.Instance._soundMN.ClickSound(9);
         }
 
         _gradeChangeBox[1].transform.localPosition = new Vector3(0, 120, 0);

@@ -1390,7 +1390,7 @@ public partial class GM : MonoBehaviour
     {
         if (dia > 0)
         {
-            GameData.Instance._soundMN.ClickSOund((int)SoundList.Dev_Biyong_Eat);
+            GameData.Instance._soundMN.ClickSound((int)SoundList.Dev_Biyong_Eat);
         }
         long tg = GameData.Instance._playerData.diamond;
 

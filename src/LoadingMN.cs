@@ -148,7 +148,7 @@ public class LoadingMN : MonoBehaviour
 		// Disabling the collider stops a second click from restarting the sequence.
 		this._startBtnCollider.enabled = false;
 		GameData.Instance._tutorialMN._tutorialBoxEntire.enabled = true;
-		GameData.Instance._soundMN.ClickSOund(0);
+		GameData.Instance._soundMN.ClickSound(0);
 		this.RemoveClient();
 		Debug.Log(Localization.language);
 		if (Localization.language == "Korean")

@@ -938,7 +938,7 @@ public class OrderObj : MonoBehaviour {
         {
             if (orderResult > -0.5f || _totalGrilledState == 0f)
             {
-                GameData.Instance._soundMN.ClickSOund(10);
+                GameData.Instance._soundMN.ClickSound(10);
                 _ani._texture = _emotionTexutre[0];
                 _ani.InitTexture();
                 SetAnimation(2);
@@ -949,7 +949,7 @@ public class OrderObj : MonoBehaviour {
             }
             else if(orderResult > -2 && orderResult <= -0.5f)
             {
-                GameData.Instance._soundMN.ClickSOund(10);
+                GameData.Instance._soundMN.ClickSound(10);
                 _ani._texture = _emotionTexutre[0];
                 _ani.InitTexture();
                 SetAnimation(2);
@@ -959,7 +959,7 @@ public class OrderObj : MonoBehaviour {
             }
             else
             {
-                GameData.Instance._soundMN.ClickSOund(11);
+                GameData.Instance._soundMN.ClickSound(11);
                 _ani._texture = _emotionTexutre[1];
                 _ani.InitTexture();
                 SetAnimation(3);

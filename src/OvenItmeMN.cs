@@ -104,7 +104,7 @@ public class OvenItmeMN : MonoBehaviour
 
     public void OvenClick()
     {
-        GameData.Instance._soundMN.ClickSOund();
+        GameData.Instance._soundMN.ClickSound();
 
         // A _typeOven of 0 or below ignores clicks.
         if (_mptyOvenMN._typeOven > 0)

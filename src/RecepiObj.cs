@@ -211,7 +211,7 @@ public class RecepiObj : MonoBehaviour
     /// </summary>
     public void PurhcaseFish(bool managerPurchase = false)
     {
-        GameData.Instance._soundMN.ClickSOund(4);
+        GameData.Instance._soundMN.ClickSound(4);
 
         GameData.Instance._taxMN.ApplyTaxData(0, _cost, 0);
         GameData.Instance._gm.GoldGet(_cost * -1);

@@ -141,7 +141,7 @@ public class ResultObjMN : MonoBehaviour
         go.transform.localPosition = transform.localPosition;                                       // 그위치로 이동
         Destroy(go, 0.4f);                                                                          // 이펙트 삭제
         GameData.Instance._gm.GoldGet((int)_sendValue, true);                                       // 골드획득
-        GameData.Instance._soundMN.ClickSOund(13);                                                  // 클릭사운드 (명성획득 점수획득 사운드)
+        GameData.Instance._soundMN.ClickSound(13);                                                  // 클릭사운드 (명성획득 점수획득 사운드)
         // Destroying the token ends the timer in Update, so a coin pays only once through this
         // path.
         Destroy(gameObject);                                                                        // 오브젝트 삭제

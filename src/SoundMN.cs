@@ -63,7 +63,7 @@ public class SoundMN : MonoBehaviour {
 	}
 	
 	//샘플 함수, 인자로 숫자를 넣어주면 해당 오브젝트의 사운드대로 플레이한다.
-	public void ClickSOund (int order = 0) {
+	public void ClickSound (int order = 0) {
 		if(GameData.Instance._playerData._soundOnOff){
 			_soundParent[order].clip = _soundSource[order];
 			_soundParent[order].Play ();

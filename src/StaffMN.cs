@@ -169,7 +169,7 @@ public class StaffMN : MonoBehaviour
             GetStaff(index);
         }
         GameData.Instance._uiMN.ListOrder(_gotchaBg, 100, true);
-        GameData.Instance._soundMN.ClickSOund(5);
+        GameData.Instance._soundMN.ClickSound(5);
         InitHire();
     }
     public void InitHire(bool isInterVieweForceQuit = false)
