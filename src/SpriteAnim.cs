@@ -101,7 +101,7 @@ public class SpriteAnim : MonoBehaviour
 
 					case AnimState.common:
 
-						AnimationDefalut ();
+						AnimationDefault ();
 
 						break;
 				}
@@ -134,7 +134,7 @@ public class SpriteAnim : MonoBehaviour
 	/// Plays every sprite in sheet order. Unlike AnimationLoop it has no length check, so an empty
 	/// sprite array throws.
 	/// </summary>
-	public void AnimationDefalut ()
+	public void AnimationDefault ()
 	{
 		_anim.sprite2D = sprite [order];
 
