@@ -104,8 +104,8 @@ public class BackKeyMN : MonoBehaviour
 					}
 					else
 					{
-						string _textTemp3 = Localization.Get("BANKURUPCY_CONFIRM");
-						_uiMN.NoticePopupOpen(1, _textTemp3, base.gameObject, "BankurupcyConfirm", 0);
+						string _confirmMsg = Localization.Get("BANKURUPCY_CONFIRM");
+						_uiMN.NoticePopupOpen(1, _confirmMsg, gameObject, "BankurupcyConfirm", 0);
 					}
 				}
 				break;
@@ -192,7 +192,7 @@ public class BackKeyMN : MonoBehaviour
 	{
 		_backKeyState = BackKeyState.seasonA;
 	}
-	public void SpecialPcak()
+	public void SpecialPack()
 	{
 		_backKeyState = BackKeyState.specialPack;
 	}

@@ -281,7 +281,7 @@ public class UIMN : MonoBehaviour
     public void OpenSpecialPackage()
     {
         OpenPopup(11);
-        GameData.Instance._backKeyMN.SpecialPcak();
+        GameData.Instance._backKeyMN.SpecialPack();
     }
 
     public void OpenBankurupcyInfoPopup()
