@@ -71,7 +71,7 @@ public class AchievementMN : MonoBehaviour {
     /// Load order matters: definitions must be parsed before save entries are added, and staff are
     /// counted last so the totals exist before any progress check reads them.
     /// </summary>
-    public IEnumerator LoadAchievementeData()
+    public IEnumerator LoadAchievementData()
     {
         TextAsset achievementList = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
         yield return achievementList;
@@ -215,14 +215,14 @@ public class AchievementMN : MonoBehaviour {
     /// Rebuilds every achievement row, then toggles and repositions the grid so rows hidden during
     /// the rebuild leave no gaps.
     /// </summary>
-    public void InitAchievemnt()
+    public void InitAchievement()
     {
         AchievementObjMN achievementObjMN;
 
         for(int i = 0; i < _achievList.Count; i++)
         {
             achievementObjMN = _achievList[i].GetComponent<AchievementObjMN>();
-            achievementObjMN.InitAchivement();
+            achievementObjMN.InitAchievement();
         }
 
         _achieveListGrid.enabled = false;

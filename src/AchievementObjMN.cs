@@ -48,7 +48,7 @@ public class AchievementObjMN : MonoBehaviour {
     public List<GameObject> _btnType = new List<GameObject>();
     public List<GameObject> _icon = new List<GameObject>();
 
-    public void InitAchivement()
+    public void InitAchievement()
     {
         GameData.AchievementData achieveData;
 
@@ -530,7 +530,7 @@ public class AchievementObjMN : MonoBehaviour {
     /// </summary>
     public void ConfirmBtnInit()
     {
-        InitAchivement();
+        InitAchievement();
         GameData.Instance._uiMN.CloseAllNoticePopup();
     }
 }

@@ -320,7 +320,7 @@ public partial class GM : MonoBehaviour
         yield return StartCoroutine(GameData.Instance._collectionMN.LoadFishData());
         yield return StartCoroutine(GameData.Instance._famouesMN.LoadFameData());
         yield return StartCoroutine(GameData.Instance._orderMN.InitClient());
-        yield return StartCoroutine(GameData.Instance._achievementMN.LoadAchievementeData());
+        yield return StartCoroutine(GameData.Instance._achievementMN.LoadAchievementData());
         yield return new WaitForSecondsRealtime(0.1f);
         _uiMN._labelList[60].text = Localization.Get("LOADING_PROGRESS_2");
 
