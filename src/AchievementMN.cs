@@ -94,9 +94,8 @@ public class AchievementMN : MonoBehaviour {
 
         for (int i = 0; i < _jsonList.Count; i++)
         {
-            // One shared _achieveData object is filled for every entry. The dictionary holds
-            // whatever that object gives it, so if AchievementData is a class, every key would end
-            // up showing the last entry.
+            // One shared _achieveData value is filled for every entry; AchievementData is a
+            // struct, so each Add stores its own copy.
             GameData.Instance._achieveData.index = _jsonList[i]["index"].ToString();
             GameData.Instance._achieveData.type = Convert.ToInt32(_jsonList[i]["type"].ToString());
             GameData.Instance._achieveData.order = Convert.ToInt32(_jsonList[i]["order"].ToString());
@@ -177,8 +176,7 @@ public class AchievementMN : MonoBehaviour {
                 // Reads the stored entry, so rewards already claimed are recorded on the platform.
                 if (GameData.Instance._playerData._achievementSaveData[achieveData.index].getReward == true)
                 {
-                    string andCode = string.Empty;
-                    andCode = achieveData.andCode;
+                    string andCode = achieveData.andCode;
                     GameData.Instance._socialMN.AchievementsRecord(andCode);
                 }
             }
@@ -195,12 +193,10 @@ public class AchievementMN : MonoBehaviour {
     public void InitRecommandRewardList()
     {
         GameData.AchievementData achieveData;
-        GameData.AchievementSaveData achievementSaveData;
 
         for (int i = 0; i < GameData.Instance._achieveDataDic.Count; i++)
         {
             achieveData = GameData.Instance._achieveDataDic[i];
-            achievementSaveData = new GameData.AchievementSaveData();
 
             if (achieveData.type == 5)
             {
@@ -240,7 +236,6 @@ public class AchievementMN : MonoBehaviour {
         bool achievementToastChk = false;
         bool achievementToastMsgChk = false;
         string achievementToastContent = string.Empty;
-        string toastMsg = string.Empty;
 
         // Key 0 must exist, so this throws if the file held no entries.
         GameData.AchievementData achieveData = GameData.Instance._achieveDataDic[0];
@@ -276,9 +271,8 @@ public class AchievementMN : MonoBehaviour {
                                 // Marked and written back right away so the same goal never toasts
                                 // twice, even though the reward stays unclaimed.
                                 saveData.toastChk = true;
-                                // Stored back by key because the save entry is written to the
-                                // dictionary again; this covers AchievementSaveData being a
-                                // struct.
+                                // AchievementSaveData is a struct, so the changed copy is
+                                // stored back by key.
                                 GameData.Instance._playerData._achievementSaveData[achieveData.index] = saveData;
                             }
 
