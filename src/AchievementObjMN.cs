@@ -112,7 +112,7 @@ public class AchievementObjMN : MonoBehaviour {
     }
 
     /// <summary>
-    /// Sets the button state (0 claimable, 1 not yet) and the progress text. type stays 0 when the
+    /// Sets the button state (0 claimable, 1 not yet) and the progress text. btnType stays 0 when the
     /// goal is met and the stage is already claimed.
     /// </summary>
     public void BtnInit()
@@ -123,26 +123,24 @@ public class AchievementObjMN : MonoBehaviour {
         if (GameData.Instance._playerData._achievementSaveData.ContainsKey(currentIndex))
         {
             GameData.AchievementSaveData saveData = GameData.Instance._playerData._achievementSaveData[currentIndex];
-            // This local shadows the field type, so the switch reads this.type and the button
-            // index uses the local.
-            int type = 0;
+            int btnType = 0;
             float progress = 1.0f;
 
 
-            switch (this.type)
+            switch (type)
             {
                 case 0:
                     if (achieveData.trigger <= GameData.Instance._playerData.gotchaCount)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
-                    progress = (float)GameData.Instance._playerData.gotchaCount;
+                    progress = GameData.Instance._playerData.gotchaCount;
                     currentValue = GameData.Instance._playerData.gotchaCount.ToString();
 
                     break;
@@ -151,14 +149,14 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._playerData.grilledSuccessCount)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
-                    progress = (float)GameData.Instance._playerData.grilledSuccessCount;
+                    progress = GameData.Instance._playerData.grilledSuccessCount;
                     currentValue = GameData.Instance._playerData.grilledSuccessCount.ToString();
                     break;
                 
@@ -166,14 +164,14 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._playerData.searchFishCount)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
-                    progress = (float)GameData.Instance._playerData.searchFishCount;
+                    progress = GameData.Instance._playerData.searchFishCount;
                     currentValue = GameData.Instance._playerData.searchFishCount.ToString();
 
                     break;
@@ -182,14 +180,14 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._playerData.researchCount)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
-                    progress = (float)GameData.Instance._playerData.researchCount;
+                    progress = GameData.Instance._playerData.researchCount;
                     currentValue = GameData.Instance._playerData.researchCount.ToString();
 
                     break;
@@ -198,14 +196,14 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._playerData.maxGold)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
-                    progress = (float)GameData.Instance._playerData.maxGold;
+                    progress = GameData.Instance._playerData.maxGold;
                     currentValue = GameData.Instance._playerData.maxGold.ToString();
 
                     break;
@@ -214,14 +212,14 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._presenterCount)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
-                    progress = (float)GameData.Instance._presenterCount;
+                    progress = GameData.Instance._presenterCount;
                     currentValue = GameData.Instance._presenterCount.ToString();
 
                     break;
@@ -233,13 +231,13 @@ public class AchievementObjMN : MonoBehaviour {
                     if (GameData.Instance._playerData.facebookLogin == true)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
 
                         queryfacebookLoginChk = 1;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                         queryfacebookLoginChk = 0;
                     }
                     
@@ -253,13 +251,13 @@ public class AchievementObjMN : MonoBehaviour {
                     if (GameData.Instance._playerData.shareFacebookLink == true)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
 
                         queryfacebookLinkChk = 1;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                         queryfacebookLinkChk = 0;
                     }                    
                     
@@ -272,14 +270,14 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._playerData._faceBookFriendList.Count)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
-                    progress = (float)GameData.Instance._playerData._faceBookFriendList.Count;
+                    progress = GameData.Instance._playerData._faceBookFriendList.Count;
                     currentValue = GameData.Instance._playerData._faceBookFriendList.Count.ToString();
 
                     break;
@@ -287,14 +285,14 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._playerData.grilledFailCount)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
-                    progress = (float)GameData.Instance._playerData.grilledFailCount;
+                    progress = GameData.Instance._playerData.grilledFailCount;
                     currentValue = progress.ToString();
 
                     break;
@@ -303,11 +301,11 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._achievementMN.totalAStaffCount)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
                     progress = GameData.Instance._achievementMN.totalAStaffCount;
@@ -319,11 +317,11 @@ public class AchievementObjMN : MonoBehaviour {
                     if (achieveData.trigger <= GameData.Instance._achievementMN.totalSStaffCount)
                     {
                         if (saveData.getReward == false)
-                            type = 0;
+                            btnType = 0;
                     }
                     else
                     {
-                        type = 1;
+                        btnType = 1;
                     }
 
                     progress = GameData.Instance._achievementMN.totalSStaffCount;
@@ -332,7 +330,7 @@ public class AchievementObjMN : MonoBehaviour {
                     break;
             }
 
-            GameData.Instance._uiMN.ListOrder(_btnType, type, true);            
+            GameData.Instance._uiMN.ListOrder(_btnType, btnType, true);            
 
             // fillAmount is progress divided by trigger, e.g. 30 of 50 gives 0.6. Values past the
             // goal give more than 1, and a trigger of 0 divides by zero.
@@ -516,8 +514,7 @@ public class AchievementObjMN : MonoBehaviour {
 
             GameData.Instance._gm.DiaGet(achieveData.reward);
 
-            string andCode = string.Empty;
-            andCode = achieveData.andCode;
+            string andCode = achieveData.andCode;
             GameData.Instance._firebaseMN.LogEvent("quest" + achieveData.index, string.Empty);
             GameData.Instance._socialMN.AchievementsRecord(andCode);
         }
