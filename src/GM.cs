@@ -1337,7 +1337,7 @@ public partial class GM : MonoBehaviour
         // bottom-ads adjustment can change gold per tick.
         if (GameData.Instance._playerData.playerFameLevel >= 5)
         {
-            int mic = _microdustMN._goldPerSec[_microdustMN.currnetGrade];   //콜렛션 이펙트
+            int mic = _microdustMN._goldPerSec[_microdustMN.currentGrade];   //콜렛션 이펙트
             usingGoldRate = mic;
             float decreasePercent = GameData.Instance._nowDustGradeValue.buff;
             // Buff is a fraction that reduces the cost. For example, 20 gold per second with a

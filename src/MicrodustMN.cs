@@ -8,15 +8,15 @@ using System.Collections.Generic;
 public class MicrodustMN : MonoBehaviour
 {
     public UILabel _currentMicrodust;
-    public UILabel _currentMicorodustTitle;
+    public UILabel _currentMicrodustTitle;
 
     public UILabel _adReduseMicrodustLabel;
     public UILabel _diaReduseMicrodustLabel;
 
     public UILabel _currentMicrodustGradeNum;
 
-    public int currnetGrade;
-    public int tempCurrentGrade;
+    public int currentGrade;
+    public int previousGrade;
 
     public TweenPosition _cloudObj;
 
@@ -128,15 +128,15 @@ public class MicrodustMN : MonoBehaviour
             {
                 if (GameData.Instance._playerData.microDust > _microdustState[i])
                 {
-                    // Once currnetGrade has reached 7 any later match is clamped to 6, the highest
-                    // index _title[currnetGrade] can use.
-                    if (currnetGrade < 7)
+                    // Once currentGrade has reached 7 any later match is clamped to 6, the highest
+                    // index _title[currentGrade] can use.
+                    if (currentGrade < 7)
                     {
-                        currnetGrade = i + 1;
+                        currentGrade = i + 1;
                     }
                     else
                     {
-                        currnetGrade = 6;
+                        currentGrade = 6;
                     }
                     break;
                 }
@@ -144,24 +144,24 @@ public class MicrodustMN : MonoBehaviour
         }
         else
         {
-            currnetGrade = 0;
+            currentGrade = 0;
         }
 
         // Passing the last threshold wipes all gold and advances tax data, whatever grade the loop
         // chose.
         if (GameData.Instance._playerData.microDust > _microdustState[6])
         {
-            currnetGrade = 6;
+            currentGrade = 6;
             GameData.Instance._playerData.gold = 0;
 
             GameData.Instance._taxMN.NextTaxData();
         }
 
-        // A tempCurrentGrade of 0 suppresses the toast, so no toast shows on the first pass or
+        // A previousGrade of 0 suppresses the toast, so no toast shows on the first pass or
         // when leaving grade 0.
-        if (tempCurrentGrade != currnetGrade && tempCurrentGrade != 0)
+        if (previousGrade != currentGrade && previousGrade != 0)
         {
-            if (tempCurrentGrade > currnetGrade)
+            if (previousGrade > currentGrade)
             {
                 string value = Localization.Get("TOAST_TITLE_2");
                 GameData.Instance._uiMN.ToastPopup(value);
@@ -174,31 +174,31 @@ public class MicrodustMN : MonoBehaviour
             }
         }
 
-        _currentMicrodustGradeNum.text = (currnetGrade + 1).ToString();
+        _currentMicrodustGradeNum.text = (currentGrade + 1).ToString();
 
-        tempCurrentGrade = currnetGrade;
+        previousGrade = currentGrade;
 
         // The cloud height falls linearly from 135 by 220 per 20000 units, e.g. 10000 gives 135 -
         // 110 = 25, and is floored at -90 (about 20455 units).
-        float rotationNum = (float)(135 - 220 * GameData.Instance._playerData.microDust * 0.0000499999987368937600);
+        float cloudHeight = (float)(135 - 220 * GameData.Instance._playerData.microDust * 0.0000499999987368937600);
 
-        if (rotationNum <= -90)
+        if (cloudHeight <= -90)
         {
-            rotationNum = -90;
+            cloudHeight = -90;
         }
 
         // The tween starts from the current height so a regrade glides from where the cloud
         // already sits.
         _cloudObj.from = new Vector3(0f, _cloudObj.transform.localPosition.y, 0f);
-        _cloudObj.to = new Vector3(0f, rotationNum, 0f);
+        _cloudObj.to = new Vector3(0f, cloudHeight, 0f);
         _cloudObj.ResetToBeginning();
         _cloudObj.PlayForward();
         _cloudObj.enabled = true;
 
-        GameData.Instance._uiMN.ListOrder(_select, currnetGrade, true);
+        GameData.Instance._uiMN.ListOrder(_select, currentGrade, true);
 
         _currentMicrodust.text = GameData.Instance._playerData.microDust.ToString("N2");
-        _currentMicorodustTitle.text = Localization.Get(_title[currnetGrade]);
+        _currentMicrodustTitle.text = Localization.Get(_title[currentGrade]);
     }
 
     public void DecreaseMicrodust_Gold()
@@ -284,46 +284,45 @@ public class MicrodustMN : MonoBehaviour
         // duplicate keys.
         for (int i = 0; i < 5; i++)
         {
-            GameData.DustGradeValue temp;
-            temp = new GameData.DustGradeValue();
+            GameData.DustGradeValue gradeValue = new GameData.DustGradeValue();
 
             switch (i)
             {
                 case 0:
-                    temp.grade = 0;
-                    temp.gradeText = Localization.Get("MICRODUST_STATE0");
-                    temp.ment = Localization.Get("MICRODUST_STATE_EXP0");
-                    temp.buff = 0;
+                    gradeValue.grade = 0;
+                    gradeValue.gradeText = Localization.Get("MICRODUST_STATE0");
+                    gradeValue.ment = Localization.Get("MICRODUST_STATE_EXP0");
+                    gradeValue.buff = 0;
                     break;
                 case 1:
-                    temp.grade = 1;
-                    temp.gradeText = Localization.Get("MICRODUST_STATE1");
-                    temp.ment = Localization.Get("MICRODUST_STATE_EXP1");
-                    temp.buff = 0.2f;
+                    gradeValue.grade = 1;
+                    gradeValue.gradeText = Localization.Get("MICRODUST_STATE1");
+                    gradeValue.ment = Localization.Get("MICRODUST_STATE_EXP1");
+                    gradeValue.buff = 0.2f;
                     break;
                 case 2:
-                    temp.grade = 2;
-                    temp.gradeText = Localization.Get("MICRODUST_STATE2");
-                    temp.ment = Localization.Get("MICRODUST_STATE_EXP2");
-                    temp.buff = 0.1f;
+                    gradeValue.grade = 2;
+                    gradeValue.gradeText = Localization.Get("MICRODUST_STATE2");
+                    gradeValue.ment = Localization.Get("MICRODUST_STATE_EXP2");
+                    gradeValue.buff = 0.1f;
                     break;
                 case 3:
-                    temp.grade = 3;
-                    temp.gradeText = Localization.Get("MICRODUST_STATE3");
-                    temp.ment = Localization.Get("MICRODUST_STATE_EXP3");
-                    temp.buff = 0.02f;
+                    gradeValue.grade = 3;
+                    gradeValue.gradeText = Localization.Get("MICRODUST_STATE3");
+                    gradeValue.ment = Localization.Get("MICRODUST_STATE_EXP3");
+                    gradeValue.buff = 0.02f;
                     break;
                 case 4:
-                    temp.grade = 4;
-                    temp.gradeText = Localization.Get("MICRODUST_STATE4");
-                    temp.ment = Localization.Get("MICRODUST_STATE_EXP4");
-                    temp.buff = 0;
+                    gradeValue.grade = 4;
+                    gradeValue.gradeText = Localization.Get("MICRODUST_STATE4");
+                    gradeValue.ment = Localization.Get("MICRODUST_STATE_EXP4");
+                    gradeValue.buff = 0;
                     break;
             }
 
-            if (!GameData.Instance._dustGradeValueDic.ContainsKey(temp.grade))
+            if (!GameData.Instance._dustGradeValueDic.ContainsKey(gradeValue.grade))
             {
-                GameData.Instance._dustGradeValueDic.Add(temp.grade, temp);
+                GameData.Instance._dustGradeValueDic.Add(gradeValue.grade, gradeValue);
             }
         }
 
@@ -401,8 +400,8 @@ public class MicrodustMN : MonoBehaviour
             // needs notifications on and a Firebase token.
             if (GameData.Instance._playerData._notification == true && GameData.Instance._firebaseMN._tokenResult == true)
             {
-                int tmp = GameData.Instance._nowDustLocalCode + 1;
-                GameData.Instance._firebaseMN.SetLocalTopic(tmp);
+                int topic = GameData.Instance._nowDustLocalCode + 1;
+                GameData.Instance._firebaseMN.SetLocalTopic(topic);
             }
         }
         else
@@ -426,40 +425,40 @@ public class MicrodustMN : MonoBehaviour
 
     public void DefineGrade()
     {
-        int tempGrade = GameData.Instance._nowDustGradeValue.grade;
+        int oldGrade = GameData.Instance._nowDustGradeValue.grade;
         bool popup = false;
 
-        double tempDust = (double)GameData.Instance._nowDustValue;
-        int tempValue = 0;
+        double dustValue = GameData.Instance._nowDustValue;
+        int grade = 0;
         // The thresholds give: 0 or less is grade 0, up to 31 is 1, up to 81 is 2, up to 151 is 3,
         // higher is 4.
-        if (tempDust > 151)
+        if (dustValue > 151)
         {
-            tempValue = 4;
+            grade = 4;
         }
-        else if (tempDust > 81)
+        else if (dustValue > 81)
         {
-            tempValue = 3;
+            grade = 3;
         }
-        else if (tempDust > 31)
+        else if (dustValue > 31)
         {
-            tempValue = 2;
+            grade = 2;
         }
-        else if (tempDust <= 0)
+        else if (dustValue <= 0)
         {
-            tempValue = 0;
+            grade = 0;
         }
         else
         {
-            tempValue = 1;
+            grade = 1;
         }
 
         // The indexer throws if InitDustValue has not run first.
-        GameData.Instance._nowDustGradeValue = GameData.Instance._dustGradeValueDic[tempValue];
+        GameData.Instance._nowDustGradeValue = GameData.Instance._dustGradeValueDic[grade];
 
         // Compares the grade held before this call with _nowDustGrade, not with the grade just
         // set.
-        if (tempGrade != GameData.Instance._nowDustGrade)
+        if (oldGrade != GameData.Instance._nowDustGrade)
         {
             popup = true;
         }
@@ -481,11 +480,11 @@ public class MicrodustMN : MonoBehaviour
         }
     }
 
-    public void SetDustLocalChoose(int value)
+    public void SetDustLocalChoose(int localCode)
     {
         GameData.Instance._uiMN.PopCloseMDLocal();
 
-        GameData.Instance._nowDustLocalCode = value;
+        GameData.Instance._nowDustLocalCode = localCode;
 
         SetDustMonitorDone();
     }
@@ -509,8 +508,8 @@ public class MicrodustMN : MonoBehaviour
 
         if (GameData.Instance._playerData._notification == true && GameData.Instance._firebaseMN._tokenResult == true)
         {
-            int tmp = GameData.Instance._nowDustLocalCode + 1;
-            GameData.Instance._firebaseMN.SetLocalTopic(tmp);
+            int topic = GameData.Instance._nowDustLocalCode + 1;
+            GameData.Instance._firebaseMN.SetLocalTopic(topic);
         }
     }
 
