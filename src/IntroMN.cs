@@ -24,7 +24,7 @@ public class IntroMN : MonoBehaviour
 	public List<GameObject> _introAnim = new List<GameObject>();
 	public GameObject _skipBtn;
 	public GameObject _allSkipBtn;
-	public List<GameObject> _logdingPanel = new List<GameObject>();
+	public List<GameObject> _loadingPanel = new List<GameObject>();
 
 	public List<GameObject> _mentObj = new List<GameObject>();
 	public List<GameObject> _titleType = new List<GameObject>();
@@ -34,11 +34,11 @@ public class IntroMN : MonoBehaviour
 	public float _introTimer;
 	public List<float> _introTimerLimit = new List<float>();
 	/// <summary>
-	/// Counts time inside waitChange, measured against _introChnage.duration.
+	/// Counts time inside waitChange, measured against _introChange.duration.
 	/// </summary>
-	public float _introChnageTimer;
+	public float _introChangeTimer;
 
-	public TweenAlpha _introChnage;
+	public TweenAlpha _introChange;
 	public TweenPosition _god;
 
 	public TweenScale _cloud;
@@ -63,8 +63,8 @@ public class IntroMN : MonoBehaviour
 	void Start()
 	{
 		SetLanguage();
-		_logdingPanel[0].SetActive(true);
-		_logdingPanel[1].SetActive(false);
+		_loadingPanel[0].SetActive(true);
+		_loadingPanel[1].SetActive(false);
 		_logoAnim.SetActive(true);
         _introState = IntroState.logo;
 		// Only the very first launch plays the story slides; after that, LogoEnd goes straight to
@@ -113,7 +113,7 @@ public class IntroMN : MonoBehaviour
 				_introTimer+=Time.deltaTime;
 				if(_introTimer>_introTimerLimit[2])
 				{
-					_introChnageTimer = 0f;
+					_introChangeTimer = 0f;
 					_introState = IntroState.waitChange;
 					_introTimer = 0f;
 				}
@@ -137,11 +137,11 @@ public class IntroMN : MonoBehaviour
 				}
 			break;
 			case IntroState.waitChange:
-				_introChnageTimer+=Time.deltaTime;
+				_introChangeTimer+=Time.deltaTime;
 				// Slides swap between 40% and 50% of the transition, while the fade covers the
 				// screen, or on the one long frame that steps over that window. This can run on
 				// several frames, so each case must be safe to repeat.
-				if(_introChnageTimer > _introChnage.duration*0.4f && _introChnageTimer - Time.deltaTime < _introChnage.duration*0.5f)
+				if(_introChangeTimer > _introChange.duration*0.4f && _introChangeTimer - Time.deltaTime < _introChange.duration*0.5f)
 				{
 					switch(currentIntro)
 					{
@@ -172,7 +172,7 @@ public class IntroMN : MonoBehaviour
 				}
 				// Once the transition is over, show the next caption and go to the matching state.
 				// Case 4 never happens here because s5 ends through EndIntro.
-				if(_introChnageTimer > _introChnage.duration)
+				if(_introChangeTimer > _introChange.duration)
 				{
 					switch(currentIntro)
 					{
@@ -223,7 +223,7 @@ public class IntroMN : MonoBehaviour
 							EndIntro();
 						break;
 					}
-					_introChnageTimer = 0f;
+					_introChangeTimer = 0f;
 				}
 			break;
 
@@ -241,8 +241,8 @@ public class IntroMN : MonoBehaviour
 			_mentObj[0].SetActive(true);
 			MentTween(0, true);
 			_introAnim[0].SetActive(true);
-			_logdingPanel[0].SetActive(false);
-			_logdingPanel[1].SetActive(true);
+			_loadingPanel[0].SetActive(false);
+			_loadingPanel[1].SetActive(true);
 			_introState = IntroState.s1;
 			_introBgm.enabled = firstChk;
 		}
@@ -320,12 +320,12 @@ public class IntroMN : MonoBehaviour
 	public void MentTween(int order, bool direction)
 	{
 		
-		TweenAlpha fadeOut = _mentObj[order].GetComponent<TweenAlpha>();
-		fadeOut.from = (direction == true)?0:1;
-		fadeOut.to = (direction == true)?1:0;
-		fadeOut.ResetToBeginning();
-		fadeOut.PlayForward();
-		fadeOut.enabled = true;
+		TweenAlpha fade = _mentObj[order].GetComponent<TweenAlpha>();
+		fade.from = (direction == true)?0:1;
+		fade.to = (direction == true)?1:0;
+		fade.ResetToBeginning();
+		fade.PlayForward();
+		fade.enabled = true;
 	}
 	public void MentShow()
 	{
@@ -344,11 +344,11 @@ public class IntroMN : MonoBehaviour
 	public void IntroChange()
 	{
 		MentTween(currentIntro, false);
-		_introChnageTimer = 0f;
+		_introChangeTimer = 0f;
 		_introState = IntroState.waitChange;
-		_introChnage.ResetToBeginning();
-		_introChnage.PlayForward();
-		_introChnage.enabled = true;
+		_introChange.ResetToBeginning();
+		_introChange.PlayForward();
+		_introChange.enabled = true;
 	}
 
 	/// <summary>
