@@ -13,7 +13,7 @@ public class StoreMN : MonoBehaviour
     public List<GameObject> _storeList = new List<GameObject>();
     public List<GameObject> _showingStoreList = new List<GameObject>();
     public List<GameObject> _showStoreTileList = new List<GameObject>();
-    public List<GameObject> _pattenrList = new List<GameObject>();
+    public List<GameObject> _patternList = new List<GameObject>();
     public List<GameObject> _ovenShowGroupList = new List<GameObject>();
     public List<GameObject> _selectOvenPosList = new List<GameObject>();
     public List<GameObject> _buildingList = new List<GameObject>();
@@ -74,8 +74,6 @@ public class StoreMN : MonoBehaviour
                 {
                     StoreObjMN _storeTypeMN = _storeList[i].GetComponent<StoreObjMN>();
 
-                    int _storeType = GameData.Instance._playerData._storeDataList[i].type;
-
                     _storeTypeMN.currentBranch = GameData.Instance._playerData._storeDataList[i].currentBranch;
                     _storeTypeMN.purchasedChk = GameData.Instance._playerData._storeDataList[i].purchased;
 
@@ -92,8 +90,6 @@ public class StoreMN : MonoBehaviour
                 for (int i = 0; i < GameData.Instance._playerData._storeDataList.Count; i++)
                 {
                     StoreObjMN _storeTypeMN = _storeList[i].GetComponent<StoreObjMN>();
-
-                    int _storeType = GameData.Instance._playerData._storeDataList[i].type;
 
                     _storeTypeMN.currentBranch = GameData.Instance._playerData._storeDataList[i].currentBranch;
                     _storeTypeMN.purchasedChk = GameData.Instance._playerData._storeDataList[i].purchased;
@@ -156,7 +152,7 @@ public class StoreMN : MonoBehaviour
         GameData.StoreLoadData _storeData = GameData.Instance._storeLoadDataDic[type];
                                 // Pattern and building come from the loaded data rather than from
                                 // type, so several themes can share the same pattern or building.
-                                GameData.Instance._uiMN.ListOrder(_pattenrList, _storeData.patternType, true);
+                                GameData.Instance._uiMN.ListOrder(_patternList, _storeData.patternType, true);
                                 GameData.Instance._uiMN.ListOrder(_buildingList, _storeData.buildingType, true);
         
         //배경
@@ -190,8 +186,7 @@ public class StoreMN : MonoBehaviour
     }
     public int BranchToOrder(int branch, int ovenOrder)
     {
-        int _order = 0;
-        _order = branch + ovenOrder;
+        int _order = branch + ovenOrder;
         return _order;
     }
     //스토어 정보 표시

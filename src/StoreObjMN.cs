@@ -153,8 +153,7 @@ public class StoreObjMN : MonoBehaviour {
         GameData.Instance._storeData = GameData.Instance._playerData._storeDataList[type];
         GameData.Instance._storeData.purchased = true;
 
-        // StoreData is written back into the dictionary after the change. If StoreData is a
-        // struct, changing the copy alone would not update the stored entry.
+        // StoreData is a struct, so the changed copy is written back into the dictionary.
         GameData.Instance._playerData._storeDataList[type] = GameData.Instance._storeData;
 
         //새로운 스토어 정보 저장
