@@ -11,7 +11,7 @@ public class BankMN : MonoBehaviour
 	public UILabel _loanTimerLabel;
 	public UISprite _loanTimerGaze;
 	public UILabel _loanAndInterstLabel;
-	public UILabel _loanSpecivficLabel;
+	public UILabel _loanSpecificLabel;
 	public float loanTimer;
 	public float loanTimerLimit;
 
@@ -33,7 +33,7 @@ public class BankMN : MonoBehaviour
 	public List<int> _purchaseDiaCount = new List<int> ();
 	public List<int> _purchaseGoldCount = new List<int> ();
 
-	public List<GameObject> _specailPackageBlock = new List<GameObject> ();
+	public List<GameObject> _specialPackageBlock = new List<GameObject> ();
 	public List<GameObject> _specialPackageBlockPopup = new List<GameObject> ();
 	public List<GameObject> _specialPackageObj = new List<GameObject> ();
 	public UIGrid _diaList;
@@ -58,10 +58,10 @@ public class BankMN : MonoBehaviour
 	public List<int> _needCreaditPoint = new List<int>();
 	public List<float> _interest = new List<float>();
 	public List<float> _loanGold = new List<float>();
-	public List<GameObject> _botteomAdsStateBtn = new List<GameObject>();
+	public List<GameObject> _bottomAdsStateBtn = new List<GameObject>();
 	public GameObject _specialPopupPresentObj;
 	
-	public List<UILabel> _specailKitCostLabel = new List<UILabel>();
+	public List<UILabel> _specialKitCostLabel = new List<UILabel>();
 	public List<UILabel> _specialKitCostLabelPopup = new List<UILabel>();
 
 	int purchaseGoldOrder=0;
@@ -99,36 +99,36 @@ public class BankMN : MonoBehaviour
 
 				if (GameData.Instance._playerData.nowLoanTimer > loanTimerLimit) //주기마다 대출금 이자 차감
 				{
-					List<float> tempList = new List<float>();
+					List<float> loanValues = new List<float>();
 					
 					if (GameData.Instance._playerData.currentSelectLoan <= 2)
 					{
-						tempList = IsolationValue(GameData.Instance._playerData.interestCount);
+						loanValues = IsolationValue(GameData.Instance._playerData.interestCount);
 					}
 					else
 					{
-						tempList = WellfareValue(GameData.Instance._playerData.interestCount);
+						loanValues = WellfareValue(GameData.Instance._playerData.interestCount);
 					}					
 					
 					// The interest for the cycle just ended is charged before the count goes up;
 					// the cast binds before the negation, so the fraction is dropped first.
-					GameData.Instance._gm.GoldGet((int)tempList[1] * -1);
+					GameData.Instance._gm.GoldGet((int)loanValues[1] * -1);
 					GameData.Instance._playerData.interestCount++;
 					
-					tempList.Clear();
+					loanValues.Clear();
 					
 					// The value is computed again after the increment so that the label shows what
 					// the next cycle will charge.
 					if (GameData.Instance._playerData.currentSelectLoan <= 2)
 					{
-						tempList = IsolationValue(GameData.Instance._playerData.interestCount);
+						loanValues = IsolationValue(GameData.Instance._playerData.interestCount);
 					}
 					else
 					{
-						tempList = WellfareValue(GameData.Instance._playerData.interestCount);
+						loanValues = WellfareValue(GameData.Instance._playerData.interestCount);
 					}
 					
-					_loanTimerLabel.text = ((int)tempList[1]).ToString();
+					_loanTimerLabel.text = ((int)loanValues[1]).ToString();
 					
 					// The timer resets to zero, not by subtracting the limit, so any overshoot
 					// within the frame is lost.
@@ -290,20 +290,20 @@ public class BankMN : MonoBehaviour
 			_loanObjList[i].GetComponent<BankLoanObjMN>().InitBankLoanObj();
 		}
 
-		List<float> tempList = new List<float>();
+		List<float> loanValues = new List<float>();
 		
 		if (GameData.Instance._playerData.currentSelectLoan <= 2)
 		{
-			tempList = IsolationValue(GameData.Instance._playerData.interestCount);
+			loanValues = IsolationValue(GameData.Instance._playerData.interestCount);
 		}
 		else
 		{
-			tempList = WellfareValue(GameData.Instance._playerData.interestCount);
+			loanValues = WellfareValue(GameData.Instance._playerData.interestCount);
 		}
 
 		// This label is filled even when no loan is active, using the values of currentSelectLoan
 		// and interestCount as saved.
-		_loanTimerLabel.text = tempList[1].ToString();
+		_loanTimerLabel.text = loanValues[1].ToString();
 
 		BankNewChk();
 	}
@@ -395,7 +395,7 @@ public class BankMN : MonoBehaviour
 				}
 			}
 
-			_specailPackageBlock[i].SetActive(!GameData.Instance._playerData._specialPackage_New[i]);
+			_specialPackageBlock[i].SetActive(!GameData.Instance._playerData._specialPackage_New[i]);
 			_specialPackageBlockPopup[i].SetActive(!GameData.Instance._playerData._specialPackage_New[i]);
 
 			// At most two unbought packages are shown; every other package object is hidden,
@@ -452,8 +452,8 @@ public class BankMN : MonoBehaviour
 		if (GameData.Instance._bankLoanObjMN != null)
 		{
 			int type = GameData.Instance._bankLoanObjMN.type;
-			string temp = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("LOAN_CHK"), Localization.Get(_loanTitle[type]));
-			_uiMN.NoticePopupOpen(1, temp, gameObject, "LoanStartDone", 0);
+			string msg = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("LOAN_CHK"), Localization.Get(_loanTitle[type]));
+			_uiMN.NoticePopupOpen(1, msg, gameObject, "LoanStartDone", 0);
 		}
 	}
 
@@ -461,7 +461,7 @@ public class BankMN : MonoBehaviour
 	{
 		// This relies on a card still being selected when the popup callback runs.
 		int type = GameData.Instance._bankLoanObjMN.type;
-		List<float> tempList = new List<float>();
+		List<float> loanValues = new List<float>();
 		GameData.PlayerData _pd = GameData.Instance._playerData;
 
 		// Only loan types 0 to 2 need and use up credit points; higher types are granted with no
@@ -484,8 +484,8 @@ public class BankMN : MonoBehaviour
 				string msg = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("LOAN_CONFIRM"), Localization.Get (_loanTitle[type]));
 				_uiMN.NoticePopupOpen (0, msg, null, "CloseAllNoticePopup", 0);
 
-				tempList = IsolationValue(_pd.interestCount);
-				_loanTimerLabel.text = tempList[1].ToString();
+				loanValues = IsolationValue(_pd.interestCount);
+				_loanTimerLabel.text = loanValues[1].ToString();
 				
 				TweenLoanTimer(_loanTimerObj, true);
 
@@ -509,8 +509,8 @@ public class BankMN : MonoBehaviour
 			string msg = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("LOAN_CONFIRM"), Localization.Get(_loanTitle[type]));
 			GameData.Instance._gm.GoldGet((int)_loanGold[type]);
 			_uiMN.NoticePopupOpen(0, msg, null, "CloseAllNoticePopup", 0);
-			tempList = WellfareValue(_pd.interestCount);
-			_loanTimerLabel.text = tempList[1].ToString();
+			loanValues = WellfareValue(_pd.interestCount);
+			_loanTimerLabel.text = loanValues[1].ToString();
 			
 			TweenLoanTimer(_loanTimerObj, true);
 		}
@@ -522,28 +522,28 @@ public class BankMN : MonoBehaviour
 	{
 		float returnValue = 0f;
 		float moneyValue = 0f;
-		float interstValue = 0f;
-		List<float> tempList = new List<float>();
+		float interestValue = 0f;
+		List<float> loanValues = new List<float>();
 
 		GameData.PlayerData _pd = GameData.Instance._playerData;
 		int type = _pd.currentSelectLoan;
 		
 		if (type <= 2)
 		{
-			tempList = IsolationValue(_pd.interestCount);
-			moneyValue = tempList[0];
-			interstValue = tempList[1];
+			loanValues = IsolationValue(_pd.interestCount);
+			moneyValue = loanValues[0];
+			interestValue = loanValues[1];
 		}
 		else
 		{
-			tempList = WellfareValue(_pd.interestCount);
-			moneyValue = tempList[0];
-			interstValue = tempList[1];
+			loanValues = WellfareValue(_pd.interestCount);
+			moneyValue = loanValues[0];
+			interestValue = loanValues[1];
 		}
 
 		// Repayment is principal plus interest after interestCount cycles. Example: 1000 gold at
 		// 0.1 with a count of 3 gives 1000 + 300 simple, or 1000 + 331 compound.
-		returnValue = moneyValue + interstValue;
+		returnValue = moneyValue + interestValue;
 
 		if (_pd.gold >= returnValue)
 		{
@@ -589,7 +589,7 @@ public class BankMN : MonoBehaviour
 		}
 
 		_loanAndInterstLabel.text = CalcurateInterst(0);
-		_loanSpecivficLabel.text = CalcurateInterst(1);
+		_loanSpecificLabel.text = CalcurateInterst(1);
 		_uiMN.ListOrder(_bankTapBtn, 1);
 	}
 
@@ -633,12 +633,12 @@ public class BankMN : MonoBehaviour
 		if(GameData.Instance._playerData.bottomAdsOnOff)
 		{
 			_bottomAdsStateLabel.text = Localization.Get("UI_TITLE_82");
-			GameData.Instance._uiMN.ListOrder (_botteomAdsStateBtn, 0);
+			GameData.Instance._uiMN.ListOrder (_bottomAdsStateBtn, 0);
 		}
 		else
 		{
 			_bottomAdsStateLabel.text = Localization.Get("UI_TITLE_83");
-			GameData.Instance._uiMN.ListOrder (_botteomAdsStateBtn, 1);
+			GameData.Instance._uiMN.ListOrder (_bottomAdsStateBtn, 1);
 			GameData.Instance._playerData.bannerTimer = 0;
 		}
 		
@@ -657,27 +657,27 @@ public class BankMN : MonoBehaviour
 	public void RewardSponcerAds()
 	{
 		GameData.Instance._gm.GoldGet(5000);
-		string temp = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("ADS_GOLD_GET"), "5000");
-		_uiMN.NoticePopupOpen (0, temp, null, "CloseAllNoticePopup", 0);
+		string msg = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("ADS_GOLD_GET"), "5000");
+		_uiMN.NoticePopupOpen (0, msg, null, "CloseAllNoticePopup", 0);
 	}
 
 	public string CalcurateInterst(int returnType)
 	{
 		string returnString = string.Empty;
 		GameData.PlayerData _pd = GameData.Instance._playerData;
-		List<float> tempList = new List<float>();
+		List<float> loanValues = new List<float>();
 
 		if (_pd.currentSelectLoan <= 2)
 		{
-			tempList = IsolationValue(_pd.interestCount);
+			loanValues = IsolationValue(_pd.interestCount);
 		}
 		else
 		{
-			tempList = WellfareValue(_pd.interestCount);
+			loanValues = WellfareValue(_pd.interestCount);
 		}
 
-		float moneyValue = tempList[0];
-		float interestValue = tempList[1];
+		float moneyValue = loanValues[0];
+		float interestValue = loanValues[1];
 
 		switch (returnType)
 		{
@@ -702,15 +702,15 @@ public class BankMN : MonoBehaviour
 	public List<float> WellfareValue(int count)
 	{
 		List<float> _list = new List<float>();
-		float moeny = _loanGold[GameData.Instance._playerData.currentSelectLoan];
+		float money = _loanGold[GameData.Instance._playerData.currentSelectLoan];
 		
 		//복리 이자
 		float interest = 1.0f + _interest[GameData.Instance._playerData.currentSelectLoan];
 		
 		float interestPow = Mathf.Pow(interest, count);
-		interest = moeny * interestPow - moeny;
+		interest = money * interestPow - money;
 		
-		_list.Add(moeny);
+		_list.Add(money);
 		_list.Add(interest);
 
 		return _list;
@@ -723,13 +723,13 @@ public class BankMN : MonoBehaviour
 	public List<float> IsolationValue(int count)
 	{
 		List<float> _list = new List<float>();
-		float moeny = _loanGold[GameData.Instance._playerData.currentSelectLoan];
+		float money = _loanGold[GameData.Instance._playerData.currentSelectLoan];
 
-		float interest = moeny * (1.0f + _interest[GameData.Instance._playerData.currentSelectLoan]);
-		interest -= moeny;
+		float interest = money * (1.0f + _interest[GameData.Instance._playerData.currentSelectLoan]);
+		interest -= money;
 		interest *= count;
 
-		_list.Add(moeny);
+		_list.Add(money);
 		_list.Add(interest);
 
 		return _list;
@@ -741,8 +741,8 @@ public class BankMN : MonoBehaviour
 		// callback and takes no argument.
 		purchaseGoldOrder = order;
 		
-		string temp = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("CAPITAL_GOLD"), _needDiaValue [order].ToString (), _purchaseGoldCount [order].ToString());
-		_uiMN.NoticePopupOpen (1, temp, gameObject, "PurchaseGoldDone", 0);
+		string msg = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("CAPITAL_GOLD"), _needDiaValue [order].ToString (), _purchaseGoldCount [order].ToString());
+		_uiMN.NoticePopupOpen (1, msg, gameObject, "PurchaseGoldDone", 0);
 	}
 	
 	public void PurchaseGoldDone()
@@ -751,8 +751,8 @@ public class BankMN : MonoBehaviour
 		// spending between the two steps is taken into account.
 		if(GameData.Instance._playerData.diamond >= _needDiaValue[purchaseGoldOrder])
 		{
-			string temp = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("CAPITAL_GOLD_CONFIRM"), _purchaseGoldCount[purchaseGoldOrder].ToString());
-			_uiMN.NoticePopupOpen (0, temp, null, "CloseAllNoticePopup", 0);
+			string msg = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("CAPITAL_GOLD_CONFIRM"), _purchaseGoldCount[purchaseGoldOrder].ToString());
+			_uiMN.NoticePopupOpen (0, msg, null, "CloseAllNoticePopup", 0);
 
 			GameData.Instance._gm.GoldGet(_purchaseGoldCount[purchaseGoldOrder]);
 			GameData.Instance._gm.DiaGet(_needDiaValue[purchaseGoldOrder] * -1);
@@ -777,8 +777,8 @@ public class BankMN : MonoBehaviour
 		}
 		else
 		{
-			string temp = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("DIA_LACK"));
-			_uiMN.NoticePopupOpen (0, temp, null, string.Empty, 1);
+			string msg = GameData.Instance._localizationBuilder.SentenceBuild (Localization.Get ("DIA_LACK"));
+			_uiMN.NoticePopupOpen (0, msg, null, string.Empty, 1);
 		}
 	}
 }
