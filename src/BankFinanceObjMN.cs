@@ -13,7 +13,7 @@ public class BankFinanceObjMN : MonoBehaviour {
 	public bool onePlusOn;
 
 	public bool newChk;
-	public List<GameObject> _explainLabelGourp = new List<GameObject>();
+	public List<GameObject> _explainLabelGroup = new List<GameObject>();
 
 	public bool decreaseRate;
 	public GameObject _decreaseRateObj;
