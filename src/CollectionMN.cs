@@ -31,7 +31,7 @@ public class CollectionMN : MonoBehaviour {
     public FishStoreMode _fishStoreMode;
 
     public List<RecepiObj> _recipeObj = new List<RecepiObj>();                      // 도감에 있는 각각의 아이템 정보
-    public List<Texture> _recipyTexture = new List<Texture>();                      // 조리법 아이콘
+    public List<Texture> _recipeTexture = new List<Texture>();                      // 조리법 아이콘
     public List<Texture> _fishTexture = new List<Texture>();                            // 어종 아이콘
 
     private int searchType;
@@ -54,10 +54,10 @@ public class CollectionMN : MonoBehaviour {
     /// ApplyFishData reads both dictionaries.
     /// </summary>
     public IEnumerator LoadFishData() {
-        TextAsset t = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
+        TextAsset fishTable = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
 
-        yield return t;
-        yield return StartCoroutine(GetFishData(t.text));
+        yield return fishTable;
+        yield return StartCoroutine(GetFishData(fishTable.text));
 
         // Save data only gets new entries when its count differs from the catalogue, so a player
         // whose save is short still receives the fish added later.
@@ -159,9 +159,9 @@ public class CollectionMN : MonoBehaviour {
 
         if (GameData.Instance._emptyOvenMN != null) {
             int mecroFishType = GameData.Instance._emptyOvenMN.currentMecroFishType;
-            // currentMecroFishType is 1-based while _recipyTexture is 0-based, so type 1 uses
+            // currentMecroFishType is 1-based while _recipeTexture is 0-based, so type 1 uses
             // element 0.
-            _spriteAnim._texture = _recipyTexture[mecroFishType - 1];
+            _spriteAnim._texture = _recipeTexture[mecroFishType - 1];
             _spriteAnim.InitTexture();
         }
     }
@@ -194,8 +194,7 @@ public class CollectionMN : MonoBehaviour {
                     GameData.Instance._playerData.needForSearchFishGold += 100;
                 }
                 else {
-                    string noticeText;
-                    noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("GOLD_LACK"));
+                    string noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("GOLD_LACK"));
                     GameData.Instance._uiMN.NoticePopupOpen(0, noticeText, null, "", 1);
                     canBuy = false;
                 }
@@ -207,8 +206,7 @@ public class CollectionMN : MonoBehaviour {
                     GameData.Instance._gm.DiaGet(-1);
                 }
                 else {
-                    string noticeText;
-                    noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("DIA_LACK"));
+                    string noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("DIA_LACK"));
                     GameData.Instance._uiMN.NoticePopupOpen(0, noticeText, null, "", 1);
                     canBuy = false;
                 }
@@ -220,7 +218,7 @@ public class CollectionMN : MonoBehaviour {
             // Weighted draw that walks from the highest index down. Fish i wins when the roll is
             // at least the total minus the running sum. With rates 1:50, 2:30, 3:20 (total 100), a
             // roll of 85 gives 3, 60 gives 2, and 10 gives 1.
-            float landomValue = Random.Range(0f, totalGetRate);
+            float randomValue = Random.Range(0f, totalGetRate);
             float nextValue = 0;
             int result = 1;
             // Fallback if no fish matches (the loop should always match): index 1 is levelled up.
@@ -230,7 +228,7 @@ public class CollectionMN : MonoBehaviour {
             for (int i = GameData.Instance._fishLoadDataList.Count; i > 0; i--) {
                 fishLoadData = GameData.Instance._fishLoadDataList[i];
                 nextValue += fishLoadData.getRate;
-                if (landomValue >= totalGetRate - nextValue) {
+                if (randomValue >= totalGetRate - nextValue) {
                     fishSaveData = GameData.Instance._playerData._fishDataList[i];
                     result = fishSaveData.index;
                     break;
@@ -257,8 +255,7 @@ public class CollectionMN : MonoBehaviour {
     public void DirectPurchaseNewFish(int type) {
         selectFish = type;
         GameData.FishLoadData fishLoadData = GameData.Instance._fishLoadDataList[type];
-        string noticeText;
-        noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("FISH_DIRECT_GET"), Localization.Get(fishLoadData.nameCode), fishLoadData.diaCost.ToString());
+        string noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("FISH_DIRECT_GET"), Localization.Get(fishLoadData.nameCode), fishLoadData.diaCost.ToString());
         GameData.Instance._uiMN.NoticePopupOpen(1, noticeText, gameObject, "DirectPurchaseNewFishDone");
     }
 
@@ -282,8 +279,7 @@ public class CollectionMN : MonoBehaviour {
             ApplyFishData();
         }
         else { //금액 모자람
-            string noticeText;
-            noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("DIA_LACK"));
+            string noticeText = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("DIA_LACK"));
             GameData.Instance._uiMN.NoticePopupOpen(0, noticeText, null, "", 1);
         }
     }
@@ -307,7 +303,7 @@ public class CollectionMN : MonoBehaviour {
         GameData.Instance._uiMN.NoticePopupOpen(0, noticeText, gameObject, "EndChangeFishMode");
         // Uses the oven's current type, not the type tapped here, so the oven must already have
         // been updated before this call.
-        _spriteAnim._texture = _recipyTexture[GameData.Instance._emptyOvenMN.currentMecroFishType - 1]; //인덱스 보정
+        _spriteAnim._texture = _recipeTexture[GameData.Instance._emptyOvenMN.currentMecroFishType - 1]; //인덱스 보정
         _spriteAnim.InitTexture();
         if (GameData.Instance._emptyOvenMN._ovenItem._ovenState != OvenItmeMN.OvenState.normal)
             GameData.Instance._uiMN.ChkNowGrilledState(true);

@@ -65,7 +65,7 @@ public class RecepiObj : MonoBehaviour
 
         // Textures and SettingFish use _recepiType - 1, so the lists with per-type data start at
         // type 1 and type 0 has no texture.
-        _fishAnim._texture = GameData.Instance._collectionMN._recipyTexture[_recepiType-1];
+        _fishAnim._texture = GameData.Instance._collectionMN._recipeTexture[_recepiType-1];
         _fishAnim.InitTexture();
         _fishAnim.InitAnimation(0);
 
