@@ -24,7 +24,7 @@ public class LoadingMN : MonoBehaviour
 
 	public List<GameObject> _loadingClientList = new List<GameObject>();
 
-	public LoadingMN.LoadingState _loadingState;
+	public LoadingState _loadingState;
 
 	private float timer;
 
@@ -46,11 +46,11 @@ public class LoadingMN : MonoBehaviour
 		// Driven by the shared GameData._gameLoadingState rather than _loadingState alone; 0
 		// freezes time, 1 fades out, 2 animates, 3 plays the start sequence, 4 and above do
 		// nothing here.
-		switch (this._loadingState)
+		switch (_loadingState)
 		{
-		case LoadingMN.LoadingState.logo:
+		case LoadingState.logo:
 			break;
-		case LoadingMN.LoadingState.mainSceneload:
+		case LoadingState.mainSceneload:
 		{
 			int gameLoadingState = GameData.Instance._gameLoadingState;
 			if (gameLoadingState != 0)
@@ -63,19 +63,19 @@ public class LoadingMN : MonoBehaviour
 						{
 							// Timer is zero only on the first frame of state 3, so animation 5
 							// starts once.
-							if (this.timer == 0f)
+							if (timer == 0f)
 							{
-								this._startBtnAnim.InitAnimation(5);
+								_startBtnAnim.InitAnimation(5);
 							}
 							// After 0.4 s, panels slide, tween 3 fades out and tweens 1 and 2 fade
 							// back in after a 3 s delay.
-							if (this.timer > 0.4f)
+							if (timer > 0.4f)
 							{
-								this._startBtnAnim.InitAnimation(2);
+								_startBtnAnim.InitAnimation(2);
 								UIMN uimn = GameData.Instance._uiMN;
-								for (int i = 0; i < this._loadingPanelTween.Count; i++)
+								for (int i = 0; i < _loadingPanelTween.Count; i++)
 								{
-									this._loadingPanelTween[i].enabled = true;
+									_loadingPanelTween[i].enabled = true;
 								}
 								uimn.TweenAlpha(uimn._uiTweenAlpha, 3, false);
 								for (int j = 1; j < 3; j++)
@@ -84,39 +84,39 @@ public class LoadingMN : MonoBehaviour
 									uimn.TweenAlpha(uimn._uiTweenAlpha, j, true);
 								}
 								GameData.Instance._gameLoadingState = 4;
-								this.timer = 0f;
+								timer = 0f;
 							}
 							// Unscaled time keeps these timers running while timeScale is 0.
-							this.timer += Time.unscaledDeltaTime;
+							timer += Time.unscaledDeltaTime;
 						}
 					}
 					else
 					{
-						this.fallingFishTimer += Time.unscaledDeltaTime;
-						if (this.fallingFishTimer > this.fallingFishTimerLimit)
+						fallingFishTimer += Time.unscaledDeltaTime;
+						if (fallingFishTimer > fallingFishTimerLimit)
 						{
-							this.SpawnFallingFish();
-							this.fallingFishTimer = 0f;
+							SpawnFallingFish();
+							fallingFishTimer = 0f;
 						}
 						// The client count doubles as the waiting-point index, so at most five
 						// clients use points 0 to 4.
-						if (this._loadingClientList.Count < 5)
+						if (_loadingClientList.Count < 5)
 						{
-							this.loadingClientTimer += Time.unscaledDeltaTime;
-							if (this.loadingClientTimer > this.loadingClientTimerLimit)
+							loadingClientTimer += Time.unscaledDeltaTime;
+							if (loadingClientTimer > loadingClientTimerLimit)
 							{
-								this.SpawnLoadingClient();
-								this.loadingClientTimer = 0f;
+								SpawnLoadingClient();
+								loadingClientTimer = 0f;
 							}
 						}
 					}
 				}
 				else
 				{
-					UIMN uimn2 = GameData.Instance._uiMN;
+					UIMN uimn = GameData.Instance._uiMN;
 					for (int k = 1; k < 3; k++)
 					{
-						uimn2.TweenAlpha(uimn2._uiTweenAlpha, k, false);
+						uimn.TweenAlpha(uimn._uiTweenAlpha, k, false);
 					}
 					GameData.Instance._gameLoadingState = 2;
 				}
@@ -134,22 +134,22 @@ public class LoadingMN : MonoBehaviour
 
 	public void HideGrilledFish()
 	{
-		this._startBtnAnim.gameObject.SetActive(false);
-		this._startBtn.SetActive(true);
+		_startBtnAnim.gameObject.SetActive(false);
+		_startBtn.SetActive(true);
 		GameData.Instance._gameLoadingState = 2;
 	}
 
 	public void GameStartBtnClick()
 	{
 		GameData.Instance._firebaseMN.LogEvent("Loggin", string.Empty);
-		this._goldFish.SetActive(false);
-		this._startBtnAnim.gameObject.SetActive(true);
+		_goldFish.SetActive(false);
+		_startBtnAnim.gameObject.SetActive(true);
 		GameData.Instance._gameLoadingState = 3;
 		// Disabling the collider stops a second click from restarting the sequence.
-		this._startBtnCollider.enabled = false;
+		_startBtnCollider.enabled = false;
 		GameData.Instance._tutorialMN._tutorialBoxEntire.enabled = true;
 		GameData.Instance._soundMN.ClickSound(0);
-		this.RemoveClient();
+		RemoveClient();
 		Debug.Log(Localization.language);
 		if (Localization.language == "Korean")
 		{
@@ -161,30 +161,30 @@ public class LoadingMN : MonoBehaviour
 	public void SpawnFallingFish()
 	{
 		// The integer overload excludes the upper bound, so x falls in -360..359.
-		float x = (float)UnityEngine.Random.Range(-360, 360);
-		float num = UnityEngine.Random.Range(0f, 1f);
-		float num2 = UnityEngine.Random.Range(0.8f, 1.5f);
-		float num3 = UnityEngine.Random.Range(2.5f, 3.8f);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._fallingFish);
-		gameObject.transform.parent = this._fallingFishParent;
-		gameObject.transform.localScale = new Vector3(num2, num2, 1f);
-		this._fallingFishList.Add(gameObject);
-		TweenPosition component = gameObject.GetComponent<TweenPosition>();
-		component.from = new Vector3(x, 100f, 0f);
-		component.to = new Vector3(x, -1120f, 0f);
-		component.ResetToBeginning();
-		component.PlayForward();
-		component.enabled = true;
-		component.duration = num3;
-		FallingFish component2 = gameObject.GetComponent<FallingFish>();
+		float x = UnityEngine.Random.Range(-360, 360);
+		float settingRoll = UnityEngine.Random.Range(0f, 1f);
+		float scale = UnityEngine.Random.Range(0.8f, 1.5f);
+		float duration = UnityEngine.Random.Range(2.5f, 3.8f);
+		GameObject fish = Instantiate(_fallingFish);
+		fish.transform.parent = _fallingFishParent;
+		fish.transform.localScale = new Vector3(scale, scale, 1f);
+		_fallingFishList.Add(fish);
+		TweenPosition fallTween = fish.GetComponent<TweenPosition>();
+		fallTween.from = new Vector3(x, 100f, 0f);
+		fallTween.to = new Vector3(x, -1120f, 0f);
+		fallTween.ResetToBeginning();
+		fallTween.PlayForward();
+		fallTween.enabled = true;
+		fallTween.duration = duration;
+		FallingFish fallingFish = fish.GetComponent<FallingFish>();
 		// About 5% of fish get setting 1; the rest get setting 0.
-		if (num < 0.95f)
+		if (settingRoll < 0.95f)
 		{
-			component2.FishSetting(0);
+			fallingFish.FishSetting(0);
 		}
 		else
 		{
-			component2.FishSetting(1);
+			fallingFish.FishSetting(1);
 		}
 	}
 
@@ -192,25 +192,25 @@ public class LoadingMN : MonoBehaviour
 	{
 		OrderMN orderMN = GameData.Instance._orderMN;
 		int index = UnityEngine.Random.Range(0, GameData.Instance._staffMN._characterTexture.Count);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._loadingClient);
+		GameObject client = Instantiate(_loadingClient);
 		// Depends on the cap in Update to keep this index within the waiting points.
-		gameObject.transform.parent = orderMN._clientWaitingPoint[this._loadingClientList.Count];
-		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		this._loadingClientList.Add(gameObject);
-		gameObject.GetComponent<LoadingClient>().SettingClient(index);
+		client.transform.parent = orderMN._clientWaitingPoint[_loadingClientList.Count];
+		client.transform.localScale = new Vector3(1f, 1f, 1f);
+		_loadingClientList.Add(client);
+		client.GetComponent<LoadingClient>().SettingClient(index);
 	}
 
 	public void EndLoading()
 	{
-		for (int i = 0; i < this._fallingFishList.Count; i++)
+		for (int i = 0; i < _fallingFishList.Count; i++)
 		{
 			// Entries can already be destroyed, and Unity's null check skips them.
-			if (this._fallingFishList[i] != null)
+			if (_fallingFishList[i] != null)
 			{
-				UnityEngine.Object.Destroy(this._fallingFishList[i]);
+				Destroy(_fallingFishList[i]);
 			}
 		}
-		this._fallingFishList.Clear();
+		_fallingFishList.Clear();
 		switch (GameData.Instance._serverLoadState)
 		{
 		case 0:
@@ -221,7 +221,7 @@ public class LoadingMN : MonoBehaviour
 			{
 				if (GameData.Instance._storeName.Length > 0)
 				{
-					this.StartGame();
+					StartGame();
 				}
 				else
 				{
@@ -234,16 +234,16 @@ public class LoadingMN : MonoBehaviour
 			}
 			break;
 		case 2:
-			this.StartGame();
+			StartGame();
 			break;
 		case 99:
 			break;
 		case 990:
 			// States 990 and 999 hide the start button; 0 and 99 leave the screen as is.
-			this._startBtn.SetActive(false);
+			_startBtn.SetActive(false);
 			break;
 		case 999:
-			this._startBtn.SetActive(false);
+			_startBtn.SetActive(false);
 			break;
 		}
 	}
@@ -269,20 +269,20 @@ public class LoadingMN : MonoBehaviour
 		GameData.Instance._uiMN._labelList[58].text = GameData.Instance._playerData._titleName;
 		GameData.Instance._uiMN._entireCollider.enabled = true;
 		// Disabling this component ends the loading Update loop.
-		base.enabled = false;
+		enabled = false;
 	}
 
 	public void RemoveClient()
 	{
-		for (int i = 0; i < this._loadingClientList.Count; i++)
+		for (int i = 0; i < _loadingClientList.Count; i++)
 		{
-			if (this._loadingClientList[i] != null)
+			if (_loadingClientList[i] != null)
 			{
-				this._loadingClientList[i].GetComponent<LoadingClient>().QuickRemove();
+				_loadingClientList[i].GetComponent<LoadingClient>().QuickRemove();
 			}
 		}
 		// Clearing lets the next spawn start again at waiting point 0.
-		this._loadingClientList.Clear();
+		_loadingClientList.Clear();
 	}
 
 	public enum LoadingState
