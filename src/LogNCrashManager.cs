@@ -9,11 +9,11 @@ public class LogNCrashManager
 	{
 		get
 		{
-			if (LogNCrashManager.instance == null)
+			if (instance == null)
 			{
-				LogNCrashManager.instance = new LogNCrashManager();
+				instance = new LogNCrashManager();
 			}
-			return LogNCrashManager.instance;
+			return instance;
 		}
 	}
 

@@ -9,13 +9,13 @@ public class MicroDustMDItem : MonoBehaviour
 	private void Start()
 	{
 		// code must be a valid index into _dustLocalText.
-		this._myLocal.text = GameData.Instance._dustLocalText[this.code];
+		_myLocal.text = GameData.Instance._dustLocalText[code];
 	}
 
 	public void CallMethod()
 	{
 		// The same code selects the region.
-		GameData.Instance._microdustMN.SetDustLocalChoose(this.code);
-		Debug.Log("로컬코드 입력 " + this.code);
+		GameData.Instance._microdustMN.SetDustLocalChoose(code);
+		Debug.Log("로컬코드 입력 " + code);
 	}
 }
