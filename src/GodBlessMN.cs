@@ -166,7 +166,6 @@ public class GodBlessMN : MonoBehaviour {
         _godBlessTween[1].TweenStart(_godBlessEffect, false);
         _godBlessState = GodBlessState.buffTypeSelectDelay;
         _selectWaitingTimer = 10.0f;
-        string str = string.Empty;
         // Labels 1, 5, 6 and 7 show effects 0, 1, 3 and 2, so label order does not follow effect
         // order. The gold amount shown must match the one paid in GodBlessApply_Ads.
         _godBlessInfo[1].text = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("GOD_BLESS_EFFECT_" + 0));
