@@ -24,13 +24,13 @@ public class FamousObjMN : MonoBehaviour
     {
         // Throws if no fame data exists for _type, so the fame table must be loaded before rows
         // are set up.
-        GameData.FameData tempData = GameData.Instance._fameDataDic[_type];
+        GameData.FameData fameData = GameData.Instance._fameDataDic[_type];
 
         _indexLabel.text = _type.ToString();
-        _titleLabel.text = tempData.promotionPower.ToString();
-        _famouseLabel.text = Localization.Get(tempData.fameTitleCode);
-        _clientComeTimeLabel.text = tempData.clientCome.ToString();
-        _sellCostLabel.text = tempData.sellPrice.ToString();
+        _titleLabel.text = fameData.promotionPower.ToString();
+        _famouseLabel.text = Localization.Get(fameData.fameTitleCode);
+        _clientComeTimeLabel.text = fameData.clientCome.ToString();
+        _sellCostLabel.text = fameData.sellPrice.ToString();
 
         _achieveChk = achieveChk;
         _getRewardChk = getRewardChk;
@@ -40,10 +40,10 @@ public class FamousObjMN : MonoBehaviour
 
     public void ApplyUI()
     {
-        UIMN tempUIMN = GameData.Instance._uiMN;
+        UIMN uiMN = GameData.Instance._uiMN;
         if (!_achieveChk)
         {
-            tempUIMN.ListOrder(_btnList, 0, true);
+            uiMN.ListOrder(_btnList, 0, true);
         }
         else
         {
@@ -51,11 +51,11 @@ public class FamousObjMN : MonoBehaviour
             // levels, and 0 for levels not reached.
             if(GameData.Instance._playerData.playerFameLevel == _type)
             {
-                tempUIMN.ListOrder(_btnList, 1, true);
+                uiMN.ListOrder(_btnList, 1, true);
             }
             else
             {
-                tempUIMN.ListOrder(_btnList, 100, true);
+                uiMN.ListOrder(_btnList, 100, true);
             }
 
             if (!_getRewardChk)
@@ -72,11 +72,10 @@ public class FamousObjMN : MonoBehaviour
     public void SaveFamousObj(bool achieve)
     {
         _achieveChk = achieve;
-        // Reads, changes and writes back the entry, so the edit lands in the dictionary even when
-        // FamousData is a struct.
-        GameData.FamousData tempData = GameData.Instance._playerData._famousDataList[_type];
-        tempData.achieve = _achieveChk;
-        GameData.Instance._playerData._famousDataList[_type] = tempData;
+        // FamousData is a struct, so the entry is read, changed and written back.
+        GameData.FamousData famousData = GameData.Instance._playerData._famousDataList[_type];
+        famousData.achieve = _achieveChk;
+        GameData.Instance._playerData._famousDataList[_type] = famousData;
         InitFamouseObj(_achieveChk, _getRewardChk);
     }
 
@@ -86,9 +85,9 @@ public class FamousObjMN : MonoBehaviour
         // the saved data is updated.
         _getRewardChk = true;
         InitFamouseObj(_achieveChk, _getRewardChk);
-        GameData.FamousData tempData = GameData.Instance._playerData._famousDataList[_type];
-        tempData.getReward = true;
-        GameData.Instance._playerData._famousDataList[_type] = tempData;
+        GameData.FamousData famousData = GameData.Instance._playerData._famousDataList[_type];
+        famousData.getReward = true;
+        GameData.Instance._playerData._famousDataList[_type] = famousData;
         GameData.Instance._gm.DiaGet(_type);
     }
 }
