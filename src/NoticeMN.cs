@@ -29,13 +29,13 @@ public class NoticeMN : MonoBehaviour
             Time.timeScale = 0;
             GameData.Instance._backKeyMN.Notice();
 
-            int tempIndex = GameData.Instance._noticeIndex[0];
-            _noticeText.text = GameData.Instance._noticeDataDic[tempIndex].content;
+            int noticeIndex = GameData.Instance._noticeIndex[0];
+            _noticeText.text = GameData.Instance._noticeDataDic[noticeIndex].content;
             GameData.Instance._uiMN.ListOrder(_noticeType, 0, true);
 
             if (GameData.Instance._serverMN._debugType == true)
             {
-                _noticeText.text = GameData.Instance._noticeDataDic[tempIndex].content;
+                _noticeText.text = GameData.Instance._noticeDataDic[noticeIndex].content;
             }
 
             _noticePopup.SetActive(true);
