@@ -227,42 +227,42 @@ public class AchievementObjMN : MonoBehaviour {
                 case 6:
                     // Yes/no goals show progress as 0 or 1, so their trigger is expected to be 1
                     // for a full bar.
-                    int queryfacebookLoginChk = 0;
+                    int facebookLoginValue = 0;
                     if (GameData.Instance._playerData.facebookLogin == true)
                     {
                         if (saveData.getReward == false)
                             btnType = 0;
 
-                        queryfacebookLoginChk = 1;
+                        facebookLoginValue = 1;
                     }
                     else
                     {
                         btnType = 1;
-                        queryfacebookLoginChk = 0;
+                        facebookLoginValue = 0;
                     }
                     
-                    progress = queryfacebookLoginChk;
-                    currentValue = queryfacebookLoginChk.ToString();
+                    progress = facebookLoginValue;
+                    currentValue = facebookLoginValue.ToString();
 
                     break;
                 
                 case 7:
-                    int queryfacebookLinkChk = 0;
+                    int facebookLinkValue = 0;
                     if (GameData.Instance._playerData.shareFacebookLink == true)
                     {
                         if (saveData.getReward == false)
                             btnType = 0;
 
-                        queryfacebookLinkChk = 1;
+                        facebookLinkValue = 1;
                     }
                     else
                     {
                         btnType = 1;
-                        queryfacebookLinkChk = 0;
+                        facebookLinkValue = 0;
                     }                    
                     
-                    progress = queryfacebookLinkChk;
-                    currentValue = queryfacebookLinkChk.ToString();
+                    progress = facebookLinkValue;
+                    currentValue = facebookLinkValue.ToString();
 
                     break;
                 
