@@ -71,7 +71,7 @@ public class AchievementMN : MonoBehaviour {
     /// Load order matters: definitions must be parsed before save entries are added, and staff are
     /// counted last so the totals exist before any progress check reads them.
     /// </summary>
-    public IEnumerator LoadAchievementeData()
+    public IEnumerator LoadAchievementData()
     {
         TextAsset achievementList = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
         yield return achievementList;
@@ -94,9 +94,8 @@ public class AchievementMN : MonoBehaviour {
 
         for (int i = 0; i < _jsonList.Count; i++)
         {
-            // One shared _achieveData object is filled for every entry. The dictionary holds
-            // whatever that object gives it, so if AchievementData is a class, every key would end
-            // up showing the last entry.
+            // One shared _achieveData value is filled for every entry; AchievementData is a
+            // struct, so each Add stores its own copy.
             GameData.Instance._achieveData.index = _jsonList[i]["index"].ToString();
             GameData.Instance._achieveData.type = Convert.ToInt32(_jsonList[i]["type"].ToString());
             GameData.Instance._achieveData.order = Convert.ToInt32(_jsonList[i]["order"].ToString());
@@ -177,8 +176,7 @@ public class AchievementMN : MonoBehaviour {
                 // Reads the stored entry, so rewards already claimed are recorded on the platform.
                 if (GameData.Instance._playerData._achievementSaveData[achieveData.index].getReward == true)
                 {
-                    string andCode = string.Empty;
-                    andCode = achieveData.andCode;
+                    string andCode = achieveData.andCode;
                     GameData.Instance._socialMN.AchievementsRecord(andCode);
                 }
             }
@@ -195,12 +193,10 @@ public class AchievementMN : MonoBehaviour {
     public void InitRecommandRewardList()
     {
         GameData.AchievementData achieveData;
-        GameData.AchievementSaveData achievementSaveData;
 
         for (int i = 0; i < GameData.Instance._achieveDataDic.Count; i++)
         {
             achieveData = GameData.Instance._achieveDataDic[i];
-            achievementSaveData = new GameData.AchievementSaveData();
 
             if (achieveData.type == 5)
             {
@@ -215,14 +211,14 @@ public class AchievementMN : MonoBehaviour {
     /// Rebuilds every achievement row, then toggles and repositions the grid so rows hidden during
     /// the rebuild leave no gaps.
     /// </summary>
-    public void InitAchievemnt()
+    public void InitAchievement()
     {
         AchievementObjMN achievementObjMN;
 
         for(int i = 0; i < _achievList.Count; i++)
         {
             achievementObjMN = _achievList[i].GetComponent<AchievementObjMN>();
-            achievementObjMN.InitAchivement();
+            achievementObjMN.InitAchievement();
         }
 
         _achieveListGrid.enabled = false;
@@ -240,7 +236,6 @@ public class AchievementMN : MonoBehaviour {
         bool achievementToastChk = false;
         bool achievementToastMsgChk = false;
         string achievementToastContent = string.Empty;
-        string toastMsg = string.Empty;
 
         // Key 0 must exist, so this throws if the file held no entries.
         GameData.AchievementData achieveData = GameData.Instance._achieveDataDic[0];
@@ -276,9 +271,8 @@ public class AchievementMN : MonoBehaviour {
                                 // Marked and written back right away so the same goal never toasts
                                 // twice, even though the reward stays unclaimed.
                                 saveData.toastChk = true;
-                                // Stored back by key because the save entry is written to the
-                                // dictionary again; this covers AchievementSaveData being a
-                                // struct.
+                                // AchievementSaveData is a struct, so the changed copy is
+                                // stored back by key.
                                 GameData.Instance._playerData._achievementSaveData[achieveData.index] = saveData;
                             }
 

@@ -320,7 +320,7 @@ public partial class GM : MonoBehaviour
         yield return StartCoroutine(GameData.Instance._collectionMN.LoadFishData());
         yield return StartCoroutine(GameData.Instance._famousMN.LoadFameData());
         yield return StartCoroutine(GameData.Instance._orderMN.InitClient());
-        yield return StartCoroutine(GameData.Instance._achievementMN.LoadAchievementeData());
+        yield return StartCoroutine(GameData.Instance._achievementMN.LoadAchievementData());
         yield return new WaitForSecondsRealtime(0.1f);
         _uiMN._labelList[60].text = Localization.Get("LOADING_PROGRESS_2");
 
@@ -1335,7 +1335,7 @@ public partial class GM : MonoBehaviour
         // bottom-ads adjustment can change gold per tick.
         if (GameData.Instance._playerData.playerFameLevel >= 5)
         {
-            usingGoldRate = _microdustMN._goldPerSec[_microdustMN.currnetGrade];   //콜렛션 이펙트
+            usingGoldRate = _microdustMN._goldPerSec[_microdustMN.currentGrade];   //콜렛션 이펙트
             float decreasePercent = GameData.Instance._nowDustGradeValue.buff;
             // Buff is a fraction that reduces the cost. For example, 20 gold per second with a
             // buff of 0.25 gives 15.
@@ -1387,7 +1387,7 @@ public partial class GM : MonoBehaviour
     {
         if (dia > 0)
         {
-            GameData.Instance._soundMN.ClickSOund((int)SoundList.Dev_Biyong_Eat);
+            GameData.Instance._soundMN.ClickSound((int)SoundList.Dev_Biyong_Eat);
         }
         long diamond = GameData.Instance._playerData.diamond;
 

@@ -82,7 +82,7 @@ public class GodBlessMN : MonoBehaviour {
                         GameData.Instance._playerData.nowGodBless = 1;
                         GameData.Instance._playerData.godBlessDelayTimer = 0;
                         _waitingGodBlessClickTimer = 0;
-                        _godBlessTween[1].TweeneStart(_godBlessEffect, true);
+                        _godBlessTween[1].TweenStart(_godBlessEffect, true);
                         _godBlessState = GodBlessState.waitingDelay;
 
                         GameData.Instance.SaveData();
@@ -99,7 +99,7 @@ public class GodBlessMN : MonoBehaviour {
                     if (_waitingGodBlessClickTimer > 10.0f)
                     {
                         GameData.Instance._playerData.nowGodBless = 0;
-                        _godBlessTween[1].TweeneStart(_godBlessEffect, false);
+                        _godBlessTween[1].TweenStart(_godBlessEffect, false);
 
                         GameData.Instance._playerData.godBlessDelayTimer = 0;
                         GameData.Instance._playerData.godBlessDelayTimerLimit = UnityEngine.Random.Range(_godBlessTimerMin, _godBlessTimerMax);
@@ -163,10 +163,9 @@ public class GodBlessMN : MonoBehaviour {
     public void GodBlessSetting()
     {
         _godBlessEffect.SetActive(false);
-        _godBlessTween[1].TweeneStart(_godBlessEffect, false);
+        _godBlessTween[1].TweenStart(_godBlessEffect, false);
         _godBlessState = GodBlessState.buffTypeSelectDelay;
         _selectWaitingTimer = 10.0f;
-        string str = string.Empty;
         // Labels 1, 5, 6 and 7 show effects 0, 1, 3 and 2, so label order does not follow effect
         // order. The gold amount shown must match the one paid in GodBlessApply_Ads.
         _godBlessInfo[1].text = GameData.Instance._localizationBuilder.SentenceBuild(Localization.Get("GOD_BLESS_EFFECT_" + 0));

@@ -65,7 +65,7 @@ public class RecepiObj : MonoBehaviour
 
         // Textures and SettingFish use _recepiType - 1, so the lists with per-type data start at
         // type 1 and type 0 has no texture.
-        _fishAnim._texture = GameData.Instance._collectionMN._recipyTexture[_recepiType-1];
+        _fishAnim._texture = GameData.Instance._collectionMN._recipeTexture[_recepiType-1];
         _fishAnim.InitTexture();
         _fishAnim.InitAnimation(0);
 
@@ -211,7 +211,7 @@ public class RecepiObj : MonoBehaviour
     /// </summary>
     public void PurhcaseFish(bool managerPurchase = false)
     {
-        GameData.Instance._soundMN.ClickSOund(4);
+        GameData.Instance._soundMN.ClickSound(4);
 
         GameData.Instance._taxMN.ApplyTaxData(0, _cost, 0);
         GameData.Instance._gm.GoldGet(_cost * -1);
